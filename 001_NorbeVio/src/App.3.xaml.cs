@@ -1,0 +1,24 @@
+using System.Resources;
+using NorbeVio.Core;
+using NorbeVio.Core.Messaging;
+using NorbeVio.Core.Sync;
+using NorbeVio.Mobile.Pages;
+using NorbeVio.Mobile.Services;
+using NorbeVio.Mobile.TaskLocation;
+using NorbeVio.Resource;
+using NorbeVio.Sync;
+using Plugin.Calendars.Abstractions;
+using Plugin.Connectivity;
+using Plugin.Geolocator;
+using Plugin.Geolocator.Abstractions;
+using Plugin.Messaging;
+using Poz1.NFCForms.Abstract;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+namespace NorbeVio
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class App : Application, IProcessDatabaseChanges
+    {
+    }
+}

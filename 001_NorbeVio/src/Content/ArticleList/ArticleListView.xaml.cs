@@ -1,0 +1,9 @@
+using Xamarin.Forms.Xaml;
+
+namespace NorbeVio.Content.ArticleList
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ArticleListView
+    {
+    }
+}

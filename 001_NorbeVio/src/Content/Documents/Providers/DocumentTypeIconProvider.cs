@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using NorbeVio.Dal.Enums;
+using NorbeVio.Resource;
+
+namespace NorbeVio.Content.Documents.Providers
+{
+    /// <summary>
+    /// Maps document types to list icon names; types without an entry get a null icon name.
+    /// </summary>
+    public static class DocumentTypeIconProvider
+    {
+        private static readonly Dictionary<DocumentType, string> Dictionary = new Dictionary<DocumentType, string>
+        {
+            { DocumentType.Other, Graphics.ListItem.ListItemDocumentOther },
+            { DocumentType.Image, Graphics.ListItem.ListItemDocumentPicture },
+            { DocumentType.Sound, Graphics.ListItem.ListItemDocumentSound },
+            { DocumentType.Office, Graphics.ListItem.ListItemDocumentWord },
+            { DocumentType.Excel, Graphics.ListItem.ListItemDocumentExcel },
+            { DocumentType.Html, Graphics.ListItem.ListItemDocumentHTML },
+            { DocumentType.Pdf, Graphics.ListItem.ListItemDocumentPDF },
+            { DocumentType.Video, Graphics.ListItem.ListItemDocumentAVI },
+            { DocumentType.Folder, Graphics.ListItem.ListItemDocumentFolder },
+            { DocumentType.MasterLink, Graphics.ListItem.ListItemDocumentMasterLink },
+            { DocumentType.CircuitList, Graphics.ListItem.ListItemDocumentCircuitList },
+            { DocumentType.CustomView, Graphics.ListItem.ListItemDocumentPlugin },
+            { DocumentType.Link, Graphics.ListItem.ListItemDocumentURL },
+        };
+
+        public static string GetIcon(DocumentType documentType)
+        {
+            // TryGetValue leaves name null for unmapped types, so callers must handle null rather
+            // than catch an exception.
+            Dictionary.TryGetValue(documentType, out var name);
+
+            return name;
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using NorbeVio.Bll.Interfaces;
+using NorbeVio.Content.Signature;
+using NorbeVio.Core.Navigation;
+using System.Threading.Tasks;
+using NorbeVio.Bll.Enums;
+using NorbeVio.Resource.LocalizedStrings;
+
+namespace NorbeVio.Content.FinishOrder.ValidationRules
+{
+    public class MisingUserSignatureRuleViewModel : OrderBaseValidationRuleViewModel
+    {
+        public MisingUserSignatureRuleViewModel(INavigationService navigation, IDialogService dialog, ISettingsManager settings, IFinishOrderManager finishOrderManager, IOrderMenuItemVisibilityProvider menuItemVisibilityProvider) : base(navigation, dialog, settings, finishOrderManager, menuItemVisibilityProvider)
+        {
+            Severity = ValidationRuleSeverity.High;
+            Text = SharedStrings.FinishOrder_Validation_MissingUserSignature;
+        }
+
+        protected override async Task ActionCommandHandler()
+        {
+            await Navigation
+                .NavigateToAsync<SignatureViewModel, SignatureParametersBase>(
+                    new SingleSignatureParameters(
+                        SignatureType.Us,
+                        Model.OrderId,
+                        Model.OrderId,
+                        isMainUserSignature: true));
+        }
+
+        protected override bool ValidateImpl()
+        {
+            return Model.IsMainParticipant && Model.OrderSignatureRequired && !Model.SignatureDateUser.HasValue;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using NorbeVio.Core.ExceptionHandling;
+using NorbeVio.Core.ViewModels;
+using NorbeVio.Core.ViewModels.ListViewWithFilter;
+using NorbeVio.Shared;
+using NorbeVio.Wait;
+
+namespace NorbeVio.Content.Shared
+{
+	/// <summary>
+	/// Both members are settable, so they can be assigned after construction.
+	/// </summary>
+	public interface IListViewModel
+	{
+		IListViewItemUpdate ListViewItemUpdater { get; set; }
+		IListViewWithFilter ListViewWithFilter { get; set; }
+	}
+}

@@ -1,0 +1,10 @@
+namespace NorbeVio.Controls
+{
+    /// <inheritdoc />
+    /// <summary>
+    /// Linear layout mode.
+    /// </summary>
+    public class  LinearLayoutMode: BaseLayoutMode
+    {
+    }
+}

@@ -1,0 +1,14 @@
+namespace NorbeVio.Bll.Enums
+{
+    /// <summary>
+    /// Selects which context the customer screen is shown for.
+    /// </summary>
+    public enum CustomerScreenMode
+    {
+        Customer,
+        Order,
+        OrderInvoice,
+        Workplace,
+        Quote
+    }
+}

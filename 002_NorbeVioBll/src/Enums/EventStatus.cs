@@ -1,0 +1,14 @@
+namespace NorbeVio.Bll.Enums
+{
+    /// <summary>
+    /// The lifecycle state of an event. Active is 0, so default(EventStatus) is Active.
+    /// </summary>
+    public enum EventStatus
+    {
+        Active,
+        Finished,
+        Dismissed,
+        Stopped,
+        Disabled
+    }
+}

@@ -1,0 +1,12 @@
+namespace NorbeVio.Bll.Enums
+{
+    /// <summary>
+    /// Which material list is shown.
+    /// </summary>
+    public enum MaterialListType
+    {
+        Standard,
+        Installed,
+        Quotes
+    }
+}

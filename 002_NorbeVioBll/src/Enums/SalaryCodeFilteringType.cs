@@ -1,0 +1,24 @@
+namespace NorbeVio.Bll.Enums
+{
+    /// <summary>
+    /// Which salary codes a list shows. All is 0 and so the default. The TravelLog variants are
+    /// separate values from Hours and Km.
+    /// </summary>
+    public enum SalaryCodeFilteringType
+    {
+        All,
+        Hours,
+        Km,
+        HoursTravelLog,
+        KmTravelLog,
+        Parking,
+        TollRoad,
+        Ferry,
+        TravelTimer,
+        WorkTimer,
+        BreakTimer,
+        Mileage,
+        IncomeCategoryHours,
+        IncomeCategoryHoursTravelLog
+    }
+}

@@ -1,0 +1,13 @@
+namespace NorbeVio.Bll.Interfaces
+{
+    /// <summary>
+    /// Kinds of timer; Mileage is the odometer, which has no value in TaskTimerStatusFlag.
+    /// </summary>
+    public enum TimerType
+    {
+        Travel,
+        Work,
+        Break,
+        Mileage
+    }
+}

@@ -1,0 +1,87 @@
+using System;
+using System.Net;
+using System.Threading;
+using System.Threading.Tasks;
+using FluentFTP;
+using NorbeVio.Bll.Interfaces;
+using NorbeVio.Core.ExceptionHandling;
+using NorbeVio.Core.Logging;
+using static NorbeVio.Core.ExceptionHandling.Status;
+
+namespace NorbeVio.Bll.Managers
+{
+    /// <summary>
+    /// Uploads one file per call over a fresh FTP connection, then always disconnects.
+    /// </summary>
+    public class FtpManager : IFtpManager
+    {
+        private const string FtpAddress = "upload.ftphost.example";
+        private const string FtpUser = "<ftp-user>";
+        private const string FtpPassword = "<ftp-password>";
+
+        public async Task<Status> UploadFile(string filePath, string remoteDirectory, string remoteFileName, IProgress<double> progress, CancellationToken token)
+        {
+            using (var ftpClient = new FtpClient())
+            {
+                try
+                {
+                    ftpClient.Host = FtpAddress;
+                    ftpClient.Credentials = new NetworkCredential(FtpUser, FtpPassword);
+                    ftpClient.Connect();
+
+                    // A null or empty directory uploads into the login directory; otherwise the
+                    // directory is created before changing into it.
+                    if (!string.IsNullOrEmpty(remoteDirectory))
+                    {
+                        ftpClient.CreateDirectory(remoteDirectory);
+                        ftpClient.SetWorkingDirectory(remoteDirectory);
+                    }
+
+                    // Overwrites an existing remote file, creates missing directories, and checks
+                    // the checksum after upload.
+                    var result = await ftpClient.UploadFileAsync(filePath, remoteFileName, FtpExists.Overwrite, true, FtpVerify.OnlyChecksum, token, progress);
+                    if (result)
+                    {
+                        return new Status();
+                    }
+                    // A false result returns a failure status without deleting the remote file,
+                    // unlike the exception path.
+                    return new Status(ExceptionCode.UploadFailed);
+                }
+                catch (Exception ex)
+                {
+                    // A partly written remote file is removed before returning. Cancellation
+                    // reports UserCanceled; every other error reports UploadFailed.
+                    DeleteFile(ftpClient, remoteFileName);
+                    return new Status(IsTaskCanceledExceptionCause(ex) ? ExceptionCode.UserCanceled : ExceptionCode.UploadFailed, ex);
+                }
+                finally
+                {
+                    if (ftpClient.IsConnected)
+                    {
+                        ftpClient.Disconnect();
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Best-effort cleanup: errors are only logged, so the original upload failure is still the
+        /// status returned.
+        /// </summary>
+        private void DeleteFile(FtpClient ftpClient, string remoteFileName)
+        {
+            try
+            {
+                if (ftpClient.FileExists(remoteFileName))
+                {
+                    ftpClient.DeleteFile(remoteFileName);
+                }
+            }
+            catch (Exception ex)
+            {
+                Logger.Error(ex);
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using NorbeVio.Dal.Models;
+
+namespace NorbeVio.Bll.Models.MaterialSearch
+{
+    public class SuppliersCatalogueItemModel : BaseMaterialSearchItemModel
+    {
+        public SuppliersCatalogueItemModel(VMaterialSearchPriceList entity) : base(entity)
+        {
+        }
+    }
+}

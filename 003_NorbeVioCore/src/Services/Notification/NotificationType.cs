@@ -1,0 +1,11 @@
+namespace NorbeVio.Core.Services.Notification
+{
+	/// <summary>
+	/// Explicit values keep the numbers stable if members are reordered.
+	/// </summary>
+	public enum NotificationType
+	{
+		Event = 0,
+		TimeInputReminder = 1
+	}
+}

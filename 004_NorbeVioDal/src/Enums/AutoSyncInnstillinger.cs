@@ -1,0 +1,23 @@
+namespace NorbeVio.Dal.Enums
+{
+    using System;
+
+    /// <summary>
+    /// Bit flags, so several auto-sync triggers can be combined; None (0) means no automatic sync.
+    /// </summary>
+    [Flags]
+    public enum AutoSyncInnstillinger
+    {
+        None = 0,
+        AutoSyncAskFirst = 1,
+        AutoSyncAfterPurchaseOrder = 2,
+        AutoSyncOrderFinished = 4,
+        AutoSyncActivateOrder = 8,
+        AutoSyncTaskStatusChanged = 16,
+        AutoSyncTravelTimer = 32,
+        AutoSyncIsForcefullyLoggedOutCheck = 64,
+        AutoSyncPlannedDates = 128,
+        AutoSyncMultipleEquipmentEdit = 256,
+        AutoSyncHCLicenseDecidingChecklist = 512
+    }
+}

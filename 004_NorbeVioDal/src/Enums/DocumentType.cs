@@ -1,0 +1,36 @@
+namespace NorbeVio.Dal.Enums
+{
+    /// <summary>
+    /// Values are explicit and stored, so add new types at the end instead of renumbering.
+    /// </summary>
+    public enum DocumentType
+    {
+        Other = 0,
+
+        Picture = 1,
+
+        Sound = 2,
+
+        Word = 3,
+
+        Excel = 4,
+
+        HTML = 5,
+
+        PDF = 6,
+
+        AVI = 7,
+
+        Folder = 8,
+
+        Eurolink = 9,
+
+        CircuitList = 10,
+
+        Plugin = 11,
+
+        Masterlink = 12,
+
+        URL = 13,
+    }
+}

@@ -1,0 +1,11 @@
+namespace NorbeVio.Dal.Enums
+{
+    /// <summary>
+    /// Installation and Site share values with InstallationType.
+    /// </summary>
+    public enum EquipmentType
+    {
+        Installation = 0,
+        Site = 1,
+    }
+}

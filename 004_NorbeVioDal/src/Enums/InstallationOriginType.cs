@@ -1,0 +1,11 @@
+namespace NorbeVio.Dal.Enums
+{
+    /// <summary>
+    /// Values are explicit and stored.
+    /// </summary>
+    public enum InstallationOriginType
+    {
+        OwnEquipment = 0,
+        Preinstalled = 1,
+    }
+}

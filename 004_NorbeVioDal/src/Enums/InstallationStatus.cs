@@ -1,0 +1,13 @@
+namespace NorbeVio.Dal.Enums
+{
+    /// <summary>
+    /// Values are explicit and stored; Historical is the last state.
+    /// </summary>
+    public enum InstallationStatus
+    {
+        New = 0,
+        Installed = 1,
+        Paused = 2,
+        Historical = 3,
+    }
+}

@@ -1,0 +1,11 @@
+namespace NorbeVio.Dal.Enums
+{
+    /// <summary>
+    /// Same values as EquipmentType.
+    /// </summary>
+    public enum InstallationType
+    {
+        Equipment = 0,
+        Site = 1,
+    }
+}

@@ -1,0 +1,26 @@
+using System.Linq;
+
+namespace NorbeVio.Dal.Enums
+{
+    /// <summary>
+    /// There is no 0 member, so default(OrderStatus) is not a valid status. The values run in
+    /// groups of new, changed and finished for each origin, so code comparing ranges depends on
+    /// this order.
+    /// </summary>
+    public enum OrderStatus
+    {
+        OrderStatusNewNoNumber = 1,       //ID for new order in PDA without Handyman number
+        OrderStatusNewNoNumberFinished = 2,
+        OrderStatusNewNumber = 3,         //ID for new order in PDA with Handyman number
+        OrderStatusNewNumberFinished = 4,
+        OrderStatusUnchangedTA = 5,        //ID for order originated from Foreman, having only TimePosts
+        OrderStatusChangedTA = 6,
+        OrderStatusFinishedTA = 7,
+        OrderStatusUnchangedEM = 8,        //ID for order originated from Foreman, having EquipmentResults
+        OrderStatusChangedEM = 9,
+        OrderStatusFinishedEM = 10,
+        OrderStatusKlTa = 11,        //ID for order originated from Foreman, having both TimePosts and EquipmentResults related
+        OrderStatusKlEm = 12,
+        OrderStatusEm = 13
+    }
+}

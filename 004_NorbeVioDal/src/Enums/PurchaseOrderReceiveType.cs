@@ -1,0 +1,16 @@
+namespace NorbeVio.Dal.Enums
+{
+    /// <summary>
+    /// Values from 2 to 5 describe sync-reported receptions; NotReceive is 6.
+    /// </summary>
+    public enum PurchaseOrderReceiveType
+    {
+        PurchaseOrder = 0,
+        PackingList = 1,
+        ReceptionSyncAddedInOffice = 2,
+        ReceptionSyncTakenInOffice = 3,
+        ReceptionSyncAddedByOtherPda = 4,
+        ReceptionSyncTakenByOtherPda = 5,
+        NotReceive = 6,
+    }
+}

@@ -1,0 +1,13 @@
+namespace NorbeVio.Dal.Enums
+{
+    /// <summary>
+    /// LastThreeMonths is 0, so it is the default range.
+    /// </summary>
+    public enum TripRange
+    {
+        LastThreeMonths = 0,
+        Today = 1,
+        ThisWeek = 2,
+        LastMonth = 3,
+    }
+}

@@ -1,0 +1,12 @@
+namespace NorbeVio.Dal.Models
+{
+    public enum TimerAutoTaskActivationMode
+    {
+        /// <summary>
+        /// Numbering starts at 1, so 0 is not a valid mode.
+        /// </summary>
+        TravelOnly = 1,
+        WorkOnly,
+        Always
+    }
+}

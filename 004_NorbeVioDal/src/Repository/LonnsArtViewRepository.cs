@@ -1,0 +1,14 @@
+using NorbeVio.Dal.Interfaces;
+using NorbeVio.Dal.Interfaces.Base;
+using NorbeVio.Dal.Models;
+using NorbeVio.Dal.Repository.Base;
+
+namespace NorbeVio.Dal.Repository
+{
+    /// <summary>
+    /// Read-only access to VLonnsArt rows through the base class.
+    /// </summary>
+    public class LonnsArtViewRepository : BaseRepositoryAsync<VLonnsArt>, ILonnsArtViewRepository
+    {
+    }
+}

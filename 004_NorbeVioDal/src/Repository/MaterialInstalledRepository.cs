@@ -1,0 +1,15 @@
+using NorbeVio.Dal.Enums;
+using NorbeVio.Dal.Extensions;
+using NorbeVio.Dal.Interfaces;
+using NorbeVio.Dal.Models;
+using NorbeVio.Dal.Repository.Base;
+
+namespace NorbeVio.Dal.Repository
+{
+    /// <summary>
+    /// Repository for MateriellInstalled rows; all behaviour comes from the base class.
+    /// </summary>
+    public class MaterialInstalledRepository : BaseRepositoryAsync<MateriellInstalled>, IMaterialInstalledRepository
+    {
+    }
+}

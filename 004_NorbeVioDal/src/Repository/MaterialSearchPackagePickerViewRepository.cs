@@ -1,0 +1,14 @@
+using NorbeVio.Dal.Interfaces;
+using NorbeVio.Dal.Interfaces.Base;
+using NorbeVio.Dal.Models;
+using NorbeVio.Dal.Repository.Base;
+
+namespace NorbeVio.Dal.Repository
+{
+    /// <summary>
+    /// Read-only access to VMaterialSearchPackagePicker rows through the base class.
+    /// </summary>
+    internal class MaterialSearchPackagePickerViewRepository : BaseRepositoryAsync<VMaterialSearchPackagePicker>, IMaterialSearchPackagePickerViewRepository
+    {
+    }
+}

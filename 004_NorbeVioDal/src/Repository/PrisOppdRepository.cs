@@ -1,0 +1,22 @@
+using System.Threading.Tasks;
+using NorbeVio.Dal.Core;
+using NorbeVio.Dal.Interfaces;
+using NorbeVio.Dal.Models;
+using NorbeVio.Dal.Repository.Base;
+
+namespace NorbeVio.Dal.Repository
+{
+    public class PrisOppdRepository : BaseRepositoryAsync<PrisOppd>, IPrisOppdRepository
+    {
+        /// <summary>
+        /// Removes every PrisOppd row through a short-lived Controller.
+        /// </summary>
+        public async Task DeleteAll()
+        {
+            using (var controller = new Controller())
+            {
+                await controller.AsyncContext.DeleteAllAsync<PrisOppd>();
+            }
+        }
+    }
+}

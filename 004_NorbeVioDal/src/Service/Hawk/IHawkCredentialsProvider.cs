@@ -1,0 +1,10 @@
+namespace NorbeVio.Dal.Service.Hawk
+{
+    public interface IHawkCredentialsProvider
+    {
+        /// <summary>
+        /// Credentials for Hawk authentication.
+        /// </summary>
+        HawkCredentials GetCredentials();
+    }
+}
