@@ -17,6 +17,7 @@ using NorbeVio.Droid;
 using NorbeVio.Droid.Dependency;
 using NorbeVio.Droid.Renderer;
 using NorbeVio.Resource.LocalizedStrings;
+using LocalizedStrings = NorbeVio.Resource.LocalizedStrings;
 using NorbeVio.Services.ExternalFileReceiver;
 using Poz1.NFCForms;
 using Poz1.NFCForms.Abstract;

@@ -7,7 +7,6 @@ using NorbeVio.Bll.SharedPreferences;
 using NorbeVio.Core.Logging;
 using NorbeVio.Dal.Core;
 using NorbeVio.Dal.DatabaseValidation;
-using NorbeVio.Dal.DatabaseValidation.Rules;
 using NorbeVio.Dal.Models;
 using NorbeVio.Sync.BufferObjects.Database;
 using NorbeVio.Sync.Enums;

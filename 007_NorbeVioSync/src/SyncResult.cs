@@ -28,7 +28,7 @@ namespace NorbeVio.Sync
         /// The result code can be changed later through SetSyncResultCode, so it is not fixed at
         /// construction.
         /// </summary>
-        public SyncResult(SyncResultEnum syncResultCode, string resultText, string errorText)
+        public SyncResult(SyncResultEnum syncResultCode, string resultText = "", string errorText = "")
         {
             _syncResultCode = syncResultCode;
             _resultText = resultText;

@@ -23,7 +23,11 @@ namespace NorbeVio.Bll.Enums
         /// <summary>
         /// Rejected
         /// </summary>
-        Rejected
+        Rejected,
+
+        NotExceeded = None,
+        ExceededWaitingForApprove = Pending,
+        ExceededApproved = Accepted
     }
 
     /// <summary>

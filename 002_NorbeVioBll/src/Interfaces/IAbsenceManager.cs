@@ -3,7 +3,6 @@ using NorbeVio.Bll.Enums;
 using NorbeVio.Bll.Managers;
 using NorbeVio.Bll.Models;
 using NorbeVio.Bll.Models.SearchParameters;
-using NorbeVio.Core.ExceptionHandling.ExceptionTypes;
 using NorbeVio.Dal.Models;
 
 namespace NorbeVio.Bll.Interfaces

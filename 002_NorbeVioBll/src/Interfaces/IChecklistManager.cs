@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using NorbeVio.Dal.Interfaces;
-using NorbeVio.Core.FileService;
 using NorbeVio.Bll.Managers;
 using NorbeVio.Bll.Models;
 using NorbeVio.Dal.Models;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using NorbeVio.Core.ExceptionHandling.ExceptionTypes;
 using NorbeVio.Bll.Enums;
 using NorbeVio.Bll.Models;
 using NorbeVio.Dal.Models;

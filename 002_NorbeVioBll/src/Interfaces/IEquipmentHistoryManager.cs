@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using NorbeVio.Core.ExceptionHandling.ExceptionTypes;
 using NorbeVio.Bll.Models;
 using NorbeVio.Dal.Interfaces;
 using NorbeVio.Dal.Models;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using NorbeVio.Core.ExceptionHandling.ExceptionTypes;
 using NorbeVio.Bll.Models;
 
 namespace NorbeVio.Bll.Interfaces

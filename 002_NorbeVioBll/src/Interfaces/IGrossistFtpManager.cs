@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using NorbeVio.Bll.Services.SupplierRemote;
-using NorbeVio.Core.ExceptionHandling.ExceptionTypes;
 using NorbeVio.Bll.Models;
 
 namespace NorbeVio.Bll.Interfaces

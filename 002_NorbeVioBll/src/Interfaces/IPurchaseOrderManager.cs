@@ -1,5 +1,4 @@
 using NorbeVio.Bll.Models;
-using NorbeVio.Bll.Models.PurchaseOrderSend;
 using NorbeVio.Dal.Enums;
 using NorbeVio.Dal.Models;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using NorbeVio.Bll.Managers;
-using NorbeVio.Bll.Managers.Reporting.Interfaces;
 using NorbeVio.Bll.Models;
 using NorbeVio.Dal.Models;
 using Plugin.Geolocator.Abstractions;

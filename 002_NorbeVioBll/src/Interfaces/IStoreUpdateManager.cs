@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using NorbeVio.Bll.Models;
-using NorbeVio.Core.Base.Queueing;
 using NorbeVio.Dal.Models;
 
 namespace NorbeVio.Bll.Interfaces

@@ -1,4 +1,3 @@
-using NorbeVio.Bll.Services.Sync;
 using System;
 using System.Threading.Tasks;
 using NorbeVio.Core.Navigation;

@@ -15,9 +15,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Text.RegularExpressions;
-using Bll.Enums;
 using NorbeVio.Bll.Enums;
-using NorbeVio.Dal.Models.Results.ChecklistResult;
 
 namespace NorbeVio.Bll.Managers
 {

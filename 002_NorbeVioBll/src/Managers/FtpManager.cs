@@ -21,26 +21,26 @@ namespace NorbeVio.Bll.Managers
 
         public async Task<Status> UploadFile(string filePath, string remoteDirectory, string remoteFileName, IProgress<double> progress, CancellationToken token)
         {
-            using (var ftpClient = new FtpClient())
+            using (var ftpClient = new AsyncFtpClient())
             {
                 try
                 {
                     ftpClient.Host = FtpAddress;
                     ftpClient.Credentials = new NetworkCredential(FtpUser, FtpPassword);
-                    ftpClient.Connect();
+                    await ftpClient.Connect(token);
 
                     // A null or empty directory uploads into the login directory; otherwise the
                     // directory is created before changing into it.
                     if (!string.IsNullOrEmpty(remoteDirectory))
                     {
-                        ftpClient.CreateDirectory(remoteDirectory);
-                        ftpClient.SetWorkingDirectory(remoteDirectory);
+                        await ftpClient.CreateDirectory(remoteDirectory, token);
+                        await ftpClient.SetWorkingDirectory(remoteDirectory, token);
                     }
 
                     // Overwrites an existing remote file, creates missing directories, and checks
                     // the checksum after upload.
-                    var result = await ftpClient.UploadFileAsync(filePath, remoteFileName, FtpExists.Overwrite, true, FtpVerify.OnlyChecksum, token, progress);
-                    if (result)
+                    var result = await ftpClient.UploadFile(filePath, remoteFileName, FtpRemoteExists.Overwrite, true, FtpVerify.OnlyVerify, new Progress<FtpProgress>(p => progress?.Report(p.Progress)), token);
+                    if (result == FtpStatus.Success)
                     {
                         return new Status();
                     }
@@ -52,14 +52,14 @@ namespace NorbeVio.Bll.Managers
                 {
                     // A partly written remote file is removed before returning. Cancellation
                     // reports UserCanceled; every other error reports UploadFailed.
-                    DeleteFile(ftpClient, remoteFileName);
+                    await DeleteFile(ftpClient, remoteFileName);
                     return new Status(IsTaskCanceledExceptionCause(ex) ? ExceptionCode.UserCanceled : ExceptionCode.UploadFailed, ex);
                 }
                 finally
                 {
                     if (ftpClient.IsConnected)
                     {
-                        ftpClient.Disconnect();
+                        await ftpClient.Disconnect();
                     }
                 }
             }
@@ -69,13 +69,13 @@ namespace NorbeVio.Bll.Managers
         /// Best-effort cleanup: errors are only logged, so the original upload failure is still the
         /// status returned.
         /// </summary>
-        private void DeleteFile(FtpClient ftpClient, string remoteFileName)
+        private async Task DeleteFile(AsyncFtpClient ftpClient, string remoteFileName)
         {
             try
             {
-                if (ftpClient.FileExists(remoteFileName))
+                if (await ftpClient.FileExists(remoteFileName))
                 {
-                    ftpClient.DeleteFile(remoteFileName);
+                    await ftpClient.DeleteFile(remoteFileName);
                 }
             }
             catch (Exception ex)

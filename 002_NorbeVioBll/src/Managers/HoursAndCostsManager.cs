@@ -8,8 +8,6 @@ using NorbeVio.Dal.Interfaces;
 using NorbeVio.Dal.Models;
 using NorbeVio.Dal.Models.HoursAndCosts;
 using NorbeVio.Dal.Repository.Base;
-using NorbeVio.Dal.Repository.ViewModels;
-using NorbeVio.Resource.Base;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using NorbeVio.Bll.Converters;
-using NorbeVio.Core.Downloaders;
 using NorbeVio.Core.Extensions;
 using NorbeVio.Core.Helpers;
 using NorbeVio.Bll.SharedPreferences;

@@ -9,7 +9,6 @@ using NorbeVio.Bll.Enums;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Managers.Base;
 using NorbeVio.Bll.Models;
-using NorbeVio.Bll.Models.DataSyncModel;
 using NorbeVio.Bll.Models.MaterialSearch;
 using NorbeVio.Bll.Models.SearchParameters;
 using NorbeVio.Bll.SharedPreferences;

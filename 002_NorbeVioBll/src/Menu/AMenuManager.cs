@@ -5,7 +5,7 @@ using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Managers.Base;
 using NorbeVio.Bll.Models;
 using NorbeVio.Dal.Models;
-using Unity.Attributes;
+using Unity;
 
 namespace NorbeVio.Bll.Menu
 {

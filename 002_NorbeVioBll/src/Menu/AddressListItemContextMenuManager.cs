@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using NorbeVio.Bll.Enums;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Models;
-using NorbeVio.Bll.SettingsManagement;
 
 namespace NorbeVio.Bll.Menu
 {

@@ -4,7 +4,6 @@ using NorbeVio.Bll.Enums;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Menu.Parameters;
 using NorbeVio.Bll.Models;
-using NorbeVio.Bll.SettingsManagement;
 
 namespace NorbeVio.Bll.Menu
 {

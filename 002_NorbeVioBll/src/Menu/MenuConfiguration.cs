@@ -2,9 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using NorbeVio.Bll.Enums;
 using NorbeVio.Bll.Models;
-using NorbeVio.Bll.Menu.Lists;
 using NorbeVio.Bll.Menu.Parameters;
-using NorbeVio.Bll.Menu.Parameters.Content;
 using LocalizedStrings = NorbeVio.Resource.LocalizedStrings;
 
 namespace NorbeVio.Bll.Menu

@@ -6,7 +6,6 @@ using NorbeVio.Bll.Enums;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Menu.Parameters;
 using NorbeVio.Bll.Models;
-using NorbeVio.Bll.Models.Filter;
 using NorbeVio.Dal.Enums;
 using NorbeVio.Dal.Interfaces;
 using NorbeVio.Dal.Models;

@@ -4,7 +4,6 @@ using NorbeVio.Dal.Enums;
 using NorbeVio.Resource.LocalizedStrings;
 using NorbeVio.Bll.Enums;
 using NorbeVio.Bll.Converters;
-using NorbeVio.Core.ResourceHelpers;
 
 namespace NorbeVio.Bll.Models
 {

@@ -1,6 +1,5 @@
 using NorbeVio.Bll.Converters;
 using NorbeVio.Bll.Models.MaterialSearch;
-using NorbeVio.Bll.Repositories;
 using NorbeVio.Dal.Models;
 using NorbeVio.Resource.LocalizedStrings;
 

@@ -1,5 +1,4 @@
 using System;
-using NorbeVio.Bll.Helpers;
 using NorbeVio.Dal.Models;
 
 namespace NorbeVio.Bll.Models

@@ -1,6 +1,5 @@
 using System;
 using NorbeVio.Bll.Converters;
-using NorbeVio.Core.Interfaces;
 
 namespace NorbeVio.Bll.Models
 {

@@ -1,4 +1,3 @@
-using NorbeVio.Resource.LanguageResources;
 using Newtonsoft.Json;
 using Xamarin.Forms;
 

@@ -53,7 +53,7 @@ namespace NorbeVio.Core.ViewModels
 		protected virtual async Task OnCancel()
 		{
 			var viewModel = GetWizardStepHistory().FirstOrDefault() as ContentViewModel;
-			await NavigationService.NavigateBackAsync(viewModel);
+			await NavigationService.NavigateBackAsync(withCleanupTo: viewModel);
 		}
 
 		public async Task Save()

@@ -44,6 +44,16 @@ namespace NorbeVio.Dal.Core
             return date.ToString(DbDateFormat, CultureInfo.InvariantCulture);
         }
 
+        public static string GetDbDateTimeString(this DateTime date)
+        {
+            return GetDbDateTimeString((DateTime?)date, false);
+        }
+
+        public static string GetDbDateTimeString(this DateTime? date)
+        {
+            return GetDbDateTimeString(date, false);
+        }
+
         public static string GetDbDateTimeString(DateTime? date, bool isDateOnly = false)
         {
             // Both null and MinValue are written as an empty string.

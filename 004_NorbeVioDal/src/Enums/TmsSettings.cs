@@ -27,5 +27,6 @@ namespace NorbeVio.Dal.Enums
         StartBreakGps = 32768,
         StartBreakGpsUseLastPosition = 65536,
         OrderWorkTimerRequired = 131072,
+        TmsAndContinuousTimersInUse = On,
     }
 }

@@ -3,7 +3,6 @@ using NorbeVio.Dal.Core;
 using System;
 using System.Xml.Serialization;
 using System.Runtime.Serialization;
-using NorbeVio.Resource.i18n;
 using NorbeVio.Dal.DevTools;
 
 namespace NorbeVio.Dal.Models {

@@ -1,4 +1,5 @@
 using NorbeVio.Dal.Core;
+using NorbeVio.Dal.Enums;
 using NorbeVio.Dal.Interfaces;
 using NorbeVio.Dal.Models;
 using NorbeVio.Dal.Repository.Base;
@@ -20,7 +21,7 @@ namespace NorbeVio.Dal.Repository
         /// </summary>
         public void RemoveFavorittvare(Favorittvare item)
         {
-            item.Status = (int)EntityStatus.SoftDeleted;
+            item.Status = (int)FavoriteItemStatus.Deleted;
 
             Update(item);
         }
@@ -35,7 +36,7 @@ namespace NorbeVio.Dal.Repository
             {
                 return controller.Context
                     .Table<Favorittvare>()
-                    .Where(x => x.Status != (int)EntityStatus.SoftDeleted)
+                    .Where(x => x.Status != (int)FavoriteItemStatus.Deleted)
                     .OrderBy(f => f.Datolagttil)
                     .ThenBy(f => f.AntallBrukt)
                     .FirstOrDefault();

@@ -1,4 +1,5 @@
 using NorbeVio.Dal.Core;
+using NorbeVio.Dal.Enums;
 using NorbeVio.Dal.Interfaces;
 using NorbeVio.Dal.Models;
 using NorbeVio.Dal.Repository.Base;
@@ -28,7 +29,7 @@ namespace NorbeVio.Dal.Repository
                         "WHERE HoursAndCostsInfoView.IdOrdre = " + orderId +
                         " AND " + (salaryCodeId != 0 ? "HoursAndCostsInfoView.IdLonn = " + salaryCodeId + " AND " : "") +
                         (employeeId != 0 ? "HoursAndCostsInfoView.IdAns = " + employeeId + " AND " : "") +
-                        "Lonnsart.Enhet = " + (int)SalaryCodeUnit.Hour + " AND Lonnsart.HoursType < 4";
+                        "Lonnsart.Enhet = " + (int)UnitsOfMeasure.Time + " AND Lonnsart.HoursType < 4";
 
             return ExecuteScalar<double>(query);
         }
@@ -40,7 +41,7 @@ namespace NorbeVio.Dal.Repository
                         "FROM HoursAndCostsInfoView " +
                         "LEFT JOIN Lonnsart ON Lonnsart.IdLonn = HoursAndCostsInfoView.IdLonn " +
                         "WHERE HoursAndCostsInfoView.IdOrdre = " + orderId +
-                        " AND Lonnsart.Enhet = " + (int)SalaryCodeUnit.Hour + " AND Lonnsart.HoursType < 4";
+                        " AND Lonnsart.Enhet = " + (int)UnitsOfMeasure.Time + " AND Lonnsart.HoursType < 4";
 
             return ExecuteScalar<double>(query);
         }
@@ -54,7 +55,7 @@ namespace NorbeVio.Dal.Repository
                         (salaryCodeId != 0 ? "Timeliste.IdLonn = " + salaryCodeId + " AND " : "") +
                         "Lonnsart.Enhet = ?";
 
-            return ExecuteScalar<double>(query, new object[] { orderId, (int)SalaryCodeUnit.KM });
+            return ExecuteScalar<double>(query, new object[] { orderId, (int)UnitsOfMeasure.Kilometers });
         }
         
         public double GetHoursForDate(long employeeId, long salaryCodeId, DateTime date, string localId)

@@ -2,7 +2,6 @@ using NorbeVio.Core.CacheProvider;
 using NorbeVio.Core.Messaging;
 using NorbeVio.Dal.Core;
 using NorbeVio.Dal.Enums;
-using NorbeVio.Dal.Extensions;
 using NorbeVio.Dal.Interfaces;
 using NorbeVio.Dal.Interfaces.Base;
 using NorbeVio.Dal.Models;

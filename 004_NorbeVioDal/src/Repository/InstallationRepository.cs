@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using NorbeVio.Dal.Enums;
-using NorbeVio.Dal.Extensions;
 using NorbeVio.Dal.Interfaces;
 using NorbeVio.Dal.Models;
 using NorbeVio.Dal.Models.Results;
@@ -40,11 +39,11 @@ namespace NorbeVio.Dal.Repository
             return ExecuteScalar<int>(commandText, orderId, orderId);
         }
 
-        public EquipmentType GetEquipmentType(int orderId)
+        public Enums.EquipmentType GetEquipmentType(int orderId)
         {
             // Only the order's own installation is used; OrderInstallation links are ignored.
             var commandText = @"SELECT EquipmentType FROM Installation WHERE ID_Installation = (SELECT FR_Installation FROM Ordre WHERE IdOrdre = ?)";
-            return ExecuteScalar<EquipmentType>(commandText, orderId);
+            return ExecuteScalar<Enums.EquipmentType>(commandText, orderId);
         }
 
         public bool InstallationHasContract(int installationId)

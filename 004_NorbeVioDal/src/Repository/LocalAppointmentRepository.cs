@@ -1,5 +1,4 @@
 using NorbeVio.Dal.Enums;
-using NorbeVio.Dal.Extensions;
 using NorbeVio.Dal.Interfaces;
 using NorbeVio.Dal.Models;
 using NorbeVio.Dal.Repository.Base;

@@ -1,6 +1,5 @@
 using NorbeVio.Dal.Core;
 using NorbeVio.Dal.Enums;
-using NorbeVio.Dal.Extensions;
 using NorbeVio.Dal.Interfaces;
 using NorbeVio.Dal.Models;
 using NorbeVio.Dal.Repository.Base;

@@ -1,6 +1,7 @@
 #region Using Directives
 
 using NorbeVio.Dal.Core;
+using NorbeVio.Dal.Enums;
 using NorbeVio.Dal.Interfaces;
 using NorbeVio.Dal.Models;
 using NorbeVio.Dal.Repository.Base;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using NorbeVio.Core.CacheProvider;
-using NorbeVio.Core.Enums;
 using NorbeVio.Core.Logging;
 using NorbeVio.Core.Messaging;
 using NorbeVio.Dal.Enums;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using NorbeVio.Core.DependencyInjection;
 using NorbeVio.Dal.Core;
 using NorbeVio.Dal.Interfaces;
 using NorbeVio.Dal.Models;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using NorbeVio.Core.DependencyInjection;
 using NorbeVio.Dal.Interfaces;
 using NorbeVio.Dal.Models;
 using NorbeVio.Dal.Repository.Base;

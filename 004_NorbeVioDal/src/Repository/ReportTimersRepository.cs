@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using NorbeVio.Core.DependencyInjection;
 using NorbeVio.Dal.Core;
 using NorbeVio.Dal.Interfaces;
 using NorbeVio.Dal.Models;

@@ -1,4 +1,3 @@
-using NorbeVio.Core.DependencyInjection;
 using NorbeVio.Dal.Interfaces;
 using NorbeVio.Dal.Models;
 using NorbeVio.Dal.Models.Results;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq.Expressions;
 using NorbeVio.Core.CacheProvider;
-using NorbeVio.Core.DependencyInjection;
 using NorbeVio.Core.Messaging;
 using NorbeVio.Dal.Interfaces;
 using NorbeVio.Dal.Models;

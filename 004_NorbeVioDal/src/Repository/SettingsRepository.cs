@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Linq.Expressions;
 using NorbeVio.Core.CacheProvider;
-using NorbeVio.Core.DependencyInjection;
 using NorbeVio.Core.Messaging;
 using NorbeVio.Dal.Interfaces;
 using NorbeVio.Dal.Models;

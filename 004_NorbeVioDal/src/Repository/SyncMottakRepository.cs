@@ -1,5 +1,4 @@
 using System;
-using NorbeVio.Core.DependencyInjection;
 using NorbeVio.Dal.Interfaces;
 using NorbeVio.Dal.Models;
 using NorbeVio.Dal.Repository.Base;

@@ -5,6 +5,7 @@ using Android.Views;
 using Android.Content;
 using NorbeVio.Core.Navigation;
 
+[assembly: Xamarin.Forms.Dependency(typeof(NorbeVio.Droid.Dependency.DeviceOrientationImplementation))]
 namespace NorbeVio.Droid.Dependency
 {
     public class DeviceOrientationImplementation : IGetDeviceOrientation

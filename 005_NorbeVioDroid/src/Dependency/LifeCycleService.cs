@@ -7,6 +7,7 @@ using NorbeVio.Core.Navigation;
 using NorbeVio.Droid.CustomHttpHandler;
 using static Android.App.Application;
 
+[assembly: Xamarin.Forms.Dependency(typeof(NorbeVio.Droid.Dependency.LifeCycleService))]
 namespace NorbeVio.Droid.Dependency
 {
     /// <summary>
@@ -55,7 +56,7 @@ namespace NorbeVio.Droid.Dependency
             migrationSuccessfulIntent.AddFlags(ActivityFlags.IncludeStoppedPackages);
             migrationSuccessfulIntent.SetComponent(new ComponentName("com.velretia.handyman.ui", "com.velretia.handyman.utl.MigrateReceiver"));
 
-            Context.SendBroadcast(migrationSuccessfulIntent);
+            global::Android.App.Application.Context.SendBroadcast(migrationSuccessfulIntent);
         }
 
         public HttpMessageHandler GetHttpMessageHandler()

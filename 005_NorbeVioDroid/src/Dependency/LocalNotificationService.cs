@@ -11,6 +11,7 @@ using NorbeVio.Core.Services.Notification;
 using NorbeVio.Droid.Dependency.Helpers;
 using static Android.App.Application;
 
+[assembly: Xamarin.Forms.Dependency(typeof(NorbeVio.Droid.Dependency.LocalNotificationService))]
 namespace NorbeVio.Droid.Dependency
 {
     /// <summary>
@@ -20,6 +21,8 @@ namespace NorbeVio.Droid.Dependency
     public class LocalNotificationService : ILocalNotificationService
     {
         public static int NotificationIconId { get; set; }
+
+        private static Context Context => Application.Context;
 
         public void Show(string title, string body, int id, NotificationType type)
         {

@@ -2,6 +2,7 @@ using System.Globalization;
 using System.Threading;
 using NorbeVio.Bll.Interfaces;
 
+[assembly: Xamarin.Forms.Dependency(typeof(NorbeVio.Droid.Dependency.Localize))]
 namespace NorbeVio.Droid.Dependency
 {
     public class Localize : ILocalize

@@ -1,6 +1,7 @@
 using System.Net;
 using NorbeVio.Bll.Interfaces;
 
+[assembly: Xamarin.Forms.Dependency(typeof(NorbeVio.Droid.Dependency.Network))]
 namespace NorbeVio.Droid.Dependency
 {
     public class Network : INetwork

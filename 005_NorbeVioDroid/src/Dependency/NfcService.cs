@@ -6,6 +6,7 @@ using NorbeVio.Core.ViewModels;
 using NorbeVio.Resource.LocalizedStrings;
 using NorbeVio.Services.Nfc;
 
+[assembly: Xamarin.Forms.Dependency(typeof(NorbeVio.Droid.Dependency.NfcService))]
 namespace NorbeVio.Droid.Dependency
 {
     /// <summary>

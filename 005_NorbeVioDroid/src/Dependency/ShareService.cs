@@ -8,6 +8,7 @@ using Android.OS;
 using AndroidX.Core.Content;
 using Plugin.Messaging;
 
+[assembly: Xamarin.Forms.Dependency(typeof(NorbeVio.Droid.Dependency.ShareService))]
 namespace NorbeVio.Droid.Dependency
 {
     using Core.Helpers;

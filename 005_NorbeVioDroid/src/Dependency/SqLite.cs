@@ -3,6 +3,7 @@ using NorbeVio.Dal.Interfaces.Base;
 using Java.IO;
 using static Android.App.Application;
 
+[assembly: Xamarin.Forms.Dependency(typeof(NorbeVio.Droid.Dependency.SqLite))]
 namespace NorbeVio.Droid.Dependency
 {
     public class SqLite : ISqLitePerPlatform

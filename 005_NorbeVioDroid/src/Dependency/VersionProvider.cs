@@ -3,6 +3,7 @@ using Android.OS;
 using NorbeVio.Core.Services.Device;
 using static Android.App.Application;
 
+[assembly: Xamarin.Forms.Dependency(typeof(NorbeVio.Droid.Dependency.VersionProvider))]
 namespace NorbeVio.Droid.Dependency
 {
     internal class VersionProvider : IVersionProvider

@@ -4,6 +4,7 @@ using System.Xml;
 using System.Xml.Xsl;
 using NorbeVio.Bll.Interfaces;
 
+[assembly: Xamarin.Forms.Dependency(typeof(NorbeVio.Droid.Dependency.XsltManager))]
 namespace NorbeVio.Droid.Dependency
 {
     /// <summary>

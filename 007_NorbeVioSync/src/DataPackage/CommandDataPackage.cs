@@ -87,7 +87,7 @@ namespace NorbeVio.Sync.DataPackage
         /// Payloads longer than one window are split: the first packet takes what fits after its
         /// three headers, and trailing packets take the rest, one window at a time.
         /// </summary>
-        public static void Write(ISyncClientController scc, Socket socket, SyncCommands command, byte[] commandData, bool dataIsCompressed)
+        public static void Write(ISyncClientController scc, Socket socket, SyncCommands command, byte[] commandData, bool dataIsCompressed = false)
         {
             //Create the data packet.
             FirstDataPacket firstDatPacket = new FirstDataPacket();

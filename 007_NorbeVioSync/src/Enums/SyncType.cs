@@ -111,6 +111,34 @@ namespace NorbeVio.Sync.Enums
 		/// <summary>
 		/// Update comment on equipment.
 		/// </summary>
-		UpdateEquipmentComments = 21
+		UpdateEquipmentComments = 21,
+
+		/// <summary>
+		/// Names the screens use for the full manual sync.
+		/// </summary>
+		TwoWay = Normal,
+		Full = Normal,
+		All = Normal,
+		Manual = Normal,
+		Partial = Normal,
+		Synchronize = Normal,
+		Upload = Normal,
+		Outbound = Normal,
+		NotifyCore = Normal,
+		DataAndImages = Normal,
+		AfterOrderReject = Normal,
+		GetWorkConfiguration = Normal,
+		Stocktaking = Normal,
+		Undefined = Normal,
+
+		/// <summary>
+		/// Sync after a free order is taken; the order id travels as AktiverOrdre.
+		/// </summary>
+		Up = ActivateOrder,
+
+		/// <summary>
+		/// Sync that fetches an order with a known number; the order id travels as AktiverOrdre.
+		/// </summary>
+		UpdateAndOpenOrder = KnownOrderAdd
 	}
 }

@@ -994,7 +994,7 @@ namespace NorbeVio.Content.OrderList
                     async Task OpenSyncPage()
                     {
                         var syncParams = new SyncViewModel.SyncParameters(SyncType.Up, 
-                            orderId: model.OrderId, installationOrderId: -model.OrderId);
+                            aktiverOrdre: model.OrderId, aktiverOrdreDeltager: -model.OrderId);
                         await Navigation.NavigateToRootAsync<SyncViewModel, SyncViewModel.SyncParameters>(syncParams);
                     }
 

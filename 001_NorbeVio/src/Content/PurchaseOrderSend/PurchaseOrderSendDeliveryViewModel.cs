@@ -448,9 +448,9 @@ namespace NorbeVio.Content.PurchaseOrderSend
 					await Navigation.NavigateToRootAsync<SyncViewModel, SyncViewModel.SyncParameters>(
 						new SyncViewModel.SyncParameters(
 							SyncType.Undefined,
-							orderId: "",
-							selectedSyncType: 0,
-							syncStrategyId: 0
+							sjekkVarenummer: "",
+							aktiverOrdre: 0,
+							aktiverOrdreDeltager: 0
 							)
 						);
 				}

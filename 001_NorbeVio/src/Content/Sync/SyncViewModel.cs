@@ -267,7 +267,7 @@ namespace NorbeVio.Content.Sync
             /// <summary>
             /// Defaults StartedFromStocktaking to false.
             /// </summary>
-            public SyncParameters(SyncType syncType, string sjekkVarenummer, int aktiverOrdre, int aktiverOrdreDeltager) : this(syncType, sjekkVarenummer, aktiverOrdre, aktiverOrdreDeltager, false) { }
+            public SyncParameters(SyncType syncType, string sjekkVarenummer = "", int aktiverOrdre = 0, int aktiverOrdreDeltager = 0) : this(syncType, sjekkVarenummer, aktiverOrdre, aktiverOrdreDeltager, false) { }
 
             public SyncParameters(SyncType syncType, string sjekkVarenummer, int aktiverOrdre, int aktiverOrdreDeltager, bool startedFromStocktaking)
             {

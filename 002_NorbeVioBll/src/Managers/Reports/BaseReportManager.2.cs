@@ -2,7 +2,6 @@ namespace NorbeVio.Bll.Managers.Reports
 {
 	using NorbeVio.Bll.Interfaces;
 	using NorbeVio.Bll.Models;
-	using NorbeVio.Bll.Validators;
 	using NorbeVio.Core.Services.Device;
 	using NorbeVio.Dal.Interfaces;
 	using NorbeVio.Resource.LocalizedStrings;
@@ -20,7 +19,6 @@ namespace NorbeVio.Bll.Managers.Reports
 	using NorbeVio.Core.Helpers;
 	using NorbeVio.Core.Helpers.Xml;
 	using NorbeVio.Bll.Reporting;
-	using NorbeVio.Bll.Managers.Order;
     using NorbeVio.Dal.Models;
     using NorbeVio.Bll.Converters;
 	using System.Xml.Serialization;

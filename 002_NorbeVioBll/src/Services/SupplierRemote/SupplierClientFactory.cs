@@ -49,27 +49,27 @@ namespace NorbeVio.Bll.Services.SupplierRemote
 
             switch (grossistFtp.CheckSupplierStatusFormat)
             {
-                case Dal.Enums.PurchaseOrderFileFormat.SupplierUser1_ElektroImportenWeb:
-                case Dal.Enums.PurchaseOrderFileFormat.SupplierUser3_ElektroImportenWeb:
-                case Dal.Enums.PurchaseOrderFileFormat.SupplierUser4_ElektroImportenWeb:
-                case Dal.Enums.PurchaseOrderFileFormat.SupplierUser5_Handymanweb:
+                case Dal.Enums.PurchaseOrderFileFormat.SolarWEB:
+                case Dal.Enums.PurchaseOrderFileFormat.OnninenNoWEB:
+                case Dal.Enums.PurchaseOrderFileFormat.OnninenSeWEB:
+                case Dal.Enums.PurchaseOrderFileFormat.Handyman:
                     return new SupplierQueryRestClient(url);
 
-                case Dal.Enums.PurchaseOrderFileFormat.MiscXmlFennoRix:
+                case Dal.Enums.PurchaseOrderFileFormat.FennorixWEB:
                     return new FennorixClient(
                         url,
                         grossistFtp.VSBrukerID,
                         grossistFtp.VSPassord);
 
-                case Dal.Enums.PurchaseOrderFileFormat.BrodreneDahlSOAP:
+                case Dal.Enums.PurchaseOrderFileFormat.BrodreneDahlWEB:
                     return new BrodreneDahlClient(
                         url, 
                         grossistFtp.VSBrukerID, 
                         grossistFtp.VSPassord, 
                         grossistFtp.VSKundeNr);
 
-                case Dal.Enums.PurchaseOrderFileFormat.OpplysningskonsernenSOAP:
-                case Dal.Enums.PurchaseOrderFileFormat.ElektroGrossistenSOAP:
+                case Dal.Enums.PurchaseOrderFileFormat.AhlsellWEB:
+                case Dal.Enums.PurchaseOrderFileFormat.BerggardAmundsenWEB:
                     return new NotImplementedClient();
 
                 default:
@@ -89,22 +89,22 @@ namespace NorbeVio.Bll.Services.SupplierRemote
 
             switch (grossistFtp.CheckSupplierStatusFormat)
             {
-                case Dal.Enums.PurchaseOrderFileFormat.SupplierUser1_ElektroImportenWeb:
+                case Dal.Enums.PurchaseOrderFileFormat.SolarWEB:
                     return "http://" + serverUrl + "?u=" + u + "&p=" + p + "&qn=as&c=" + c;
 
-                case Dal.Enums.PurchaseOrderFileFormat.SupplierUser3_ElektroImportenWeb:
-                case Dal.Enums.PurchaseOrderFileFormat.SupplierUser4_ElektroImportenWeb:
-                case Dal.Enums.PurchaseOrderFileFormat.SupplierUser5_Handymanweb:
+                case Dal.Enums.PurchaseOrderFileFormat.OnninenNoWEB:
+                case Dal.Enums.PurchaseOrderFileFormat.OnninenSeWEB:
+                case Dal.Enums.PurchaseOrderFileFormat.Handyman:
                     return "http://" + serverUrl + "?u=" + u + "&p=" + p + "&qn=as";
 
-                case Dal.Enums.PurchaseOrderFileFormat.MiscXmlFennoRix:
+                case Dal.Enums.PurchaseOrderFileFormat.FennorixWEB:
                     return "https://" + serverUrl + "/WebService_HandymanWS.asmx";
 
-                case Dal.Enums.PurchaseOrderFileFormat.BrodreneDahlSOAP:
+                case Dal.Enums.PurchaseOrderFileFormat.BrodreneDahlWEB:
                     return "https://" + serverUrl + "/OrderService.asmx";
 
-                case Dal.Enums.PurchaseOrderFileFormat.OpplysningskonsernenSOAP:
-                case Dal.Enums.PurchaseOrderFileFormat.ElektroGrossistenSOAP:
+                case Dal.Enums.PurchaseOrderFileFormat.AhlsellWEB:
+                case Dal.Enums.PurchaseOrderFileFormat.BerggardAmundsenWEB:
                     return "https://" + serverUrl + "?op=GetStock";
 
                 default:
@@ -122,7 +122,7 @@ namespace NorbeVio.Bll.Services.SupplierRemote
 
             IPurchaseOrderClient purchaseOrderClient;
 
-            if (grossistFtp.SendOrderFileFormatForFtp != Dal.Enums.PurchaseOrderFileFormat.OpplysningskonsernenSOAP)
+            if (grossistFtp.SendOrderFileFormatForFtp != Dal.Enums.PurchaseOrderFileFormat.AhlsellWEB)
             {
                 var employee = _settingsManager.GetMachineOwner();
                 purchaseOrderClient = CreateForFtp(
@@ -150,7 +150,7 @@ namespace NorbeVio.Bll.Services.SupplierRemote
 
             IDeliveryNotesClient deliveryNotesClient;
 
-            if (grossistFtp.ReceiveDeliveryNoteFormat != Dal.Enums.PurchaseOrderFileFormat.OpplysningskonsernenSOAP)
+            if (grossistFtp.ReceiveDeliveryNoteFormat != Dal.Enums.PurchaseOrderFileFormat.AhlsellWEB)
             {
                 var employee = _settingsManager.GetMachineOwner();
                 deliveryNotesClient = CreateForFtp(
@@ -187,37 +187,37 @@ namespace NorbeVio.Bll.Services.SupplierRemote
             FtpFilePathProvider ftpFilePathProvider;
             switch (dataFormat)
             {
-                case Dal.Enums.PurchaseOrderFileFormat.Nelfo1_VssSbdata:
+                case Dal.Enums.PurchaseOrderFileFormat.EfoNelfo11:
                     dataFormater = new SupplierEfoNelfo11Formater();
                     ftpFilePathProvider = new GeneralFtpFilePathProvider(orderCatalog);
                     break;
 
-                case Dal.Enums.PurchaseOrderFileFormat.Efo3_VssSbdata:
+                case Dal.Enums.PurchaseOrderFileFormat.EfoNelfo30:
                     dataFormater = new SupplierEfoNelfo30Formater();
                     ftpFilePathProvider = new GeneralFtpFilePathProvider(orderCatalog);
                     break;
                     
-                case Dal.Enums.PurchaseOrderFileFormat.EfoNelfo40_VssSbdata:
+                case Dal.Enums.PurchaseOrderFileFormat.EfoNelfo40:
                     dataFormater = new SupplierEfoNelfo40Formater();
                     ftpFilePathProvider = new EfoNelfo40FtpFilePathProvider(orderCatalog);
                     break;
 
-                case Dal.Enums.PurchaseOrderFileFormat.EfoNelfo40Xml_VssSbdata:
+                case Dal.Enums.PurchaseOrderFileFormat.EfoNelfo40Xml:
                     dataFormater = new SupplierEfoNelfo40XmlFormater(packageReceivePurchased);
                     ftpFilePathProvider = new EfoNelfo40XmlFtpFilePathProvider(orderCatalog);
                     break;
                     
-                case Dal.Enums.PurchaseOrderFileFormat.MiscDKEdiFactWs:
+                case Dal.Enums.PurchaseOrderFileFormat.EDIFACT:
                     dataFormater = new SupplierEdifactFormater();
                     ftpFilePathProvider = new GeneralFtpFilePathProvider(orderCatalog);
                     break;
 
-                case Dal.Enums.PurchaseOrderFileFormat.VvsXml_VssVecstarIn:
+                case Dal.Enums.PurchaseOrderFileFormat.VvsXml:
                     dataFormater = new SupplierVssXmlFormater();
                     ftpFilePathProvider = new VvsXmlFtpFilePathProviderImpl(orderCatalog);
                     break;
 
-                case Dal.Enums.PurchaseOrderFileFormat.OtraLink_IonsVSSin:
+                case Dal.Enums.PurchaseOrderFileFormat.OtraLink:
                     dataFormater = new OtraLinkSupplierDataFormater();
                     ftpFilePathProvider = new OtraLinkFtpFilePathProviderImpl(orderCatalog);
                     break;

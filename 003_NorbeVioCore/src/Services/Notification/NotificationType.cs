@@ -5,6 +5,7 @@ namespace NorbeVio.Core.Services.Notification
 	/// </summary>
 	public enum NotificationType
 	{
+		Unknown = -1,
 		Event = 0,
 		TimeInputReminder = 1
 	}

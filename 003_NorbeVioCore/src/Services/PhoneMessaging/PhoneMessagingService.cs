@@ -37,7 +37,7 @@ namespace NorbeVio.Core.Services.PhoneMessaging
         /// On iOS email is reported as possible even without a configured mail client, because
         /// sending then falls back to a mailto link.
         /// </summary>
-        public bool CanSendEmail => CrossMessaging.Current.EmailMessenger.CanSendEmail || Device.RuntimePlatform == Device.iOS;
+        public bool CanSendEmail => CrossMessaging.Current.EmailMessenger.CanSendEmail || Xamarin.Forms.Device.RuntimePlatform == Xamarin.Forms.Device.iOS;
 
         public async Task SendEmailWithExternalClient(IDialogService dialog, EmailMessage email, params string[] recipients)
         {
@@ -47,7 +47,7 @@ namespace NorbeVio.Core.Services.PhoneMessaging
             {
                 // Fallback when no mail client is set up: subject, body, cc and bcc go into a
                 // mailto link unescaped, and multiple recipients are joined with semicolons.
-                Device.OpenUri(new Uri($"mailto:{string.Join(";", recipients)}?subject={email.Subject}&body={email.Message}&cc={string.Join(";", email.RecipientsCc)}&bcc={string.Join(";", email.RecipientsBcc)}"));
+                Xamarin.Forms.Device.OpenUri(new Uri($"mailto:{string.Join(";", recipients)}?subject={email.Subject}&body={email.Message}&cc={string.Join(";", email.RecipientsCc)}&bcc={string.Join(";", email.RecipientsBcc)}"));
             }
         }
     }

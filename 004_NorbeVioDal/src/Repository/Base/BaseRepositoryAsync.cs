@@ -258,7 +258,7 @@ namespace NorbeVio.Dal.Repository.Base
             }
         }
 
-        public virtual TEntity[] Get(Expression<Func<TEntity, bool>> predicate, int? limit = null)
+        public virtual TEntity[] Get(Expression<Func<TEntity, bool>> predicate = null, int? limit = null)
         {
             using (Controller controller = new Controller())
             {

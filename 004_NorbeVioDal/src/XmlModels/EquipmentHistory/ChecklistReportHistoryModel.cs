@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using NorbeVio.Dal.DbModels;
 using NorbeVio.Dal.Models;
 using NorbeVio.Dal.Parser;
-using NorbeVio.Dal.SqlCeRepository;
 
 namespace NorbeVio.Dal.XmlModels.EquipmentHistory
 {

@@ -1,4 +1,3 @@
-using NorbeVio.Dal.DbModels;
 
 namespace NorbeVio.Dal.XmlModels.EquipmentHistory
 {

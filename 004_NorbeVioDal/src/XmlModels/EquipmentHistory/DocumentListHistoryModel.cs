@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
-using NorbeVio.Core.Interfaces;
 
 namespace NorbeVio.Dal.XmlModels.EquipmentHistory
 {

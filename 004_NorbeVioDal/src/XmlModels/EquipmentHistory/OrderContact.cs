@@ -1,5 +1,4 @@
 using System.Xml.Serialization;
-using NorbeVio.Core.Interfaces;
 
 namespace NorbeVio.Dal.XmlModels.EquipmentHistory
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Xml.Serialization;
-using NorbeVio.Core.Interfaces;
 
 namespace NorbeVio.Dal.XmlModels.EquipmentHistory
 {

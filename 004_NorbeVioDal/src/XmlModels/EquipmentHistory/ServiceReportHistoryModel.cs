@@ -1,5 +1,4 @@
 using NorbeVio.Dal.Models;
-using NorbeVio.Dal.Models.TO;
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;

@@ -8,7 +8,6 @@ using Android.OS;
 using AndroidX.Core.App;
 using NorbeVio.Droid.Dependency.Helpers;
 using Color = Android.Graphics.Color;
-using static Android.App.Application;
 
 namespace NorbeVio.Droid.Dependency.Helpers
 {

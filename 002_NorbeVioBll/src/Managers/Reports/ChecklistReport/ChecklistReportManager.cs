@@ -3,8 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using NorbeVio.Bll.Converters;
 using NorbeVio.Bll.Interfaces;
-using NorbeVio.Bll.Managers.Reporting.ReportData;
-using NorbeVio.Bll.Managers.Reporting.Reports.GeneralReport;
 using NorbeVio.Bll.Reporting;
 using NorbeVio.Core.Helpers;
 using NorbeVio.Core.Helpers.Xml;

@@ -1,4 +1,3 @@
-using NorbeVio.Bll.Managers.Reporting.ReportData;
 
 namespace NorbeVio.Bll.Managers.Reports.ChecklistReport
 {

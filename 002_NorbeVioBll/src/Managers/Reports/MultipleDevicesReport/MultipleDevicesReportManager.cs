@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Reporting;
-using NorbeVio.Core.Attributes;
 using NorbeVio.Core.Helpers;
 using NorbeVio.Core.Helpers.Xml;
 using NorbeVio.Dal.Interfaces;

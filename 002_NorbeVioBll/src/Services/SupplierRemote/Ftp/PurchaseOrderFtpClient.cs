@@ -193,7 +193,7 @@ namespace NorbeVio.Bll.Services.SupplierRemote.Ftp
                         string tempFilePath = _ftpFilePathProvider.GetTemporaryFilePath(orderInfo.CustomerNumber, orderInfo.UnikID);
                         // Overwrite lets a resend of the same order replace an earlier leftover
                         // file instead of failing.
-                        await ftpClient.UploadAsync(byteData, tempFilePath, FtpExists.Overwrite);
+                        await ftpClient.UploadAsync(byteData, tempFilePath, FtpRemoteExists.Overwrite);
 
                         string filePath = _ftpFilePathProvider.GetFilePath(orderInfo.CustomerNumber, orderInfo.UnikID);
 
@@ -218,7 +218,7 @@ namespace NorbeVio.Bll.Services.SupplierRemote.Ftp
                     else
                     {
                         string filePath = _ftpFilePathProvider.GetFilePath(orderInfo.CustomerNumber, orderInfo.UnikID);
-                        await ftpClient.UploadAsync(byteData, filePath, FtpExists.Overwrite);
+                        await ftpClient.UploadAsync(byteData, filePath, FtpRemoteExists.Overwrite);
                     }
                 }
                 catch (Exception e)

@@ -1,4 +1,3 @@
-using NorbeVio.Bll.Services.ServicesModels;
 using System.Net.Http;
 using System.Text;
 using System.Threading.Tasks;

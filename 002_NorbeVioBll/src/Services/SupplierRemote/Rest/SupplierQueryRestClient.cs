@@ -1,4 +1,3 @@
-using NorbeVio.Bll.Services.ServicesModels;
 using System.Linq;
 using System.Net.Http;
 using System.Text;

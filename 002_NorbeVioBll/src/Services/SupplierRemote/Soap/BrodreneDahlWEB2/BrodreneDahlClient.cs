@@ -1,7 +1,7 @@
 using NorbeVio.Bll.BrodreneDahlWS;
 using System.Linq;
 using System.Threading.Tasks;
-using CheckSupplierStatusResponse = NorbeVio.Bll.Services.ServicesModels.CheckSupplierStatusResponse;
+using CheckSupplierStatusResponse = NorbeVio.Bll.Services.SupplierRemote.CheckSupplierStatusResponse;
 
 namespace NorbeVio.Bll.Services.SupplierRemote.Soap.BrodreneDahlWEB2
 {

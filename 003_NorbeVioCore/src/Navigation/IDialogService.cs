@@ -1,0 +1,33 @@
+using System;
+using System.Threading.Tasks;
+using NorbeVio.Core.Logging;
+using NorbeVio.Core.ViewModels;
+
+namespace NorbeVio.Core.Navigation
+{
+	public interface IDialogService
+	{
+		bool PopupIsPresent { get; }
+
+		Task ShowMessage(string message);
+
+		Task ShowMessage(string message, string title);
+
+		Task ShowMessage(string message, string title, string buttonText, Func<Task> afterHideCallback = null);
+
+		Task<bool> ShowMessage(string message, string title, string buttonConfirmText, string buttonCancelText, Func<bool, Task> afterHideCallback = null);
+
+		Task<TViewModel> ShowPopupAsync<TViewModel, TContext>(TContext viewModelContext, PopupViewSettings viewSettings = null, bool makeCallingThreadWaitForPopupClose = true)
+			where TViewModel : ContentViewModel<TContext>
+			where TContext : class;
+
+		Task ClosePopupAsync();
+
+		Task ShowErrorMessage<TViewModel>(ErrorMessage errorMessage, PopupViewSettings popupViewSettings)
+			where TViewModel : ContentViewModel<ErrorMessage>;
+
+		Task ShowToast(string message);
+
+		Task DisplayToastsQueue();
+	}
+}

@@ -1,0 +1,9 @@
+using NorbeVio.Dal.Interfaces.Base;
+using NorbeVio.Dal.Models;
+
+namespace NorbeVio.Dal.Interfaces
+{
+    public interface ICustomerListViewRepository : IBaseRepository<VCustomerList>, IBaseRepositoryAsync<VCustomerList>
+    {
+    }
+}

@@ -1,0 +1,299 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Windows.Input;
+using Android.Content;
+using Android.Host;
+using Android.Runtime;
+using NorbeVio.Core.ViewModels;
+using NorbeVio.Droid;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+namespace AndroidHost
+{
+    /// <summary>
+    /// Plays the device: launches MainApplication and MainActivity with an intent, sends the lifecycle and carries out
+    /// the typed lines that stand for the finger on the screen.
+    /// </summary>
+    public class Device
+    {
+        private readonly TextWriter _out;
+        private MainActivity _activity;
+
+        public Device(string dataFolder, TextWriter output)
+        {
+            var data = Path.GetFullPath(dataFolder);
+            Directory.CreateDirectory(data);
+            Environment.SetEnvironmentVariable("NORBEVIO_DATA", data);
+            Phone.DataFolder = data;
+            Phone.Output = output;
+            _out = output;
+            Phone.MainThread.Attach();
+        }
+
+        public bool Quit { get; private set; }
+
+        public void Launch(params string[] intent)
+        {
+            new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer).OnCreate();
+            _activity = new MainActivity { Intent = CreateIntent(intent) };
+            _activity.PerformCreate(null);
+            _activity.PerformStart();
+            _activity.PerformResume();
+        }
+
+        public void Post(Action action) => Phone.MainThread.BeginInvoke(action);
+
+        /// <summary>Runs the app's main-thread work until it has been idle for <paramref name="idle"/> or <paramref name="limit"/> has passed.</summary>
+        public void Pump(TimeSpan limit, TimeSpan? idle = null) => Phone.MainThread.Pump(idle ?? limit, limit);
+
+        public void Run(string line)
+        {
+            var words = line.Trim().Split(' ', 2);
+            var rest = words.Length > 1 ? words[1].Trim() : string.Empty;
+            try
+            {
+                switch (words[0])
+                {
+                    case "": break;
+                    case "page": _out.Write(DescribePage()); break;
+                    case "tap": Tap(rest); break;
+                    case "set": Set(rest); break;
+                    case "answer": Answer(rest); break;
+                    case "back": _activity.OnBackPressed(); break;
+                    case "sleep": _activity.PerformPause(); _activity.PerformStop(); break;
+                    case "resume": _activity.PerformRestart(); _activity.PerformStart(); _activity.PerformResume(); break;
+                    case "intent": _activity.PerformNewIntent(CreateIntent(rest.Split(' ', StringSplitOptions.RemoveEmptyEntries))); break;
+                    case "quit":
+                        _activity.PerformPause();
+                        _activity.PerformStop();
+                        _activity.PerformDestroy();
+                        Quit = true;
+                        break;
+                    default:
+                        _out.WriteLine("commands: page | tap <command> [argument] | set <property> <value> | answer <button> | back | sleep | resume | intent <main|send FILE...|view URL|notification ID [TYPE]|nfc TEXT> | quit");
+                        break;
+                }
+            }
+            catch (Exception e)
+            {
+                _out.WriteLine("error: " + (e is TargetInvocationException t ? t.InnerException : e));
+            }
+        }
+
+        /// <summary>The page on top: a modal page, else the current page of the main page's navigation.</summary>
+        public Page TopPage
+        {
+            get
+            {
+                var main = Xamarin.Forms.Application.Current?.MainPage;
+                var page = main?.Navigation.ModalStack.LastOrDefault() ?? main;
+                while (true)
+                {
+                    if (page is NavigationPage navigation) page = navigation.CurrentPage;
+                    else if (page is FlyoutPage flyout) page = flyout.Detail;
+                    else if (page is TabbedPage tabbed) page = tabbed.CurrentPage;
+                    else return page;
+                }
+            }
+        }
+
+        /// <summary>The view model the finger works on: an open dialog's, else the current content's, else the page's.</summary>
+        public object ViewModel
+        {
+            get
+            {
+                var context = TopPage?.BindingContext;
+                return context is ILayoutViewModel layout ? (object)layout.CurrentDialogModel ?? (object)layout.CurrentModel ?? layout : context;
+            }
+        }
+
+        public string DescribePage()
+        {
+            var text = new StringBuilder();
+            var page = TopPage;
+            text.AppendLine("page: " + (page == null ? "(none)" : page.GetType().Name + (string.IsNullOrEmpty(page.Title) ? "" : " \"" + page.Title + "\"")));
+            var model = ViewModel;
+            if (model != null)
+            {
+                text.AppendLine("view model: " + model.GetType().Name);
+                var commands = new List<string>();
+                foreach (var property in Properties(model))
+                {
+                    var value = Read(property, model);
+                    if (value is ICommand command)
+                    {
+                        commands.Add(property.Name + (command.CanExecute(null) ? "" : " (disabled)"));
+                    }
+                    else if (!typeof(ICommand).IsAssignableFrom(property.PropertyType))
+                    {
+                        text.AppendLine("  " + property.Name + " = " + Show(value));
+                        if (value is IEnumerable items && !(value is string))
+                        {
+                            var index = 0;
+                            foreach (var item in items.Cast<object>().Take(20))
+                            {
+                                text.AppendLine("    [" + index++ + "] " + Show(item));
+                            }
+                        }
+                    }
+                }
+                text.AppendLine("commands: " + string.Join(", ", commands));
+            }
+            foreach (var dialog in Phone.Dialogs)
+            {
+                text.AppendLine(dialog switch
+                {
+                    AlertArguments a => "alert: \"" + a.Title + "\" \"" + a.Message + "\" buttons: " + string.Join(" | ", new[] { a.Accept, a.Cancel }.Where(b => b != null)),
+                    ActionSheetArguments s => "action sheet: \"" + s.Title + "\" buttons: " + string.Join(" | ", s.Buttons.Concat(new[] { s.Destruction, s.Cancel }).Where(b => b != null)),
+                    PromptArguments p => "prompt: \"" + p.Title + "\" \"" + p.Message + "\" (answer with the text, or " + p.Cancel + ")",
+                    _ => dialog.ToString(),
+                });
+            }
+            return text.ToString();
+        }
+
+        private void Tap(string rest)
+        {
+            var parts = rest.Split(' ', 2);
+            var model = ViewModel ?? throw new InvalidOperationException("no view model on the page");
+            var property = Find(model, parts[0]) ?? Find(model, parts[0] + "Command")
+                ?? throw new InvalidOperationException("no command " + parts[0]);
+            var command = (ICommand)property.GetValue(model);
+            var argument = parts.Length > 1 ? Resolve(model, parts[1]) : null;
+            if (!command.CanExecute(argument))
+            {
+                _out.WriteLine(property.Name + " cannot execute now");
+                return;
+            }
+            command.Execute(argument);
+        }
+
+        private void Set(string rest)
+        {
+            var parts = rest.Split(' ', 2);
+            var model = ViewModel ?? throw new InvalidOperationException("no view model on the page");
+            var property = Find(model, parts[0]) ?? throw new InvalidOperationException("no property " + parts[0]);
+            var text = parts.Length > 1 ? parts[1] : string.Empty;
+            var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
+            var resolved = Resolve(model, text);
+            object value = resolved != null && type.IsInstanceOfType(resolved) && !(resolved is string) ? resolved
+                : text == "null" ? null
+                : type.IsEnum ? Enum.Parse(type, text, true)
+                : type == typeof(DateTime) ? DateTime.Parse(text, CultureInfo.CurrentCulture)
+                : type == typeof(TimeSpan) ? TimeSpan.Parse(text, CultureInfo.CurrentCulture)
+                : Convert.ChangeType(text, type, CultureInfo.CurrentCulture);
+            property.SetValue(model, value);
+        }
+
+        private void Answer(string button)
+        {
+            var dialog = Phone.Dialogs.FirstOrDefault() ?? throw new InvalidOperationException("no open alert");
+            switch (dialog)
+            {
+                case AlertArguments a when button == a.Accept || button == a.Cancel:
+                    Phone.Dialogs.Remove(dialog);
+                    a.SetResult(button == a.Accept);
+                    break;
+                case ActionSheetArguments s when s.Buttons.Contains(button) || button == s.Cancel || button == s.Destruction:
+                    Phone.Dialogs.Remove(dialog);
+                    s.SetResult(button);
+                    break;
+                case PromptArguments p:
+                    Phone.Dialogs.Remove(dialog);
+                    p.SetResult(button == p.Cancel ? null : button);
+                    break;
+                default:
+                    throw new InvalidOperationException("the alert has no button " + button);
+            }
+        }
+
+        /// <summary>A view-model value such as Items[2] or SelectedOrder.Id when the text names one, else the text itself.</summary>
+        private static object Resolve(object model, string text)
+        {
+            object current = model;
+            foreach (var segment in text.Split('.'))
+            {
+                var match = Regex.Match(segment, @"^(\w+)(?:\[(\d+)\])?$");
+                var property = match.Success && current != null ? Find(current, match.Groups[1].Value) : null;
+                if (property == null)
+                {
+                    return text;
+                }
+                current = property.GetValue(current);
+                if (match.Groups[2].Success)
+                {
+                    current = ((IEnumerable)current).Cast<object>().ElementAt(int.Parse(match.Groups[2].Value));
+                }
+            }
+            return current;
+        }
+
+        private static IEnumerable<PropertyInfo> Properties(object model) =>
+            model.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(p => p.GetIndexParameters().Length == 0 && p.CanRead);
+
+        private static PropertyInfo Find(object model, string name) =>
+            Properties(model).FirstOrDefault(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase));
+
+        private static object Read(PropertyInfo property, object model)
+        {
+            try
+            {
+                return property.GetValue(model);
+            }
+            catch (TargetInvocationException e)
+            {
+                return "<" + e.InnerException?.GetType().Name + ">";
+            }
+        }
+
+        private static string Show(object value) =>
+            value switch
+            {
+                null => "null",
+                string s => "\"" + s + "\"",
+                IEnumerable items => "[" + items.Cast<object>().Count() + " items]",
+                IFormattable f => f.ToString(null, CultureInfo.CurrentCulture),
+                _ => value.ToString(),
+            };
+
+        /// <summary>main (default) | send FILE... | view URL | notification ID [TYPE] | nfc TEXT</summary>
+        private static Intent CreateIntent(string[] words)
+        {
+            switch (words.FirstOrDefault() ?? "main")
+            {
+                case "main":
+                    return new Intent(Intent.ActionMain).AddCategory(Intent.CategoryLauncher);
+                case "send":
+                    var uris = words.Skip(1).Select(f => Android.Net.Uri.FromFile(new Java.IO.File(Path.GetFullPath(f)))).ToList();
+                    var types = words.Skip(1).Select(f => Android.Webkit.MimeTypeMap.Singleton.GetMimeTypeFromExtension(Path.GetExtension(f).TrimStart('.')) ?? "*/*").Distinct().ToList();
+                    var send = new Intent(uris.Count > 1 ? Intent.ActionSendMultiple : Intent.ActionSend).SetType(types.Count == 1 ? types[0] : "*/*");
+                    return uris.Count > 1 ? send.PutParcelableArrayListExtra(Intent.ExtraStream, uris.Cast<Android.OS.IParcelable>().ToList()) : send.PutExtra(Intent.ExtraStream, uris[0]);
+                case "view":
+                    return new Intent(Intent.ActionView) { Data = Android.Net.Uri.Parse(words[1]) }.AddCategory(Intent.CategoryBrowsable);
+                case "notification":
+                    return new Intent(Intent.ActionMain).PutExtra("NotificationId", int.Parse(words[1])).PutExtra("NotificationType", words.Length > 2 ? int.Parse(words[2]) : 0);
+                case "nfc":
+                    return new Intent(Android.Nfc.NfcAdapter.ActionTechDiscovered)
+                        .PutExtra(Android.Nfc.NfcAdapter.ExtraTag, new Android.Nfc.Tag(new[] { "android.nfc.tech.Ndef" }, TextRecordMessage(string.Join(" ", words.Skip(1)))));
+                default:
+                    throw new ArgumentException("unknown intent " + words[0]);
+            }
+        }
+
+        /// <summary>An NDEF message of one short well-known text record ("en", UTF-8).</summary>
+        private static byte[] TextRecordMessage(string text)
+        {
+            var payload = new byte[] { 2, (byte)'e', (byte)'n' }.Concat(Encoding.UTF8.GetBytes(text)).ToArray();
+            return new byte[] { 0xD1, 1, (byte)payload.Length, (byte)'T' }.Concat(payload).ToArray();
+        }
+    }
+}
