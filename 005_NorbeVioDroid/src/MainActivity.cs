@@ -111,14 +111,14 @@ namespace NorbeVio.Droid
                 }
                 else
                 {
-                    var app = new App(new Action[] { () => { this.ShowMigrationErrorMessage(migrateResult); } });
+                    var app = new App(new Action[] { () => { this.ShowMigrationErrorMessage(migrateResult); } }, null);
                     LoadApplication(app);
                     app.InitializeNavigationWrapper();
                 }
             }
             else if ((this.Intent.Action == Intent.ActionSend) || (this.Intent.Action == Intent.ActionSendMultiple))
             {
-                var app = new App(new Action[] { () => { this.ProcessExternalFiles(this.Intent).ConfigureAwait(false); } });
+                var app = new App(new Action[] { () => { this.ProcessExternalFiles(this.Intent).ConfigureAwait(false); } }, null);
                 LoadApplication(app);
                 app.InitializeNavigationWrapper();
             }

@@ -30,7 +30,42 @@ namespace Xamarin.Forms.Platform.Android
         {
             _application = application ?? throw new ArgumentNullException(nameof(application));
             Application.Current = application;
+            application.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == nameof(Application.MainPage)) OnMainThread(() => ShowPage(application.MainPage));
+            };
+            application.DescendantAdded += (sender, e) =>
+            {
+                if (e.Element is Page page) page.IsPlatformEnabled = true;
+            };
+            application.ModalPushed += (sender, e) => OnMainThread(() => Present(e.Modal));
+            application.ModalPopped += (sender, e) => OnMainThread(() => e.Modal.SendDisappearing());
+            ShowPage(application.MainPage);
             CheckForAppLink(Intent);
+        }
+
+        private Page _shown;
+
+        private void ShowPage(Page page)
+        {
+            if (_shown == page) return;
+            _shown?.SendDisappearing();
+            _shown = page;
+            if (page != null) Present(page);
+        }
+
+        /// <summary>What the platform does for a page it shows: enables it, sizes it to the screen and sends Appearing.</summary>
+        private static void Present(Page page)
+        {
+            page.IsPlatformEnabled = true;
+            page.Layout(new Rectangle(Point.Zero, Device.Info.ScaledScreenSize));
+            page.SendAppearing();
+        }
+
+        private static void OnMainThread(Action action)
+        {
+            if (Phone.MainThread.IsCurrent) action();
+            else Phone.MainThread.BeginInvoke(action);
         }
 
         protected override void OnNewIntent(global::Android.Content.Intent intent)

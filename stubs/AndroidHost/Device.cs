@@ -71,12 +71,19 @@ namespace AndroidHost
                     case "back": _activity.OnBackPressed(); break;
                     case "sleep": _activity.PerformPause(); _activity.PerformStop(); break;
                     case "resume": _activity.PerformRestart(); _activity.PerformStart(); _activity.PerformResume(); break;
-                    case "intent": _activity.PerformNewIntent(CreateIntent(rest.Split(' ', StringSplitOptions.RemoveEmptyEntries))); break;
-                    case "quit":
+                    case "intent":
+                        var intent = CreateIntent(rest.Split(' ', StringSplitOptions.RemoveEmptyEntries));
+                        _activity.PerformPause();
+                        _activity.PerformNewIntent(intent);
+                        _activity.PerformResume();
+                        break;
+                    case "quit" when !Quit:
                         _activity.PerformPause();
                         _activity.PerformStop();
                         _activity.PerformDestroy();
                         Quit = true;
+                        break;
+                    case "quit":
                         break;
                     default:
                         _out.WriteLine("commands: page | tap <command> [argument] | set <property> <value> | answer <button> | back | sleep | resume | intent <main|send FILE...|view URL|notification ID [TYPE]|nfc TEXT> | quit");

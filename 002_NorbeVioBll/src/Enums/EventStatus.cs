@@ -9,6 +9,8 @@ namespace NorbeVio.Bll.Enums
         Finished,
         Dismissed,
         Stopped,
-        Disabled
+        Disabled,
+        NotFinished = 5,
+        Task = 6
     }
 }

@@ -10,6 +10,7 @@ namespace NorbeVio.Bll.Enums
         OrderInstallations,
         ServiceTasksInstallations,
         Picker,
-        MultiPicker
+        MultiPicker,
+        Default = 5
     }
 }

@@ -412,6 +412,10 @@ namespace NorbeVio.Bll.Enums
         EquipmentCommentListItemContextMenuDelete,
         //MaterialDetailsNFCScan
         MaterialDetailsNFCScanningMenuItemNr,
-        MaterialDetailsNFCScanningMenuSerialNr
+        MaterialDetailsNFCScanningMenuSerialNr,
+        DocumentListMosaikView = 340,
+        DocumentListThumbnailView = 341,
+        MaterialSearchRemoveFromFavourites = 342,
+        MaterialSearchSetAsFavourite = 343
     }
 }

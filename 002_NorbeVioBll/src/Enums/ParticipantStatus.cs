@@ -26,5 +26,6 @@ namespace NorbeVio.Bll.Enums
         
         [XmlEnum("4")]
         OrderRejected,
+        Mainparticipant = 5
     }
 }

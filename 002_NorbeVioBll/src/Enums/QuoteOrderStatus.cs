@@ -9,6 +9,7 @@ namespace NorbeVio.Bll.Enums
         Quote,
         Accepted,
         Rejected,
-        Sent
+        Sent,
+        New = 4
     }
 }

@@ -1,3 +1,4 @@
+using NorbeVio.Bll.Enums;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Models;
 using NorbeVio.Core.CacheProvider;

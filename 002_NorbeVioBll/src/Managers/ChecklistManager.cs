@@ -143,6 +143,23 @@ namespace NorbeVio.Bll.Managers
             return filteredChecklistListItemModels;
         }
 
+        /// <summary>
+        /// Order-specific checklists are the order's checklists whose type is not one of the
+        /// standard checklist types.
+        /// </summary>
+        public List<ChecklistListItemModel> GetOrderSpecificChecklistsForOrder(int orderId, SortingInfo sortingInfo, string orderSpecificChecklistFilePath, ChecklistSearchParameters searchParams)
+        {
+            var standardTypeIds = new HashSet<int>(_checklistTypeRepository.Get().Select(type => type.ID_SluttkontrollType));
+            var entities = GetAllChecklistsForOrder(orderId).Where(cl => !standardTypeIds.Contains(cl.FR_SluttKontrollType)).ToList();
+            var sortingEntities = SortChecklists(sortingInfo.SortingId, sortingInfo.SortingOrder, entities);
+
+            var order = _orderRepository.GetOrder(orderId);
+            var unfinishedMandatoryPoints = _checklistRepository.GetMandatoryPoints(orderId);
+            var showEmployeeNo = _settingsManager.GetSettingsLocal().VisAnsNr;
+            var models = sortingEntities.Select(cl => BuildChecklistListItemModel(cl, unfinishedMandatoryPoints, order, false, showEmployeeNo));
+            return FilterBySearchText(models, searchParams.SearchText);
+        }
+
         public ChecklistListItemModel GetChecklistsById(int checklistId)
         {
             var checklist = _checklistListViewRepository.FirstOrDefault(item => item.ID_SluttKontrollReg == checklistId);

@@ -4,6 +4,7 @@ using NorbeVio.Bll.ModelMappings;
 using NorbeVio.Bll.Models;
 using NorbeVio.Bll.Models.SearchParameters;
 using NorbeVio.Core.Helpers;
+using NorbeVio.Dal.Enums;
 using NorbeVio.Dal.Interfaces;
 using NorbeVio.Dal.Models;
 using NorbeVio.Dal.Repository.Base;
@@ -204,7 +205,7 @@ namespace NorbeVio.Bll.Managers
         /// </summary>
         public bool UseCustomerViewNoEquipments()
         {
-            return !_settingsManager.GetSettings().LisensInfo.HasFlag(LicenceTablet.FUNCTION_ONTABLET_MOBILITY);
+            return !_settingsManager.GetSettings().LisensInfo.HasFlag(LicenseInfo.LicenseService);
         }
 
         public CustomerListItemModel GetCustomerForList(int customerId)

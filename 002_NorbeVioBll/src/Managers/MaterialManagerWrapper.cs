@@ -87,7 +87,7 @@ public class MaterialManagerWrapper(Func<IMaterialManager> factory) :
     /// Returns a tuple; argument order must match the wrapped method exactly, because several
     /// parameters share types and a swap would still compile.
     /// </summary>
-    public (List<StoreItemModel> AvailableStores, List<StoreItemModel> UnavailableStores) GetStoresForPicker(int storeIdAlwaysVisible,
+    public (List<StoreItemModel> mainStores, List<StoreItemModel> otherStores) GetStoresForPicker(int storeIdAlwaysVisible,
                                                                                                              string articleNumber,
                                                                                                              bool followAmountRules,
                                                                                                              double amount,

@@ -202,7 +202,7 @@ namespace NorbeVio.Bll.Managers
 
 			//MAG-4045 set message to the message in the delivery view and if pickup order add a message about it in the method "GetDeliveryViewModel"
 			purchaseOrder.TransportMelding = purchaseOrderSendModel.DeliveryMethod == DeliveryMethodType.WillBeCollected
-				? LocalizedStrings.SharedStrings.PurchaseOrderSendDelivery_DeliveryMethod_WillBeCollected + " " + _wholesaler.Name
+				? SharedStrings.PurchaseOrderSendDelivery_DeliveryMethod_WillBeCollected + " " + _wholesaler.Name
 				: purchaseOrderSendModel.MessageToCarrier;
 
 			//MAG-9519 whole string should be appended on the office if the purchase order/telegram is edited later, so only add the last user input
@@ -365,7 +365,7 @@ namespace NorbeVio.Bll.Managers
 
 				if (string.IsNullOrEmpty(quantityUnit))
 				{
-					quantityUnit = LocalizedStrings.SharedStrings.StandardQuanityUnit;
+					quantityUnit = SharedStrings.StandardQuanityUnit;
 				}
 
 				Materiell material = new Materiell

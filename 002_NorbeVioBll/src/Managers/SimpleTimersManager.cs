@@ -170,7 +170,7 @@ namespace NorbeVio.Bll.Managers
 
         public Task StopOdometer()
         {
-            var odometerTimer = _timerRepository.FirstOrDefault(t => t.Type.Equals(Dal.Models.TimerType.Odometer));
+            var odometerTimer = _timerRepository.FirstOrDefault(t => t.Type.Equals(Dal.Models.TimerType.Mileage));
             _timerRepository.Remove(odometerTimer);
             return Task.CompletedTask;
         }

@@ -6,6 +6,7 @@ using NorbeVio.Bll.Models;
 using NorbeVio.Core.Helpers;
 using NorbeVio.Core.Navigation;
 using NorbeVio.Dal.Core;
+using NorbeVio.Dal.Enums;
 using NorbeVio.Dal.Interfaces;
 using NorbeVio.Dal.Models;
 using NorbeVio.Resource.LocalizedStrings;
@@ -234,7 +235,7 @@ namespace NorbeVio.Bll.Managers
             // stock change.
             if
             (
-                (settings.LisensInfo & License.LisensFlags.HPCLager) != License.LisensFlags.HPCLager ||
+                (settings.LisensInfo & LicenseInfo.LicenseStore) != LicenseInfo.LicenseStore ||
                 settings.LagerNr < 1 ||
                 _materialHelperManager.IsMiscellaneousItem(materialEntity.VareNummer) ||
                 (!isStoreChanging && !isDeltaStoreChanging)

@@ -1,3 +1,4 @@
+using NorbeVio.Bll.Enums;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
@@ -15,6 +16,7 @@ using NorbeVio.Dal.Models;
 using NorbeVio.Resource.LocalizedStrings;
 using Plugin.Geolocator.Abstractions;
 using Timer = NorbeVio.Dal.Models.Timer;
+using TimerType = NorbeVio.Dal.Models.TimerType;
 
 namespace NorbeVio.Bll.Managers
 {
@@ -65,7 +67,7 @@ namespace NorbeVio.Bll.Managers
         {
             // Any timer that is not the day marker counts as the active timer; the code here keeps
             // at most one of those at a time.
-            var timer = _timerRepository.FirstOrDefault(t => t.Type != TimerType.Day);
+            var timer = _timerRepository.FirstOrDefault(t => t.Type != TimerType.StartDay);
             if (timer == null)
             {
                 return false;
@@ -111,7 +113,7 @@ namespace NorbeVio.Bll.Managers
         {
             // Only one day marker may exist. Calling this twice without EndDay would otherwise
             // create a second marker.
-            if (_timerRepository.Any(t => t.Type == TimerType.Day))
+            if (_timerRepository.Any(t => t.Type == TimerType.StartDay))
             {
                 throw new InvalidOperationException($"{nameof(StartDay)} can't be called if other day is already started.");
             }
@@ -119,7 +121,7 @@ namespace NorbeVio.Bll.Managers
             // this method is supposed to be called after StartTimerAsync because it assumes that a timer
             // is active to obtain the StartDateTime in the TimerEvent record that is logged into
             // the database and not for the UI (the UI needs the timer for the particular click on Start/End Day).
-            var timer = _timerRepository.FirstOrDefault(t => t.Type != TimerType.Day);
+            var timer = _timerRepository.FirstOrDefault(t => t.Type != TimerType.StartDay);
             // The start-day event takes its reference start time from the active timer, so
             // StartTimerAsync must have run first.
             if (timer == null)
@@ -135,7 +137,7 @@ namespace NorbeVio.Bll.Managers
                 RealStartDateTime = timerEvent.RealDateDateTime,
                 StopDateTime = null,
                 RealStopDateTime = null,
-                Type = TimerType.Day,
+                Type = TimerType.StartDay,
                 FR_Order = _settingsManager.GetSettings().TMSDefaultOrderChecklistStartDay,
                 OrdreNummer = string.Empty,
                 KundeNavn = string.Empty,
@@ -184,7 +186,7 @@ namespace NorbeVio.Bll.Managers
         {
             // The timer is read before it is stopped. StopCurrentActiveTimer removes it, but its
             // StartDateTime is still needed for the end-day event below.
-            var timer = _timerRepository.FirstOrDefault(t => t.Type != TimerType.Day);
+            var timer = _timerRepository.FirstOrDefault(t => t.Type != TimerType.StartDay);
             if (timer == null)
             {
                 throw new InvalidOperationException($"An active timer should be running before calling {nameof(EndDay)}.");
@@ -203,7 +205,7 @@ namespace NorbeVio.Bll.Managers
 
             // Every day marker is removed, not just the first, so a duplicate can't keep the day
             // looking started.
-            foreach (var dayMarker in _timerRepository.Get(t => t.Type == TimerType.Day))
+            foreach (var dayMarker in _timerRepository.Get(t => t.Type == TimerType.StartDay))
             {
                 _timerRepository.Remove(dayMarker);
             }
@@ -339,7 +341,7 @@ namespace NorbeVio.Bll.Managers
 
         public void StopCurrentActiveTimer(DateTime realStopDateTime, DateTime stopDateTime, bool discardActiveTimer, bool throwIfNotFound)
         {
-            var activeTimer = _timerRepository.FirstOrDefault(t => t.Type != TimerType.Day);
+            var activeTimer = _timerRepository.FirstOrDefault(t => t.Type != TimerType.StartDay);
             if (activeTimer == null)
             {
                 if (throwIfNotFound)
@@ -423,7 +425,7 @@ namespace NorbeVio.Bll.Managers
 
         public bool IsDayStarted()
         {
-            return _timerRepository.Any(t => t.Type == TimerType.Day);
+            return _timerRepository.Any(t => t.Type == TimerType.StartDay);
         }
 
         public ChecklistInMemory CreateChecklist(bool createForStartDay)
@@ -494,17 +496,17 @@ namespace NorbeVio.Bll.Managers
         public bool CanStartTravel()
         {
             // A timer type is offered only if at least one salary code carries its flag bit.
-            return _lonnsArtRepo.Any(t => (t.Innstillinger & SalaryCodeOptions.TravelTimer) != 0);
+            return _lonnsArtRepo.Any(t => (t.Innstillinger & SalaryCodeOptions.TravelTimerAllowed) != 0);
         }
 
         public bool CanStartWork()
         {
-            return _lonnsArtRepo.Any(t => (t.Innstillinger & SalaryCodeOptions.DriftTimer) != 0);
+            return _lonnsArtRepo.Any(t => (t.Innstillinger & SalaryCodeOptions.WorkTimerAllowed) != 0);
         }
 
         public bool CanStartBreak()
         {
-            return _lonnsArtRepo.Any(t => (t.Innstillinger & SalaryCodeOptions.RestTimer) != 0);
+            return _lonnsArtRepo.Any(t => (t.Innstillinger & SalaryCodeOptions.BreakTimerAllowed) != 0);
         }
 
         public bool DiscardTimerRequired(DateTime newTimerStartDateTime)
@@ -537,7 +539,7 @@ namespace NorbeVio.Bll.Managers
             var isTmsExclusive = (_settingsManager.GetSettings().TMSSettings & 1) != 0;
             var isOrderFree = _orderManager.IsOrderFree(order.Id);
             var orderLocked = _orderManager.IsOrderLocked(order.Id);
-            if (_settingsManager.GetSettings().LisensInfo.HasFlag(LicenseInfo.Tid))
+            if (_settingsManager.GetSettings().LisensInfo.HasFlag(LicenseInfo.LicenseTms))
             {
                 if (CanStartTravel() || CanStartWork() || CanStartBreak())
                 {

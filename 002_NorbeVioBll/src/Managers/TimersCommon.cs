@@ -65,7 +65,7 @@ namespace NorbeVio.Bll.Managers
                 case Dal.Models.TimerType.Break:
                     type = TimerType.Break;
                     break;
-                case Dal.Models.TimerType.Odometer:
+                case Dal.Models.TimerType.Mileage:
                     type = TimerType.Mileage;
                     break;
             }
@@ -122,7 +122,7 @@ namespace NorbeVio.Bll.Managers
         public TimerStartingInfo GetOdometerTimerInfo()
         {
             var timer = _timerRepository.FirstOrDefault(t =>
-                t.Type == Dal.Models.TimerType.Odometer);
+                t.Type == Dal.Models.TimerType.Mileage);
             return timer == null ? null : GetTimerInfo(timer);
         }
 
@@ -171,7 +171,7 @@ namespace NorbeVio.Bll.Managers
                     return TimerEventType.StopWork;
                 case Dal.Models.TimerType.Break:
                     return TimerEventType.StopBreak;
-                case Dal.Models.TimerType.Odometer:
+                case Dal.Models.TimerType.Mileage:
                     return TimerEventType.StopMileage;
 
                 default:
@@ -189,7 +189,7 @@ namespace NorbeVio.Bll.Managers
                     return TimerEventType.StartWork;
                 case Dal.Models.TimerType.Break:
                     return TimerEventType.StartBreak;
-                case Dal.Models.TimerType.Odometer:
+                case Dal.Models.TimerType.Mileage:
                     return TimerEventType.StartMileage;
 
                 default:
@@ -208,7 +208,7 @@ namespace NorbeVio.Bll.Managers
                 case TimerType.Work:
                     return Dal.Models.TimerType.Work;
                 case TimerType.Mileage:
-                    return Dal.Models.TimerType.Odometer;
+                    return Dal.Models.TimerType.Mileage;
                 default:
                     throw new InvalidEnumArgumentException(nameof(kind), (int)kind, typeof(Dal.Models.TimerType));
             }
@@ -224,7 +224,7 @@ namespace NorbeVio.Bll.Managers
                     return TimerType.Travel;
                 case Dal.Models.TimerType.Work:
                     return TimerType.Work;
-                case Dal.Models.TimerType.Odometer:
+                case Dal.Models.TimerType.Mileage:
                     return TimerType.Mileage;
                 default:
                     throw new InvalidEnumArgumentException(nameof(timerType), (int)timerType, typeof(Dal.Models.TimerType));

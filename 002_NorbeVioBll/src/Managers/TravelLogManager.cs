@@ -13,6 +13,7 @@ using NorbeVio.Dal.Interfaces.Service;
 using NorbeVio.Dal.Models.TravelLog;
 using NorbeVio.Dal.Service;
 using NorbeVio.Resource;
+using NorbeVio.Resource.LocalizedStrings;
 using System.Threading.Tasks;
 using System.Text;
 using NorbeVio.Dal.Models.TravelLog.Guard;
@@ -94,11 +95,11 @@ namespace NorbeVio.Bll.Managers
             // hours adds no hour text.
             if (tripDuration.Hours > 1)
             {
-                tripInfo.Append(string.Format(LocalizedStrings.SharedStrings.EventsList_CustomHour, tripDuration.Hours));
+                tripInfo.Append(string.Format(SharedStrings.EventsList_CustomHour, tripDuration.Hours));
             }
             else if (tripDuration.Hours == 1)
             {
-                tripInfo.Append(LocalizedStrings.SharedStrings.EventsList_Hour);
+                tripInfo.Append(SharedStrings.EventsList_Hour);
             }
 
             // The minute text always ends with ", " before the distance. With zero minutes the
@@ -106,18 +107,18 @@ namespace NorbeVio.Bll.Managers
             if (tripDuration.Minutes > 1)
             {
                 if (!string.IsNullOrEmpty(tripInfo.ToString())) tripInfo.Append(TextSeparator);
-                tripInfo.Append(string.Format(LocalizedStrings.SharedStrings.EventsList_CustomMinutes, tripDuration.Minutes));
+                tripInfo.Append(string.Format(SharedStrings.EventsList_CustomMinutes, tripDuration.Minutes));
                 tripInfo.Append(InfoSeparator);
             }
             else if (tripDuration.Minutes == 1)
             {
                 if (!string.IsNullOrEmpty(tripInfo.ToString())) tripInfo.Append(TextSeparator);
-                tripInfo.Append(LocalizedStrings.SharedStrings.EventsList_Minute).Append(InfoSeparator);
+                tripInfo.Append(SharedStrings.EventsList_Minute).Append(InfoSeparator);
             }
 
             // MileageUnit 0 means kilometres. Any other value shows miles.
             var mileageUnit = _settingsRepository.FirstOrDefault().MileageUnit == 0 ?
-                LocalizedStrings.SharedStrings.Common_Kilometres : LocalizedStrings.SharedStrings.Common_Miles;
+                SharedStrings.Common_Kilometres : SharedStrings.Common_Miles;
             tripInfo.Append(tripModel.Distance).Append(" ").Append(mileageUnit);
 
             return tripInfo.ToString();

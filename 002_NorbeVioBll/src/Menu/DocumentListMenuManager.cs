@@ -75,7 +75,7 @@ namespace NorbeVio.Bll.Menu
                     hiddenItems.Add(MenuItemModelId.DocumentListAddMasterLink);
                 }
 
-                var isCircuitListPurchased = Settings.LisensInfo.HasFlag(LicenseInfo.CircuitList);
+                var isCircuitListPurchased = Settings.LisensInfo.HasFlag(LicenseInfo.LicenseCircuitList);
                 if (hasQuote || isCircuitListPurchased == false || parameters.IsHistoryMode)
                 {
                     hiddenItems.Add(MenuItemModelId.DocumentListAddCircuitList);

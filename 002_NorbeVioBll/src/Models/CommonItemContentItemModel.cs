@@ -1,3 +1,4 @@
+using NorbeVio.Bll.Enums;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

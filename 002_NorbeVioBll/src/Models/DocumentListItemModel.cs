@@ -2,7 +2,7 @@ using NorbeVio.Bll.Managers;
 using NorbeVio.Dal;
 using NorbeVio.Dal.Enums;
 using NorbeVio.Dal.Models;
-using NorbeVio.Dal.XmlModels.EquipmentHistory.DocumentListHistoryModel;
+using static NorbeVio.Dal.XmlModels.EquipmentHistory.DocumentListHistoryModel;
 using System;
 using System.IO;
 

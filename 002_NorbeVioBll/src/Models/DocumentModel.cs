@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using NorbeVio.Dal.Enums;
+using DocumentSyncOperation = NorbeVio.Dal.Enums.DocumentSyncOperation;
 using NorbeVio.Resource.LocalizedStrings;
 using NorbeVio.Bll.Enums;
 using NorbeVio.Bll.Converters;

@@ -27,7 +27,7 @@ namespace NorbeVio.Bll.Models
         public int InstallationID { get; set; }
         public string OrderName { get; set; }
         public bool RushOrder { get; set; }
-        public EquipmentType InstallationEquipmentType { get; set; }
+        public Dal.Enums.EquipmentType InstallationEquipmentType { get; set; }
         public int InstallationOrigin { get; set; }
         public OrderType Type { get; set; }
         public string Message { get; set; }

@@ -78,7 +78,7 @@ namespace NorbeVio.Bll.Models
 
         public bool RushOrder { get; set; }
 
-        public EquipmentType InstallationEquipmentType { get; set; }
+        public Dal.Enums.EquipmentType InstallationEquipmentType { get; set; }
 
         public int InstallationOrigin { get; set; }
 

@@ -1,5 +1,6 @@
 namespace NorbeVio.Bll.Reporting
 {
+    using System.Collections.Generic;
     using Core.Extensions;
     using Core.Logging;
     using Converters;
@@ -9,7 +10,6 @@ namespace NorbeVio.Bll.Reporting
     using Dal.XmlModels.EquipmentHistory;
     using Interfaces;
     using Newtonsoft.Json;
-    using Resources;
     using Xamarin.Forms;
 
     /// <summary>
@@ -70,6 +70,31 @@ namespace NorbeVio.Bll.Reporting
                 Extra2Category = extra2Category,
                 PriorityCategory = priorityCategory
             };
+        }
+
+        public List<VReportOrderContact> GetOrderContactsValues()
+        {
+            return _orderSummaryRepository.GetOrderContactsValues(_model.OrderId);
+        }
+
+        public List<VReportHoursAndCosts> GetHoursAndCostsValues()
+        {
+            return _orderSummaryRepository.GetHoursAndCostsValues(_model.OrderId);
+        }
+
+        public List<VReportDescription> GetDescriptionValues()
+        {
+            return _orderSummaryRepository.GetDescriptionValues(_model.OrderId);
+        }
+
+        public List<VReportMaterial> GetMaterialsValues()
+        {
+            return _orderSummaryRepository.GetMaterialsValues(_model.OrderId);
+        }
+
+        public List<VReportInstallation> GetOrderInstallationsValues()
+        {
+            return _orderSummaryRepository.GetOrderInstallationsValues(_model.OrderId);
         }
     }
 }

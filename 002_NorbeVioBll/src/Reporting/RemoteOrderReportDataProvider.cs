@@ -3,6 +3,8 @@ using System.Linq;
 using NorbeVio.Dal.Interfaces;
 using NorbeVio.Dal.Models;
 using NorbeVio.Dal.XmlModels.EquipmentHistory;
+using OrderContact = NorbeVio.Dal.XmlModels.EquipmentHistory.OrderContact;
+using OrderInstallation = NorbeVio.Dal.XmlModels.EquipmentHistory.OrderInstallation;
 
 namespace NorbeVio.Bll.Reporting
 {

@@ -37,6 +37,25 @@ namespace NorbeVio.Bll.Reporting
             // model.
             return _reportOrderSummaryRepository.GetOrderInstallationsValues(_model.ReportOrderId);
         }
+        /// <summary>
+        /// A stored service report holds no contacts, hours, descriptions or materials.
+        /// </summary>
+        public List<VReportOrderContact> GetOrderContactsValues()
+        {
+            return new List<VReportOrderContact>();
+        }
+        public List<VReportHoursAndCosts> GetHoursAndCostsValues()
+        {
+            return new List<VReportHoursAndCosts>();
+        }
+        public List<VReportDescription> GetDescriptionValues()
+        {
+            return new List<VReportDescription>();
+        }
+        public List<VReportMaterial> GetMaterialsValues()
+        {
+            return new List<VReportMaterial>();
+        }
         public IEnumerable<VReportEquipment> GetServiceTasksValues()
         {
             var items = new List<VReportEquipment>();

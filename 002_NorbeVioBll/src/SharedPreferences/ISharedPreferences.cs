@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using NorbeVio.Bll.Enums;
 using NorbeVio.Bll.Models;
 using NorbeVio.Dal.Enums;
+using DocumentSyncOperation = NorbeVio.Dal.Enums.DocumentSyncOperation;
 using NorbeVio.Dal.Models;
 
 namespace NorbeVio.Bll.SharedPreferences

@@ -3,6 +3,7 @@ using NorbeVio.Bll.Models;
 using NorbeVio.Core.Logging;
 using NorbeVio.Dal;
 using NorbeVio.Dal.Enums;
+using DocumentSyncOperation = NorbeVio.Dal.Enums.DocumentSyncOperation;
 using NorbeVio.Dal.Models;
 using Newtonsoft.Json;
 using Plugin.Settings;

@@ -8,6 +8,9 @@ namespace NorbeVio.Dal.Enums
         NotChanged = 0,
         Changed = 1,
         Deleted = 2,
-        New = 3
+        New = 3,
+        Delete = 4,
+        ExternalId = 5,
+        InsertSendToBackOffice = 6
     }
 }

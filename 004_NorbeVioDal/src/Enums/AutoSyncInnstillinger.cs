@@ -18,6 +18,11 @@ namespace NorbeVio.Dal.Enums
         AutoSyncIsForcefullyLoggedOutCheck = 64,
         AutoSyncPlannedDates = 128,
         AutoSyncMultipleEquipmentEdit = 256,
-        AutoSyncHCLicenseDecidingChecklist = 512
+        AutoSyncHCLicenseDecidingChecklist = 512,
+        Flag256 = 0x400,
+        OrdreGjelder_Arbeider = 0x800,
+        ResetResourcePlannerWorkdayToOriginalWorkday = 0x1000,
+        SyncMark = 0x2000,
+        notUpdateOrderDeviceProjectCalendarOnRegisterComplete = 0x4000
     }
 }

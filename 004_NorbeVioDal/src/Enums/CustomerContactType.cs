@@ -11,5 +11,6 @@ namespace NorbeVio.Dal.Enums
 
         [System.Xml.Serialization.XmlEnum("1")]
         MainContact = 1,
+        Main = 2
     }
 }

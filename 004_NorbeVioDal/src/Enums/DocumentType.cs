@@ -32,5 +32,7 @@ namespace NorbeVio.Dal.Enums
         Masterlink = 12,
 
         URL = 13,
+        EquipmentSketch = 14,
+        Sketch = 15
     }
 }

@@ -7,6 +7,8 @@ namespace NorbeVio.Dal.Enums
     {
         NotChanged = 0,
         Changed = 1,
-        Deleted = 2
+        Deleted = 2,
+        Edit = 3,
+        Remove = 4
     }
 }

@@ -7,5 +7,6 @@ namespace NorbeVio.Dal.Enums
     {
         Installation = 0,
         Site = 1,
+        Alarm = 2
     }
 }

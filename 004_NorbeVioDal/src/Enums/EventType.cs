@@ -16,6 +16,19 @@ namespace NorbeVio.Dal.Enums
         RelativeToOrderStartIsPlanned = 8,
         RelativeToSLAResponseTime = 9,
         RelativeToOnSiteResponseTime = 10,
-        RelativeToSLARepairTime = 11
+        RelativeToSLARepairTime = 11,
+        DeadlineAfterPrevious = 12,
+        DeadlineAfterPreviousNotFinished = 13,
+        DeadlineFromEquipmentStart = 14,
+        DeadlineFromOrderCreation = 15,
+        DeadlineFromOrderEnded = 16,
+        DeadlineFromOrderStart = 17,
+        Event = 18,
+        NormalEvent = 19,
+        NotFinished = 20,
+        Overdue = 21,
+        OverdueNotFinished = 22,
+        Warning = 23,
+        WarningNotFinished = 24
     }
 }

@@ -9,5 +9,11 @@ namespace NorbeVio.Dal.Enums
         Installed = 1,
         Paused = 2,
         Historical = 3,
+        Alarm = 4,
+        Alarm24hours = 5,
+        Scrapped = 6,
+        ToBeScrapped = 7,
+        Undefined = 8,
+        WrittenOff = 9
     }
 }

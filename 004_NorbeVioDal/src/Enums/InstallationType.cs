@@ -7,5 +7,6 @@ namespace NorbeVio.Dal.Enums
     {
         Equipment = 0,
         Site = 1,
+        Location = 2
     }
 }

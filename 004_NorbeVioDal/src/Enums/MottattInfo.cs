@@ -8,5 +8,7 @@ namespace NorbeVio.Dal.Enums
         IkkeMottatt = 0,
         Mottatt = 1,
         DelvisMottatt = 2,
+        AllReceived = 3,
+        NeitherSendtNorMottatt = 4
     }
 }

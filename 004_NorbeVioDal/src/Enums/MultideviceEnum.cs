@@ -8,5 +8,6 @@ namespace NorbeVio.Dal.Enums
         SingleDevice = 0,
         DeviceActive = 1,
         DeviceLoggedOut = 2,
+        LastState = 3
     }
 }

@@ -8,6 +8,7 @@ namespace NorbeVio.Dal.Enums
         Waiting = 0,
         Displaying = 1,
         Postponed = 2,
-        Dismissed = 3
+        Dismissed = 3,
+        WaitingNotDisplayable = 4
     }
 }

@@ -8,6 +8,8 @@ namespace NorbeVio.Dal.Enums
         NotActivated = 0,
         Activated = 1,
         Deleted = 2,
-        Rejected = 3
+        Rejected = 3,
+        Bekreftet = 4,
+        Udefinert = 5
     }
 }

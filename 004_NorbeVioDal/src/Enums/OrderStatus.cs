@@ -21,6 +21,23 @@ namespace NorbeVio.Dal.Enums
         OrderStatusFinishedEM = 10,
         OrderStatusKlTa = 11,        //ID for order originated from Foreman, having both TimePosts and EquipmentResults related
         OrderStatusKlEm = 12,
-        OrderStatusEm = 13
+        OrderStatusEm = 13,
+        Avsluttet = 14,
+        Completed = 15,
+        CreditNote = 16,
+        DoneNotSigned = 17,
+        ErpCompleted = 18,
+        Fakturert = 19,
+        Ferdig = 20,
+        Finished = 21,
+        FinishedNotSigned = 22,
+        Inspection = 23,
+        Invoice = 24,
+        Invoiced = 25,
+        Oppgjort = 26,
+        Rejected = 27,
+        Signed = 28,
+        ToBeChanged = 29,
+        Underway = 30
     }
 }

@@ -12,5 +12,11 @@ namespace NorbeVio.Dal.Enums
         ReceptionSyncAddedByOtherPda = 4,
         ReceptionSyncTakenByOtherPda = 5,
         NotReceive = 6,
+        ItemsAddedByOtherPda = 7,
+        ItemsAddedInOffice = 8,
+        ItemsTakenByOtherPda = 9,
+        ItemsTakenInOffice = 10,
+        Pakkseddel = 11,
+        WithoutAttachment = 12
     }
 }

@@ -16,5 +16,11 @@ namespace NorbeVio.Dal.Enums
         BeskrivelseKreves = 512,
         MaaleverdiKreves = 1024,
         IkkeSkrivIkkeAktuelt = 2048,
+        CommentIsMandatory = 0x1000,
+        CommentIsMandatoryInFinishingTask = 0x2000,
+        ICanBeMandatory = 0x4000,
+        NumericInputIsMandatory = 0x8000,
+        ShowMaterialsAndHoursForDiscrepancyInputWithHandheld = 0x10000,
+        ValueIsMandatory = 0x20000
     }
 }

@@ -31,5 +31,11 @@ namespace NorbeVio.Dal.Enums
         AllowSetOrderToFree = 262144,
         AllowNewOrderWithKnownIDUndefined = 524288,
         PurchaseToCompanyStore = 1048576,
+        HPC_INTERNETT = 0x200000,
+        Hours = 0x400000,
+        KalenderAllowOnlyViewWhenAssigned = 0x800000,
+        Lisenser = 0x1000000,
+        Ressursplan = 0x2000000,
+        RessursplanleggerAvailable = 0x4000000
     }
 }

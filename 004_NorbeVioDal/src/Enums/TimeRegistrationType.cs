@@ -13,5 +13,6 @@ namespace NorbeVio.Dal.Enums
         EndDay = 5,
         Holiday = 6,
         Sickness = 7,
+        None = 8
     }
 }

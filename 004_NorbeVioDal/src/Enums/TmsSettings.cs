@@ -28,5 +28,17 @@ namespace NorbeVio.Dal.Enums
         StartBreakGpsUseLastPosition = 65536,
         OrderWorkTimerRequired = 131072,
         TmsAndContinuousTimersInUse = On,
+        TimestampAllow = AllowManualAdjustments,
+        SecondsInTimes = UseSeconds,
+        ExactMinutes = UseSeconds,
+        PasswordIsRequiredForStartDay = StartDayPassword,
+        GPS = StartDayGps,
+        StartStopReq = StartWorkGps,
+        StartStopBtn = StartWorkGpsUseLastPosition,
+        RestTimerStopReq = StartTravelGps,
+        RestTimerStopBtn = StartTravelGpsUseLastPosition,
+        BreakStopReq = StartBreakGps,
+        BreakStopBtn = StartBreakGpsUseLastPosition,
+        TimestampLock = 262144,
     }
 }

@@ -9,5 +9,7 @@ namespace NorbeVio.Dal.Enums
         Today = 1,
         ThisWeek = 2,
         LastMonth = 3,
+        CurrentMonth = 4,
+        CurrentWeek = 5
     }
 }

@@ -7,5 +7,6 @@ namespace NorbeVio.Dal.Enums
     {
         GUARD = 0,
         ABAX = 1,
+        GPS = 2
     }
 }

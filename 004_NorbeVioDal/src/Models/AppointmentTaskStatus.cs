@@ -10,6 +10,10 @@ namespace NorbeVio.Dal.Models
         Paused = 2,
         Finished = 3,
         PersonalAppointment = 4,
-        Active = 5
+        Active = 5,
+        Completed = 6,
+        Next = 7,
+        NotStarted = 8,
+        Zero = 9
     }
 }

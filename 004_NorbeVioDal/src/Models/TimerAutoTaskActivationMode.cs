@@ -7,6 +7,9 @@ namespace NorbeVio.Dal.Models
         /// </summary>
         TravelOnly = 1,
         WorkOnly,
-        Always
+        Always,
+        BothTravelAndWork = 4,
+        Travel = 5,
+        Work = 6
     }
 }

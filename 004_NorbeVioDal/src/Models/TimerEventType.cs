@@ -24,5 +24,7 @@ namespace NorbeVio.Dal.Models
         StartMileage,
 
         StopMileage,
+        DateSlutt = 11,
+        DateTrav = 12
     }
 }

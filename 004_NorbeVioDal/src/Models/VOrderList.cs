@@ -181,7 +181,7 @@ namespace NorbeVio.Dal.Models {
         /// the mapping needs this attribute.
         /// </summary>
         [ColumnAttribute("EquipmentType")]
-        public EquipmentType Installation_EquipmentType { get; set; }
+        public Enums.EquipmentType Installation_EquipmentType { get; set; }
         public int InstallationOrigin { get; set; }
         public int InstallationStatus { get; set; }
         public string Hovedordre { get; set; }

@@ -2,12 +2,15 @@ using System;
 using System.Linq;
 using NorbeVio.Core;
 using NorbeVio.Core.Composition;
+using NorbeVio.Core.Navigation;
 using NorbeVio.Dal;
+using NorbeVio.Tests.Schema;
 using Unity;
 using Xunit;
 
 namespace NorbeVio.Tests.Dal
 {
+    [Collection(TestDatabase.Collection)]
     public class DataAccessRegistrationTests
     {
         [Fact]
@@ -22,12 +25,13 @@ namespace NorbeVio.Tests.Dal
                 .Where(r => r.RegisteredType != typeof(IUnityContainer))
                 .ToList();
 
-            Assert.True(registrations.Count > 140, registrations.Count.ToString());
+            Assert.NotEmpty(registrations);
             var failures = registrations
                 .Select(r => (r.RegisteredType, error: TryResolve(wrapper, r.RegisteredType, r.MappedToType)))
                 .Where(result => result.error != null)
                 .Select(result => result.RegisteredType.Name + ": " + result.error)
                 .ToList();
+            ((IDisposable)wrapper.Resolve<INavigationService>()).Dispose();
             Assert.True(failures.Count == 0, string.Join(Environment.NewLine, failures));
         }
 

@@ -4,19 +4,10 @@ using Xamarin.Forms.Xaml;
 using Syncfusion.ListView.XForms.Control.Helpers;
 using Syncfusion.ListView.XForms;
 using Syncfusion.ListView.XForms.Control;
-using Syncfusion.ListView.XForms.DataPager;
-using Syncfusion.Data;
-using Syncfusion.Data.Extensions;
-using Syncfusion.Data.Helper;
-using Syncfusion.ListView.Engine;
-using Syncfusion.ListView.Engine.Helpers;
-using Syncfusion.LicenseInfo;
 using NorbeVio.Helpers;
 using NorbeVio.Controls;
-using NorbeVio.Services.Lang;
 using NorbeVio.Core.Helpers;
 using NorbeVio.Bll.Models;
-using NorbeVio.Core.LoadAsync;
 using NorbeVio.Core.ViewModels;
 
 namespace NorbeVio.Content.Addresses

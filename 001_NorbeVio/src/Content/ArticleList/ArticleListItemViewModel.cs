@@ -2,7 +2,6 @@ using System;
 using NorbeVio.Bll.Models;
 using NorbeVio.Resource.Graphics;
 using NorbeVio.Resource.LocalizedStrings;
-using NorbeVio.Bll.Services.StoreList;
 
 namespace NorbeVio.Content.ArticleList
 {

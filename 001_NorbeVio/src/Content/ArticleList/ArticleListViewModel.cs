@@ -7,7 +7,6 @@ using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Menu.Parameters;
 using NorbeVio.Bll.Models;
 using NorbeVio.Bll.SharedPreferences;
-using NorbeVio.Bll.Services.StoreList;
 using NorbeVio.Content.Shared;
 using NorbeVio.Core.Services.PhoneMessaging;
 using NorbeVio.Core.ViewModels;

@@ -8,7 +8,6 @@ using NorbeVio.Resource.LocalizedStrings;
 using NorbeVio.Sync;
 using System;
 using System.Windows.Input;
-using NorbeVio.Content.Base;
 using Xamarin.Essentials;
 using System.Threading.Tasks;
 

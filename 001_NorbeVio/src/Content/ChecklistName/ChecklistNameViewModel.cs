@@ -6,7 +6,6 @@ using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Models;
 using NorbeVio.Bll.SharedPreferences;
 using NorbeVio.Content.ChecklistList;
-using NorbeVio.Content.WorkDaySchedule;
 using NorbeVio.Controls.Form.Groupings;
 using NorbeVio.Core.Extensions;
 using NorbeVio.Core.ViewModels;

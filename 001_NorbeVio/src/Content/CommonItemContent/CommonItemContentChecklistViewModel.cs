@@ -1,4 +1,3 @@
-using Handyman.Sync.Utils;
 using NorbeVio.Bll;
 using NorbeVio.Bll.Converters;
 using NorbeVio.Bll.Interfaces;

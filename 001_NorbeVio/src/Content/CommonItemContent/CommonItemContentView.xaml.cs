@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using NorbeVio.Controls;
 using NorbeVio.Controls.Common;
-using NorbeVio.Core.Diagnostics.Logging;
 using NorbeVio.Core.Extensions;
 using NorbeVio.Core.Helpers;
 using NorbeVio.Core.Navigation;

@@ -29,7 +29,6 @@ using NorbeVio.Services.TakePicture;
 using NorbeVio.Shared;
 using NorbeVio.Wizards.OrderWizard;
 using Application = Xamarin.Forms.Application;
-using Utils = NorbeVio.Bll.Utils;
 using NorbeVio.Bll.SharedPreferences;
 using NorbeVio.Bll.Menu.Parameters;
 using NorbeVio.Bll.Models;

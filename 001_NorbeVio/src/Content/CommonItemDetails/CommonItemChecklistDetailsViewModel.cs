@@ -15,7 +15,6 @@ using NorbeVio.Core.ViewModels;
 using NorbeVio.Dal.Enums;
 using NorbeVio.Resource.LocalizedStrings;
 using NorbeVio.Services.TakePicture;
-using NorbeVio.Services.Navigation;
 using Newtonsoft.Json;
 
 namespace NorbeVio.Content.CommonItemDetails

@@ -1,6 +1,5 @@
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Models;
-using NorbeVio.Bll.Resources.Localization;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Dal.Models;
 using NorbeVio.Resource.LocalizedStrings;

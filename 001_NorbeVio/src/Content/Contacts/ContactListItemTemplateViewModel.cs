@@ -1,6 +1,5 @@
 using NorbeVio.Core.Services;
 using NorbeVio.Bll.Models;
-using NorbeVio.Core.Utility;
 using NorbeVio.Core.ViewModels;
 using System.Threading.Tasks;
 

@@ -1,10 +1,7 @@
 using FFImageLoading.Svg.Forms;
 using NorbeVio.Controls;
 using NorbeVio.Controls.Form;
-using NorbeVio.Core.CommonServices;
 using NorbeVio.Resource;
-using NorbeVio.Core.Resources;
-using NorbeVio.Core.Utility;
 using Syncfusion.ListView.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,12 +1,7 @@
 using NorbeVio.Core.Services;
-using NorbeVio.Bll.Model.Services;
 using NorbeVio.Bll.Models;
 using NorbeVio.Bll.Services;
-using NorbeVio.Core.Content.Shared;
 using NorbeVio.Core.Messaging;
-using NorbeVio.Core.Messaging.Models;
-using NorbeVio.Core.NavigationService;
-using NorbeVio.Core.Utility;
 using NorbeVio.Content.Shared;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Dal;

@@ -1,5 +1,4 @@
 using NorbeVio.Core;
-using NorbeVio.Core.Interfaces;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Core.Validation;
 using NorbeVio.Wizards.CustomerWizard.Models;

@@ -1,7 +1,6 @@
 using NorbeVio.Bll.Enums;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Models;
-using NorbeVio.Bll.Programs.PurchaseOrderSend.Validation;
 using NorbeVio.Bll.Services.SupplierRemote;
 using NorbeVio.Bll.SharedPreferences;
 using NorbeVio.Controls.Form.ItemPicker.Comparers;

@@ -8,7 +8,6 @@ using System.Windows.Input;
 using NorbeVio.Bll.Enums;
 using NorbeVio.Bll.Models;
 using NorbeVio.Bll.Models.CircuitList;
-using NorbeVio.Bll.Models.DocumentDetails;
 using NorbeVio.Bll.SharedPreferences;
 using NorbeVio.Content.Shared;
 using NorbeVio.Content.Timer;

@@ -11,7 +11,6 @@ using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Managers;
 using NorbeVio.Bll.Models;
 using NorbeVio.Bll.SharedPreferences;
-using NorbeVio.Content.DocumentCircuits;
 using NorbeVio.Content.Documents;
 using NorbeVio.Content.SetRealStartDate;
 using NorbeVio.Content.SharedListItems;

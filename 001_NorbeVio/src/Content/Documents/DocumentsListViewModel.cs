@@ -3,8 +3,6 @@ using NorbeVio.Bll.Enums;
 using NorbeVio.Bll.Managers;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Menu.Parameters;
-using NorbeVio.Bll.Menu.ListItemMenus.Items.Coordinates;
-using NorbeVio.Bll.Menu.ListItemMenus.Items.Other.Equipment;
 using NorbeVio.Bll.Models;
 using NorbeVio.Bll.Models.CircuitList;
 using NorbeVio.Bll.Models.EquipmentHistory;

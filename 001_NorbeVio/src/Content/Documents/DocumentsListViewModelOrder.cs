@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Managers;
 using NorbeVio.Bll.Models;
-using NorbeVio.Bll.Models.Resources.Interfaces;
 using NorbeVio.Controls;
 using NorbeVio.Core.Services.Device;
 using NorbeVio.Content.Documents.Providers;

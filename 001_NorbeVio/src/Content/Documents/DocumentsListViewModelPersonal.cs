@@ -9,7 +9,6 @@ using NorbeVio.Bll.Enums;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Managers;
 using NorbeVio.Bll.Models;
-using NorbeVio.Bll.Models.Resources.Interfaces;
 using NorbeVio.Controls;
 using NorbeVio.Core.Helpers;
 using NorbeVio.Content.Documents.Providers;

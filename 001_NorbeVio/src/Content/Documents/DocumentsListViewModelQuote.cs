@@ -6,7 +6,6 @@ using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Managers;
 using NorbeVio.Bll.Menu.Parameters;
 using NorbeVio.Bll.Models;
-using NorbeVio.Bll.Models.Resources.Interfaces;
 using NorbeVio.Controls;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Content.Documents.Providers;

@@ -1,4 +1,3 @@
-using NorbeVio.Core.Communication.Internet;
 using NorbeVio.Core.Logging;
 using System;
 using System.Threading.Tasks;

@@ -1,4 +1,3 @@
-using NorbeVio.Classes;
 using NorbeVio.Controls;
 using NorbeVio.Core.Enums;
 using NorbeVio.Resource;

@@ -9,7 +9,6 @@ using NorbeVio.Bll.Reporting;
 using NorbeVio.Content.Shared;
 using NorbeVio.Core.Services.DocumentConverter;
 using NorbeVio.Core.ViewModels;
-using NorbeVio.Core.ViewModels.NavigationData.Params.AttachmentService;
 using NorbeVio.Dal.Interfaces;
 using NorbeVio.Resource.LocalizedStrings;
 using NorbeVio.Services.PhoneMessaging;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using NorbeVio.Dal.XmlModels.EquipmentHistory.ChecklistDataHistoryModel;
+using static NorbeVio.Dal.XmlModels.EquipmentHistory.ChecklistDataHistoryModel;
 
 namespace NorbeVio.Bll.Models.EquipmentHistory
 {

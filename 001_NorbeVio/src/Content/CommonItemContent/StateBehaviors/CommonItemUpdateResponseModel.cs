@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using NorbeVio.Bll.Models.ArgumentModels;
 
 namespace NorbeVio.Content.CommonItemContent.StateBehaviors
 {

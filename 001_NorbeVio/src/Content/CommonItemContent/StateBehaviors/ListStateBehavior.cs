@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using NorbeVio.Bll.Models;
-using NorbeVio.Bll.Models.ArgumentModels;
 
 namespace NorbeVio.Content.CommonItemContent.StateBehaviors
 {

@@ -1,5 +1,4 @@
 using NorbeVio.Bll.Models;
-using NorbeVio.Bll.Models.ArgumentModels;
 
 namespace NorbeVio.Content.CommonItemContent.StateBehaviors
 {

@@ -3,15 +3,11 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using NorbeVio.Bll.Enums;
-using NorbeVio.Bll.Logger;
 using NorbeVio.Bll.Menu.Parameters;
 using NorbeVio.Bll.Models;
 using NorbeVio.Bll.SharedPreferences;
-using NorbeVio.Bll.SwitchControllerManagers;
 using NorbeVio.Core.Helpers;
-using NorbeVio.Core.Services.AppMessagesService;
 using NorbeVio.Core.Services.Map;
-using NorbeVio.Core.Services.PhisicalBackHandling;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Resource.LocalizedStrings;
 using NorbeVio.Services.PhoneMessaging;
@@ -26,7 +22,6 @@ using NorbeVio.Wizards.EquipmentSite.Equipment;
 using NorbeVio.Wizards.EquipmentSite.Site;
 using NorbeVio.Wizards.OrderWizard;
 using Newtonsoft.Json;
-using Syncfusion.SfListView.XForms;
 
 namespace NorbeVio.Content.Customers.CustomerList
 {

@@ -12,8 +12,6 @@ using NorbeVio.Bll.SharedPreferences;
 using NorbeVio.Content.Shared;
 using NorbeVio.Sync.Interfaces;
 
-using NorbeVio.Core.Exceptions;
-using NorbeVio.Core.Logger;
 using NorbeVio.Core.Navigation;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Resource.LocalizedStrings;
@@ -23,7 +21,6 @@ namespace NorbeVio.Content.Customers.CustomerPicker
 {
     using System.Collections.Generic;
     using NorbeVio.Dal.Models;
-    using NorbeVio.Sync.Sync;
 
     public sealed class CustomerPickerViewModel
         : CustomerListViewModelBase<CustomerPickerItemTemplateViewModel, CustomerPickerViewModel.NavigationData>, IAcceptsResult<CustomerWizardController.ScreenResult>

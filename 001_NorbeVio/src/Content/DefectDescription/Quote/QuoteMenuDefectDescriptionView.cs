@@ -1,5 +1,4 @@
 using NorbeVio.Content.DefectDescription.Order;
-using NorbeVio.Controls.Form.EntryField;
 using NorbeVio.Resource.LocalizedStrings;
 
 namespace NorbeVio.Content.DefectDescription.Quote

@@ -238,15 +238,15 @@ namespace NorbeVio.Bll.Managers.Reports.ServiceReport
 		{
 			if (STATUS_NOT_DONE == status)
 			{
-				return LocalizedStrings.SharedStrings.Report_StatusNotDone;
+				return SharedStrings.Report_StatusNotDone;
 			}
 			else if (STATUS_DONE == status)
 			{
-				return LocalizedStrings.SharedStrings.Report_StatusDone;
+				return SharedStrings.Report_StatusDone;
 			}
 			else
 			{
-				return LocalizedStrings.SharedStrings.Report_Discrepancy;
+				return SharedStrings.Report_Discrepancy;
 			}
 		}
 
@@ -281,34 +281,34 @@ namespace NorbeVio.Bll.Managers.Reports.ServiceReport
 		{
 			return new Dictionary<string, object>
 			{
-				{KEY_REPORT_TITLE, string.Format(LocalizedStrings.SharedStrings.Report_Order, orderNumber)},
-				{KEY_CUSTOMER_TITLE, LocalizedStrings.SharedStrings.Report_Customer},
-				{KEY_FROM, LocalizedStrings.SharedStrings.Common_From},
-				{KEY_ORG_NR, LocalizedStrings.SharedStrings.Report_CompanyNumber},
-				{KEY_WORKPLACE, LocalizedStrings.SharedStrings.Report_WorkLocation},
-				{KEY_CONTACT, LocalizedStrings.SharedStrings.Report_Contact},
-				{KEY_START_DATE, LocalizedStrings.SharedStrings.Report_StartDate},
-				{KEY_FINISH_DATE, LocalizedStrings.SharedStrings.Report_FinishDate},
-				{KEY_EQUIPMENT, LocalizedStrings.SharedStrings.Report_Equipment},
-				{KEY_SERVICE_FROM, LocalizedStrings.SharedStrings.Report_ServiceFrom},
-				{KEY_DESCRIPTION, LocalizedStrings.SharedStrings.Report_Description},
-				{KEY_STATUS, LocalizedStrings.SharedStrings.Report_Status},
-				{KEY_COMMENT, LocalizedStrings.SharedStrings.Report_Comment},
-				{KEY_MEASURING_VALUE, LocalizedStrings.SharedStrings.Report_MeasuringValue},
-				{KEY_UNIT, LocalizedStrings.SharedStrings.Report_Unit},
-				{KEY_DISCREPANCY, LocalizedStrings.SharedStrings.Report_Discrepancy},
-				{KEY_CUSTOMER_SIGNATURE, LocalizedStrings.SharedStrings.Report_CustomerSignature},
-				{KEY_USER_SIGNATURE, LocalizedStrings.SharedStrings.Report_UserSignature},
-				{KEY_EQUIPMENT_MANUFACTURER, LocalizedStrings.SharedStrings.Report_Manufacturer},
-				{KEY_EQUIPMENT_MODEL, LocalizedStrings.SharedStrings.Report_Model},
-				{KEY_EQUIPMENT_SERIALNO, LocalizedStrings.SharedStrings.Report_SerialNumber},
-				{KEY_SITE_EQUIPMENT, LocalizedStrings.SharedStrings.Report_SiteEquipment},
-				{KEY_CHECK, LocalizedStrings.SharedStrings.Report_Check},
-				{KEY_DATE, LocalizedStrings.SharedStrings.Report_Date},
-				{KEY_ACTION_DESCRIPTION, LocalizedStrings.SharedStrings.Report_ActionDescription},
-				{KEY_ACTION_DATE, LocalizedStrings.SharedStrings.Report_ActionDate},
-				{KEY_SIGNATURE, LocalizedStrings.SharedStrings.Report_Signature},
-				{KEY_TASK_ID, LocalizedStrings.SharedStrings.Report_TaskId}
+				{KEY_REPORT_TITLE, string.Format(SharedStrings.Report_Order, orderNumber)},
+				{KEY_CUSTOMER_TITLE, SharedStrings.Report_Customer},
+				{KEY_FROM, SharedStrings.Common_From},
+				{KEY_ORG_NR, SharedStrings.Report_CompanyNumber},
+				{KEY_WORKPLACE, SharedStrings.Report_WorkLocation},
+				{KEY_CONTACT, SharedStrings.Report_Contact},
+				{KEY_START_DATE, SharedStrings.Report_StartDate},
+				{KEY_FINISH_DATE, SharedStrings.Report_FinishDate},
+				{KEY_EQUIPMENT, SharedStrings.Report_Equipment},
+				{KEY_SERVICE_FROM, SharedStrings.Report_ServiceFrom},
+				{KEY_DESCRIPTION, SharedStrings.Report_Description},
+				{KEY_STATUS, SharedStrings.Report_Status},
+				{KEY_COMMENT, SharedStrings.Report_Comment},
+				{KEY_MEASURING_VALUE, SharedStrings.Report_MeasuringValue},
+				{KEY_UNIT, SharedStrings.Report_Unit},
+				{KEY_DISCREPANCY, SharedStrings.Report_Discrepancy},
+				{KEY_CUSTOMER_SIGNATURE, SharedStrings.Report_CustomerSignature},
+				{KEY_USER_SIGNATURE, SharedStrings.Report_UserSignature},
+				{KEY_EQUIPMENT_MANUFACTURER, SharedStrings.Report_Manufacturer},
+				{KEY_EQUIPMENT_MODEL, SharedStrings.Report_Model},
+				{KEY_EQUIPMENT_SERIALNO, SharedStrings.Report_SerialNumber},
+				{KEY_SITE_EQUIPMENT, SharedStrings.Report_SiteEquipment},
+				{KEY_CHECK, SharedStrings.Report_Check},
+				{KEY_DATE, SharedStrings.Report_Date},
+				{KEY_ACTION_DESCRIPTION, SharedStrings.Report_ActionDescription},
+				{KEY_ACTION_DATE, SharedStrings.Report_ActionDate},
+				{KEY_SIGNATURE, SharedStrings.Report_Signature},
+				{KEY_TASK_ID, SharedStrings.Report_TaskId}
 			};
 		}
 

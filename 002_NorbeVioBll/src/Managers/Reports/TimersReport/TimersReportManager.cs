@@ -116,7 +116,7 @@ namespace NorbeVio.Bll.Managers.Reports.TimersReport
                     // StartDay and EndDay show only the start time. Holiday and sickness show only
                     // the duration. Every other type shows "start - stop (duration)", with the
                     // ongoing label in place of the stop time while it is running.
-                    string time = ((timeRegistration.RegistrationType != TimeRegistrationType.EndDay && timeRegistration.RegistrationType != TimeRegistrationType.StartDay) ? ((timeRegistration.RegistrationType != TimeRegistrationType.Holiday && timeRegistration.RegistrationType != TimeRegistrationType.Sickness) ? string.Format(TimeFormat, DateTimeExtensions.ToStringOrEmpty(timeRegistration.StartDateTime, "t"), timeRegistration.CurrentlyRunning ? LocalizedStrings.SharedStrings.Repiort_Ongoing : DateTimeExtensions.ToStringOrEmpty(timeRegistration.StopDateTime, "t"), DateHelper.GetTimeStringOrQuantity(timeRegistration.Duration, true)) : DateHelper.GetTimeStringOrQuantity(timeRegistration.Duration, true)) : DateTimeExtensions.ToStringOrEmpty(timeRegistration.StartDateTime, "t"));
+                    string time = ((timeRegistration.RegistrationType != TimeRegistrationType.EndDay && timeRegistration.RegistrationType != TimeRegistrationType.StartDay) ? ((timeRegistration.RegistrationType != TimeRegistrationType.Holiday && timeRegistration.RegistrationType != TimeRegistrationType.Sickness) ? string.Format(TimeFormat, DateTimeExtensions.ToStringOrEmpty(timeRegistration.StartDateTime, "t"), timeRegistration.CurrentlyRunning ? SharedStrings.Repiort_Ongoing : DateTimeExtensions.ToStringOrEmpty(timeRegistration.StopDateTime, "t"), DateHelper.GetTimeStringOrQuantity(timeRegistration.Duration, true)) : DateHelper.GetTimeStringOrQuantity(timeRegistration.Duration, true)) : DateTimeExtensions.ToStringOrEmpty(timeRegistration.StartDateTime, "t"));
                     // Work always counts toward the day total. Break and travel count only when
                     // IncludeInDayTotal is set. Holiday and sickness never count. StartDay and
                     // EndDay add nothing.
@@ -138,7 +138,7 @@ namespace NorbeVio.Bll.Managers.Reports.TimersReport
                     registrationAttributes.Add(BaseReportManager.KEY_TIME, time);
                     string salaryCode = TextFormatters.FormatSalaryCode(timeRegistration.SalaryCodeIdBaksystem, timeRegistration.SalaryCodeDescription, _settingsManager.GetSettingsLocal().VisLonnNr);
                     // An empty salary code is shown as the localized Unknown text.
-                    registrationAttributes.Add(BaseReportManager.KEY_SALARY_CODE_NAME, string.IsNullOrEmpty(salaryCode) ? LocalizedStrings.SharedStrings.Unknown : salaryCode);
+                    registrationAttributes.Add(BaseReportManager.KEY_SALARY_CODE_NAME, string.IsNullOrEmpty(salaryCode) ? SharedStrings.Unknown : salaryCode);
                     registrationAttributes.Add(BaseReportManager.KEY_ORDER_NUMBER, timeRegistration.OrderNumber);
                     registrationAttributes.Add(BaseReportManager.KEY_CUSTOMER_NAME, timeRegistration.CustomerName);
                     XmlEntry registrationEntry = new XmlEntry(BaseReportManager.TAG_TIME_REGISTRATION, registrationAttributes);
@@ -326,7 +326,7 @@ namespace NorbeVio.Bll.Managers.Reports.TimersReport
             {
                 if (from.Date == System.DateTime.Now.Date && showToday)
                 {
-                    return LocalizedStrings.SharedStrings.Report_Today;
+                    return SharedStrings.Report_Today;
                 }
 
                 return DateHelper.GetDateStringWithOptionalYear(from, false, true, false);

@@ -1,0 +1,10 @@
+namespace NorbeVio.Bll.Enums
+{
+    /// <summary>
+    /// Bits of an order's Elementer value.
+    /// </summary>
+    public enum InstallationReport
+    {
+        DokumentereRegistrerteTimer = 0
+    }
+}

@@ -1,0 +1,10 @@
+namespace NorbeVio.Bll.Enums
+{
+    /// <summary>
+    /// Kind of a category row (Kategori.Kategoritype).
+    /// </summary>
+    public enum KategoriType
+    {
+        RepairCause = 11
+    }
+}

@@ -1,0 +1,11 @@
+namespace NorbeVio.Bll.Enums
+{
+    /// <summary>
+    /// Unit of a salary code (LonnsArt.Enhet).
+    /// </summary>
+    public enum LonnsArtUnit
+    {
+        Hours = 0,
+        Km = 1
+    }
+}

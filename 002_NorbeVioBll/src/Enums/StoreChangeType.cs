@@ -1,0 +1,10 @@
+namespace NorbeVio.Bll.Enums
+{
+    /// <summary>
+    /// Kind of a store change row (SyncLagerEndring.Type).
+    /// </summary>
+    public enum StoreChangeType
+    {
+        Purchase = 1
+    }
+}
