@@ -1,26 +1,14 @@
 #region Usings
 
-using NorbeVio.Bll.PageModels;
 using NorbeVio.Core.Composition;
 using NorbeVio.Core.Logging;
 using NorbeVio.Core.Messaging;
 using NorbeVio.Core.Navigation;
-using NorbeVio.Core.Settings;
 using NorbeVio.Core.ViewModels;
-using NorbeVio.Dal.BusinessObjects;
-using NorbeVio.Dal.BusinessObjects.Messages;
-using NorbeVio.Dal.DatabaseObjects.Images;
-using NorbeVio.Dal.StoredProceduresHandling;
 using NorbeVio.Extensions;
-using NorbeVio.Integrations.AppIntegration;
-using NorbeVio.Pages.Navigation;
 using NorbeVio.Resource.LocalizedStrings;
-using NorbeVio.Services.ServiceAgreementNotifications;
-using NorbeVio.Services.Snapshot;
 using NorbeVio.Services.TimeInputNotification;
 using NorbeVio.Services.UrlHandlingService;
-using NorbeVio.Stores.ImageStorageStore;
-using NorbeVio.Sync.Managers;
 using System;
 using System.Threading.Tasks;
 using Application = Xamarin.Forms.Application;

@@ -1,10 +1,6 @@
 using System.Resources;
 using NorbeVio.Core;
 using NorbeVio.Core.Messaging;
-using NorbeVio.Core.Sync;
-using NorbeVio.Mobile.Pages;
-using NorbeVio.Mobile.Services;
-using NorbeVio.Mobile.TaskLocation;
 using NorbeVio.Resource;
 using NorbeVio.Sync;
 using Plugin.Calendars.Abstractions;
@@ -17,7 +13,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 namespace NorbeVio
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class App : Application, IProcessDatabaseChanges
     {
     }

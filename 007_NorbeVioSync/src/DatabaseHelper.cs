@@ -1533,7 +1533,7 @@ namespace NorbeVio.Sync
                 //EquipmentType
                 if (controller.Context.TableMappings.FirstOrDefault(tm => tm.TableName.Equals("EquipmentType", StringComparison.OrdinalIgnoreCase)) == null)
                 {
-                    controller.Context.Find<EquipmentType>(0);
+                    controller.Context.Find<NorbeVio.Dal.Models.EquipmentType>(0);
                 }
 
                 //EquipmentTypeMaterial
@@ -1912,7 +1912,7 @@ namespace NorbeVio.Sync
             var fields = GetAllMappedFields(ob.GetType());
             // An unflagged comment with a positive ID sends no fields at all. A new comment (ID 0
             // or below) is always sent in full.
-            if (ob.ChangeFlag == EquipmentCommentChangeFlag.None && ob.ID_EquipmentComment > 0)
+            if (ob.ChangeFlag == EquipmentCommentChangeFlag.NotChanged && ob.ID_EquipmentComment > 0)
             {
                 fields.RemoveAll(o => true);
             }

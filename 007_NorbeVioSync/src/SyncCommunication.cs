@@ -256,7 +256,7 @@ namespace NorbeVio.Sync
                 {
                     using (BinaryWriter bw = new BinaryWriter(ms))
                     {
-                        ErrorMessage em = new ErrorMessage(error.Message);
+                        BufferObjects.ErrorMessage em = new BufferObjects.ErrorMessage(error.Message);
                         em.PrepareForWritingAndCalculateSize();
                         em.Write(bw);
 

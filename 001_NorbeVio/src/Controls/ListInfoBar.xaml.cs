@@ -1,11 +1,8 @@
 using System;
 using System.Windows.Input;
 using NorbeVio.Bll.Enums;
-using NorbeVio.Bll.Services.Settings;
 using NorbeVio.Resource;
 using NorbeVio.Resource.LocalizedStrings;
-using NorbeVio.Resource.Services.Interfaces;
-using NorbeVio.Resource.Utils;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using XF = Xamarin.Forms;
 using NorbeVio.Attributes;
-using NorbeVio.Core.Constants.Messages;
 using NorbeVio.Core.Extensions;
 using NorbeVio.Core.Helpers;
 using NorbeVio.Core.Logging;

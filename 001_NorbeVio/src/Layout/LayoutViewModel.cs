@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using NorbeVio.Core.Constants;
 using NorbeVio.Core.Helpers;
 using NorbeVio.Core.Messaging;
 using NorbeVio.Core.Navigation;

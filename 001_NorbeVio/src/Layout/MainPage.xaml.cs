@@ -1,11 +1,7 @@
 using System;
-using NorbeVio.Content.Dialogs.Card;
-using NorbeVio.Content.Dialogs.Message;
-using NorbeVio.Content.Dialogs.Picker;
 using NorbeVio.Content.Events.EventNotification;
 using NorbeVio.Content.MainMenu;
 using NorbeVio.Content.SetRealStartDate;
-using NorbeVio.Core.Constants;
 using NorbeVio.Core.Helpers;
 using NorbeVio.Core.Messaging;
 using NorbeVio.Core.Navigation;

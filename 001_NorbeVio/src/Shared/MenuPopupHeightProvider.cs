@@ -1,6 +1,5 @@
 namespace NorbeVio.Shared
 {
-    using Core.Navigation;
 
     internal class MenuPopupHeightProvider : IPopupSizeProvider
     {

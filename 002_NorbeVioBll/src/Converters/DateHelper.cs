@@ -217,7 +217,7 @@ namespace NorbeVio.Bll.Converters
             return string.Format("{0:D2}:{1:D2}", (int)t.TotalHours, t.Minutes);
         }
 
-        public static string FormatTimeSpanHoursMinutes(TimeSpan timeSpan)
+        public static string FormatTimeSpanHoursMinutes(this TimeSpan timeSpan)
         {
             var hours = (int)timeSpan.TotalHours;
             // The minutes are the remainder after whole hours, truncated. For example, 90.9

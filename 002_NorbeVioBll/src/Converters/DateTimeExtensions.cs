@@ -84,7 +84,7 @@ namespace NorbeVio.Bll.Converters
             return date.GetFirstDayOfWeekNumber(weekNumber).GetLastDayOfWeek();
         }
 
-        public static string ToStringOrEmpty(this DateTime dateTime, string format, CultureInfo cultureInfo = null)
+        public static string ToStringOrEmpty(this DateTime dateTime, string format = null, CultureInfo cultureInfo = null)
         {
             if (dateTime == DateTime.MinValue)
             {

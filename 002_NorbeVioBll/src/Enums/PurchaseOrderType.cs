@@ -5,6 +5,7 @@ namespace NorbeVio.Bll.Enums
     /// </summary>
     public enum PurchaseOrderType
     {
-        NotestedMaterials = 1
+        NotestedMaterials = 1,
+        ArchivedData = 2
     }
 }

@@ -148,7 +148,7 @@ namespace NorbeVio.Bll.Managers {
 
                 var hourAndCostModel = _hoursAndCostsManager.MapTidAnnetToHoursAndCost(hoursAndCostEntity);
                 hourAndCostModel.TimelistOrderNumber = orderModel.OrderNumber;
-                hourAndCostModel.TimelisteWorkplaceAddress = TextFormatters.GetWorkplaceAddress(orderModel);
+                hourAndCostModel.TimelisteWorkplaceAddress = TextFormatters.GetWorkplaceAddress(orderModel, false);
                 hourAndCostModel.TimelistCustomerName = orderModel.CustomerName;
                 hourAndCostModel.TimelisteSignable = false;
                 _hoursAndCostsManager.SaveHourTimelist(hourAndCostModel);

@@ -180,7 +180,7 @@ namespace NorbeVio.Bll.Managers
                 // three stay aligned on the same items.
                 if (row.Amount == 0) continue;
 
-                var findMaterialResponse = _materialHelperManager.FindMaterialInMultipleSources(row.ItemNumber, supplierId, true);
+                var findMaterialResponse = _materialHelperManager.FindMaterialInMultipleSources(row.ItemNumber, supplierId, true, false);
 
                 var model = new Plukkvare
                 {
@@ -298,7 +298,7 @@ namespace NorbeVio.Bll.Managers
                 {
                     if (row.Amount == 0) continue;
 
-                    var findMaterialResponse = _materialHelperManager.FindMaterialInMultipleSources(row.ItemNumber, supplierId, true);
+                    var findMaterialResponse = _materialHelperManager.FindMaterialInMultipleSources(row.ItemNumber, supplierId, true, false);
 
                     var vatRate = findMaterialResponse?.VATRate ?? 0;
                     var materialModel = new Materiell
@@ -317,7 +317,7 @@ namespace NorbeVio.Bll.Managers
                         KB1 = grouping1,
                         KB2 = grouping2,
                         Fase = grouping3,
-                        Bestilling = (int)OrderType.ArchivedData,
+                        Bestilling = (int)PurchaseOrderType.ArchivedData,
                         Referanse = reference,
                         MVASats = vatRate > 0 ? vatRate : _settingsManager.GetSettings().MVASats,
                         VareNummer2 = findMaterialResponse?.ArticleNumber2 ?? "",

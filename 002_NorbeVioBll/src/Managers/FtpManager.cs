@@ -65,6 +65,18 @@ namespace NorbeVio.Bll.Managers
             }
         }
 
+        private static bool IsTaskCanceledExceptionCause(Exception ex)
+        {
+            for (var e = ex; e != null; e = e.InnerException)
+            {
+                if (e is OperationCanceledException)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
         /// <summary>
         /// Best-effort cleanup: errors are only logged, so the original upload failure is still the
         /// status returned.

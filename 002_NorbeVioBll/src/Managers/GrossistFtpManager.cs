@@ -38,7 +38,7 @@ namespace NorbeVio.Bll.Managers
         public List<SupplierItemModel> GetSuppliersForCommunication()
         {
             // Organisation number is passed only here; query connections below pass null for it.
-            return _grossistFtpReceiveListViewRepository.Get().Select(grossistFtp => new SupplierItemModel(grossistFtp.FR_Grossist, null, grossistFtp.Navn, 0, grossistFtp.OrgNummer)
+            return _grossistFtpReceiveListViewRepository.Get().Select(grossistFtp => new SupplierItemModel(grossistFtp.FR_Grossist, null, grossistFtp.Navn, 0, grossistFtp.OrgNummer, 0)
             {
                 ConnectionInfoId = grossistFtp.IDGrossistFTP
             }).ToList();
@@ -46,7 +46,7 @@ namespace NorbeVio.Bll.Managers
 
         public List<SupplierItemModel> GetConnectionsForQuery()
         {
-            return _grossistWebServiceListViewRepository.Get().Select(grossistFtp => new SupplierItemModel(grossistFtp.FR_Grossist, null, grossistFtp.Navn, 0, null)
+            return _grossistWebServiceListViewRepository.Get().Select(grossistFtp => new SupplierItemModel(grossistFtp.FR_Grossist, null, grossistFtp.Navn, 0, null, 0)
             {
                 ConnectionInfoId = grossistFtp.IDGrossistFTP
             }).ToList();
@@ -78,7 +78,7 @@ namespace NorbeVio.Bll.Managers
             if (string.IsNullOrEmpty(grossist.VSServerIP))
             {
                 connectionInfo = new SupplierConnectionInfo(grossist.ServerIP, grossist.BrukerID, grossist.Passord, grossist.KatalogPakkseddel,
-                    grossist.ReceiveDeliveryNoteFormat, grossist.SendOrderFileFormatForFtp, grossist.PakkseddelMottaBestillt);
+                    grossist.ReceiveDeliveryNoteFormat, grossist.SendOrderFileFormatForFtp, grossist.PakkseddelMottaBestillt, SupplierConnectionInfo.ChannelType.Ftp);
             }
             else
             {

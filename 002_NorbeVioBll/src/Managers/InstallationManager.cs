@@ -678,7 +678,7 @@ namespace NorbeVio.Bll.Managers
                 Changed = installation.Changed,
                 Address = TextFormatters.FormatAddress(installation.AdresseNavn, installation.Adresse1, installation.Gatenummer, 
                                                        installation.Adresse2, installation.Adresse3, installation.Postnummer, 
-                                                       installation.Poststed, installation.Adresse4)
+                                                       installation.Poststed, installation.Adresse4, true, false, true, true)
             };
 
             return model;

@@ -471,8 +471,8 @@ namespace NorbeVio.Bll.Managers
             // Store number, planned amount and delta store are passed as their current,
             // already-updated values. Only the actual quantity is given its earlier value, so the
             // actual quantity change is what reaches stock.
-            _storeUpdateManager.UpdateStoreFromEditedMaterial(material, useActualQuantity: false, updateLastChange: false, prevActualValue: prevActualValue,
-                prevStoreNumber: material.LagerNr, prevPlannedAmount: material.PlannedQuantity, prevDeltaStore: material.FR_DeltaStore);
+            _storeUpdateManager.UpdateStoreFromEditedMaterial(material, false, false, prevActualValue,
+                material.LagerNr, material.PlannedQuantity, material.FR_DeltaStore);
 
             // Marks the order as changed so it is picked up for sync.
             _orderRepository.MarkOrderAsChanged(material.OrdreNummer);
@@ -1143,7 +1143,7 @@ namespace NorbeVio.Bll.Managers
             // Add "Added" article to Favorites.
             if (!string.IsNullOrEmpty(model.ArticleNumber) && foundItem != null)
             {
-                _favoriteManager.AddItemToFavorite(model.ArticleNumber, model.FK_Supplier, second: false, findItem: ()=> foundItem);
+                _favoriteManager.AddItemToFavorite(model.ArticleNumber, model.FK_Supplier, false, ()=> foundItem);
             }
 
             // Update store after changes to the material
@@ -1152,8 +1152,8 @@ namespace NorbeVio.Bll.Managers
                 // If user changed it - UpdateLastChange must be set to true (Example is Material got added to PriceList in ArticleInfo)
                 // But in case of add (+) and modify (+-) we don't want to change the UpdateLastChange. Store will save UpdateLastChange when material was Picked (Overriden here).
                 _storeUpdateManager.UpdateStoreFromEditedMaterial(material,
-                    useActualQuantity: false, updateLastChange: true, prevActualValue: previousAmount,
-                    prevStoreNumber: prevStoreNumber, prevPlannedAmount: prevPlannedAmount, prevDeltaStore: prevDeltaStore);
+                    false, true, previousAmount,
+                    prevStoreNumber, prevPlannedAmount, prevDeltaStore);
             }
 
             // A positive quote material id links this save to a quote line. The line is marked as
@@ -1299,7 +1299,7 @@ namespace NorbeVio.Bll.Managers
                 entitiesArr.Add(material.IdMatr);
 
                 // Each new line updates stock right away, with updateLastChange off.
-                _storeUpdateManager.UpdateStoreFromNewMaterial(material, decrement: false, updateLastChange: false);
+                _storeUpdateManager.UpdateStoreFromNewMaterial(material, false, false);
             }
 
             return entitiesArr.ToArray();
@@ -1343,7 +1343,7 @@ namespace NorbeVio.Bll.Managers
             material.Antall = (-material.Antall);
             material.PlannedQuantity = (-material.PlannedQuantity);
 
-            _storeUpdateManager.UpdateStoreFromNewMaterial(material, decrement: false, updateLastChange: false);
+            _storeUpdateManager.UpdateStoreFromNewMaterial(material, false, false);
         }
 
         /// <summary>
@@ -1805,7 +1805,7 @@ namespace NorbeVio.Bll.Managers
                     return entity.AnsattID + " - " + entity.EmployeeName;
 
                 case MaterialsListOptionalContent.Unit:
-                    return TextFormatters.GetMaterialUnitForUI(entity.Enhet);
+                    return TextFormatters.GetMaterialUnitForUI(entity.Enhet, false);
 
                 case MaterialsListOptionalContent.Wholesaler:
                     if (!isStandard)
@@ -1861,7 +1861,7 @@ namespace NorbeVio.Bll.Managers
                 case MaterialsListOptionalContent.Date:
                     return entity.CreationDate;
                 case MaterialsListOptionalContent.Unit:
-                    return TextFormatters.GetMaterialUnitForUI(entity.Unit);
+                    return TextFormatters.GetMaterialUnitForUI(entity.Unit, false);
                 case MaterialsListOptionalContent.Wholesaler:
                     return entity.WholesalerName;
                 case MaterialsListOptionalContent.SerialNo:
@@ -2061,7 +2061,7 @@ namespace NorbeVio.Bll.Managers
         {
             // Looked up without the store sources. The unit falls back from the found item, to the
             // order line, to the short quantity label.
-            var findItem = _materialHelperManager.FindMaterialInMultipleSources(purchaseOrderItem.VareNummer, purchaseOrderItem.FR_Grossist, second: false, searchOnStore: false);
+            var findItem = _materialHelperManager.FindMaterialInMultipleSources(purchaseOrderItem.VareNummer, purchaseOrderItem.FR_Grossist, false, false);
             var article = new Plukkvare
             {
                 IdPlukk = needListid,

@@ -818,7 +818,7 @@ namespace NorbeVio.Bll.Managers
                     if (startBackgroundSync && orderId > 0)
                     {
                         ThreadHelper.FireAndForget(() =>
-                            syncHelper.ChangeTaskStatusAsync(activeTaskId, AppointmentTaskStatus.Zero));
+                            syncHelper.ChangeTaskStatusAsync(activeTaskId, AppointmentTaskStatus.Zero, false));
                     }
                 }
             }

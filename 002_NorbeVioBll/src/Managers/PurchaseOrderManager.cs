@@ -280,7 +280,7 @@ namespace NorbeVio.Bll.Managers
                 ItemNumber = entity.VareNummer,
                 Description = entity.Beskrivelse,
                 StoreName = entity.GrossistNavn,
-                Amount = $"{entity.Antall} {TextFormatters.GetMaterialUnitForUI(entity.Enhet)}",
+                Amount = $"{entity.Antall} {TextFormatters.GetMaterialUnitForUI(entity.Enhet, false)}",
                 Antall = entity.Antall,
                 Lagersted = entity.Lagersted,
                 StockLevel = entity.StockLevel,
@@ -296,7 +296,7 @@ namespace NorbeVio.Bll.Managers
                 ItemNumber = entity.VareNummer,
                 Description = entity.Beskrivelse,
                 StoreName = entity.GrossistNavn,
-                Amount = $"{entity.Antall} {TextFormatters.GetMaterialUnitForUI(entity.Enhet)}",
+                Amount = $"{entity.Antall} {TextFormatters.GetMaterialUnitForUI(entity.Enhet, false)}",
                 Antall = entity.Antall,
                 Lagersted = entity.Lagersted,
                 StockLevel = entity.StockLevel,
@@ -395,7 +395,7 @@ namespace NorbeVio.Bll.Managers
 
         public void CreatePurchaseOrderItem(PurchaseOrderItemModel purchaseOrderItem)
         {
-            var materialData = _materialHelperManager.FindMaterialInMultipleSources(purchaseOrderItem.ArticleNumber, purchaseOrderItem.SupplierId, true);
+            var materialData = _materialHelperManager.FindMaterialInMultipleSources(purchaseOrderItem.ArticleNumber, purchaseOrderItem.SupplierId, true, false);
 
             var item = new BestillingVare
             {
@@ -447,7 +447,7 @@ namespace NorbeVio.Bll.Managers
                 // New lines start with the used amount equal to the ordered amount.
                 item.AntallBruk = item.Antall;
 
-                var findMaterialModel = _materialHelperManager.FindMaterialInMultipleSources(item.VareNummer, item.FR_Grossist, true);
+                var findMaterialModel = _materialHelperManager.FindMaterialInMultipleSources(item.VareNummer, item.FR_Grossist, true, false);
                 if (findMaterialModel != null)
                 {
                     item.Lagersted = (int)findMaterialModel.StorePlacement;

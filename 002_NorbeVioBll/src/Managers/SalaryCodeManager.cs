@@ -338,7 +338,7 @@ namespace NorbeVio.Bll.Managers
         public List<SalaryCode> GetAbsenceCostElements(int orderId, int employeeId, int machineOwnerId)
         {
             // Only sick-absence codes with Enhet 0 qualify, and no entry-type filter applies here.
-            var salaryCodes = _salaryCodeViewRepository.Get(lonnsArt =>
+            IEnumerable<VSalaryCodeView> salaryCodes = _salaryCodeViewRepository.Get(lonnsArt =>
                 lonnsArt.Enhet == 0 &&
                 (lonnsArt.HoursType == (int)LonnsArtHoursType.HoursSickAbsent ||
                  lonnsArt.HoursType == (int)LonnsArtHoursType.HoursSickAbsentProcedure));

@@ -17,7 +17,7 @@ namespace NorbeVio.Bll.Managers
     /// </summary>
     public class TimersCommon : ITimersCommon
     {
-        protected readonly ISettingsManager bil;
+        protected readonly ISettingsManager _settingsManager;
         protected readonly IAppointmentRepository _appointmentRepo;
         protected readonly ISharedPreferences _preferences;
         protected readonly ITimerRepository _timerRepository;
@@ -33,7 +33,7 @@ namespace NorbeVio.Bll.Managers
             ITMSTimerDayDurationsViewRepository dayDurationsViewRepository,
             ISyncHelper syncHelper)
         {
-            bil = settingsManager;
+            _settingsManager = settingsManager;
             _appointmentRepo = appointmentRepo;
             _preferences = preferences;
             _timerRepository = timerRepository;
@@ -240,7 +240,7 @@ namespace NorbeVio.Bll.Managers
             if (!dt.IsValueSet())
                 return dt;
 
-            if (!bil.GetSettings().TmsSettingsEnum.HasFlag(Dal.Enums.TmsSettings.ExactMinutes))
+            if (!_settingsManager.GetSettings().TmsSettingsEnum.HasFlag(Dal.Enums.TmsSettings.ExactMinutes))
                 dt = SkipSeconds(dt);
             return dt;
         }
@@ -264,11 +264,11 @@ namespace NorbeVio.Bll.Managers
         {
             // TMS Auto task activation
             if ((timerType == TimerType.Travel &&
-                 (bil.GetSettings().AutoTimerTaskActivation == TimerAutoTaskActivationMode.Travel ||
-                  bil.GetSettings().AutoTimerTaskActivation == TimerAutoTaskActivationMode.BothTravelAndWork)) ||
+                 (_settingsManager.GetSettings().AutoTimerTaskActivation == TimerAutoTaskActivationMode.Travel ||
+                  _settingsManager.GetSettings().AutoTimerTaskActivation == TimerAutoTaskActivationMode.BothTravelAndWork)) ||
                 (timerType == TimerType.Work &&
-                 (bil.GetSettings().AutoTimerTaskActivation == TimerAutoTaskActivationMode.Work ||
-                  bil.GetSettings().AutoTimerTaskActivation == TimerAutoTaskActivationMode.BothTravelAndWork)))
+                 (_settingsManager.GetSettings().AutoTimerTaskActivation == TimerAutoTaskActivationMode.Work ||
+                  _settingsManager.GetSettings().AutoTimerTaskActivation == TimerAutoTaskActivationMode.BothTravelAndWork)))
             {
                 var oldTaskStatus = AppointmentTaskStatus.NotStarted;
                 var taskId = _appointmentRepo.GetActiveTaskId();
@@ -313,7 +313,7 @@ namespace NorbeVio.Bll.Managers
                     // The status change is sent in the background with the status from before
                     // activation; it is not awaited, so errors there do not reach this caller.
                     Core.Helpers.ThreadHelper.FireAndForget(() =>
-                        _syncHelper.ChangeTaskStatusAsync(taskOnOrder.IdAppointment, oldTaskStatus));
+                        _syncHelper.ChangeTaskStatusAsync(taskOnOrder.IdAppointment, oldTaskStatus, taskOnOrder.FrOrdre < 0));
                 }
             }
         }

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using NorbeVio.Bll.Enums;
 using NorbeVio.Bll.Interfaces;

@@ -23,6 +23,15 @@ namespace NorbeVio.Bll.Menu
         private readonly OrderStatus[] _finishedOrderStatuses = new OrderStatus[]
             {OrderStatus.Completed, OrderStatus.Inspection, OrderStatus.Invoice};
 
+        public MaterialListMenuManager(ISettingsManager settingsManager, IOrderManager orderManager, IChecklistManager checklistManager,
+            IQuoteOrderMaterialManager quoteOrderMaterialManager, IMaterialManager materialManager) : base(settingsManager)
+        {
+            _orderManager = orderManager;
+            _checklistManager = checklistManager;
+            _quoteOrderMaterialManager = quoteOrderMaterialManager;
+            _materialManager = materialManager;
+        }
+
         public override void InitAsync(MenuParameters menuParams)
         {
             base.InitAsync(menuParams);

@@ -111,9 +111,9 @@ namespace NorbeVio.Bll.Menu
             MenuItemInfo menuMenuItemInfo = menuModel.MenuItems.First(info => info.Id == MenuItemModelId.OrderMenuParticipants);
             OrderModel order = _orderManager.GetOrderModel(parameters.OrderId);
 
-            menuMenuItemInfo.LargeText = _participantsManager.GetParticipantsMenuItemTitle(isAts: order.PlannedAtOffice,
+            menuMenuItemInfo.LargeText = _participantsManager.GetParticipantsMenuItemTitle(plannedAtTheOffice: order.PlannedAtOffice,
                                                                 overallParticipantsCount: order.OverallParticipantsCount,
-                                                                isCurrentTechinicanAndMainParticipant: Settings.IdAns == order.MainParticipant?.Id);
+                                                                machineOwnerIsMainParticipant: Settings.IdAns == order.MainParticipant?.Id);
 
             // Participants cannot be opened for orders planned at the office.
             menuMenuItemInfo.IsEnabled = !order.PlannedAtOffice;
@@ -216,9 +216,9 @@ namespace NorbeVio.Bll.Menu
             
             var orderModel = _orderManager.GetOrderModel(order.IdOrdre);
 
-            participantsItem.LargeText = _participantsManager.GetParticipantsMenuItemTitle(isAts: orderModel.PlannedAtOffice,
+            participantsItem.LargeText = _participantsManager.GetParticipantsMenuItemTitle(plannedAtTheOffice: orderModel.PlannedAtOffice,
                 overallParticipantsCount: orderModel.OverallParticipantsCount,
-                isCurrentTechinicanAndMainParticipant: Settings.IdAns == orderModel.MainParticipant?.Id);
+                machineOwnerIsMainParticipant: Settings.IdAns == orderModel.MainParticipant?.Id);
 
             return participantsItem;
         }

@@ -35,6 +35,24 @@ namespace NorbeVio.Bll.Models
         /// Adds the wholesaler id on top of the quote-order mapping done by the chained
         /// constructor.
         /// </summary>
+        public MaterialListItemModel(VMaterialList entity, MaterialListType type)
+            : this(type, entity.IdMatr, entity.Varenummer, entity.Varenummer2, entity.Beskrivelse, entity.TotalPrice ?? 0, entity.FR_Installation, entity.Antall, entity.Enhet, entity.FR_Grossist)
+        {
+            MaterialId = entity.IdMatr;
+            Price = entity.Pris ?? 0;
+            PlannedQuantity = entity.PlannedQuantity ?? 0;
+            PickFinished = entity.PlukkFerdig;
+            IsLocked = entity.Locked;
+            Purchasing = entity.Bestilling ?? 0;
+            IsPurchased = (entity.BestiltAntall ?? 0) > 0;
+            RelatedMaterialId = entity.FR_RelatedMaterial;
+            CategoryName = entity.CategoryName;
+            OrderNumber = entity.Ordrenummer;
+            StoreName = entity.StoreName;
+            SupplierBackofficeId = entity.GrossistID;
+            SerialNumber = entity.SerieNummer;
+        }
+
         public MaterialListItemModel(VQuoteOrderMaterialList entity)
             : this(entity as QuoteOrderMaterial)
         {
@@ -101,9 +119,6 @@ namespace NorbeVio.Bll.Models
         }
         public double PlannedQuantity { get; set; }
         public string CategoryName { get; set; }
-        /// <summary>
-        /// Get-only and never assigned in the shown constructors, so it stays 0.
-        /// </summary>
         public int MaterialId { get; }
         public int? OrderNumber { get; set; }
         public string StoreName { get; }

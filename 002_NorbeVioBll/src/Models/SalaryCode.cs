@@ -120,7 +120,7 @@ namespace NorbeVio.Bll.Models
             Id = original.IdLonn;
             Description = original.Beskrivelse;
             Unit = original.Enhet;
-            Settings = original.Innstillinger;
+            Settings = (SalaryCodeSettings)original.Innstillinger;
             BackofficeId = original.IdBaksystem;
             Amount = original.Belop;
             VATRate = original.MVASats;

@@ -16,6 +16,6 @@ namespace NorbeVio.Bll.SharedPreferences
         [JsonConverter(typeof(ColorConverter))]
         public Color? Color { get; set; }
 
-        public static Color DefaultColor { get; } = Color.Magenta;
+        public static Color DefaultColor { get; } = Xamarin.Forms.Color.Magenta;
     }
 }

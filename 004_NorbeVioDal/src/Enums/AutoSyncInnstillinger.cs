@@ -23,6 +23,7 @@ namespace NorbeVio.Dal.Enums
         OrdreGjelder_Arbeider = 0x800,
         ResetResourcePlannerWorkdayToOriginalWorkday = 0x1000,
         SyncMark = 0x2000,
-        notUpdateOrderDeviceProjectCalendarOnRegisterComplete = 0x4000
+        notUpdateOrderDeviceProjectCalendarOnRegisterComplete = 0x4000,
+        TaskTimerStatus = 0x8000
     }
 }

@@ -38,6 +38,8 @@ namespace NorbeVio.Dal.Enums
         Rejected = 27,
         Signed = 28,
         ToBeChanged = 29,
-        Underway = 30
+        Underway = 30,
+        Canceled = 31,
+        CallDeleted = 32
     }
 }

@@ -14,6 +14,7 @@ namespace NorbeVio.Dal.Models
         Completed = 6,
         Next = 7,
         NotStarted = 8,
-        Zero = 9
+        Zero = 9,
+        Deleted = 10
     }
 }

@@ -58,7 +58,7 @@ namespace NorbeVio.Sync.Helpers
         public async Task ChangeTaskStatusAsync(int taskId, AppointmentTaskStatus oldStatus, bool negativeOrderId)
         {
             // Does nothing unless automatic sync of task status changes is enabled.
-            if (!_settingsManager.GetSettings().AutoSyncInnstillinger.HasFlag(AutoSyncInnstillinger.TaskStatusChanged))
+            if (!_settingsManager.GetSettings().AutoSyncInnstillinger.HasFlag(AutoSyncInnstillinger.AutoSyncTaskStatusChanged))
                 return;
 
             if (taskId != 0)

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace NorbeVio.Content.AbsenceList
 {
-    [XamlFilePath("Content\\AbsenceList\\AbsenceListView.xaml")]
     public partial class AbsenceListView : IInvalidatableView
     {
 

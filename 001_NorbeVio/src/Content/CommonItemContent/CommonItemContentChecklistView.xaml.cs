@@ -6,10 +6,12 @@ namespace NorbeVio.Content.CommonItemContent
 	/// <summary>
 	/// Checklist variant of the content view; all behaviour comes from the base view.
 	/// </summary>
-	public class CommonItemContentChecklistView : CommonItemContentView
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class CommonItemContentChecklistView : CommonItemContentView
     {
 		public CommonItemContentChecklistView()
 		{
+		    InitializeComponent();
 		}
     }
 }

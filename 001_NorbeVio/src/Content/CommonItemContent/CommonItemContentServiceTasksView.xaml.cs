@@ -1,5 +1,6 @@
 using Syncfusion.XForms.Buttons;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace NorbeVio.Content.CommonItemContent
 {
@@ -7,10 +8,12 @@ namespace NorbeVio.Content.CommonItemContent
     /// Service-task view reuses the shared item view unchanged; it exists as a separate type to be
     /// referenced on its own.
     /// </summary>
-    public class CommonItemContentServiceTasksView : CommonItemContentView
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class CommonItemContentServiceTasksView : CommonItemContentView
     {
         public CommonItemContentServiceTasksView()
         {
+            InitializeComponent();
         }
     }
 }

@@ -222,6 +222,8 @@ namespace NorbeVio.Content.CommonItemContent
       await Task.CompletedTask;
     }
 
+    protected override MenuParameters GetListItemMenuParameters(CommmonItemContentItemViewModel itemViewModel) => null;
+
     protected override async Task ProcessItemTappedAsync(CommmonItemContentItemViewModel viewModel)
     {
       // Prevent open detail form for header and disablet subitem

@@ -7,10 +7,12 @@ namespace NorbeVio.Content.CommonItemDetails
 	/// <summary>
 	/// Service task variant of the details view; all layout comes from the base view.
 	/// </summary>
-	public class CommonItemServiceTaskDetailsView : CommonItemDetailsView
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class CommonItemServiceTaskDetailsView : CommonItemDetailsView
     {
 		public CommonItemServiceTaskDetailsView()
 		{
+		    InitializeComponent();
 		}
     }
 }

@@ -17,7 +17,7 @@ namespace NorbeVio.Content.DocumentEdit
     /// Modal screen that shows a document photo, lets the user retake, delete or mark it up, and
     /// returns the result as a ScreenResult when it closes.
     /// </summary>
-    [Modal(isModal: true)]
+    [Modal(true)]
     public class DocumentPictureContentViewModel : DocumentViewBaseViewModel
     {
         // ========== Private Fields ==========

@@ -18,6 +18,7 @@ using NorbeVio.Controls.Form;
 using NorbeVio.Controls.Form.ItemPicker;
 using NorbeVio.Core;
 using NorbeVio.Core.Logging;
+using NorbeVio.Core.ViewModels;
 using NorbeVio.Dal.Enums;
 using NorbeVio.Dal.Models;
 using NorbeVio.Resource.LocalizedStrings;
@@ -37,6 +38,7 @@ using System.Xml;
 using System.Xml.Serialization;
 using NorbeVio.Shared;
 using Newtonsoft.Json;
+using File = NorbeVio.Dal.Models.File;
 
 namespace NorbeVio.Content.Documents
 {

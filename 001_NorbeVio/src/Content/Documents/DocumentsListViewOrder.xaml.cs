@@ -1,4 +1,5 @@
 using NorbeVio.Bll.Constants;
+using Xamarin.Forms.Xaml;
 
 namespace NorbeVio.Content.Documents
 {
@@ -6,10 +7,12 @@ namespace NorbeVio.Content.Documents
 	/// Order variant of the document list page, kept as its own type so it can be paired with its
 	/// own view model.
 	/// </summary>
-	public class DocumentsListViewOrder : DocumentsListView
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class DocumentsListViewOrder : DocumentsListView
 	{
 	    public DocumentsListViewOrder()
         {
+		    InitializeComponent();
 		}
 	}
 }

@@ -1,14 +1,17 @@
 using NorbeVio.Bll.Constants;
+using Xamarin.Forms.Xaml;
 
 namespace NorbeVio.Content.Documents
 {
 	/// <summary>
 	/// Department variant of the document list page.
 	/// </summary>
-	public class DocumentsListViewPersonal : DocumentsListView
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class DocumentsListViewPersonal : DocumentsListView
 	{
 	    public DocumentsListViewPersonal()
         {
+		    InitializeComponent();
 		}
 	}
 }

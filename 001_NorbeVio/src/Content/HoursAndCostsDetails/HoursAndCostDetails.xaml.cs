@@ -3,12 +3,10 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 using NorbeVio.Bll.Constants;
-using NorbeVio.Content.Forms;
 using NorbeVio.Controls.Form;
 using NorbeVio.Controls.Form.Groupings;
 using NorbeVio.Converters;
 using NorbeVio.Core.Composition;
-using NorbeVio.Data.Entities;
 using NorbeVio.Extensions;
 using NorbeVio.Resource.LocalizedStrings;
 using NorbeVio.Shared;

@@ -5,15 +5,10 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Models;
-using NorbeVio.Content.Base;
-using NorbeVio.Controls.DataGridControl;
 using NorbeVio.Controls.Form;
 using NorbeVio.Core.Extensions;
 using NorbeVio.Core.ViewModels;
-using NorbeVio.Core.ViewModels.Interfaces;
-using NorbeVio.Helper;
 using NorbeVio.Resource.LocalizedStrings;
-using NorbeVio.ViewModels.ItemViewModels;
 using Xamarin.Forms;
 
 namespace NorbeVio.Content.HoursAndCostsDetails

@@ -2,18 +2,13 @@ using NorbeVio.Controls.Form;
 using System.Linq;
 using NorbeVio.Content.HoursAndCostsDetails;
 using NorbeVio.Controls.Form.Groupings;
-using NorbeVio.Controls.Form.SimpleGridding;
 using NorbeVio.Converters;
-using NorbeVio.Core.Entities;
-using NorbeVio.Routing;
 using NorbeVio.Services;
 using NorbeVio.Resource;
 using NorbeVio.Resource.LocalizedStrings;
-using NorbeVio.Validators;
 using Plugin.Calendars.Abstractions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using SpecialCaseInputPickerParams = NorbeVio.Controls.Form.SimpleGridding.SpecialCaseInputPickerParams;
 
 namespace NorbeVio.Content.HoursAndCostsDetails {
 	public partial class HoursAndCostDetailsView: AbsoluteLayout {

@@ -1,8 +1,6 @@
 using System.ComponentModel;
 using NorbeVio.Controls.Form;
 using NorbeVio.Core;
-using NorbeVio.Core.Bll.HoursAndCost;
-using NorbeVio.Core.Xamarin.Controls;
 using NorbeVio.Resource.Graphics;
 using NorbeVio.Resource.LocalizedStrings;
 using Xamarin.Forms.Xaml;
@@ -18,77 +16,9 @@ using VisualElement = Xamarin.Forms.VisualElement;
 
 namespace NorbeVio.Content.HoursAndCostsDetails
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class HoursAndCostDetailsView : AbsoluteLayout
     {
         private bool _footerAdded;
-
-        #region A. Constructors and Destructors
-
-        public HoursAndCostDetailsView()
-        {
-            // Hands this view to the theme manager once, at construction, so that theme resources
-            // apply before the view is shown.
-            Application.Current.ThemeManager.InitializeViewTheme(this);
-        }
-
-        #endregion
-
-        #region C. Private Methods
-
-        /// <summary>
-        /// Reassigns every fixed label from SharedStrings. It runs when the language changes, so
-        /// any new label added to the layout must also be set here or it keeps the old language.
-        /// </summary>
-        private void UpdateLanguageSpecificViews()
-        {
-            _hoursRegularLabel.Text = SharedStrings.HoursAndCost_WorkHoursElement;
-            _hoursNightLabel.Text = SharedStrings.HoursAndCost_NightHoursElement;
-            _hoursSaturdayLabel.Text = SharedStrings.HoursAndCost_WeekendHoursElement;
-            _hoursSaturdayTimeLabel.Text = SharedStrings.HoursAndCost_SaturdayHoursElement;
-            _hoursSundayTimeLabel.Text = SharedStrings.HoursAndCost_SundayHoursElement;
-            _hoursReadinessLabel.Text = SharedStrings.HoursAndCost_ReadinessElement;
-            _hoursStandbyLabel.Text = SharedStrings.HoursAndCost_StandbyElement;
-            _travelHours.Text = SharedStrings.HoursAndCost_TravelTime;
-            _costElement.Text = SharedStrings.HoursAndCost_CostElement;
-            _costMaterialsLabel.Text = SharedStrings.HoursAndCost_CostsMaterials;
-            _costRoadLabel.Text = SharedStrings.HoursAndCost_CostsRoad;
-
-            _readingStart.Text = SharedStrings.HoursAndCost_ReadingStart;
-            _readingStop.Text = SharedStrings.HoursAndCost_ReadingStop;
-            // The break time line shows only the generic "optional" hint, not a break-specific
-            // label.
-            _breakTimeDescription.Text = SharedStrings.Form_Optional;
-        }
-
-        /// <summary>
-        /// A theme switch only resizes the icons of the two detail sections. Colors are left to the
-        /// theme manager that was registered in the constructor.
-        /// </summary>
-        private void UpdateThemeSpecificViews()
-        {
-            DetailsSectionCost.UpdateThemeIconSizes();
-            DetailsSectionTime.UpdateThemeIconSizes();
-        }
-
-        /// <summary>
-        /// Property names are matched as literal strings. If the source property is renamed, the
-        /// labels or icons stop updating and nothing reports an error.
-        /// </summary>
-        private void HandlePropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            switch (e.PropertyName)
-            {
-                case "Language":
-                    UpdateLanguageSpecificViews();
-                    break;
-                case "UseDarkTheme":
-                    UpdateThemeSpecificViews();
-                    break;
-            }
-        }
-
-        #endregion
 
         #region D. Data Templates
 
@@ -101,10 +31,9 @@ namespace NorbeVio.Content.HoursAndCostsDetails
             return new DataTemplate(() =>
             {
                 var label = new SimpleLabel();
-                // The caption is read once, when the template builds the label.
-                // UpdateLanguageSpecificViews does not touch it, so after a language change only
-                // newly created labels show the new text. The same applies to the fixed labels and
-                // placeholders in the other templates.
+                // The caption is read once, when the template builds the label, so after a
+                // language change only newly created labels show the new text. The same applies to
+                // the fixed labels and placeholders in the other templates.
                 label.SetValue(SimpleLabel.LabelProperty, SharedStrings.HoursAndCost_TravelTime);
                 label.SetValue(Layout.PaddingProperty, new Thickness(8d, 8d, 0d, 0d));
                 return label;

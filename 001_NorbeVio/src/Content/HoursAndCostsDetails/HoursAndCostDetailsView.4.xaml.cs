@@ -1,26 +1,16 @@
 using Syncfusion.SfAutoComplete.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using NorbeVio.Controls.Fields;
 using NorbeVio.Controls.Form;
 using NorbeVio.Controls.Form.ValuePicker;
 using NorbeVio.Converters;
-using NorbeVio.Graphics.MapDrawables;
-using NorbeVio.Resource.StyleConstants;
 using NorbeVio.Resource.LocalizedStrings;
-using NorbeVio.Controls.PopupWindows;
 using SkiaSharp;
 
 namespace NorbeVio.Content.HoursAndCostsDetails
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class HoursAndCostDetailsView : AbsoluteLayout
 	{
-		public HoursAndCostDetailsView()
-		{
-			InitializeComponent();
-		}
-
 		private View CreateAmountDoubleEditor()
 		{
 			var editor = new DoubleEditor();

@@ -1,12 +1,10 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using NorbeVio.Utility;
 using NorbeVio.Shared;
 using NorbeVio.Controls.Form;
 
 namespace NorbeVio.Content.HoursAndCostsDetails
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class HoursAndCostDetailsView : AbsoluteLayout
 	{
 		private static DataTemplate CreateInfoButtonTemplate()

@@ -1,9 +1,7 @@
 using NorbeVio.Bll;
-using NorbeVio.Bll.ViewModels.HoursAndCost;
 using NorbeVio.Controls;
 using NorbeVio.Controls.Form;
 using NorbeVio.Controls.Form.Groupings;
-using NorbeVio.Controls.Form.TableView;
 using NorbeVio.Controls.Form.ValuePicker;
 using NorbeVio.Converters;
 using NorbeVio.Resource;

@@ -195,7 +195,7 @@ namespace NorbeVio.Content.HoursAndCostsList
             ISettingsManager settingsManager, IIncomeCategoryManager incomeCategoryManager,
             TimerMenuController timerMenuController, IChecklistManager checklistManager, ITravelLogManager travelLogManager,
             IQuoteOrderHoursAndCostsManager quoteOrderHoursAndCostsManager, ISalaryCodeManager salaryCodeManager,
-            IQuoteManager quoteManager, Sync.SyncManager syncManager, IQuicklistManager quicklistManager, IInstallationManager installationManager)
+            IQuoteManager quoteManager, NorbeVio.Sync.SyncManager syncManager, IQuicklistManager quicklistManager, IInstallationManager installationManager)
             : base(sharedPreferences, menuController, settingsManager)
         {
             _hoursAndCostsManager = hoursAndCostsManager;

@@ -16,7 +16,7 @@ using NorbeVio.Bll.SharedPreferences;
 
 namespace NorbeVio.Content.HoursSummaryReport
 {
-    [Modal(modal: true)]
+    [Modal(true)]
     public class HoursSummaryReportViewModel : BaseReportViewModel<HoursSummaryReportParameters, HoursSummaryReportViewModel.NavigationData>
     {
         protected override int TypeIdForTemplates => 0;

@@ -3,7 +3,6 @@ using NorbeVio.Bll.Interfaces;
 using NorbeVio.Content.Shared;
 using NorbeVio.Dal.Models;
 using NorbeVio.Shared;
-using NorbeVio.Shared.Extensions;
 using System.Collections.Generic;
 
 namespace NorbeVio.Content.InstallationDetails

@@ -9,22 +9,7 @@ namespace NorbeVio.Content.InstallationDetails
     using Xamarin.Forms.Xaml;
     using NorbeVio.Dal.Enums;
 
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class InstallationAdditionalInfoEditor : AbsoluteLayout
     {
-        #region === CONSTRUCTORS =======================================================
-
-        /// <summary>
-        /// The panel holds no logic of its own; field visibility and enablement depend on the
-        /// binding context supplied by the host.
-        /// </summary>
-        public InstallationAdditionalInfoEditor()
-        {
-            // Must run first, since the XAML references converters that are only available after
-            // it loads.
-            InitializeComponent();
-        }
-
-        #endregion
     }
 }

@@ -1,4 +1,3 @@
-using NorbeVio.Resource.Languages;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -13,7 +12,6 @@ using NorbeVio.Dal.Enums;
 
 namespace NorbeVio.Content.InstallationDetails
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class InstallationAdditionalInfoEditor : AbsoluteLayout
     {
 		private void __InitComponentRuntime()

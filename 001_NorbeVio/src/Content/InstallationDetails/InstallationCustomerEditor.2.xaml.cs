@@ -1,6 +1,5 @@
 using NorbeVio.Controls.Form;
 using NorbeVio.Core.ViewModels;
-using NorbeVio.Core.ViewModels.Interfaces;
 using NorbeVio.Dal.Enums;
 using NorbeVio.Shared;
 using NorbeVio.Resource.LocalizedStrings;

@@ -7,7 +7,6 @@ using Graphics = NorbeVio.Resource.Graphics;
 
 namespace NorbeVio.Content.InstallationDetails
 {
-    [XamlCompilation (XamlCompilationOptions.Compile)]
     public partial class InstallationDetailsView : AbsoluteLayout
     {
         private DataTemplate CreateServiceAndRepairItemTemplate()

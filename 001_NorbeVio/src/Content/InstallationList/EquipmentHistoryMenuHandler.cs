@@ -20,7 +20,6 @@ using NorbeVio.Dal.XmlModels.EquipmentHistory;
 using NorbeVio.Resource.LocalizedStrings;
 using NorbeVio.Shared;
 using NorbeVio.Sync.Exceptions;
-using NorbeVio.Utility;
 
 namespace NorbeVio.Content.InstallationList
 {

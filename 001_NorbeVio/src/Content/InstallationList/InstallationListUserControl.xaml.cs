@@ -1,5 +1,4 @@
 using NorbeVio.Bll.Models;
-using NorbeVio.Bll.Tasks;
 using NorbeVio.Content.Shared;
 using NorbeVio.Controls;
 using NorbeVio.Core.Extensions;

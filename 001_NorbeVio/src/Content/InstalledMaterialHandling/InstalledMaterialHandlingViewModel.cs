@@ -17,7 +17,7 @@ using NorbeVio.Dal.Enums;
 using NorbeVio.Resource;
 using NorbeVio.Services.EventNotification;
 using NorbeVio.Shared;
-using static NorbeVio.Resource.LocalizedStrings;
+using NorbeVio.Resource.LocalizedStrings;
 
 namespace NorbeVio.Content.InstalledMaterialHandling
 {

@@ -2,7 +2,6 @@ using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Models;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Core.Extensions;
-using NorbeVio.Core.Interfaces.Navigation;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using System.Windows.Input;
 using NorbeVio.Bll;
 using NorbeVio.Bll.Enums;
 using NorbeVio.Bll.Interfaces;
-using NorbeVio.Bll.SampleDataGenerator.Interfaces;
 using NorbeVio.Core.Extensions;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Resource.LocalizedStrings;
@@ -16,7 +15,6 @@ using NorbeVio.Sync;
 using System;
 using NorbeVio.Content.Shared;
 using NorbeVio.Core.Logging;
-using NorbeVio.Core.TinyMinds;
 using NorbeVio.Core.Validation;
 
 namespace NorbeVio.Content.KnownOrderNumber

@@ -7,7 +7,6 @@ namespace NorbeVio.Content.Mail
 	using NorbeVio.Core.Navigation;
 	using NorbeVio.Core.Services.PhoneMessaging;
 	using NorbeVio.Core.ViewModels;
-	using NorbeVio.Sync.Data.Mail;
 	using Shared;
 	using Syncfusion.ListView.XForms;
 	using Syncfusion.XForms.Buttons;

@@ -1,4 +1,3 @@
-using NorbeVio.Context;
 using NorbeVio.Core;
 using NorbeVio.Core.Navigation;
 using NorbeVio.Dal.Enums;

@@ -9,7 +9,6 @@ using NorbeVio.Core.ViewModels;
 using NorbeVio.Resource.LocalizedStrings;
 using NorbeVio.Controls.Form;
 using NorbeVio.Controls.Form.ItemPicker;
-using NorbeVio.Shared.Models;
 using NorbeVio.Shared.Pricing;
 using Newtonsoft.Json;
 

@@ -7,7 +7,6 @@ using NorbeVio.Core.Extensions;
 using NorbeVio.Core.ViewModels;
 using Xamarin.Forms;
 using NorbeVio.Sync;
-using NorbeVio.Dictionary;
 using Newtonsoft.Json;
 using Plugin.Calendars;
 using Plugin.Calendars.Abstractions;

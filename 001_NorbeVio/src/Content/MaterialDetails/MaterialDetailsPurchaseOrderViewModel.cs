@@ -4,7 +4,6 @@ using System.Linq;
 using NorbeVio.Bll.Converters;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Models;
-using NorbeVio.Bll.Settings;
 using NorbeVio.Content.Test;
 using NorbeVio.Controls.Form;
 using NorbeVio.Core.Extensions;

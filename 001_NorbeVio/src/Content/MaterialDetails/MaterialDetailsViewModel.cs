@@ -9,7 +9,6 @@ using NorbeVio.Bll.Enums;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Models;
 using NorbeVio.Content.MaterialSearch.Base;
-using NorbeVio.Content.MaterialSearch.Item;
 using NorbeVio.Content.SetRealStartDate;
 using NorbeVio.Content.Shared;
 using NorbeVio.Content.Test;

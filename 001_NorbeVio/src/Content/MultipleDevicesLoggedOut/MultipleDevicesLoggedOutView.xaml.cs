@@ -1,15 +1,6 @@
-using NorbeVio.ViewModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using NorbeVio.Core.ExtensionMethods;
-using NorbeVio.Models;
-using NorbeVio.ViewModel.Content;
-using NorbeVio.SyncManager;
-using NorbeVio.Common;
-using NorbeVio.Content.Base.ImageViewer;
-using NorbeVio.Models.Store;
 using NorbeVio.Services;
-using NorbeVio.Bll.Common;
 using System.Runtime.CompilerServices;
 
 namespace NorbeVio.Content.MultipleDevicesLoggedOut

@@ -7,8 +7,6 @@ using NorbeVio.Bll.Converters;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Models;
 using NorbeVio.Bll.SharedPreferences;
-using NorbeVio.Content.EmployeeHoursAndCost;
-using NorbeVio.Content.PickCustomer;
 using NorbeVio.Content.SetRealStartDate;
 using NorbeVio.Content.OrderList;
 using NorbeVio.Core.Extensions;

@@ -1,10 +1,8 @@
 using NorbeVio.Bll.Converters;
 using NorbeVio.Bll.Enums;
-using NorbeVio.Bll.Factories;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Managers;
 using NorbeVio.Bll.Models;
-using NorbeVio.Bll.Security;
 using NorbeVio.Bll.SharedPreferences;
 using NorbeVio.Content.GroupingsConfig;
 using NorbeVio.Content.GroupingsConfig.Adapters;

@@ -1,6 +1,5 @@
 using FFImageLoading.Forms;
 using FFImageLoading.Svg.Forms;
-using NorbeVio.Bll.Logic;
 using NorbeVio.Converters;
 using NorbeVio.Extensions;
 using NorbeVio.Resource.Graphics;
@@ -9,9 +8,11 @@ using Xamarin.Forms.Xaml;
 
 namespace NorbeVio.Content.OrderList
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class OrderListItemTemplate : Grid
 	{
+		private Grid LayoutRoot;
+		private SvgCachedImage ContextMenuButton;
+
 		/// <summary>
 		/// Builds the row in code: eight columns and nine rows, with the context-menu column width
 		/// bound to ShowContextMenu.

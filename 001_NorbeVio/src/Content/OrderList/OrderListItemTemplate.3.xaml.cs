@@ -3,34 +3,23 @@ using System.Globalization;
 using System.Threading.Tasks;
 using NorbeVio.Bll.Converters;
 using NorbeVio.Bll.Enums;
-using NorbeVio.Bll.Helpers;
-using NorbeVio.Bll.Implementations;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Models;
-using NorbeVio.Clients.Pages.OrderList;
 using NorbeVio.Content.Shared;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Dal.Enums;
 using NorbeVio.Dal.Models;
-using NorbeVio.Dal.Objects;
 using NorbeVio.Resource.Graphics;
 using NorbeVio.Resource.LocalizedStrings;
 using NorbeVio.Shared;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using TimerType = NorbeVio.Bll.Interfaces.TimerType;
 
 namespace NorbeVio.Content.OrderList
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class OrderListItemTemplate : Grid
 	{
-		public OrderListItemTemplate ()
-		{
-			InitializeComponent ();
-		}
-
-		public bool ShowContextMenu { get; set; }
-
 		public static readonly BindableProperty ShowContextMenuProperty =
 			BindableProperty.Create(nameof(ShowContextMenu), typeof(bool), typeof(OrderListItemTemplate), true, BindingMode.TwoWay);
 
@@ -303,11 +292,11 @@ namespace NorbeVio.Content.OrderList
             
 			switch (TimerStatus)
 			{
-				case TimerType.Car:
+				case TimerType.Travel:
 					return Forms.CarSedan;
-				case TimerType.Stopwatch:
+				case TimerType.Work:
 					return Forms.Stopwatch;
-				case TimerType.Cup:
+				case TimerType.Break:
 					return Forms.Cup;
 			}
 			if (OrderListView.RushOrder)

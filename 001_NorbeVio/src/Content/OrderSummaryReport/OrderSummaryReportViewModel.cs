@@ -7,7 +7,6 @@ using NorbeVio.Content.Shared;
 using NorbeVio.Core.Services.DocumentConverter;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Dal.Interfaces;
-using NorbeVio.Dal.ReadModels.Orders;
 using NorbeVio.Resource.LocalizedStrings;
 using NorbeVio.Services.PhoneMessaging;
 

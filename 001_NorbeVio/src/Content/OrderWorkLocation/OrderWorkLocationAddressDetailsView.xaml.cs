@@ -3,7 +3,6 @@ using NorbeVio.Content.AddressLocation;
 using NorbeVio.Content.Shared;
 using NorbeVio.Controls.Form;
 using NorbeVio.Core.Composition;
-using NorbeVio.Core.Controls;
 using NorbeVio.Resource.LocalizedStrings;
 using Xamarin.Forms.Xaml;
 

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using NorbeVio.Bll.Enums;
-using NorbeVio.Bll.Entities;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Menu.Parameters;
 using NorbeVio.Bll.Models;

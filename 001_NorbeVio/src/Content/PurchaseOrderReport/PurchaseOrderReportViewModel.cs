@@ -4,7 +4,7 @@ using System.Windows.Input;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Managers.Reports;
 using NorbeVio.Bll.Managers.Reports.PurchaseOrderReport;
-using NorbeVio.Bll.Services.SupplierRemote.PurchaseOrderRequest;
+using static NorbeVio.Bll.Services.SupplierRemote.PurchaseOrderRequest;
 using NorbeVio.Bll.SharedPreferences;
 using NorbeVio.Content.Shared;
 using NorbeVio.Core.Services.DocumentConverter;

@@ -4,7 +4,6 @@ using NorbeVio.Bll.Enums;
 using NorbeVio.Bll.Models;
 using NorbeVio.Bll.SharedPreferences;
 using NorbeVio.Content.Shared;
-using NorbeVio.Content.WorkAgreement;
 using NorbeVio.Controls;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Resource.LocalizedStrings;

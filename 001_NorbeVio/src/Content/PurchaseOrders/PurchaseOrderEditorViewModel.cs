@@ -9,7 +9,6 @@ using NorbeVio.Bll.Enums;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Models;
 using NorbeVio.Bll.SharedPreferences;
-using NorbeVio.Content.Agreement;
 using NorbeVio.Content.OrderList;
 using NorbeVio.Controls;
 using NorbeVio.Core.ViewModels;

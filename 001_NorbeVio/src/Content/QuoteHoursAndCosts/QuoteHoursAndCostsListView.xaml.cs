@@ -1,5 +1,4 @@
 using NorbeVio.Controls;
-using NorbeVio.Content.InfoBar;
 using NorbeVio.Content.Shared;
 using NorbeVio.Resource.Graphics;
 using Syncfusion.ListView.XForms;

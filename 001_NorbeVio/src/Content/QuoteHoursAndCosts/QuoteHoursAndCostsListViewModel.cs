@@ -11,7 +11,6 @@ using NorbeVio.Bll.Models;
 using NorbeVio.Bll.Models.SearchParameters;
 using NorbeVio.Bll.SharedPreferences;
 using NorbeVio.Content.QuoteHoursEdit;
-using NorbeVio.Content.QuoteOrders.QuoteOrderEdit;
 using NorbeVio.Content.QuoteHoursAndCosts.InfoBar;
 using NorbeVio.Content.Shared;
 using NorbeVio.Controls;

@@ -1,15 +1,12 @@
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Models;
 using NorbeVio.Bll.SharedPreferences;
-using NorbeVio.Content.SharedContent.SharedListItems;
 using NorbeVio.Content.SharedListItems;
 using NorbeVio.Controls.Form.Groupings;
 using NorbeVio.Controls.Form.ValuePicker;
 using NorbeVio.Core.Extensions;
-using NorbeVio.Core.Localize;
 using NorbeVio.Core.Navigation;
 using NorbeVio.Core.ViewModels;
-using NorbeVio.Bll.Models.FormConditionals;
 using NorbeVio.Resource.LocalizedStrings;
 using NorbeVio.Shared;
 using NorbeVio.Shared.IncomeCategory;

@@ -8,7 +8,6 @@ using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Models;
 using NorbeVio.Content.QuoteHoursAndCosts.InfoBar;
 using NorbeVio.Content.QuoteInfoGroupings;
-using NorbeVio.Core.Collections;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Resource.LocalizedStrings;
 using Newtonsoft.Json;
@@ -38,7 +37,7 @@ namespace NorbeVio.Content.QuoteInfo
             IQuoteOrderManager quoteOrderManager,
             ICategoryManager categoryManager,
             IQuoteManager quoteManager,
-            Sync.SyncManager syncManager)
+            NorbeVio.Sync.SyncManager syncManager)
         {
             _terminologyManager = terminologyManager;
             _quoteOrderManager = quoteOrderManager;

@@ -41,7 +41,7 @@ namespace NorbeVio.Content.QuoteInfo
             IQuoteOrderManager quoteOrderManager,
             ICategoryManager categoryManager,
             IQuoteManager quoteManager,
-            Sync.SyncManager syncManager)
+            NorbeVio.Sync.SyncManager syncManager)
         {
             _quoteOrderManager = quoteOrderManager;
             QuoteInfoUc = new QuoteInfoUserControlViewModel(terminologyManager, quoteOrderManager, categoryManager, quoteManager, syncManager);

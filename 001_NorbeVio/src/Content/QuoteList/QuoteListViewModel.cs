@@ -29,9 +29,7 @@ using NorbeVio.Core.Services.DocumentConverter;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
 using NorbeVio.Core.Navigation;
-using NorbeVio.Core.Models;
 using System;
-using NorbeVio.Bll.Models.Settings;
 
 namespace NorbeVio.Content.QuoteList
 {

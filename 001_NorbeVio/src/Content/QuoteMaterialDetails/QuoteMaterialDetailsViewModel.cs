@@ -12,7 +12,6 @@ using NorbeVio.Content.Test;
 using NorbeVio.Controls.Form;
 using NorbeVio.Controls.Form.Groupings;
 using NorbeVio.Core.Extensions;
-using NorbeVio.Core.Resource;
 using NorbeVio.Core.Validation;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Dal.Enums;

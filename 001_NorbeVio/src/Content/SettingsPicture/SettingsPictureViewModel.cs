@@ -2,7 +2,6 @@ using NorbeVio.Bll.Models;
 using NorbeVio.Bll.SharedPreferences;
 using NorbeVio.Content.Shared;
 using NorbeVio.Core.ViewModels;
-using NorbeVio.Core.ViewModels.Interrogation;
 using NorbeVio.Resource.LocalizedStrings;
 using System;
 using System.Collections.ObjectModel;

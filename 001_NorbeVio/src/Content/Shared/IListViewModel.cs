@@ -1,8 +1,6 @@
 using NorbeVio.Core.ExceptionHandling;
 using NorbeVio.Core.ViewModels;
-using NorbeVio.Core.ViewModels.ListViewWithFilter;
 using NorbeVio.Shared;
-using NorbeVio.Wait;
 
 namespace NorbeVio.Content.Shared
 {

@@ -1,6 +1,5 @@
 using NorbeVio.Controls;
 using NorbeVio.Core.Composition;
-using NorbeVio.Core.Diagnostic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

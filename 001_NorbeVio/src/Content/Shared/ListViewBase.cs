@@ -1,5 +1,4 @@
 using NorbeVio.Controls.Common;
-using NorbeVio.Core.Diagnostic;
 using NorbeVio.Core.Navigation;
 using NorbeVio.Shared;
 using System;

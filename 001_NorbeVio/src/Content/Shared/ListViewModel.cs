@@ -7,24 +7,17 @@ using NorbeVio.Bll.Enums;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Models;
 using NorbeVio.Bll.SharedPreferences;
-using NorbeVio.Bll.Views;
-using NorbeVio.Content.Dashboard;
-using NorbeVio.Content.List;
-using NorbeVio.Content.Shared.Interfaces;
 using NorbeVio.Content.Test;
-using NorbeVio.Content.TopBarIcons;
 using NorbeVio.Controls;
 using NorbeVio.Controls.Form.ItemPicker;
 using NorbeVio.Core.Extensions;
 using NorbeVio.Core.Helpers;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Dal.Models;
-using NorbeVio.Dal.Utils.Interfaces;
 using NorbeVio.Resource.LocalizedStrings;
 using NorbeVio.Shared;
 using Newtonsoft.Json;
 using Xamarin.Forms;
-using EventArgs = NorbeVio.Shared.EventArgs;
 
 namespace NorbeVio.Content.Shared
 {
@@ -276,10 +269,10 @@ namespace NorbeVio.Content.Shared
             await ProcessItemTappedAsync(obj);
         }
 
-        protected virtual Task<bool> ProcessItemTappedAsync(TViewModel obj)
+        protected virtual Task ProcessItemTappedAsync(TViewModel obj)
         {
             SelectedItem = obj;
-            return Task.FromResult(false);
+            return Task.CompletedTask;
         }
 
         /// <summary>

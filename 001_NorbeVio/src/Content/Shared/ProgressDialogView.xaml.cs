@@ -1,8 +1,6 @@
 using NorbeVio.Core.Composition;
-using NorbeVio.Core.Components.Dialog;
 using NorbeVio.Core.ExceptionHandling;
 using NorbeVio.Core.ViewModels;
-using NorbeVio.Core.Views;
 using System;
 using System.Threading;
 using System.Threading.Tasks;
@@ -20,7 +18,6 @@ namespace NorbeVio.Content.Shared
     /// Class ProgressDialogView.
     /// </summary>
     /// <seealso cref="Xamarin.Forms.ContentView" />
-    [XamlFilePath("Content\\Shared\\ProgressDialogView.xaml")]
     public partial class ProgressDialogView
     {
         public ProgressDialogView()

@@ -1,5 +1,4 @@
 using NorbeVio.Resource.Graphics;
-using NorbeVio.Resource.Language;
 using NorbeVio.Shared;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

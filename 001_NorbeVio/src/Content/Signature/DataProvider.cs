@@ -1,9 +1,6 @@
 using System;
 using NorbeVio.Bll.Enums;
 using NorbeVio.Bll.Models;
-using NorbeVio.Content.Checklist;
-using NorbeVio.Content.Order;
-using NorbeVio.Content.Order.NoSignatureReasonsListing;
 using NorbeVio.Resource.LocalizedStrings;
 
 namespace NorbeVio.Content.Signature

@@ -3,7 +3,6 @@ using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Models;
 using NorbeVio.Content.ChecklistReport;
 using NorbeVio.Content.OrderSummaryReport;
-using NorbeVio.Content.Send;
 using NorbeVio.Content.SetRealStartDate;
 using NorbeVio.Content.Sync;
 using NorbeVio.Core.Extensions;

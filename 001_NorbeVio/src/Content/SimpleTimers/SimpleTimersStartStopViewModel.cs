@@ -25,6 +25,7 @@ using NorbeVio.Content.OrderList;
 using NorbeVio.Content.SetRealStartDate;
 using NorbeVio.Content.SharedListItems;
 using System.Collections.ObjectModel;
+using TimerType = NorbeVio.Bll.Interfaces.TimerType;
 
 namespace NorbeVio.Content.SimpleTimers
 {

@@ -1,10 +1,8 @@
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Models;
-using NorbeVio.Bll.Models.CreateImport;
 using NorbeVio.Core.Extensions;
 using NorbeVio.Core.Messaging;
 using NorbeVio.Core.Navigation;
-using NorbeVio.Core.Utils;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Messages;
 using NorbeVio.Resource.LocalizedStrings;

@@ -4,12 +4,8 @@ using System.ComponentModel;
 
 using Xamarin.Forms;
 
-using NorbeVio.Controls.Devices;
 using NorbeVio.Core.ViewModels;
-using NorbeVio.Resource.Localization;
 using NorbeVio.Resource.Graphics;
-using NorbeVio.Resource.Type.Controls;
-using NorbeVio.Context;
 
 using static NorbeVio.Resource.Graphics.Controls;
 using NorbeVio.Content.CommonItemContent;

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using NorbeVio.Bll.Interfaces;
-using NorbeVio.Bll.ServicesExceptions;
 using NorbeVio.Bll.SharedPreferences;
 using NorbeVio.Content.Shared;
 using NorbeVio.Content.TimersReport;

@@ -1,6 +1,5 @@
 using NorbeVio.Content.Shared;
 using NorbeVio.Core.ViewModels;
-using NorbeVio.Utils;
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;

@@ -25,7 +25,6 @@ using NorbeVio.Services.EventNotification;
 using Plugin.Geolocator.Abstractions;
 using NorbeVio.Core.Extensions;
 using NorbeVio.Shared;
-using SalaryCode = NorbeVio.Bll.Models.SalaryCode;
 
 namespace NorbeVio.Content.Timer
 {

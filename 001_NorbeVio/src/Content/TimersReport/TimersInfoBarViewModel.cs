@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using NorbeVio.Bll.Helpers;
 using NorbeVio.Bll.Managers.Reports.TimersReport;
 using NorbeVio.Core.ViewModels;
 

@@ -2,7 +2,6 @@ using System;
 using NorbeVio.Content.Shared;
 using NorbeVio.Controls;
 using NorbeVio.Controls.Form;
-using NorbeVio.Controls.ObjectList;
 
 using NorbeVio.Resource.LocalizedStrings;
 using Xamarin.Forms;

@@ -46,6 +46,11 @@ namespace NorbeVio.Content.TripDetails
             return Task.FromResult(false);
         }
 
+        protected override MenuParameters GetListItemMenuParameters(CostItemViewModel itemViewModel)
+        {
+            return null;
+        }
+
         protected override string ListItemNamePlural => SharedStrings.TripDetails_ListItemName_Pl;
 
         protected override string ListItemNameSingular => SharedStrings.TripDetails_ListItemName_Si;

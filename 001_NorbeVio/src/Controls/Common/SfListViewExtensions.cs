@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using NorbeVio.Bll.Enums;
-using NorbeVio.Bll.Models.Grids;
 using Syncfusion.DataSource;
 using Syncfusion.GridCommon.ScrollAxis;
 using Syncfusion.ListView.XForms;

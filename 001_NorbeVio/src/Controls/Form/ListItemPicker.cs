@@ -6,7 +6,6 @@ using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Input;
-using NorbeVio.Controls.Popup;
 using NorbeVio.Core.Extensions;
 using NorbeVio.Resource.LocalizedStrings;
 using NorbeVio.Shared;

@@ -1,5 +1,4 @@
 using System;
-using NorbeVio.Controls.Validatable;
 using NorbeVio.Core.Enums;
 using NorbeVio.Core.Extensions;
 using Xamarin.Forms;

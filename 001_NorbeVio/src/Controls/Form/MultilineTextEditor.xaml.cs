@@ -14,11 +14,6 @@ namespace NorbeVio.Controls.Form
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class MultilineTextEditor : Grid
 	{
-		public MultilineTextEditor()
-		{
-			InitializeComponent();
-		}
-
 		/// <summary>
 		/// Builds in code the layout the XAML would declare.
 		/// </summary>

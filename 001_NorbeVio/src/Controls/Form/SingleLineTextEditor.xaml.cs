@@ -1,6 +1,4 @@
-using Core.Extensions;
 using NorbeVio.Core.Enums;
-using NorbeVio.Dao.Extensions;
 using System;
 using System.Windows.Input;
 using Xamarin.Forms;

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using NorbeVio.Core.ViewModels;
-using NorbeVio.Data;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using NorbeVio.Resource.LocalizedStrings;

@@ -1,5 +1,4 @@
 using NorbeVio.Controls;
-using NorbeVio.Controls.Buttons;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Resource.LocalizedStrings;
 using Syncfusion.SfSchedule.XForms;

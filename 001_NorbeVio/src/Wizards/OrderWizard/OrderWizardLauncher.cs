@@ -1,13 +1,10 @@
 using NorbeVio.Bll.Interfaces;
-using NorbeVio.Bll.Sync;
 using NorbeVio.Bll.Models;
 using System.Threading.Tasks;
-using NorbeVio.Bll.Models.Forms;
 using NorbeVio.Resource;
 using NorbeVio.Dal;
 using NorbeVio.Dal.Enums;
 using NorbeVio.Bll.SharedPreferences;
-using NorbeVio.Bll.Models.Communications.Notification;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Core.Navigation;
 

@@ -33,7 +33,7 @@ namespace NorbeVio.Bll.Managers.Reports
 		protected IFileRepository _fileRepository;
 		protected IOrderManager _orderManager;
 
-		protected readonly IOrderReportDataProvider bkm;
+		protected readonly IOrderReportDataProvider _dataProvider;
 		
 		public abstract Task<ReportData> GenerateReportXmlAsync(ReportParameters parameters, int typeId, bool xsltFromFile);
 		public abstract string GetFileNamePrefix();
@@ -69,7 +69,7 @@ namespace NorbeVio.Bll.Managers.Reports
 			_fileRepository = fileRepository;
 
 			// data provider
-			bkm = dataProvider;
+			_dataProvider = dataProvider;
 
             // Group 1 is either prefix, in either case. Group 3 is the last numeric type-id
             // segment and group 4 the base name. Group 6 is the extension (xslt, css or png). For
@@ -165,7 +165,7 @@ namespace NorbeVio.Bll.Managers.Reports
 				string toFilePath = fileSystemService.CreateOrTruncateFile(ReportTemporaryDirectory, fileName);
 
 				// write content to file
-				FileHelper.SaveFileResult result = await FileHelper.WriteToFile(toFilePath, fileContent);
+				var result = await FileHelper.WriteToFile(toFilePath, fileContent);
 
 				if (result.Success)
 				{
@@ -495,9 +495,9 @@ namespace NorbeVio.Bll.Managers.Reports
 				}
 			}
 
-			if (bkm != null)
+			if (_dataProvider != null)
 			{
-				MissingOrderReportValues mailMissingValues = bkm.GetMissingValues();
+				MissingOrderReportValues mailMissingValues = _dataProvider.GetMissingValues();
 				// Empty or missing categories are filled from the provider's fallback values. This
 				// runs after the labels have been defaulted.
 				if (!orderInfo.ContainsKey(KEY_CATEGORY0) || string.IsNullOrEmpty((string)orderInfo[KEY_CATEGORY0]))
@@ -523,7 +523,7 @@ namespace NorbeVio.Bll.Managers.Reports
 		
 		protected XmlEntry GetDescriptionsEntry(int orderId, Dictionary<string, object> orderInfo)
 		{
-			List<Dictionary<string, object>> descriptions = bkm.GetDescriptionValues().Select(v => GetValuesDictionary(v)).ToList();
+			List<Dictionary<string, object>> descriptions = _dataProvider.GetDescriptionValues().Select(v => GetValuesDictionary(v)).ToList();
 			return GetDescriptionsEntry(descriptions, orderInfo);
 		}
 
@@ -576,7 +576,7 @@ namespace NorbeVio.Bll.Managers.Reports
 		
 		protected OrderContactsInfo GetOrderContacts(int orderId, Dictionary<string, object> orderInfo)
 		{
-			List<Dictionary<string, object>> contacts = bkm.GetOrderContactsValues().Select(c => GetValuesDictionary(c)).ToList();
+			List<Dictionary<string, object>> contacts = _dataProvider.GetOrderContactsValues().Select(c => GetValuesDictionary(c)).ToList();
 			return GetContactsInfo(contacts);
 		}
 
@@ -604,7 +604,7 @@ namespace NorbeVio.Bll.Managers.Reports
 		
 		protected HoursAndCostsInfo GetHoursAndCosts(int orderId, Dictionary<string, object> orderInfo)
 		{
-			List<Dictionary<string, object>> hoursAndCosts = bkm.GetHoursAndCostsValues().Select(v => GetValuesDictionary(v)).ToList();
+			List<Dictionary<string, object>> hoursAndCosts = _dataProvider.GetHoursAndCostsValues().Select(v => GetValuesDictionary(v)).ToList();
 			return GetHoursAndCosts(hoursAndCosts, orderInfo);
 		}
 
@@ -679,7 +679,7 @@ namespace NorbeVio.Bll.Managers.Reports
 
 		protected XmlEntry GetOrderInstallationsEntry(int? idSingleInstallation = null)
 		{
-			List<VReportInstallation> installations = bkm.GetOrderInstallationsValues();
+			List<VReportInstallation> installations = _dataProvider.GetOrderInstallationsValues();
 			if (idSingleInstallation != null)
 			{
 				installations = installations.Where(x => x.InstallationID == idSingleInstallation.Value).ToList();
@@ -702,7 +702,7 @@ namespace NorbeVio.Bll.Managers.Reports
 		
 		protected XmlEntry GetMaterialsEntry(int orderId, Dictionary<string, object> orderInfo)
 		{
-			List<Dictionary<string, object>> materials = bkm.GetMaterialsValues().Select(v => GetValuesDictionary(v)).ToList();
+			List<Dictionary<string, object>> materials = _dataProvider.GetMaterialsValues().Select(v => GetValuesDictionary(v)).ToList();
 			return GetMaterialsEntry(materials, orderInfo);
 		}
 		

@@ -135,7 +135,7 @@ namespace NorbeVio.Bll.Services.Calendar
             {
                 Name = "Handyman",
                 AccountName = "Handyman",
-                Color = $"{((Color)Application.Current.Resources["OrangeBackgroundColor"]).GetHexString(false)}"
+                Color = $"{((Color)Application.Current.Resources["OrangeBackgroundColor"]).ToHex()}"
             };
 
             await CrossCalendars.Current.AddOrUpdateCalendarAsync(cal);
@@ -482,8 +482,8 @@ namespace NorbeVio.Bll.Services.Calendar
         /// </summary>
         private CalendarEvent CreateCalendarEvent(AppointmentsForCalendarUpdateModel model, bool shouldCreateReminder, CalendarEvent calendarEvent)
         {
-            var startDateTime = DateHelper.GetDateTime(model.StartDate);
-            var finishDateTime = DateHelper.GetDateTime(model.FinishDate);
+            var startDateTime = Dal.Core.DateHelper.GetDateTime(model.StartDate);
+            var finishDateTime = Dal.Core.DateHelper.GetDateTime(model.FinishDate);
             if (calendarEvent == null)
             {
                 calendarEvent = new CalendarEvent();

@@ -51,6 +51,8 @@ namespace NorbeVio.Content.Contacts.ContactPicker
             Title = SharedStrings.ContactList_PickerTitle;
         }
 
+        protected override NorbeVio.Bll.Models.MenuParameters GetListItemMenuParameters(ContactListItemTemplateViewModel itemViewModel) => null;
+
         /// <summary>
         /// Overrides the base update with an empty body, so the base class's contact model refresh
         /// never runs for the picker; the list keeps whatever the base initialization loaded.

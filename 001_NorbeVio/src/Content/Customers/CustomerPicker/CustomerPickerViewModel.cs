@@ -209,6 +209,8 @@ namespace NorbeVio.Content.Customers.CustomerPicker
             return Task.CompletedTask;
         }
 
+        protected override MenuParameters GetListItemMenuParameters(CustomerPickerItemTemplateViewModel itemViewModel) => null;
+
         protected override async Task ProcessItemTappedAsync(CustomerPickerItemTemplateViewModel customerPickerItemTemplateViewModel)
         {
             await base.ProcessItemTappedAsync(customerPickerItemTemplateViewModel);

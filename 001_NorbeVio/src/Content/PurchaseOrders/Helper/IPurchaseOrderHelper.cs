@@ -1,4 +1,3 @@
-using NorbeVio.Content.PurchaseOrderEditor;
 using System.Threading.Tasks;
 
 namespace NorbeVio.Content.PurchaseOrders.Helper

@@ -2,10 +2,8 @@ using System.Threading.Tasks;
 using NorbeVio.Bll;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Content.PurchaseOrderInfo;
-using NorbeVio.Content.StoreMovements.Detail;
 using NorbeVio.Core.Navigation;
 using NorbeVio.Dal.Enums;
-using NorbeVio.Shared.Helper;
 using System;
 
 namespace NorbeVio.Content.PurchaseOrders.Helper

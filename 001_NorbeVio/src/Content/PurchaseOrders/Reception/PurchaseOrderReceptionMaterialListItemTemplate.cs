@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Input;
 using NorbeVio.Bll.Models;
-using NorbeVio.Content.Shared.Dictionary;
 using NorbeVio.Core.Extensions;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Dal.Enums;

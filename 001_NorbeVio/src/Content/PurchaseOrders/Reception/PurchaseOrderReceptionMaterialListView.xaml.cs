@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 using NorbeVio.Content.Templates;
 using NorbeVio.Controls;
 using NorbeVio.Controls.Common;
-using NorbeVio.Content.Templates.ListItem;
 using NorbeVio.Shared;
 
 namespace NorbeVio.Content.PurchaseOrders.Reception

@@ -256,6 +256,11 @@ namespace NorbeVio.Content.PurchaseOrders.Reception
             }
         }
 
+        protected override MenuParameters GetListItemMenuParameters(PurchaseOrderReceptionMaterialListItemTemplate itemViewModel)
+        {
+            return null;
+        }
+
         protected override string ListItemNamePlural => SharedStrings.Common_Header_Article_Pl;
 
         protected override string ListItemNameSingular => SharedStrings.Common_Header_Article_Si;

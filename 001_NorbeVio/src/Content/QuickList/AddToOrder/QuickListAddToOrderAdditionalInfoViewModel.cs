@@ -1,4 +1,3 @@
-using NorbeVio.Bll.Extensions;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Models;
 using NorbeVio.Bll.Converters;

@@ -4,7 +4,6 @@ using NorbeVio.Bll.Models;
 using NorbeVio.Bll.SharedPreferences;
 using NorbeVio.Content.Shared;
 using NorbeVio.Controls;
-using NorbeVio.Core.Interfaces;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Resource.LocalizedStrings;
 using Microsoft.AppCenter.Analytics;

@@ -3,10 +3,7 @@ using System.Threading.Tasks;
 
 using Xamarin.Forms;
 
-using NorbeVio.Content.Route;
 using NorbeVio.Content.Shared;
-using NorbeVio.Content.MenuPanel;
-using NorbeVio.Content.MyLie;
 using NorbeVio.Core.Services;
 using NorbeVio.Core.Services.Notification;
 using NorbeVio.Core.ViewModels;

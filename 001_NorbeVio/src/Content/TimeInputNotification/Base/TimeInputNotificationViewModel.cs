@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using NorbeVio.Bll.Converters;
 using NorbeVio.Bll.Interfaces;
-using NorbeVio.Bll.Model.EF.Core;
 using NorbeVio.Bll.SharedPreferences;
 using NorbeVio.Core.Navigation;
 using NorbeVio.Core.ViewModels;

@@ -6,9 +6,7 @@ using Xamarin.Forms.Xaml;
 
 using NorbeVio.Bll.Models;
 using NorbeVio.Resource.Graphics;
-using static NorbeVio.Enumerations.HandymanTypesEnum;
 using NorbeVio.Converters;
-using NorbeVio.Bll.Helpers;
 using NorbeVio.Bll;
 
 namespace NorbeVio.Content.TravelLog.GroupHeader

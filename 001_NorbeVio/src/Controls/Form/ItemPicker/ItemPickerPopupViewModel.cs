@@ -7,8 +7,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using NorbeVio.Bll.Enums;
 using NorbeVio.Bll.SharedPreferences;
-using NorbeVio.Controls.Form.ItemPicker.Prefilter;
-using NorbeVio.Core.Models.Base;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Resource.LocalizedStrings;
 using Xamarin.Forms;

@@ -2,7 +2,6 @@ using System;
 using NorbeVio.Content.Templates;
 using NorbeVio.Converters;
 using NorbeVio.Controls.Form;
-using NorbeVio.Content.OrderList.OrderListView;
 using NorbeVio.Content.SharedListItems;
 using NorbeVio.Core.Composition;
 using NorbeVio.Core.Helpers;

@@ -8,7 +8,6 @@ using NorbeVio.Bll.Enums;
 using NorbeVio.Bll.Models;
 using NorbeVio.Bll.SharedPreferences;
 using NorbeVio.Content.Shared;
-using NorbeVio.Controls.SortingPopup;
 using NorbeVio.Core.Extensions;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Resource;

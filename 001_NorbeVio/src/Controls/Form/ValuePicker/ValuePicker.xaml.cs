@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using NorbeVio.Bll.ViewModels;
 using NorbeVio.Core.Helpers;
-using NorbeVio.Controls.Buttons;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,7 +1,5 @@
 using NorbeVio.Bll;
-using NorbeVio.Bll.Api.ApiService;
 using NorbeVio.Bll.Constants;
-using NorbeVio.Bll.Helpers;
 using NorbeVio.Bll.Models;
 using NorbeVio.Content.Templates;
 using NorbeVio.Controls;

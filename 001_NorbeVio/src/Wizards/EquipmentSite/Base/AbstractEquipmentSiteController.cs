@@ -3,17 +3,11 @@ using System.Linq;
 using System.Threading.Tasks;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Models;
-using NorbeVio.Content.InstallationWizard;
-using NorbeVio.Core.Dialogs;
 using NorbeVio.Core.Extensions;
 using NorbeVio.Core.Navigation;
-using NorbeVio.Core.Settings;
-using NorbeVio.Core.Threading;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Resource.LocalizedStrings;
-using NorbeVio.Services.HHDeviceLocation;
 using NorbeVio.Services.Media;
-using NorbeVio.Services.Sync;
 using Newtonsoft.Json;
 
 namespace NorbeVio.Wizards.EquipmentSite.Base

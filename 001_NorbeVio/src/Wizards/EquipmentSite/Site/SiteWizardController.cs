@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Models;
 using NorbeVio.Content.InstallationDetails;
-using NorbeVio.Content.Start;
 using NorbeVio.Core.Composition;
 using NorbeVio.Core.Navigation;
 using NorbeVio.Core.ViewModels;

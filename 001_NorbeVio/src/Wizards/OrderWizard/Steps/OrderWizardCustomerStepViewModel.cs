@@ -12,7 +12,6 @@ using NorbeVio.Content.Contacts;
 using NorbeVio.Content.Contacts.ContactPicker;
 using NorbeVio.Content.Customers.CustomerPicker;
 using NorbeVio.Content.InstallationList;
-using NorbeVio.Content.WorkOrder;
 using NorbeVio.Core.Extensions;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Resource.LocalizedStrings;

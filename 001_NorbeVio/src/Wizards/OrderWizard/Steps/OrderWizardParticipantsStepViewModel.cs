@@ -1,12 +1,10 @@
 using NorbeVio.Bll.Enums;
-using NorbeVio.Bll.Helpers;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Models;
 using NorbeVio.Content.AddressLocation;
 using NorbeVio.Content.Participants;
 using NorbeVio.Core.Extensions;
 using NorbeVio.Core.Logging;
-using NorbeVio.Core.Repository;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Dal.Enums;
 using NorbeVio.Resource.LocalizedStrings;

@@ -4,8 +4,6 @@ using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Models;
 using NorbeVio.Content.AddressLocation;
 using NorbeVio.Content.Customers;
-using NorbeVio.Content.CustomerSelect;
-using NorbeVio.Content.OrderWizard;
 using NorbeVio.Core.Composition;
 using NorbeVio.Core.Navigation;
 using NorbeVio.Core.Validation;
@@ -13,7 +11,6 @@ using NorbeVio.Core.ViewModels;
 using NorbeVio.Dal.Enums;
 using NorbeVio.Resource.LocalizedStrings;
 using Xamarin.Forms.GoogleMaps;
-using AddressModel = NorbeVio.Bll.Models.AddressModel;
 
 namespace NorbeVio.Wizards.OrderWizard.Steps
 {

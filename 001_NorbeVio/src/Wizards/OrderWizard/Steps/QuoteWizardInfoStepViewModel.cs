@@ -2,8 +2,6 @@ using System.Threading.Tasks;
 using NorbeVio.Bll.Exceptions;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Models;
-using NorbeVio.Content.PopupContainer;
-using NorbeVio.Content.PopupContainer.Base;
 using NorbeVio.Content.QuoteInfo;
 using NorbeVio.Core.Navigation;
 using NorbeVio.Core.ViewModels;

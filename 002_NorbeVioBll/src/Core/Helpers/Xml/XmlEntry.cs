@@ -44,6 +44,11 @@ namespace NorbeVio.Core.Helpers.Xml
 
         public IDictionary<string, object> Attributes { get; set; }
 
+        /// <summary>
+        /// Values written as child elements, one per key, before the subentries.
+        /// </summary>
+        public IDictionary<string, object> LineAttributes { get; set; }
+
         public IList<XmlEntry> Subentries { get; set; }
     }
 }

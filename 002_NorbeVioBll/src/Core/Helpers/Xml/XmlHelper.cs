@@ -28,6 +28,10 @@ namespace NorbeVio.Core.Helpers.Xml
                     element.SetAttributeValue(XmlConvert.EncodeLocalName(attribute.Key), Convert.ToString(attribute.Value, CultureInfo.InvariantCulture));
                 }
             }
+            if (entry.LineAttributes != null)
+            {
+                element.Add(entry.LineAttributes.Select(line => new XElement(XmlConvert.EncodeLocalName(line.Key), Convert.ToString(line.Value, CultureInfo.InvariantCulture))));
+            }
             if (entry.Value != null)
             {
                 element.Add(new XText(entry.Value));

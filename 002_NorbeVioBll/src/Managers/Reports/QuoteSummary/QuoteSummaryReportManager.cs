@@ -108,7 +108,7 @@ namespace NorbeVio.Bll.Managers.Reports.QuoteSummary
             XmlEntry installationEntry = GetInstallationEntry(_reportQuoteSummaryRepository.GetQuoteInstallationsValues(parameters.QuoteId).Select(v => GetValuesDictionary(v)).ToList());
             XmlEntry groupingsEntry = GetQuoteGroupings(parameters.QuoteId);
 
-            string groupingsHeader = _terminologyManager.GetGroupingsHeader();
+            string groupingsHeader = _terminologyManager.GetGroupingsHeader(null);
 
             IDictionary<string, object> labelsAttributes = GetLabelsAttributes(quoteNumber);
 

@@ -75,7 +75,7 @@ namespace NorbeVio.Bll.Services.SupplierRemote.Rest
                 // pages stay short.
                 if (!success)
                 {
-                    Logger.Warning(_url + ", http code " + errorStatusCode + ": " + xmlContent.Truncate(200));
+                    Logger.Warning(_url + ", http code " + errorStatusCode + ": " + xmlContent.Substring(0, System.Math.Min(200, xmlContent.Length)));
 
                     throw new SupplierClientException(
                         SupplierClientException.ExceptionReason.ConnectionFails,

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Models;
 using NorbeVio.Content.DocumentEdit;
-using NorbeVio.Content.EquipmentWizard;
 using NorbeVio.Content.InstallationList;
 using NorbeVio.Core.Validation;
 using NorbeVio.Core.ViewModels;

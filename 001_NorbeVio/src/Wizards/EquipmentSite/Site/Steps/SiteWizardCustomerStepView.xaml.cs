@@ -6,7 +6,6 @@ namespace NorbeVio.Wizards.EquipmentSite.Site.Steps {
 	
 	
 	[global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-	[global::Xamarin.Forms.Xaml.XamlFilePathAttribute("Wizards\\EquipmentSite\\Site\\Steps\\SiteWizardCustomerStepView.xaml")]
 	public partial class SiteWizardCustomerStepView : global::Xamarin.Forms.StackLayout {
 		
 		/// <summary>
