@@ -108,7 +108,7 @@ namespace NorbeVio.Tests.Schema
                 connection.Insert(new Ansatte { IdAns = 7, Navn = "Kari Nordmann", IdBaksystem = "KN" });
                 connection.Insert(new LonnsArt { IdLonn = 3, Beskrivelse = "Normal hours", IdBaksystem = "100", Enhet = 0 });
                 connection.Insert(new Grossist { ID_Grossist = 2, Navn = "Elektro AS", IdBaksystem = "EL" });
-                connection.Insert(new Ordre { IdOrdre = orderId, Ordrenummer = "1001", KundeNavn = "Hansen", Tilstand = Dal.Enums.OrderStatus.OrderStatusNewNoNumber, IdAns = 7 });
+                connection.Insert(new Ordre { IdOrdre = orderId, Ordrenummer = "1001", KundeNavn = "Hansen", Tilstand = NorbeVio.Dal.Enums.OrderStatus.OrderStatusNewNoNumber, IdAns = 7 });
                 connection.Insert(new TidAnnet { IdTid = -1, Ordrenummer = orderId, IdAns = 7, IdLonn = 3, Dato = "2024-05-02", Antall = 2.5, LokalID = "L1" });
                 connection.Insert(new Materiell { IdMatr = -1, OrdreNummer = orderId, IdAns = 7, VareNummer = "1234567", FR_Grossist = 2, Beskrivelse = "Cable", Antall = 4, Pris = 12.5 });
                 connection.Insert(new Bestilling { IdBestilling = -1, IdOrdre = orderId });
