@@ -1,6 +1,7 @@
 using System.Resources;
 using NorbeVio.Core;
 using NorbeVio.Core.Messaging;
+using NorbeVio.Core.Navigation;
 using NorbeVio.Resource;
 using NorbeVio.Sync;
 using Plugin.Calendars.Abstractions;

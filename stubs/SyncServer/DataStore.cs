@@ -30,7 +30,6 @@ namespace SyncServer
         public DataStore(string path)
         {
             _path = path;
-            Root = JsonNode.Parse(File.ReadAllText(path)) as JsonObject ?? new JsonObject();
             using (var stream = Assembly.GetExecutingAssembly().GetManifestResourceStream("SyncServer.tables.json"))
             {
                 var schema = JsonNode.Parse(stream).AsObject();
@@ -46,7 +45,15 @@ namespace SyncServer
             }
         }
 
-        public JsonObject Root { get; }
+        public JsonObject Root { get; private set; }
+
+        /// <summary>
+        /// Reads the data file again, so each session sees what the operator last wrote.
+        /// </summary>
+        public void Load()
+        {
+            Root = JsonNode.Parse(File.ReadAllText(_path)) as JsonObject ?? new JsonObject();
+        }
 
         public List<JsonObject> Companies => Objects(Root, "companies");
 
@@ -128,8 +135,10 @@ namespace SyncServer
         }
 
         /// <summary>
-        /// The row's columns that the table knows, as wire properties; values that do not fit
-        /// their column's type are left out.
+        /// The row's columns that the table knows, as wire properties. Number and text columns the
+        /// row does not hold go as 0 and "", so the device's row holds no NULL there; dates and
+        /// blobs the row does not hold, and values that do not fit their column's type, are left
+        /// out.
         /// </summary>
         public WireRecord ToRecord(string table, JsonObject row)
         {
@@ -138,7 +147,7 @@ namespace SyncServer
             foreach (var column in columns)
             {
                 var node = row.FirstOrDefault(p => string.Equals(p.Key, column.Name, StringComparison.OrdinalIgnoreCase)).Value;
-                var value = ToWire(column.Type, node);
+                var value = ToWire(column.Type, node) ?? Empty(column.Type, node);
                 if (value != null)
                 {
                     record.Props.Add(new WireProp { Type = column.Type, FieldId = column.Ordinal, Value = value });
@@ -178,6 +187,27 @@ namespace SyncServer
                     return JsonValue.Create(Convert.ToBase64String(bytes));
                 default:
                     return JsonValue.Create(value?.ToString());
+            }
+        }
+
+        private static object Empty(short type, JsonNode node)
+        {
+            if (node != null)
+            {
+                return null;
+            }
+            switch (type)
+            {
+                case FieldTypes.Int:
+                    return 0;
+                case FieldTypes.Bool:
+                    return false;
+                case FieldTypes.Double:
+                    return 0.0;
+                case FieldTypes.String:
+                    return string.Empty;
+                default:
+                    return null;
             }
         }
 

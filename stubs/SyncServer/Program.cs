@@ -32,6 +32,7 @@ namespace SyncServer
             }
 
             var store = new DataStore(data);
+            store.Load();
             var listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
             Console.WriteLine($"listening on 127.0.0.1:{((IPEndPoint)listener.LocalEndpoint).Port}, data {Path.GetFullPath(data)}");

@@ -64,6 +64,7 @@ namespace SyncServer
                     JsonObject employee;
                     lock (_store)
                     {
+                        _store.Load();
                         FindEmployee(initial.AnsattGuid, out company, out employee);
                     }
                     if (employee == null || DataStore.Text(employee["password"]) != initial.Password)
@@ -78,6 +79,9 @@ namespace SyncServer
 
                     lock (_store)
                     {
+                        _store.Load();
+                        company = _store.Companies.First(c => DataStore.Int(c["id"]) == DataStore.Int(company["id"]));
+                        employee = DataStore.Objects(company, "employees").First(e => DataStore.Int(e["id"]) == DataStore.Int(employee["id"]));
                         SendSettings(company, employee);
                         ExchangeOrderTables(company);
                         SendCompanyTables(company);
@@ -94,7 +98,7 @@ namespace SyncServer
                 {
                     Log("client reported an error: " + ex.Message);
                 }
-                catch (Exception ex) when (ex is IOException || ex is SocketException || ex is InvalidDataException)
+                catch (Exception ex)
                 {
                     Log("session ended: " + ex.Message);
                 }

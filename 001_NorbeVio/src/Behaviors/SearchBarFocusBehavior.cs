@@ -12,7 +12,7 @@ namespace NorbeVio.Behaviors
     /// </summary>
     public class SearchBarFocusBehavior : BindableBehavior<ListSearchBarBase>
     {
-        private Layout _parent;
+        private Xamarin.Forms.Layout _parent;
         private LazyLoadContentView _lazyLoadParent;
         /// <summary>
         /// Set by the visibility and activation triggers and cleared by the first layout change
@@ -42,7 +42,7 @@ namespace NorbeVio.Behaviors
                     _parent.LayoutChanged -= _parent_LayoutChanged;
                 }
 
-                if (AssociatedObject.Parent is Layout control)
+                if (AssociatedObject.Parent is Xamarin.Forms.Layout control)
                 {
                     _parent = control;
 
@@ -52,7 +52,7 @@ namespace NorbeVio.Behaviors
 
                         // Inside a LazyLoadContentView, the lazy view's own parent is watched when
                         // it is a Layout. Otherwise the lazy view itself stays watched.
-                        if (_lazyLoadParent.Parent is Layout lazyLayoutParent)
+                        if (_lazyLoadParent.Parent is Xamarin.Forms.Layout lazyLayoutParent)
                         {
                             _parent = lazyLayoutParent;
                         }

@@ -16,13 +16,13 @@ namespace NorbeVio.Helpers
             // The popup is closed first so the signature page does not open underneath it.
             await viewModel.Dialog.ClosePopupAsync();
 
-            // Every selection other than Customer maps to the site engineer signature.
-            var type = selectedModelId == MenuItemModelId.Customer
-                ? SignatureType.Customer
-                : SignatureType.SiteEngineer;
+            // Every selection other than the customer signature maps to the user's signature.
+            var type = selectedModelId == MenuItemModelId.CustomerSignature
+                ? SignatureType.Order_Customer
+                : SignatureType.Order_User;
 
             await viewModel.Navigation.NavigateToAsync<SignatureViewModel, SignatureParametersBase>(
-                new SingleSignatureParameters(type, modelId, modelId, mustBeEdited: true));
+                new SingleSignatureParameters(type, modelId, modelId));
         }
     }
 }

@@ -9,7 +9,6 @@ using NorbeVio.Resource.LocalizedStrings;
 using Syncfusion.SfImageEditor.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Utilities = NorbeVio.Core.Infrastructure.Utilities;
 
 namespace NorbeVio.Layout
 {

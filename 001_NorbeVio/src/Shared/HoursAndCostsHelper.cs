@@ -5,6 +5,7 @@ using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Models;
 using NorbeVio.Dal.Core;
 using NorbeVio.Services.TimeInputNotification;
+using GroupingValueModel = NorbeVio.Controls.Form.Groupings.GroupingValueModel;
 
 namespace NorbeVio.Shared
 {

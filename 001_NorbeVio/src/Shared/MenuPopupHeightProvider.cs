@@ -1,3 +1,4 @@
+using NorbeVio.Core.Navigation;
 namespace NorbeVio.Shared
 {
 

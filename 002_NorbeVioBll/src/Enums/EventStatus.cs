@@ -11,6 +11,11 @@ namespace NorbeVio.Bll.Enums
         Stopped,
         Disabled,
         NotFinished = 5,
-        Task = 6
+        Task = 6,
+        Planned = Active,
+        Completed = Finished,
+        Canceled = Dismissed,
+        NotAchievable = Stopped,
+        Missed = NotFinished
     }
 }

@@ -22,6 +22,10 @@ namespace NorbeVio.Bll.Enums
         OrderList_EquipmentNameForGrouping,
         EventList_Template,
         EventList_StateName,
-        TravelLog_DayOfTrip
+        TravelLog_DayOfTrip,
+        week_1,
+        week_2,
+        month,
+        EventTitle = EventList_Template
     }
 }

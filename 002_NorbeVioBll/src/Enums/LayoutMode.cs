@@ -7,6 +7,7 @@ namespace NorbeVio.Bll.Enums
     {
         Default,
         Phone,
-        Tablet
+        Tablet,
+        AutoDetect = Default
     }
 }

@@ -416,6 +416,13 @@ namespace NorbeVio.Bll.Enums
         DocumentListMosaikView = 340,
         DocumentListThumbnailView = 341,
         MaterialSearchRemoveFromFavourites = 342,
-        MaterialSearchSetAsFavourite = 343
+        MaterialSearchSetAsFavourite = 343,
+        CreateNewQuote,
+        CreateNewOrder,
+        CreateNewPraoFollowUp,
+        CreateNewInvoiceProperty,
+        CreateNewQuickInvoiceCompany,
+        CreateNewQuickInvoiceProperty,
+        DefectInfo
     }
 }

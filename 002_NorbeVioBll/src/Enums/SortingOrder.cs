@@ -6,6 +6,9 @@ namespace NorbeVio.Bll.Enums
     public enum SortingOrder
     {
         Ascending,
-        Descending
+        Descending,
+        asc = Ascending,
+        Asc = Ascending,
+        Desc = Descending
     }
 }

@@ -11,6 +11,7 @@ using System.Linq.Expressions;
 using NorbeVio.Core.Helpers;
 using Xamarin.Forms.Internals;
 using TimerType = NorbeVio.Bll.Interfaces.TimerType;
+using Timer = NorbeVio.Dal.Models.Timer;
 
 namespace NorbeVio.Bll.Managers
 {

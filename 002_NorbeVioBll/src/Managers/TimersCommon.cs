@@ -71,9 +71,8 @@ namespace NorbeVio.Bll.Managers
             }
 
             // Coordinates are stored as integers scaled by one million, so 59123456 becomes
-            // 59.123456. Longitude is passed first to Position, so it must match the constructor's
-            // parameter order.
-            var position = new Position(timer.Longitude / 1e6, timer.Latitude / 1e6);
+            // 59.123456.
+            var position = new Position(timer.Latitude / 1e6, timer.Longitude / 1e6);
             return new TimerStartingInfo(timer.StartDateTime, type, timer.FR_Order, timer.FR_SalaryCode,
                 timer.FR_IncomeCategory)
             {

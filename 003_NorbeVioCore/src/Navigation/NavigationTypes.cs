@@ -83,6 +83,14 @@ namespace NorbeVio.Core.Navigation
 		Task Invalidate(bool navigatedBackward);
 	}
 
+	/// <summary>
+	/// A view told by the layout when the device turns, to lay itself out again.
+	/// </summary>
+	public interface IOrientationChangeAwareView
+	{
+		void OnOrientationChanged();
+	}
+
 	public interface IGetDeviceOrientation
 	{
 		DeviceOrientation GetDeviceOrientation();

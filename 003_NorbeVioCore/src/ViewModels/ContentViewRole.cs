@@ -7,6 +7,8 @@ namespace NorbeVio.Core.ViewModels
 	{
 		Standalone,
 		Master,
-		Detail
+		Detail,
+		Single = Standalone,
+		Details = Detail
 	}
 }

@@ -24,6 +24,7 @@ namespace NorbeVio.Dal.Enums
         ResetResourcePlannerWorkdayToOriginalWorkday = 0x1000,
         SyncMark = 0x2000,
         notUpdateOrderDeviceProjectCalendarOnRegisterComplete = 0x4000,
-        TaskTimerStatus = 0x8000
+        TaskTimerStatus = 0x8000,
+        CheckLogIn = AutoSyncIsForcefullyLoggedOutCheck
     }
 }

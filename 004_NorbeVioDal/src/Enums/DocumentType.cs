@@ -33,6 +33,10 @@ namespace NorbeVio.Dal.Enums
 
         URL = 13,
         EquipmentSketch = 14,
-        Sketch = 15
+        Sketch = 15,
+        Quote = 16,
+        Order = 17,
+        InvoiceProperty = 18,
+        QuickCompanyInvoice = 19
     }
 }

@@ -7,6 +7,9 @@ namespace NorbeVio.Dal.Enums
     {
         SalaryCode,
         Employee,
-        IncomeCategory
+        IncomeCategory,
+        FraTimer = SalaryCode,
+        FraTimerRegel = Employee,
+        FraInkKategori = IncomeCategory
     }
 }

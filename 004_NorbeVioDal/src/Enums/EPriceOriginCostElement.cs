@@ -14,6 +14,14 @@ namespace NorbeVio.Dal.Enums
         CompanyIncomeCategory,
         DepartmentIncomeCategory,
         CustomerIncomeCategory,
-        ContractIncomeCategory
+        ContractIncomeCategory,
+        FraTimer = SalaryCode,
+        FraTimerRegel = Employee,
+        FraOrdre = Customer,
+        FraOrdreLinjeAvtaleNr = Contract,
+        FraInntektForVarer = CompanyIncomeCategory,
+        FraInntektForTimer = DepartmentIncomeCategory,
+        FraInntektForTjeneste = CustomerIncomeCategory,
+        FraInntektForPakke = ContractIncomeCategory
     }
 }

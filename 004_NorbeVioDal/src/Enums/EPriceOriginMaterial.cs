@@ -11,6 +11,12 @@ namespace NorbeVio.Dal.Enums
         Contract,
         ListPrice,
         CustomerGroup,
-        ContractGroup
+        ContractGroup,
+        Annen = Current,
+        FraAppInnst = Customer,
+        FraAvtaleNr = Contract,
+        FraProsjektnr = ListPrice,
+        OrdreLagtTil = CustomerGroup,
+        OrdreVariantAvtale = ContractGroup
     }
 }

@@ -9,5 +9,8 @@ namespace NorbeVio.Dal.Enums
         Mandatory,
         Optional,
         Hidden,
+        REQUIRED = Mandatory,
+        OPTIONAL = Optional,
+        HIDDEN = Hidden
     }
 }

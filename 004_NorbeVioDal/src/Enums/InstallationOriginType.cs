@@ -7,5 +7,6 @@ namespace NorbeVio.Dal.Enums
     {
         OwnEquipment = 0,
         Preinstalled = 1,
+        AssignedToOrder = Preinstalled
     }
 }

@@ -7,6 +7,7 @@ namespace NorbeVio.Dal.Enums
     {
         Equipment = 0,
         Site = 1,
-        Location = 2
+        Location = 2,
+        Installation = Equipment
     }
 }

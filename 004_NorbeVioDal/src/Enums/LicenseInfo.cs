@@ -18,5 +18,6 @@ namespace NorbeVio.Dal.Enums
         LicenseGuardSystems = 0x100,
         LicenseHoursAndCostsClient = 0x200,
         LicenseHoursAndCostsIncludeChecklists = 0x400,
+        EmployeeCanRegisterWorkdayStarted = LicenseTms
     }
 }

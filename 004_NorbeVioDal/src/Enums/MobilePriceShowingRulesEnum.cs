@@ -7,6 +7,8 @@ namespace NorbeVio.Dal.Enums
     {
         Hide = 0,
         ShowCustomerPrice = 1,
-        ShowCustomerAndCostPrice = 2
+        ShowCustomerAndCostPrice = 2,
+        ShowAllPrices = ShowCustomerPrice,
+        ShowAllPricesWithCost = ShowCustomerAndCostPrice
     }
 }

@@ -8,6 +8,8 @@ namespace NorbeVio.Dal.Enums
         SingleDevice = 0,
         DeviceActive = 1,
         DeviceLoggedOut = 2,
-        LastState = 3
+        LastState = 3,
+        MultipleDevices = DeviceActive,
+        OnlyTimeInput = DeviceLoggedOut
     }
 }

@@ -9,5 +9,7 @@ namespace NorbeVio.Dal.Enums
         Fixed = 1,
         Variable = 2,
         Absence = 3,
+        _40 = Normal,
+        FixedValue = Fixed
     }
 }

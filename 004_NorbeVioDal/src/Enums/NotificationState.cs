@@ -9,6 +9,9 @@ namespace NorbeVio.Dal.Enums
         Displaying = 1,
         Postponed = 2,
         Dismissed = 3,
-        WaitingNotDisplayable = 4
+        WaitingNotDisplayable = 4,
+        NotDisplayed = Waiting,
+        Displayed = Displaying,
+        Processing = Displaying
     }
 }

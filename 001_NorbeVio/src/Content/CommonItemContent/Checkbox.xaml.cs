@@ -5,7 +5,7 @@ using NorbeVio.Converters;
 using NorbeVio.Resource.Graphics;
 using System;
 
-namespace NorbeVio.Content.CommonItemContent
+namespace NorbeVio.Controls
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Checkbox : AbsoluteLayout

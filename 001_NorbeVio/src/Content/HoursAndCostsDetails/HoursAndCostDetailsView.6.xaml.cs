@@ -47,7 +47,7 @@ namespace NorbeVio.Content.HoursAndCostsDetails
 				// The cast throws if the "BaseButton" resource exists but is not a Style.
 				button.Style = (Style)FindStaticResource("BaseButton");
 				button.SetBinding(CustomButton.CommandProperty, new Binding("CreateOrderDescriptionCommand"));
-				button.SetBinding(CustomButton.IsEnabledProperty, new Binding("IsCreateDescriptionEnabled"));
+				button.SetBinding(CustomButton.IsEnabledProperty, new Binding("IsEnabledGeneral"));
 				return button;
 			});
 		}

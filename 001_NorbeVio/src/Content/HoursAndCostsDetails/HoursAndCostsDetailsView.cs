@@ -1,4 +1,5 @@
 using NorbeVio.Bll;
+using NorbeVio.Content.SharedListItems;
 using NorbeVio.Controls;
 using NorbeVio.Controls.Form;
 using NorbeVio.Controls.Form.Groupings;
@@ -136,10 +137,10 @@ namespace NorbeVio.Content.HoursAndCostsDetails
 		        Label = SharedStrings.HoursAndCost_Employee,
                 IconSource = Graphics.Forms.Participant,
                 Placeholder = SharedStrings.Common_OptionNone,
-		        ItemDisplayBinding = new Binding(nameof(EmployeeItemViewModel.DisplayName)),
-                ItemNumberBinding = new Binding(nameof(EmployeeItemViewModel.Id)),
-                ItemNameBinding = new Binding(nameof(EmployeeItemViewModel.Name)),
-		        ItemDetailsBinding = new Binding(nameof(EmployeeItemViewModel.Department))
+		        ItemDisplayBinding = new Binding(nameof(EmployeeViewModel.DisplayName)),
+                ItemNumberBinding = new Binding(nameof(EmployeeViewModel.Id)),
+                ItemNameBinding = new Binding(nameof(EmployeeViewModel.Name)),
+		        ItemDetailsBinding = new Binding(nameof(EmployeeViewModel.Department))
 		    };
 		    employee.SetBinding(IsVisibleProperty, nameof(HoursAndCostDetailsViewModel.IsEmployeeModeVisible));
 		    employee.SetBinding(IsEnabledProperty, nameof(HoursAndCostDetailsViewModel.IsEnabledGeneral));
@@ -157,10 +158,10 @@ namespace NorbeVio.Content.HoursAndCostsDetails
             {
                 Label = SharedStrings.Common_Participants,
                 IconSource = Graphics.Forms.Participant,
-                ItemDisplayBinding = new Binding(nameof(EmployeeItemViewModel.DisplayName)),
-                ItemNumberBinding = new Binding(nameof(EmployeeItemViewModel.Id)),
-                ItemNameBinding = new Binding(nameof(EmployeeItemViewModel.Name)),
-                ItemDetailsBinding = new Binding(nameof(EmployeeItemViewModel.Department)),
+                ItemDisplayBinding = new Binding(nameof(EmployeeViewModel.DisplayName)),
+                ItemNumberBinding = new Binding(nameof(EmployeeViewModel.Id)),
+                ItemNameBinding = new Binding(nameof(EmployeeViewModel.Name)),
+                ItemDetailsBinding = new Binding(nameof(EmployeeViewModel.Department)),
                 IsLabelVisible = false
             };
             _multipleEmployeePicker.SetBinding(IsVisibleProperty, nameof(HoursAndCostDetailsViewModel.IsMultipleEmployeeModeVisible));
@@ -185,8 +186,8 @@ namespace NorbeVio.Content.HoursAndCostsDetails
 		        Label = SharedStrings.HoursAndCost_CostElement,
 		        IconSource = Graphics.Forms.HoursAndCosts,
                 Placeholder = SharedStrings.Common_OptionNone,
-                ItemNameBinding = new Binding(nameof(SalaryCodeItemViewModel.Name)),
-		        ItemDisplayBinding = new Binding(nameof(SalaryCodeItemViewModel.DisplayName))
+                ItemNameBinding = new Binding(nameof(SalaryCodeViewModel.Name)),
+		        ItemDisplayBinding = new Binding(nameof(SalaryCodeViewModel.DisplayName))
 		    };
 		    salaryCode.SetBinding(IsVisibleProperty, nameof(HoursAndCostDetailsViewModel.IsSalaryInvalid));
 		    salaryCode.SetBinding(CustomPicker.IsInvalidProperty, nameof(HoursAndCostDetailsViewModel.IsSalaryInvalid));
@@ -199,7 +200,7 @@ namespace NorbeVio.Content.HoursAndCostsDetails
 		    {
 		        Label = SharedStrings.HoursAndCost_IncomeCategory,
 		        IconSource = Graphics.Forms.IncomeCategory,
-		        ItemDisplayBinding = new Binding(nameof(IncomeCategoryItemViewModel.DisplayName))
+		        ItemDisplayBinding = new Binding(nameof(IncomeCategoryViewModel.DisplayName))
 		    };
             incomeCategoryPicker.SetBinding(ListItemPicker.ItemsSourceProperty, nameof(HoursAndCostDetailsViewModel.IncomeCategories));
 		    incomeCategoryPicker.SetBinding(ListItemPicker.SelectedItemProperty, nameof(HoursAndCostDetailsViewModel.SelectedIncomeCategory), BindingMode.TwoWay);
@@ -293,8 +294,8 @@ namespace NorbeVio.Content.HoursAndCostsDetails
 		    var travelDistanceSalaryCode = new ListItemPicker
 		    {
                 IconSource = Graphics.Forms.HoursAndCosts,
-                ItemNameBinding = new Binding(nameof(SalaryCodeItemViewModel.Name)),
-                ItemDisplayBinding = new Binding(nameof(SalaryCodeItemViewModel.DisplayName))
+                ItemNameBinding = new Binding(nameof(SalaryCodeViewModel.Name)),
+                ItemDisplayBinding = new Binding(nameof(SalaryCodeViewModel.DisplayName))
             };
 		    travelDistanceSalaryCode.SetBinding(IsVisibleProperty, nameof(HoursAndCostDetailsViewModel.IsDistanceSalaryPickerVisible));
 		    travelDistanceSalaryCode.SetBinding(CustomPicker.IsInvalidProperty, nameof(HoursAndCostDetailsViewModel.IsDistanceSalaryInvalid));

@@ -9,6 +9,7 @@ using NorbeVio.Core.ViewModels;
 using NorbeVio.Dal.Enums;
 using NorbeVio.Resource;
 using NorbeVio.Resource.LocalizedStrings;
+using Graphics = NorbeVio.Resource.Graphics;
 
 namespace NorbeVio.Content.InstallationList
 {

@@ -18,6 +18,7 @@ using NorbeVio.Resource;
 using NorbeVio.Services.EventNotification;
 using NorbeVio.Shared;
 using NorbeVio.Resource.LocalizedStrings;
+using LocalizedStrings = NorbeVio.Resource.LocalizedStrings;
 
 namespace NorbeVio.Content.InstalledMaterialHandling
 {

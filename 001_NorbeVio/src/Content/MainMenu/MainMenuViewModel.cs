@@ -157,7 +157,7 @@ namespace NorbeVio.Content.MainMenu
             // Otherwise the items keep whatever the controller gave them.
             if (ShowIndicators)
             {
-                _menuController.Value.StartRetrievingAdditionalInfo(Items, new MenuParameters(MenuId.Main));
+                _menuController.Value.StartRetrievingAdditionalInfo(Items, new MenuParameters(MenuId.MainMenu));
             }
         }
 
@@ -192,19 +192,19 @@ namespace NorbeVio.Content.MainMenu
                 case MenuItemModelId.MyTasks:
                     await Navigation.NavigateToRootAsync<MyTasksListViewModel, MyTasksListViewModel.NavigationData>(new MyTasksListViewModel.NavigationData { IsOrderMode = false });
                     break;
-                case MenuItemModelId.HoursSummaryReport:
+                case MenuItemModelId.HoursAndCosts:
                     await Navigation.NavigateToRootAsync<HoursSummaryReportViewModel, HoursSummaryReportViewModel.NavigationData>(
                         new HoursSummaryReportViewModel.NavigationData(0));
                     break;
-                case MenuItemModelId.CreateNewEmployeeTime:
+                case MenuItemModelId.HcAddToOrder:
                     await Navigation.NavigateToRootAsync<HoursAndCostDetailsViewModel, HoursAndCostDetailsParams>(
                         new HoursAndCostDetailsParams(ViewMode.Add));
                     break;
-                case MenuItemModelId.CreateNewMultipleEmployeeTime:
+                case MenuItemModelId.HcAddToOrderMultiple:
                     await Navigation.NavigateToRootAsync<HoursAndCostDetailsViewModel, HoursAndCostDetailsParams>(
                         new HoursAndCostDetailsParams(ViewMode.AddWithMultipleEmployee));
                     break;
-                case MenuItemModelId.OrderList:
+                case MenuItemModelId.Orders:
                     await Navigation.NavigateToRootAsync<OrderListViewModel, OrderListViewModel.NavigationData>();
                     break;
                 case MenuItemModelId.Absence:
@@ -213,11 +213,11 @@ namespace NorbeVio.Content.MainMenu
                 case MenuItemModelId.Events:
                     await Navigation.NavigateToRootAsync<EventsListViewModel, EventsListViewModel.NavigationData>(new EventsListViewModel.NavigationData());
                     break;
-                case MenuItemModelId.Statistics:
+                case MenuItemModelId.Equipment:
                     await Navigation.NavigateToRootAsync<InstallationListViewModel, InstallationListViewModel.NavigationData>(
                         new InstallationListViewModel.NavigationData());
                     break;
-                case MenuItemModelId.MaterialSearch:
+                case MenuItemModelId.MatAddToOrder:
                     // Material search and the travel log credentials screen are pushed with
                     // NavigateToAsync rather than set as root. The main menu is hidden first so
                     // the pushed page is not covered by it.
@@ -225,25 +225,25 @@ namespace NorbeVio.Content.MainMenu
                     await Navigation.NavigateToAsync<MaterialSearchViewModel, MaterialSearchViewModel.NavigationData>(
                         MaterialSearchViewModel.NavigationData.AddFromMenu());
                     break;
-                case MenuItemModelId.Search:
+                case MenuItemModelId.MatFindArticle:
                     await Navigation.NavigateToRootAsync<MaterialSearchViewModel, MaterialSearchViewModel.NavigationData>(
                         MaterialSearchViewModel.NavigationData.Find());
                     break;
-                case MenuItemModelId.PurchaseOrders:
+                case MenuItemModelId.MatPurchaseOrders:
                     await Navigation.NavigateToRootAsync<PurchaseOrderListViewModel, PurchaseOrderListViewModel.NavigationData>(
                         new PurchaseOrderListViewModel.NavigationData());
                     break;
-                case MenuItemModelId.Receipts:
+                case MenuItemModelId.MatReceipts:
                     await Navigation.NavigateToRootAsync<PurchaseOrderListViewModel, PurchaseOrderListViewModel.NavigationData>(
                         PurchaseOrderListViewModel.NavigationData.Receipts());
                     break;
-                case MenuItemModelId.Migration:
+                case MenuItemModelId.MatStockControl:
                     await Navigation.NavigateToRootAsync<StoreItemListViewModel, NullContext>(NullContext.Value);
                     break;
-                case MenuItemModelId.StockTaking:
+                case MenuItemModelId.MatStocktaking:
                     await Navigation.NavigateToRootAsync<StockTakingListViewModel, NullContext>(NullContext.Value);
                     break;
-                case MenuItemModelId.SettingsConnection:
+                case MenuItemModelId.SettingsConnections:
                     await Navigation.NavigateToRootAsync<SettingsConnectionsViewModel, NullContext>();
                     break;
                 case MenuItemModelId.SettingsEmail:
@@ -252,7 +252,7 @@ namespace NorbeVio.Content.MainMenu
                 case MenuItemModelId.SettingsOrder:
                     await Navigation.NavigateToRootAsync<SettingsOrderViewModel, NullContext>();
                     break;
-                case MenuItemModelId.SettingsQuickList:
+                case MenuItemModelId.SettingsEditQuicklists:
                     await Navigation.NavigateToRootAsync<QuickListListViewModel, QuickListListViewModel.NavigationData>(new QuickListListViewModel.NavigationData());
                     break;
                 case MenuItemModelId.SettingsLanguage:
@@ -267,7 +267,7 @@ namespace NorbeVio.Content.MainMenu
                 case MenuItemModelId.SettingsOptions:
                     await Navigation.NavigateToRootAsync<Content.SettingsOptions.SettingsOptionsViewModel, NullContext>();
                     break;
-                case MenuItemModelId.SettingsAbout:
+                case MenuItemModelId.SettingsAboutHandyman:
                     await Navigation.NavigateToRootAsync<AboutViewModel, NullContext>();
                     break;
                 case MenuItemModelId.SettingsReleaseNotes:
@@ -279,10 +279,10 @@ namespace NorbeVio.Content.MainMenu
                 case MenuItemModelId.SettingsBasicData:
                     await Navigation.NavigateToRootAsync<Content.SettingsBasicData.SettingsBasicDataViewModel, NullContext>();
                     break;
-                case MenuItemModelId.SignLaterItems:
+                case MenuItemModelId.UnsignedItems:
                     await Navigation.NavigateToRootAsync<SignLaterListViewModel, NullContext>();
                     break;
-                case MenuItemModelId.SettingsNotification:
+                case MenuItemModelId.SettingsNotifications:
                     await Navigation.NavigateToRootAsync<Content.SettingsNotification.SettingsNotificationViewModel, NullContext>();
                     break;
                 case MenuItemModelId.SettingsMenu:
@@ -291,13 +291,13 @@ namespace NorbeVio.Content.MainMenu
                 case MenuItemModelId.Customers:
                     await Navigation.NavigateToRootAsync<Content.Customers.CustomerList.CustomerListViewModel, NullContext>();
                     break;
-                case MenuItemModelId.MyOrders:
+                case MenuItemModelId.RushOrders:
                     await Navigation.NavigateToRootAsync<OrderListViewModel, OrderListViewModel.NavigationData>(
                         new OrderListViewModel.NavigationData(true));
                     break;
-                case MenuItemModelId.MyDocuments:
+                case MenuItemModelId.DocDepartmentDocuments:
                     await Navigation.NavigateToRootAsync<DocumentsListViewModelPersonal, DocumentsListViewModel.NavigationData>(
-                        new DocumentsListViewModel.NavigationData(DocumentUsageFilter.MyDocuments));
+                        new DocumentsListViewModel.NavigationData(0));
                     break;
                 case MenuItemModelId.TravelLog:
                     // Without stored travel log credentials, the credentials screen is shown
@@ -317,7 +317,7 @@ namespace NorbeVio.Content.MainMenu
                 case MenuItemModelId.Quotes:
                     await Navigation.NavigateToRootAsync<QuoteListViewModel, QuoteListViewModel.NavigationData>(new QuoteListViewModel.NavigationData());
                     break;
-                case MenuItemModelId.DeliveryNote:
+                case MenuItemModelId.MatGetDeliveryNote:
                     // With several suppliers, the user picks one from a list. With one, that
                     // supplier's delivery notes open directly. With none, nothing happens.
                     if(_grossistFtpManager.Value.HasMoreThanOneSupplierForCommunication())
@@ -333,7 +333,7 @@ namespace NorbeVio.Content.MainMenu
                         }
                     }
                     break;
-                case MenuItemModelId.TimerManager:
+                case MenuItemModelId.Timers:
                     // Timer settings choose between full timers and simple timers. With full
                     // timers, the day must be started before the timer list is shown.
                     if (_settingsManager.Value.GetSettings().TmsAndContinuousTimersInUse)
@@ -367,7 +367,7 @@ namespace NorbeVio.Content.MainMenu
         {
             ShowIndicators = _sharedPreferences.Value.ShowMenuIndicators;
 
-            MenuParameters menuParameters = new MenuParameters(MenuId.Main);
+            MenuParameters menuParameters = new MenuParameters(MenuId.MainMenu);
             MenuItemViewModel[] menuItems = _menuController.Value.GetMenuItems(menuParameters, isSettingsChange);
 
             // Only top-level entries are shown. Sub-items returned by the controller are dropped,
@@ -458,7 +458,7 @@ namespace NorbeVio.Content.MainMenu
             if(_settingsManager.Value.GetSettings().TmsAndContinuousTimersInUse && _timerManager.Value.IsDayStarted())
             {
                 await Navigation.NavigateToRootAsync<StartEndDayViewModel, StartEndDayViewModel.NavigationData>(
-                    StartEndDayViewModel.NavigationData.EndDay());
+                    StartEndDayViewModel.NavigationData.EndDay(true));
             }
             else
             {

@@ -179,15 +179,15 @@ namespace NorbeVio.Content.MainMenu
         /// Sync and log-in are mutually exclusive, since their conditions are exact negations; both
         /// buttons bind the same SyncCommand and differ only in text.
         /// </summary>
-        public bool SyncButtonVisible => MultiDevice != MultideviceEnum.LogoutSync && !IsForcefullyLoggedOut;
+        public bool SyncButtonVisible => MultiDevice != MultideviceEnum.DeviceLoggedOut && !IsForcefullyLoggedOut;
 
-        public bool LogInButtonVisible => MultiDevice == MultideviceEnum.LogoutSync || IsForcefullyLoggedOut;
+        public bool LogInButtonVisible => MultiDevice == MultideviceEnum.DeviceLoggedOut || IsForcefullyLoggedOut;
 
         /// <summary>
         /// Log-out shows only in Multidevice mode and never together with log-in; in any other mode
         /// that is not LogoutSync, only sync shows.
         /// </summary>
-        public bool LogOutButtonVisible => MultiDevice == MultideviceEnum.Multidevice && !IsForcefullyLoggedOut;
+        public bool LogOutButtonVisible => MultiDevice == MultideviceEnum.DeviceActive && !IsForcefullyLoggedOut;
 
         /// <summary>
         /// Created at field initialisation, before the constructor runs, so it is ready for any

@@ -40,6 +40,8 @@ using NorbeVio.Resource.Graphics;
 using NorbeVio.Shared;
 using Newtonsoft.Json;
 using Xamarin.Forms;
+using LocalizedStrings = NorbeVio.Resource.LocalizedStrings;
+using Graphics = NorbeVio.Resource.Graphics;
 
 namespace NorbeVio.Content.MaterialSearch
 {

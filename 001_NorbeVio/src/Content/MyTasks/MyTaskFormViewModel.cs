@@ -20,6 +20,7 @@ using NorbeVio.Services.EventNotification;
 using NorbeVio.Shared;
 using Newtonsoft.Json;
 using NorbeVio.Controls.Form;
+using LocalizedStrings = NorbeVio.Resource.LocalizedStrings;
 
 namespace NorbeVio.Content.MyTasks
 {

@@ -38,6 +38,8 @@ using Syncfusion.SfSchedule.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using CalendarEvent = Plugin.Calendars.Abstractions.CalendarEvent;
+using LocalizedStrings = NorbeVio.Resource.LocalizedStrings;
+using Graphics = NorbeVio.Resource.Graphics;
 
 namespace NorbeVio.Content.MyTasks
 {

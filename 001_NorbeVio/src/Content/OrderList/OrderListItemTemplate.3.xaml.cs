@@ -100,7 +100,7 @@ namespace NorbeVio.Content.OrderList
 		public string ReceivedDate => GetDateStringForGroupings(OrderListView.ReceivedDate);
 		public bool HasUserSignature => OrderListView.SignatureDateUser != null;
 		public bool HasCustomerSignature => OrderListView.SignatureDateCustomer != null;
-		public bool HasNoSignatureReason => OrderListView.KundeSignaturNoneReason != CustomerSignatureType.NotApplicable;
+		public bool HasNoSignatureReason => OrderListView.KundeSignaturNoneReason != 0;
 
 		public bool IsFinished => OrderListView.IsFinished;
 
@@ -183,7 +183,7 @@ namespace NorbeVio.Content.OrderList
 			var settingsLocal = _parent.GetSettingsLocal();
 
 			IsOrderNameAndNumberVisible = settingsLocal.OrderListDisplayOrderNameAndNumber;
-			CustomerAddress.SetValue(CalcAddress(OrderListView), RestrictFilterTo(searchInfo, ListSearchFilterBarSelectedButton.Address), true);
+			CustomerAddress.SetValue(CalcAddress(OrderListView), RestrictFilterTo(searchInfo, ListSearchFilterBarSelectedButton.Button3), true);
 
 			IsCustomerNameVisible = settingsLocal.OrderListDisplayCustomerName && !string.IsNullOrEmpty(OrderListView.CustomerName);
 
@@ -196,12 +196,12 @@ namespace NorbeVio.Content.OrderList
 			StartDate = GetDateTime(OrderListView, true);
 			// Dates and times use the None filter, so they are highlighted only when no filter
 			// button is selected.
-			StartDateString.SetValue(DateHelper.GetDateStringWithOptionalYear(StartDate, false, true, true), RestrictFilterTo(searchInfo, ListSearchFilterBarSelectedButton.None), true);
-			StartTimeString.SetValue(StartDate.ToStringOrEmpty("t"), RestrictFilterTo(searchInfo, ListSearchFilterBarSelectedButton.None), true);
+			StartDateString.SetValue(DateHelper.GetDateStringWithOptionalYear(StartDate, false, true, true), RestrictFilterTo(searchInfo, null), true);
+			StartTimeString.SetValue(StartDate.ToStringOrEmpty("t"), RestrictFilterTo(searchInfo, null), true);
 
 			EndDate = GetDateTime(OrderListView, false);
-			EndDateString.SetValue(DateHelper.GetDateStringWithOptionalYear(EndDate, false, true, true), RestrictFilterTo(searchInfo, ListSearchFilterBarSelectedButton.None), true);
-			EndTimeString.SetValue(EndDate.ToStringOrEmpty("t"), RestrictFilterTo(searchInfo, ListSearchFilterBarSelectedButton.None), true);
+			EndDateString.SetValue(DateHelper.GetDateStringWithOptionalYear(EndDate, false, true, true), RestrictFilterTo(searchInfo, null), true);
+			EndTimeString.SetValue(EndDate.ToStringOrEmpty("t"), RestrictFilterTo(searchInfo, null), true);
 
 			AreDatesVisible = settingsLocal.OrderListDisplayDates;
 
@@ -237,23 +237,23 @@ namespace NorbeVio.Content.OrderList
 			OrderStatusIcon = GetOrderStatusIcon();
 			IsOrderStatusVisible = !string.IsNullOrEmpty(OrderStatusIcon);
 			IsOrderNumberBlue = string.IsNullOrEmpty(OrderListView.OrderNumber)
-				|| OrderListView.State == OrderStatus.SignedByUser
-				|| OrderListView.State == OrderStatus.SignedBySystem
-				|| OrderListView.State == OrderStatus.SignedByCustomer;
+				|| OrderListView.State == OrderStatus.Signed
+				|| OrderListView.State == OrderStatus.Signed
+				|| OrderListView.State == OrderStatus.Signed;
 			EquipmentIcon = GetEquipmentIconIcon();
-			EquipmentName = new HighlightingString(CalcEquipmentName(OrderListView, true), RestrictFilterTo(_searchInfo, ListSearchFilterBarSelectedButton.Equipment), true);
+			EquipmentName = new HighlightingString(CalcEquipmentName(OrderListView, true), RestrictFilterTo(_searchInfo, ListSearchFilterBarSelectedButton.Button4), true);
 			EquipmentNameForGrouping = CalcEquipmentName(OrderListView, false);
 			PriorityIcon = GetOrderPriorityIcon();
-			PriorityText = new HighlightingString(GetPriorityText(), RestrictFilterTo(_searchInfo, ListSearchFilterBarSelectedButton.Order), true);
+			PriorityText = new HighlightingString(GetPriorityText(), RestrictFilterTo(_searchInfo, ListSearchFilterBarSelectedButton.Button1), true);
 			OrderTypeIcon = GetOrderTypeIcon();
 			OrderId = OrderListView.Id;
 
 			// An order without a number shows the absolute value of its Id. For example, an Id of
 			// -42 shows as "42".
 			var orderNumber = string.IsNullOrEmpty(OrderListView.OrderNumber) ? Math.Abs(OrderListView.Id).ToString() : OrderListView.OrderNumber;
-			OrderName = new HighlightingString(orderNumber + " " + OrderListView.OrderName, RestrictFilterTo(_searchInfo, ListSearchFilterBarSelectedButton.Order), true);
-			Requisition = new HighlightingString(OrderListView.Requisition, RestrictFilterTo(_searchInfo, ListSearchFilterBarSelectedButton.Order), true);
-			CustomerName = new HighlightingString(OrderListView.CustomerName, RestrictFilterTo(_searchInfo, ListSearchFilterBarSelectedButton.Customer), true);
+			OrderName = new HighlightingString(orderNumber + " " + OrderListView.OrderName, RestrictFilterTo(_searchInfo, ListSearchFilterBarSelectedButton.Button1), true);
+			Requisition = new HighlightingString(OrderListView.Requisition, RestrictFilterTo(_searchInfo, ListSearchFilterBarSelectedButton.Button1), true);
+			CustomerName = new HighlightingString(OrderListView.CustomerName, RestrictFilterTo(_searchInfo, ListSearchFilterBarSelectedButton.Button2), true);
 			// Priority setting 3 with a PriorityID shows that ID. Otherwise the route sequence
 			// number is shown, including 0.
 			PriorityRouteSequence = !string.IsNullOrEmpty(OrderListView.PriorityID) && OrderListView.PrioritySetting == 3
@@ -315,7 +315,7 @@ namespace NorbeVio.Content.OrderList
 			if (OrderListView.InstallationID == 0)
 				return string.Empty;
 
-			if (OrderListView.InstallationEquipmentType == EquipmentType.Site)
+			if (OrderListView.InstallationEquipmentType == Dal.Enums.EquipmentType.Site)
 				return ListItem.ListItemSiteSmall;
 
 			switch (OrderListView.InstallationOrigin)
@@ -333,7 +333,7 @@ namespace NorbeVio.Content.OrderList
 		{
 			switch (OrderListView.Type)
 			{
-				case OrderType.Order:
+				case OrderType.RepairOrder:
 					return ListItem.ListItemRepairOrderSmall;
 				case OrderType.Installation:
 					return ListItem.ListItemInstallationOrderSmall;
@@ -441,9 +441,9 @@ namespace NorbeVio.Content.OrderList
 		/// button matches that field. Otherwise the text is null and nothing is highlighted.
 		/// searchInfo must not be null.
 		/// </summary>
-		private static string RestrictFilterTo(OrderListSearchInfo searchInfo, ListSearchFilterBarSelectedButton restrictToButton)
+		private static string RestrictFilterTo(OrderListSearchInfo searchInfo, ListSearchFilterBarSelectedButton? restrictToButton)
 		{
-			return searchInfo.SelectedSearchButton == ListSearchFilterBarSelectedButton.None || searchInfo.SelectedSearchButton == restrictToButton
+			return searchInfo.SelectedSearchButton == null || searchInfo.SelectedSearchButton == restrictToButton
 				? searchInfo.SearchText
 				: null;
 		}

@@ -153,35 +153,35 @@ namespace NorbeVio.Content.OrderList
       {
         default:
           break;
-        case ListSearchFilterBarSelectedButton.OrderButton:
+        case ListSearchFilterBarSelectedButton.Button1:
           IsOrderButtonToggled = true;
           IsCustomerButtonToggled = false;
           IsAddressButtonToggled = false;
           IsEquipmentButtonToggled = false;
           IsAllButtonToggled = false;
           break;
-        case ListSearchFilterBarSelectedButton.CustomerButton:
+        case ListSearchFilterBarSelectedButton.Button2:
           IsOrderButtonToggled = false;
           IsCustomerButtonToggled = true;
           IsAddressButtonToggled = false;
           IsEquipmentButtonToggled = false;
           IsAllButtonToggled = false;
           break;
-        case ListSearchFilterBarSelectedButton.AddressButton:
+        case ListSearchFilterBarSelectedButton.Button3:
           IsOrderButtonToggled = false;
           IsCustomerButtonToggled = false;
           IsAddressButtonToggled = true;
           IsEquipmentButtonToggled = false;
           IsAllButtonToggled = false;
           break;
-        case ListSearchFilterBarSelectedButton.EquipmentButton:
+        case ListSearchFilterBarSelectedButton.Button4:
           IsOrderButtonToggled = false;
           IsCustomerButtonToggled = false;
           IsAddressButtonToggled = false;
           IsEquipmentButtonToggled = true;
           IsAllButtonToggled = false;
           break;
-        case ListSearchFilterBarSelectedButton.AllButton:
+        case ListSearchFilterBarSelectedButton.Button5:
           IsOrderButtonToggled = false;
           IsCustomerButtonToggled = false;
           IsAddressButtonToggled = false;

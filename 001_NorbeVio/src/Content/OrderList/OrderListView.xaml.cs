@@ -122,13 +122,13 @@ namespace NorbeVio.Content.OrderList
 
         void OrderListView_GroupingFieldChanged(object sender, EventArgs<GroupingFieldId> e)
         {
-            var groupField = e?.Value ?? _sharedPreferences.GetGroupingField(ScreenId, GroupingFieldId.none);
+            var groupField = e?.Value ?? _sharedPreferences.GetGroupingField(ScreenId, GroupingFieldId.None);
 
             // Enum names carry a prefix that the item property names lack. The stripped name is
             // what the group descriptor binds to.
             var groupingFieldString = groupField.ToString().Replace(orderListGroupingsPrefix, string.Empty);
 
-            if (groupField == GroupingFieldId.none)
+            if (groupField == GroupingFieldId.None)
             {
                 // Switching to no grouping only clears the descriptors and returns without
                 // collapsing. When nothing was grouped, execution falls through to the collapse

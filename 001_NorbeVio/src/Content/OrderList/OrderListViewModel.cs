@@ -269,12 +269,12 @@ namespace NorbeVio.Content.OrderList
 
             // A persisted choice of the "Equipment" button is reset to "Name" when the service
             // module license has since been lost, so the search never targets a hidden button.
-            var selectedButton = SharedPreferences.GetListSearchFilterBarSelectedButton(GetScreenId(), ListSearchFilterBarSelectedButton.Name);
+            var selectedButton = SharedPreferences.GetListSearchFilterBarSelectedButton(GetScreenId(), ListSearchFilterBarSelectedButton.Button1);
             
             // ok, we can have persisted "equipment" button, but if now it is nor visible - just reset to "name" search
-            if (selectedButton == ListSearchFilterBarSelectedButton.Equipment && !_orderListSearchVM.IsEquipmentButtonVisible)
+            if (selectedButton == ListSearchFilterBarSelectedButton.Button4 && !_orderListSearchVM.IsEquipmentButtonVisible)
             {
-                selectedButton = ListSearchFilterBarSelectedButton.Name;
+                selectedButton = ListSearchFilterBarSelectedButton.Button1;
             }
             _orderListSearchVM.SelectedSearchButton = selectedButton;
 
@@ -344,11 +344,11 @@ namespace NorbeVio.Content.OrderList
                 groupList.Add(free);
             }
 
-            if (availableFilterTypes.Contains(OrdersListFilterType.Foldered))
+            if (availableFilterTypes.Contains(OrdersListFilterType.Favourites))
             {
                 var foldered = new RadioButtonModel(SharedStrings.OrdersList_Group_Foldered)
                 {
-                    Tag = OrdersListFilterType.Foldered
+                    Tag = OrdersListFilterType.Favourites
                 };
                 groupList.Add(foldered);
             }
@@ -383,32 +383,32 @@ namespace NorbeVio.Content.OrderList
 
                 GroupingFieldList = new List<PickerItem>();
                 GroupingFieldList.Add(new PickerItem(GroupingFieldId.None, SharedStrings.Common_OptionNone));
-                GroupingFieldList.Add(new PickerItem(GroupingFieldId.Priority, SharedStrings.Priority));
+                GroupingFieldList.Add(new PickerItem(GroupingFieldId.OrderList_Priority, SharedStrings.Priority));
 
                 if (_categoryManager.CategoryOrderViewIsNotEmpty())
                 {
-                    GroupingFieldList.Add(new PickerItem(GroupingFieldId.Category, category1Label));
+                    GroupingFieldList.Add(new PickerItem(GroupingFieldId.OrderList_Category, category1Label));
                 }
                 if (_categoryManager.CategoryOrderExtra1ViewIsNotEmpty())
                 {
-                    GroupingFieldList.Add(new PickerItem(GroupingFieldId.Extra1, category0Label));
+                    GroupingFieldList.Add(new PickerItem(GroupingFieldId.OrderList_Extra1Category, category0Label));
                 }
                 if (_categoryManager.CategoryOrderExtra2ViewIsNotEmpty())
                 {
-                    GroupingFieldList.Add(new PickerItem(GroupingFieldId.Extra2, category999Label));
+                    GroupingFieldList.Add(new PickerItem(GroupingFieldId.OrderList_Extra2Category, category999Label));
                 }
 
-                GroupingFieldList.Add(new PickerItem(GroupingFieldId.Customer, SharedStrings.Customer_Name));
+                GroupingFieldList.Add(new PickerItem(GroupingFieldId.OrderList_CustomerNameForGroupings, SharedStrings.Customer_Name));
 
-                if (Settings.LisensInfo.HasFlag(LicenseInfo.ModuleLisensOrderEquipment))
+                if (Settings.LisensInfo.HasFlag(LicenseInfo.LicenseService))
                 {
-                    GroupingFieldList.Add(new PickerItem(GroupingFieldId.Equipment, SharedStrings.Common_Equipment));
+                    GroupingFieldList.Add(new PickerItem(GroupingFieldId.OrderList_EquipmentNameForGrouping, SharedStrings.Common_Equipment));
                 }
 
-                GroupingFieldList.Add(new PickerItem(GroupingFieldId.MainOrder, mainOrderLabel));
-                GroupingFieldList.Add(new PickerItem(GroupingFieldId.StartDate, SharedStrings.Start_Date));
-                GroupingFieldList.Add(new PickerItem(GroupingFieldId.EndDate, SharedStrings.Finish_Date));
-                GroupingFieldList.Add(new PickerItem(GroupingFieldId.RequiredOn, SharedStrings.Received_Date));
+                GroupingFieldList.Add(new PickerItem(GroupingFieldId.OrderList_MainOrderForGrouping, mainOrderLabel));
+                GroupingFieldList.Add(new PickerItem(GroupingFieldId.OrderList_StartDateForGroupings, SharedStrings.Start_Date));
+                GroupingFieldList.Add(new PickerItem(GroupingFieldId.OrderList_FinishDateForSorting, SharedStrings.Finish_Date));
+                GroupingFieldList.Add(new PickerItem(GroupingFieldId.OrderList_ReceivedDate, SharedStrings.Received_Date));
             }
 
             return GroupingFieldList;
@@ -424,17 +424,17 @@ namespace NorbeVio.Content.OrderList
                 // present.
                 if (!IsEquipmentHistoryMode())
                 {
-                    SortingFieldList.Add(new SortingField(SortingFieldId.Priority, SharedStrings.Priority));
+                    SortingFieldList.Add(new SortingField(SortingFieldId.OrderList_Priority, SharedStrings.Priority));
 
                     if (SettingsLocal.OrderListDisplayOrderNameAndNumber)
                     {
-                        SortingFieldList.Add(new SortingField(SortingFieldId.OrderNumber, SharedStrings.Order_Number));
-                        SortingFieldList.Add(new SortingField(SortingFieldId.OrderName, SharedStrings.Order_Name));
+                        SortingFieldList.Add(new SortingField(SortingFieldId.OrderList_OrderNumber, SharedStrings.Order_Number));
+                        SortingFieldList.Add(new SortingField(SortingFieldId.OrderList_OrderName, SharedStrings.Order_Name));
                     }
 
                     if (SettingsLocal.OrderListDisplayCustomerName)
                     {
-                        SortingFieldList.Add(new SortingField(SortingFieldId.CustomerName, SharedStrings.Customer_Name));
+                        SortingFieldList.Add(new SortingField(SortingFieldId.OrderList_CustomerName, SharedStrings.Customer_Name));
                     }
 
                     if (SettingsLocal.OrderListDisplayDates)
@@ -443,25 +443,25 @@ namespace NorbeVio.Content.OrderList
                         // them, so only one pair is ever offered.
                         if (SettingsLocal.OrderListDisplaySlackDates)
                         {
-                            SortingFieldList.Add(new SortingField(SortingFieldId.PreSlackDate, SharedStrings.Start_Date));
-                            SortingFieldList.Add(new SortingField(SortingFieldId.PostSlackDate, SharedStrings.Finish_Date));
+                            SortingFieldList.Add(new SortingField(SortingFieldId.OrderList_PreSlackDate, SharedStrings.Start_Date));
+                            SortingFieldList.Add(new SortingField(SortingFieldId.OrderList_PostSlackDate, SharedStrings.Finish_Date));
                         }
                         else
                         {
-                            SortingFieldList.Add(new SortingField(SortingFieldId.StartDate, SharedStrings.Start_Date));
-                            SortingFieldList.Add(new SortingField(SortingFieldId.EndDate, SharedStrings.Finish_Date));
+                            SortingFieldList.Add(new SortingField(SortingFieldId.OrderList_StartDate, SharedStrings.Start_Date));
+                            SortingFieldList.Add(new SortingField(SortingFieldId.OrderList_FinishDate, SharedStrings.Finish_Date));
                         }
                     }
                     if (SettingsLocal.OrderListDisplayWorkplaceAddress || SettingsLocal.OrderListDisplayWorkplaceName)
                     {
-                        SortingFieldList.Add(new SortingField(SortingFieldId.WorkLocation, SharedStrings.Work_Location));
+                        SortingFieldList.Add(new SortingField(SortingFieldId.OrderList_WorkLocation, SharedStrings.Work_Location));
                     }
 
-                    SortingFieldList.Add(new SortingField(SortingFieldId.RequiredOn, SharedStrings.Received_Date));
+                    SortingFieldList.Add(new SortingField(SortingFieldId.OrderList_ReceivedDate, SharedStrings.Received_Date));
                 }
                 else
                 {
-                    SortingFieldList.Add(new SortingField(SortingFieldId.EndDate, SharedStrings.Finish_Date));
+                    SortingFieldList.Add(new SortingField(SortingFieldId.OrderList_FinishDate, SharedStrings.Finish_Date));
                 }
             }
 
@@ -476,35 +476,35 @@ namespace NorbeVio.Content.OrderList
             {
                 // Every sort except the date sorts keeps rush orders on top regardless of
                 // direction, then applies the chosen field. Date sorts mix rush and normal orders.
-                case SortingFieldId.Priority:
+                case SortingFieldId.OrderList_Priority:
                     descriptors.Add(new FieldDescriptor($"{nameof(OrderListItemModel.RushOrder)}", SortingOrder.Descending));
                     descriptors.Add(new FieldDescriptor($"{nameof(OrderListItemModel.PrioritySetting)}", direction));
                     break;
-                case SortingFieldId.OrderNumber:
+                case SortingFieldId.OrderList_OrderNumber:
                     descriptors.Add(new FieldDescriptor($"{nameof(OrderListItemModel.RushOrder)}", SortingOrder.Descending));
                     descriptors.Add(new FieldDescriptor($"{nameof(OrderListItemModel.SortOrderNumber)}", direction));
                     break;
-                case SortingFieldId.OrderName:
+                case SortingFieldId.OrderList_OrderName:
                     descriptors.Add(new FieldDescriptor($"{nameof(OrderListItemModel.RushOrder)}", SortingOrder.Descending));
-                    descriptors.Add(new FieldDescriptor($"{nameof(OrderListItemModel.SortOrderName)}", direction));
+                    descriptors.Add(new FieldDescriptor($"{nameof(OrderListItemTemplateViewModel.SortOrderName)}", direction));
                     break;
-                case SortingFieldId.CustomerName:
+                case SortingFieldId.OrderList_CustomerName:
                     descriptors.Add(new FieldDescriptor($"{nameof(OrderListItemModel.RushOrder)}", SortingOrder.Descending));
-                    descriptors.Add(new FieldDescriptor($"{nameof(OrderListItemModel.SortCustomerName)}", direction));
+                    descriptors.Add(new FieldDescriptor($"{nameof(OrderListItemTemplateViewModel.SortCustomerName)}", direction));
                     break;
-                case SortingFieldId.PreSlackDate:
+                case SortingFieldId.OrderList_PreSlackDate:
                     descriptors.Add(new FieldDescriptor($"{nameof(OrderListItemModel.PreSlackDate)}", direction));
                     break;
-                case SortingFieldId.PostSlackDate:
+                case SortingFieldId.OrderList_PostSlackDate:
                     descriptors.Add(new FieldDescriptor($"{nameof(OrderListItemModel.PostSlackDate)}", direction));
                     break;
-                case SortingFieldId.StartDate:
+                case SortingFieldId.OrderList_StartDate:
                     descriptors.Add(new FieldDescriptor($"{nameof(OrderListItemModel.StartDate)}", direction));
                     break;
-                case SortingFieldId.EndDate:
-                    descriptors.Add(new FieldDescriptor($"{nameof(OrderListItemModel.EndDate)}", direction));
+                case SortingFieldId.OrderList_FinishDate:
+                    descriptors.Add(new FieldDescriptor($"{nameof(OrderListItemTemplateViewModel.EndDate)}", direction));
                     break;
-                case SortingFieldId.WorkLocation:
+                case SortingFieldId.OrderList_WorkLocation:
                     descriptors.Add(new FieldDescriptor($"{nameof(OrderListItemModel.RushOrder)}", SortingOrder.Descending));
                     // The setting picks which address key to sort by, to match whether the
                     // postcode is shown first.
@@ -512,7 +512,7 @@ namespace NorbeVio.Content.OrderList
                         ? new FieldDescriptor($"{nameof(OrderListItemModel.SortAddress1)}", direction)
                         : new FieldDescriptor($"{nameof(OrderListItemModel.SortAddress2)}", direction));
                     break;
-                case SortingFieldId.RequiredOn:
+                case SortingFieldId.OrderList_ReceivedDate:
                     descriptors.Add(new FieldDescriptor($"{nameof(OrderListItemModel.RushOrder)}", SortingOrder.Descending));
                     descriptors.Add(new FieldDescriptor($"{nameof(OrderListItemModel.ReceivedDate)}", direction));
                     break;
@@ -610,12 +610,12 @@ namespace NorbeVio.Content.OrderList
         {
             bool handled = false;
             string scanValue = string.Empty;
-            ListSearchFilterBarSelectedButton searchBy = ListSearchFilterBarSelectedButton.Name;
+            ListSearchFilterBarSelectedButton searchBy = ListSearchFilterBarSelectedButton.Button1;
 
             if (result is UrlParseResultOrder orderUrl)
             {
                 scanValue = orderUrl.ID;
-                searchBy = ListSearchFilterBarSelectedButton.Number;
+                searchBy = ListSearchFilterBarSelectedButton.Button1;
                 handled = true;
             }
             else if (result is UrlParseResultEquipment equipmentUrl)
@@ -626,7 +626,7 @@ namespace NorbeVio.Content.OrderList
                     // number, then the raw scanned text. Equipment URLs are only handled with the
                     // service module license; without it the method returns false.
                     scanValue = equipmentUrl.ID.CoalesceEmpty(equipmentUrl.SerialNumber).CoalesceEmpty(equipmentUrl.ScanningValue);
-                    searchBy = ListSearchFilterBarSelectedButton.Equipment;
+                    searchBy = ListSearchFilterBarSelectedButton.Button4;
                     handled = true;
                 }
             }
@@ -773,7 +773,7 @@ namespace NorbeVio.Content.OrderList
                     // time. Events without a time are ordered first by OrderBy and are then
                     // skipped by the FirstOrDefault predicate.
                     var eventItem = events
-                        .Where(x=>x.Status == EventStatus.InProgress && x.OrderId == order.OrderId)
+                        .Where(x=>x.Status == EventStatus.Active && x.OrderId == order.OrderId)
                         .OrderBy(x => x.CalculatedEventTime)
                         .FirstOrDefault(x => x.CalculatedEventTime.HasValue);
                     if (eventItem != null)
@@ -849,7 +849,7 @@ namespace NorbeVio.Content.OrderList
             {
                 // When the search bar is closed the search text is ignored, even if text is still
                 // held in the search view model.
-                return new OrderListSearchInfo(null, null);
+                return new OrderListSearchInfo(null, null, 0);
             }
 
             return new OrderListSearchInfo(_orderListSearchVM.SearchText, _orderListSearchVM.SelectedSearchButton, 
@@ -876,7 +876,7 @@ namespace NorbeVio.Content.OrderList
             {
                 // In history mode a tap opens the report matching the history type, service or
                 // plain order, instead of the order menu.
-                var itemId = Context.ServiceOrders ? MenuItemModelId.OrderMaterialLinesServiceOrderReport : MenuItemModelId.OrderMaterialLinesOrderReport;
+                var itemId = Context.ServiceOrders ? MenuItemModelId.EquipmentHistoryServiceOrderReport : MenuItemModelId.OrderListItemContextReport;
                 await _equipmentHistoryMenuHandler.Handle(itemId, model.InstallationId, model.OrderId);
             }
             else
@@ -925,19 +925,19 @@ namespace NorbeVio.Content.OrderList
         {
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.OrderMaterialLinesOrderReport:
+                case MenuItemModelId.OrderListItemContextReport:
                     await OpenOrderReport(model);
                     break;
-                case MenuItemModelId.OrderMaterialLinesServiceOrderReport:
+                case MenuItemModelId.EquipmentHistoryServiceOrderReport:
                     await OpenServiceOrderReport(model);
                     break;
-                case MenuItemModelId.OrderChargeStateWorkTimes:
+                case MenuItemModelId.OrderListItemContextHoursReport:
                     await Navigation.NavigateToAsync<HoursSummaryReport.HoursSummaryReportViewModel, HoursSummaryReport.HoursSummaryReportViewModel.NavigationData>
                         (new HoursSummaryReport.HoursSummaryReportViewModel.NavigationData(model.OrderId));
                     break;
-                case MenuItemModelId.OrderChargeStateCreateSignaturesForOrder:
+                case MenuItemModelId.OrderListItemContextSignature:
                     {
-                        var signatureMenuParams = new SignatureMenuParameters(MenuId.LoggLagringAvlagtseden, model.OrderId, true);
+                        var signatureMenuParams = new SignatureMenuParameters(MenuId.SignatureMenu, model.OrderId, true);
                         var menu = MenuController.GetMenuItems(signatureMenuParams, false);
                         var menuCount = menu.Length;
 
@@ -951,11 +951,11 @@ namespace NorbeVio.Content.OrderList
                         await Dialog.ShowPopupAsync<SignaturePopupViewModel, SignaturePopupParameters>(parameters, PopupStyles.Menu(menuCount));
                     }
                     break;
-                case MenuItemModelId.OrderChargeStatePurchaseOrders:
+                case MenuItemModelId.OrderListItemContextPurhcaseOrders:
                     await Navigation.NavigateToAsync<PurchaseOrders.PurchaseOrderListViewModel, PurchaseOrders.PurchaseOrderListViewModel.NavigationData>(
                         PurchaseOrders.PurchaseOrderListViewModel.NavigationData.FromOrder(model.OrderId));
                     break;
-                case MenuItemModelId.OrderChargeStateCreatePurchaseOrder:
+                case MenuItemModelId.OrderListItemContextAddPurchaseOrder:
                     {
                         var purchaseOrderLine = _purchaseOrderManager.AddPurchaseOrderToOrder(model.OrderId, SettingsManager.GetMachineOwner().Id);
 
@@ -963,20 +963,20 @@ namespace NorbeVio.Content.OrderList
                             MaterialSearchViewModel.NavigationData.AddToPurchaseOrder(model.OrderId, 0, purchaseOrderLine));
                     }
                     break;
-                case MenuItemModelId.OrderChargeStateFinishOrder:
+                case MenuItemModelId.OrderListItemContextFinish:
                     await Navigation.NavigateToAsync<FinishOrderViewModel, FinishOrderViewModel.FinishOrderParams>(new FinishOrderViewModel.FinishOrderParams(model.OrderId));
                     break;
-                case  MenuItemModelId.OrderChargeStateActivateOrder:
+                case  MenuItemModelId.OrderListItemContextUnfinish:
                     {
-                        var result = await Dialog.ShowMessage(SharedStrings.FinishOrder_SetOrderActive, yesButtonText: SharedStrings.Yes,
-                            noButtonText: SharedStrings.No);
+                        var result = await Dialog.ShowMessage(SharedStrings.FinishOrder_SetOrderActive, null, SharedStrings.Yes,
+                            SharedStrings.No);
                         if (result)
                         {
                             _finishOrderManager.UnfinishOrder(model.OrderId);
                         }
                     }
                     break;
-                case MenuItemModelId.OrderChargeStateSendOrder:
+                case MenuItemModelId.OrderListItemContextActivateFreeOrder:
                     // The order is remembered before activation so the list reselects it when
                     // UpdateOrderList rebuilds the items.
                     SharedPreferences.OrderListLastUsedOrderId = model.OrderId;
@@ -995,15 +995,15 @@ namespace NorbeVio.Content.OrderList
 
                     await _orderManager.ActivateFreeOrderAsync(model.OrderId, _dialogService, _participantsManager, OpenSyncPage, UpdateOrderList);
                     break;
-                case MenuItemModelId.DiaryDetailsDeleteJournalLine:
-                    var success = await _orderManager.DeleteOrderAsync(model.OrderId, _dialogService);
+                case MenuItemModelId.OrderListItemContextDelete:
+                    var success = await _orderManager.DeleteOrderAsync(model.OrderId, _dialogService, true, false);
                     if (success)
                     {
                         await RemoveItem(model);
                     }
                     break;
 
-                case MenuItemModelId.OrderChargeStateSetOrderFree:
+                case MenuItemModelId.OrderListItemContextChangeToFreeOrder:
 
                     // The order is remembered first, because changing its status moves it to
                     // another group. UpdateFiltersAndItems then reopens the group that holds it
@@ -1013,14 +1013,14 @@ namespace NorbeVio.Content.OrderList
                     await UpdateFiltersAndItems();
 
                     break;
-                case MenuItemModelId.CreateExtraOrder:
+                case MenuItemModelId.OrderListItemContextCopy:
 
                     await _orderWizardLauncher.RunWizardNewOrderFlow(new OrderWizardLauncherParameters()
                     { BaseOrderId = model.OrderId}, this);
 
                     break;
 
-                case MenuItemModelId.OrderChargeStateSetOrderFoldered:
+                case MenuItemModelId.OrderListItemContextAddToFavorites:
 
                     SharedPreferences.OrderListLastUsedOrderId = model.OrderId;
                     _orderManager.MarOrderAsFoldered(model.OrderId);
@@ -1028,19 +1028,19 @@ namespace NorbeVio.Content.OrderList
 
                     break;
 
-                case MenuItemModelId.OrderChargeStateSetOrderUnFoldered:
+                case MenuItemModelId.OrderListItemContextRemoveFromFavorites:
 
                     SharedPreferences.OrderListLastUsedOrderId = model.OrderId;
                     _orderManager.MarkOrderAsUnFoldered(model.OrderId);
                     await UpdateFiltersAndItems();
                     break;
 
-                case MenuItemModelId.OrderChargeStateRejectOrder:
+                case MenuItemModelId.OrderListItemContextReject:
                     await Navigation.NavigateToAsync<RejectOrderViewModel, RejectOrderViewModel.NavigationData>
                         (new RejectOrderViewModel.NavigationData(model.OrderId, GeneralModeType.OrderMode));
                     break;
 
-                case MenuItemModelId.OrderChargeStateLocation:
+                case MenuItemModelId.OrderListItemContextMap:
                     {
                         var location = new OrderLocationViewModel(_orderManager, model.OrderId, model.Latitude, model.Longitude, model.WorkLocationFullAddress, model.OrderName.Value,
                             _mapService.GetAvailableAddresses(model.WorkPlace, model.WorkLocationAddress2, model.WorkLocationStreetNumber, model.WorkLocationPostNr, model.WorkLocationPostOffice,
@@ -1050,11 +1050,11 @@ namespace NorbeVio.Content.OrderList
                             (new BaseMapViewModel.NavigationData(new List<BaseLocationViewModel> {location}));
                         break;
                     }
-                case MenuItemModelId.OrderChargeStateCallPhoneNumbers:
+                case MenuItemModelId.OrderListItemContextCall:
                     _phoneMessaging.MakePhoneCall(Dialog, model.OrderListView.Phone1, model.OrderListView.Phone2);
                     break;
 
-                case MenuItemModelId.OrderChargeStateTimer:
+                case MenuItemModelId.OrderListItemContextTimers:
                     if (Settings.TmsAndContinuousTimersInUse)
                     {
                       await Navigation.NavigateToAsync<TimersViewModel, TimersViewModel.NavigationData>(new TimersViewModel.NavigationData(true, model.OrderId));
@@ -1063,7 +1063,7 @@ namespace NorbeVio.Content.OrderList
                     else
                     {
                       await Navigation.NavigateToAsync<SimpleTimersViewModel, SimpleTimersViewModel.NavigationData>( 
-                          SimpleTimersViewModel.NavigationData.WithOrder(true, model.OrderId));
+                          SimpleTimersViewModel.NavigationData.WithOrder(true, model.OrderId, 0));
                     }
                     break;
 
@@ -1077,7 +1077,7 @@ namespace NorbeVio.Content.OrderList
         {
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.OrderList_Refresh:
+                case MenuItemModelId.EquipmentHistoryRefresh:
                     // Refresh only acts in history mode and forces a reload of the equipment
                     // history; the normal list refreshes from database changes.
                     if (IsHistoryMode)
@@ -1087,7 +1087,7 @@ namespace NorbeVio.Content.OrderList
                     }
                     break;
 
-                case MenuItemModelId.OrderList_SelectCategory:
+                case MenuItemModelId.ListOptions:
                     var selectedGroupingId = GetGroupingFieldId();
 
                     var selectedGrouping = GroupingFieldList.Find(x => (GroupingFieldId)x.Key == selectedGroupingId);
@@ -1095,11 +1095,11 @@ namespace NorbeVio.Content.OrderList
                     await Dialog.ShowPopupAsync<OrderListListOptionsViewModel, OrderListListOptionsParameters>(parameters, PopupStyles.Default());
                     break;
 
-                case MenuItemModelId.OrderList_ShowOnMap:
+                case MenuItemModelId.OrderListContextMap:
                     await ShowAllOrderOnMap();
                     break;
 
-                case MenuItemModelId.OrderList_UnsignedItems:
+                case MenuItemModelId.UnsignedItems:
                     await OpenUnsignedItems();
                     break;
 
@@ -1188,7 +1188,7 @@ namespace NorbeVio.Content.OrderList
         {
             if (IsHistoryMode)
             {
-                await _equipmentHistoryMenuHandler.Handle(MenuItemModelId.OrderMaterialLinesOrderReport, model.InstallationId, model.OrderId);
+                await _equipmentHistoryMenuHandler.Handle(MenuItemModelId.OrderListItemContextReport, model.InstallationId, model.OrderId);
             }
             else
             {
@@ -1201,7 +1201,7 @@ namespace NorbeVio.Content.OrderList
         {
             if (IsHistoryMode)
             {
-                await _equipmentHistoryMenuHandler.Handle(MenuItemModelId.OrderMaterialLinesServiceOrderReport, model.InstallationId, model.OrderId);
+                await _equipmentHistoryMenuHandler.Handle(MenuItemModelId.EquipmentHistoryServiceOrderReport, model.InstallationId, model.OrderId);
             }
             else
             {
@@ -1237,10 +1237,10 @@ namespace NorbeVio.Content.OrderList
 
             // An order with no timer status has TimerStatus null, which hides timer menu options
             // for items other than the active timer's order.
-            var isExtra = itemViewModel.OrderListView.Type == OrderType.Extra;
+            var isExtra = itemViewModel.OrderListView.Type == OrderType.Service;
             var hasTimer = itemViewModel.TimerStatus.HasValue;
 
-            return new OrderListItemMenuParameters(MenuId.OrderMaterialLines, itemViewModel.OrderListView, hasFreeStatus, IsHistoryMode, isExtra, hasTimer);
+            return new OrderListItemMenuParameters(MenuId.OrderListItemContextMenu, itemViewModel.OrderListView, hasFreeStatus, IsHistoryMode, isExtra, hasTimer);
         }
 
         private async Task AddNew()

@@ -113,7 +113,7 @@ namespace NorbeVio.Content.OrderMenu
         {
             get
             {
-                return new OrderMenuParameters(MenuId.Dialog19, IdOrdre);
+                return new OrderMenuParameters(MenuId.OrderMenuScreenContent, IdOrdre, false);
             }
         }
 
@@ -263,7 +263,7 @@ namespace NorbeVio.Content.OrderMenu
             // free. Passing true in NavigationData marks it as the mandatory-first entry, unlike
             // the normal menu tap, which passes false.
             if (_checklistManager.OrderHasUnfinishedMandatoryPoints(IdOrdre) &&
-                !_menuItemVisibilityProvider.IsMenuItemHidden(MenuItemModelId.Checklists, orderModel) && orderIsNotFree)
+                !_menuItemVisibilityProvider.IsMenuItemHidden(MenuItemModelId.OrderMenuCheckLists, orderModel) && orderIsNotFree)
             {
                 await Navigation.NavigateToAsync<ChecklistListViewModel, ChecklistListViewModel.NavigationData>(
                     new ChecklistListViewModel.NavigationData(IdOrdre, ChecklistSourceType.Standard, true));
@@ -352,14 +352,14 @@ namespace NorbeVio.Content.OrderMenu
 
         protected override MenuParameters GetContextMenuParameters()
         {
-            return new OrderMenuParameters(MenuId.Dialog21, IdOrdre);
+            return new OrderMenuParameters(MenuId.OrderMenuScreenMenu, IdOrdre, true);
         }
 
         protected override async Task ProcessContextMenuItemAsync(MenuItemViewModel menuItem)
         {
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.PictureInDocuments:
+                case MenuItemModelId.OrderContextTakePicture:
                     var pictureData = await _takePictureService.TakePhoto();
 
                     // A null result means no photo came back. The document screen is not opened.
@@ -371,13 +371,13 @@ namespace NorbeVio.Content.OrderMenu
                     {
                         var documentDetailsParameters =
                             SingleDocumentDetailsParameters.CreateParameters(
-                                IdOrdre, DocumentType.Photo,
+                                IdOrdre, DocumentType.Picture,
                                 pictureData.Image);
 
                         await Navigation.NavigateToAsync<DocumentDetailsViewModel, DocumentDetailsParameters>(documentDetailsParameters);
                     }
                     break;
-                case MenuItemModelId.DocumentQuote:
+                case MenuItemModelId.OrderContextAddQuote:
                     // The order is reloaded here so that the customer and installation reflect the
                     // current state, not the state at load time.
                     var orderModel = _orderManager.GetOrderModel(base.Context.OrderId);
@@ -388,15 +388,15 @@ namespace NorbeVio.Content.OrderMenu
                             PredefinedInstallationId = orderModel.InstallationID == 0 ? null : orderModel.InstallationID
                         },this);
                     break;
-                case MenuItemModelId.OrderSummary:
+                case MenuItemModelId.OrderContextReport:
                 {
                     await ShowOrderSummary();
                     break;
                 }
-                case MenuItemModelId.FinishOrder:
+                case MenuItemModelId.OrderContextFinish:
                     await FinishOrder();
                     break;
-                case MenuItemModelId.SetOrderActive:
+                case MenuItemModelId.OrderContextUnfinish:
                     // The order is reactivated only if the user confirms with Yes. Button
                     // visibility is refreshed through ProcessDatabaseChanges once the order table
                     // changes.
@@ -415,7 +415,7 @@ namespace NorbeVio.Content.OrderMenu
         private async Task ShowOrderSummary()
         {
             await Navigation.NavigateToAsync<OrderSummaryReportViewModel, OrderSummaryReportViewModel.NavigationData>(
-                new OrderSummaryReportViewModel.NavigationData(IdOrdre, finishInstallationDate:null, disableOrderSending:true));
+                new OrderSummaryReportViewModel.NavigationData(IdOrdre));
         }
 
         public async Task ReactivateAsync(FinishOrderViewModel.ScreenResult result)
@@ -460,13 +460,13 @@ namespace NorbeVio.Content.OrderMenu
             var order = _orderManager.GetOrderModel(IdOrdre);
             switch (model.MenuId)
             {
-                case MenuItemModelId.Equipments:
+                case MenuItemModelId.OrderMenuEquipment:
 
                     // Go straight to the equipment details only when the order has exactly one
                     // piece of equipment and the FaseAktivKollektivEnskilt auto-sync flag is off.
                     // With zero, two or more pieces, or with the flag set, the installation list
                     // opens instead.
-                    if (!_settingsManager.GetSettings().AutoSyncInnstillinger.HasFlag(AutoSyncInnstillinger.FaseAktivKollektivEnskilt) && _installationManager.GetEquipmentCountForOrder(IdOrdre) == 1)
+                    if (!_settingsManager.GetSettings().AutoSyncInnstillinger.HasFlag(AutoSyncInnstillinger.Flag256) && _installationManager.GetEquipmentCountForOrder(IdOrdre) == 1)
                     {
                         // The count can be 1 while InstallationID resolves to no installation. In
                         // that case the user gets a message and the menu stays where it is.
@@ -482,7 +482,7 @@ namespace NorbeVio.Content.OrderMenu
                         await Navigation.NavigateToAsync<InstallationListViewModel, InstallationListViewModel.NavigationData>(InstallationListViewModel.NavigationData.OrderInstallations(IdOrdre, order.CustomerId));
                     }
                     break;
-                case MenuItemModelId.ServiceTasksRegistration:
+                case MenuItemModelId.OrderMenuServiceTasks:
                     // With one piece of equipment or none, this goes straight to the service tasks
                     // of order.InstallationID, which may be 0. With more than one, the
                     // installation list opens, and its result returns through
@@ -499,7 +499,7 @@ namespace NorbeVio.Content.OrderMenu
                         });
                     }
                     break;
-                case MenuItemModelId.Descriptions:
+                case MenuItemModelId.OrderMenuDescriptions:
                     if (OneDescriptionMode)
                     {
                         await Navigation.NavigateToAsync<DescriptionDetailsViewModel, DescriptionDetailsParams>(
@@ -511,40 +511,40 @@ namespace NorbeVio.Content.OrderMenu
                             new DescriptionListViewModel.NavigationData() {OrderId = IdOrdre});
                     }
                     break;
-                case MenuItemModelId.Hours:
+                case MenuItemModelId.OrderMenuHoursAndCosts:
                     await Navigation.NavigateToAsync<HoursAndCostsListViewModel, HoursAndCostsListViewModel.NavigationData>(
                         new HoursAndCostsListViewModel.NavigationData(IdOrdre));
                     break;
-                case MenuItemModelId.Materials:
+                case MenuItemModelId.OrderMenuMaterial:
                     await Navigation.NavigateToAsync<MaterialListViewModel, MaterialListViewModel.NavigationData>(
                         new MaterialListViewModel.NavigationData(IdOrdre));
                     break;
-                case MenuItemModelId.MaterialOrders:
+                case MenuItemModelId.OrderMenuPurchaseOrders:
                     await Navigation.NavigateToAsync<PurchaseOrderListViewModel, PurchaseOrderListViewModel.NavigationData>(PurchaseOrderListViewModel.NavigationData.FromOrder(IdOrdre));
                     break;
-                case MenuItemModelId.Checklists:
+                case MenuItemModelId.OrderMenuCheckLists:
                     await Navigation.NavigateToAsync<ChecklistListViewModel, ChecklistListViewModel.NavigationData>(new ChecklistListViewModel.NavigationData(IdOrdre, ChecklistSourceType.Standard, false));
                     break;
-                case MenuItemModelId.Documents:
+                case MenuItemModelId.OrderMenuDocuments:
                     await Navigation.NavigateToAsync<DocumentsListViewModelOrder, DocumentsListViewModel.NavigationData>(new DocumentsListViewModel.NavigationData(
                         IdOrdre));
                     break;
-                case MenuItemModelId.OrderMessage:
+                case MenuItemModelId.OrderMenuMessages:
                     await Navigation.NavigateToAsync<OrderMessageViewModel, OrderMessageViewModel.NavigationData>(
                         new OrderMessageViewModel.NavigationData(IdOrdre));
                     break;
-                case MenuItemModelId.Participants:
+                case MenuItemModelId.OrderMenuParticipants:
                     await Navigation.NavigateToAsync<ParticipantsOrderMenuViewModel, ParticipantsOrderMenuViewModel.NavigationData>(
                         new ParticipantsOrderMenuViewModel.NavigationData(IdOrdre));
                     break;
-                case MenuItemModelId.OrderDetails:
+                case MenuItemModelId.OrderMenuGeneral:
                     await Navigation.NavigateToAsync<OrderGeneralViewModel, GeneralViewModelBase.NavigationData>(new GeneralViewModelBase.NavigationData(IdOrdre));
                     break;
-                case MenuItemModelId.WorkLocation:
+                case MenuItemModelId.OrderMenuWorkLocation:
                     await Navigation.NavigateToAsync<OrderWorkLocationViewModel, OrderWorkLocationViewModel.NavigationData>(
                         OrderWorkLocationViewModel.NavigationData.FromOrder(IdOrdre));
                     break;
-                case MenuItemModelId.DefectDescription:
+                case MenuItemModelId.OrderMenuDefectDescription:
                     await Navigation.NavigateToAsync<OrderMenuDefectDescriptionViewModel, DefectDescriptionViewModelBase.NavigationData>(DefectDescriptionViewModelBase.NavigationData.CreateOrderContext(IdOrdre));
                     break;
                 case MenuItemModelId.DefectInfo:
@@ -555,11 +555,11 @@ namespace NorbeVio.Content.OrderMenu
                             IsReadOnly = true
                         });
                     break;
-                case MenuItemModelId.Contacts:
+                case MenuItemModelId.OrderMenuContacts:
                     await Navigation.NavigateToAsync<ContactListViewModel, ContactListViewModelBase.NavigationData>(
                         ContactListViewModelBase.NavigationData.FromOrder(IdOrdre));
                     break;
-                case MenuItemModelId.MyTasks:
+                case MenuItemModelId.OrderMenuMyTasks:
                     await Navigation.NavigateToAsync<MyTasksListViewModel, MyTasksListViewModel.NavigationData>(
                         new MyTasksListViewModel.NavigationData()
                         {
@@ -567,11 +567,11 @@ namespace NorbeVio.Content.OrderMenu
                             OrderId = IdOrdre
                         });
                     break;
-                case MenuItemModelId.CustomerDetails:
+                case MenuItemModelId.OrderMenuCustomer:
                     {
                         var contact = _orderManager.GetOrderContacts(IdOrdre);
                         var customer = _customerManager.GetCustomer(order.CustomerId, 0, IdOrdre, 0);
-                        if (customer.Origin == CustomerOrigin.Kunde)
+                        if (customer.Origin == CustomerOrigin.KundeTable)
                         {
                             if (customer.Contacts.Any())
                             {
@@ -600,14 +600,14 @@ namespace NorbeVio.Content.OrderMenu
                                 Contacts = contact,
                                 Customer = customer,
                                 Order = order,
-                                Mode = CustomerScreenMode.ViewOnly
+                                Mode = CustomerScreenMode.Order
                             });
                         break;
                     }
-                case MenuItemModelId.CustomerInfo:
+                case MenuItemModelId.OrderMenuCustomer2:
                     await OpenCustomerInfoScreen();
                     break;
-                case MenuItemModelId.Events:
+                case MenuItemModelId.OrderMenuEvents:
                     await Navigation.NavigateToAsync<EventsListViewModel, EventsListViewModel.NavigationData>(new EventsListViewModel.NavigationData() { OrderId = IdOrdre });
                     break;
             }
@@ -622,7 +622,7 @@ namespace NorbeVio.Content.OrderMenu
             var customer = _customerManager.GetCustomer2(order.Customer2Id, IdOrdre);
             // Customer contacts are merged only for customers of origin Kunde. For any other
             // origin the screen receives the order contacts alone.
-            if (customer.Origin == CustomerOrigin.Kunde)
+            if (customer.Origin == CustomerOrigin.KundeTable)
             {
                 if (customer.Contacts.Any())
                 {
@@ -642,7 +642,7 @@ namespace NorbeVio.Content.OrderMenu
                     Contacts = contact,
                     Customer = customer,
                     Order = order,
-                    Mode = CustomerScreenMode.EditableCustomer2
+                    Mode = CustomerScreenMode.OrderInvoice
                 });
         }
 
@@ -656,7 +656,7 @@ namespace NorbeVio.Content.OrderMenu
             bool isCustomerSigned = (order.SignatureDateCustomer != null);
             bool noSignatureReason = order.KundeSignaturNoneReason != 0;
             var items = MenuController.GetMenuItems(
-                new SignatureMenuParameters(MenuId.Dialog34, IdOrdre), false);
+                new SignatureMenuParameters(MenuId.SignatureMenu, IdOrdre, false), false);
             int itemsCount = items.Length;
 
             var parameters = new SignaturePopupParameters(items,

@@ -10,6 +10,7 @@ using NorbeVio.Dal.Enums;
 using NorbeVio.Dal.Interfaces;
 using NorbeVio.Resource;
 using NorbeVio.Resource.LocalizedStrings;
+using Graphics = NorbeVio.Resource.Graphics;
 
 namespace NorbeVio.Content.PurchaseOrderInfo
 {

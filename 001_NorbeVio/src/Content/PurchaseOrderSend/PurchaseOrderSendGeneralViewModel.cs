@@ -15,6 +15,7 @@ using NorbeVio.Dal.Enums;
 using NorbeVio.Bll.SharedPreferences;
 using NorbeVio.Bll.Enums;
 using NorbeVio.Content.Sync;
+using Graphics = NorbeVio.Resource.Graphics;
 
 namespace NorbeVio.Content.PurchaseOrderSend
 {

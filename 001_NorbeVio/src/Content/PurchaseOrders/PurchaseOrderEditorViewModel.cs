@@ -17,6 +17,8 @@ using NorbeVio.Core.Extensions;
 using NorbeVio.Dal.Enums;
 using NorbeVio.Resource;
 using NorbeVio.Shared;
+using LocalizedStrings = NorbeVio.Resource.LocalizedStrings;
+using Graphics = NorbeVio.Resource.Graphics;
 
 namespace NorbeVio.Content.PurchaseOrders
 {

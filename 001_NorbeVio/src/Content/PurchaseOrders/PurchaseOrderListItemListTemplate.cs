@@ -9,6 +9,8 @@ using NorbeVio.Core.Extensions;
 using NorbeVio.Resource;
 using Xamarin.Forms;
 using NorbeVio.Bll.SharedPreferences;
+using LocalizedStrings = NorbeVio.Resource.LocalizedStrings;
+using Graphics = NorbeVio.Resource.Graphics;
 
 namespace NorbeVio.Content.PurchaseOrders
 {

@@ -1,3 +1,4 @@
+using NorbeVio.Bll.Enums;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Models;
 using NorbeVio.Bll.SharedPreferences;
@@ -13,6 +14,8 @@ using NorbeVio.Shared.IncomeCategory;
 using NorbeVio.Shared.Pricing;
 using Newtonsoft.Json;
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 
 namespace NorbeVio.Content.QuoteHoursEdit
@@ -198,6 +201,62 @@ namespace NorbeVio.Content.QuoteHoursEdit
                 canExecute: () => IsValid);
             // Keeps the Save button state in step with IsValid.
             IsValidChanged += (sender, args) => { SaveCommand.RaiseCanExecuteChanged(); };
+        }
+
+        protected override Task OnInitializeAsync()
+        {
+            _mode = Context.Mode;
+            SetTitle();
+            IsEditable = _mode != ViewMode.View;
+
+            _quoteOrderHoursAndCost = _mode == ViewMode.Add
+                ? null
+                : _quoteOrderHoursAndCostsManager.GetQuoteOrderHoursAndCostsById(Context.QuoteOrderHoursAndCostsId);
+            var quoteOrderId = Context.QuoteOrderId ?? _quoteOrderHoursAndCost?.QuoteOrderId ?? 0;
+            _quoteOrder = _quoteOrderManager.GetQuoteOrder(quoteOrderId);
+
+            var isAgreedPrice = _quoteOrderHoursAndCost?.PriceOrigin == Dal.Enums.EPriceOriginCostElement.AgreedPrice;
+            PricingInfoSettings = new PricingInfoViewModel(Navigation, _settingsManager, PricingSourceType.HoursAndCost, PricingModeType.Quote)
+            {
+                IsReadOnly = !IsEditable,
+                IsAgreedPriceChecked = isAgreedPrice,
+                DefaultCustomerPriceValue = _quoteOrderHoursAndCost?.Price ?? 0,
+                CostPriceValue = _quoteOrderHoursAndCost?.Cost ?? 0,
+                PriceBasis = _quoteOrderHoursAndCost?.PriceBasis ?? 0,
+                PriceDiscount = isAgreedPrice ? 0 : _quoteOrderHoursAndCost?.PriceDiscount ?? 0,
+                PriceOrigin = (int)(_quoteOrderHoursAndCost?.PriceOrigin ?? 0),
+                CostOrigin = (int)(_quoteOrderHoursAndCost?.CostOrigin ?? 0)
+            };
+
+            var groupingsSettingsBuilder = new GroupingsSettingsBuilder(_settingsManager, false, _terminologyManager, _sharedPreferences);
+            GroupingsBindableModel = new GroupingsEditorPropertyModel
+            {
+                GroupingsSettings = groupingsSettingsBuilder.BuildGroupingsSetting(_quoteOrder, _mode == ViewMode.Add),
+                Level1Value = _quoteOrderHoursAndCost?.Grouping1 ?? string.Empty,
+                Level2Value = _quoteOrderHoursAndCost?.Grouping2 ?? string.Empty,
+                Level3Value = _quoteOrderHoursAndCost?.Grouping3 ?? string.Empty
+            };
+
+            Amount = _quoteOrderHoursAndCost?.Quantity ?? 0;
+            Rate = _quoteOrderHoursAndCost?.Rate ?? 0;
+
+            var salaryCodeId = _quoteOrderHoursAndCost?.SalaryCodeId ?? 0;
+            SalaryCodePickerViewModel = new SalaryCodePickerViewModel(_salaryCodeManager, _settingsManager, _sharedPreferences,
+                IsEditable, SetSalaryCodeRelatedValues, EvaluateIsValid);
+            IncomeCategoryPickerViewModel = new IncomeCategoryPickerViewModel(_incomeCategoryManager, _settingsManager,
+                _quoteOrderHoursAndCost?.IncomeCategoryId ?? 0, IsEditable, SetIncomeCategoryRelatedValues, EvaluateIsValid);
+
+            SalaryCodePickerViewModel.SalaryCodes = _salaryCodeManager
+                .GetSalaryCodes(null, SalaryCodeFilteringType.All, new List<int> { _settingsManager.GetSettings().IdAns },
+                    salaryCodeId, _settingsManager.GetMachineOwner().Id)
+                .Select(model => new SalaryCodeViewModel(model))
+                .ToList();
+            SalaryCodePickerViewModel.SetupSalaryCode(salaryCodeId, !IsEditable);
+            IncomeCategoryPickerViewModel.Setup_IncomeCategory(SalaryCodePickerViewModel.IsICRequiredForSelectedSalaryCode());
+
+            SetSalaryCodeRelatedValues();
+            EvaluateIsValid();
+            return Task.CompletedTask;
         }
 
         private void SetTitle()

@@ -5,6 +5,7 @@ using NorbeVio.Bll.Enums;
 using NorbeVio.Bll.Models;
 using NorbeVio.Content.Shared;
 using NorbeVio.Resource.Graphics;
+using Graphics = NorbeVio.Resource.Graphics;
 
 namespace NorbeVio.Content.QuoteList
 {

@@ -8,6 +8,7 @@ using NorbeVio.Core.ViewModels;
 using NorbeVio.Resource;
 using Newtonsoft.Json;
 using Xamarin.Forms;
+using Graphics = NorbeVio.Resource.Graphics;
 
 namespace NorbeVio.Content.Shared
 {

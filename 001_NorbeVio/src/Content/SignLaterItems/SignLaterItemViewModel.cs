@@ -3,6 +3,7 @@ using NorbeVio.Dal.Models;
 using NorbeVio.Resource;
 using System;
 using System.Threading.Tasks;
+using Graphics = NorbeVio.Resource.Graphics;
 
 namespace NorbeVio.Content.SignLaterItems
 {

@@ -26,6 +26,7 @@ using NorbeVio.Content.SetRealStartDate;
 using NorbeVio.Content.SharedListItems;
 using System.Collections.ObjectModel;
 using TimerType = NorbeVio.Bll.Interfaces.TimerType;
+using Graphics = NorbeVio.Resource.Graphics;
 
 namespace NorbeVio.Content.SimpleTimers
 {

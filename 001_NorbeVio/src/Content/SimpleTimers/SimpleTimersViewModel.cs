@@ -9,6 +9,7 @@ using NorbeVio.Core;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Resource;
 using NorbeVio.Resource.LocalizedStrings;
+using Graphics = NorbeVio.Resource.Graphics;
 
 namespace NorbeVio.Content.SimpleTimers
 {

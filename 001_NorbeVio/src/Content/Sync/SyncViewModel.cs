@@ -229,7 +229,7 @@ namespace NorbeVio.Content.Sync
 
         private async Task OpenSettingsPanel()
         {
-            await Navigation.NavigateToAsync<SettingsConnectionsViewModel>();
+            await Navigation.NavigateToAsync<SettingsConnectionsViewModel, NullContext>();
             // Busy stays set while the settings screen is open and is cleared on reactivation.
             IsBusy = true;
         }
@@ -290,7 +290,7 @@ namespace NorbeVio.Content.Sync
 
                 if (documentWithMissingPath != null)
                 {
-                    var message = string.Format(SharedStrings.Sync_MissingDocumentContent, documentWithMissingPath.DocumentName, TextFormatters.OrderCustomerFormatting(documentWithMissingPath.OrderBackofficeID, documentWithMissingPath.OrderHandymanID));
+                    var message = string.Format(SharedStrings.Sync_MissingDocumentContent, documentWithMissingPath.DocumentName, TextFormatters.OrderCustomerFormatting(documentWithMissingPath.OrderBackofficeID, documentWithMissingPath.OrderHandymanID, null));
                     OpenResultPanel(message);
                     Logger.Error($"Missing document - Id:{documentWithMissingPath.DocumentID}, Name:{documentWithMissingPath.DocumentName}");
                     // Returns the same completed task as the fall-through path, so callers cannot
@@ -412,7 +412,7 @@ namespace NorbeVio.Content.Sync
         {
             var settings = _settingsManager.GetSettings();
 
-            if (settings.Multidevice != MultideviceEnum.Assistant
+            if (settings.Multidevice != MultideviceEnum.OnlyTimeInput
                 && settings.IdAns != 0
                 && _sharedPreferences.LastSynchronization > DateTime.MinValue)
             {      
@@ -428,9 +428,9 @@ namespace NorbeVio.Content.Sync
                 {
                     await Navigation.NavigateToRootAsync<PurchaseOrderListViewModel, PurchaseOrderListViewModel.NavigationData>(PurchaseOrderListViewModel.NavigationData.Receipts());
                 }
-                else if (settings.TmsAndContinuousTimersInUse && settings.LisensInfo.HasFlag(LicenseInfo.computerandcontinousclock) && !_timerManager.IsDayStarted())
+                else if (settings.TmsAndContinuousTimersInUse && settings.LisensInfo.HasFlag(LicenseInfo.LicenseTms) && !_timerManager.IsDayStarted())
                 {
-                    await Navigation.NavigateToRootAsync<DayNotStartedViewModel>();
+                    await Navigation.NavigateToRootAsync<DayNotStartedViewModel, NullContext>();
                 }
                 else 
                 {
@@ -439,7 +439,7 @@ namespace NorbeVio.Content.Sync
             }
             else
             {
-                await Navigation.NavigateToRootAsync<AboutViewModel>();
+                await Navigation.NavigateToRootAsync<AboutViewModel, NullContext>();
             }
         }
 

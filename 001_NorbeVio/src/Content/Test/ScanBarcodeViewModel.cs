@@ -140,7 +140,7 @@ namespace NorbeVio.Content.Test
 
 		private async Task OnNFCScanCommand()
 		{
-			await Navigation.NavigateInPlaceAsync<ScanNfcViewModel>();
+			await Navigation.NavigateInPlaceAsync<ScanNfcViewModel, NullContext>();
 		}
 
 		private async Task OnCancelCommand()

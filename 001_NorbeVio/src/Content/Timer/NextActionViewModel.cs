@@ -10,6 +10,7 @@ using Plugin.Geolocator.Abstractions;
 using NorbeVio.Content.Shared;
 using NorbeVio.Resource.LocalizedStrings;
 using NorbeVio.Resource;
+using Graphics = NorbeVio.Resource.Graphics;
 
 namespace NorbeVio.Content.Timer
 {

@@ -16,6 +16,7 @@ namespace NorbeVio.Content.Timer
     using System.Collections.Generic;
     using System.Threading.Tasks;
     using System.Windows.Input;
+    using Graphics = NorbeVio.Resource.Graphics;
 
     public class StartEndDayViewModel : NavigationContentViewModel<StartEndDayViewModel.NavigationData>,
         IAcceptsResult<StartTimerViewModel.ScreenResult>, IAcceptsResult<OdometerValueViewModel.ScreenResult>,

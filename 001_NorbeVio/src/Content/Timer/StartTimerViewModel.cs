@@ -25,6 +25,8 @@ using NorbeVio.Services.EventNotification;
 using Plugin.Geolocator.Abstractions;
 using NorbeVio.Core.Extensions;
 using NorbeVio.Shared;
+using LocalizedStrings = NorbeVio.Resource.LocalizedStrings;
+using Graphics = NorbeVio.Resource.Graphics;
 
 namespace NorbeVio.Content.Timer
 {

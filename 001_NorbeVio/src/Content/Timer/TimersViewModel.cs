@@ -9,6 +9,7 @@ using NorbeVio.Resource.LocalizedStrings;
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using Graphics = NorbeVio.Resource.Graphics;
 
 namespace NorbeVio.Content.Timer
 {

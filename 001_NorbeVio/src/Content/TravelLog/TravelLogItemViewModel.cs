@@ -11,6 +11,7 @@ using NorbeVio.Dal.Models.TravelLog;
 using NorbeVio.Resource;
 using Newtonsoft.Json;
 using Xamarin.Essentials;
+using Graphics = NorbeVio.Resource.Graphics;
 
 namespace NorbeVio.Content.TravelLog
 {

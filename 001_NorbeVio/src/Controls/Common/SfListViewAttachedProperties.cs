@@ -2,7 +2,6 @@ using System;
 using Syncfusion.DataSource;
 using Syncfusion.ListView.XForms;
 using Xamarin.Forms;
-using FieldDescriptor = NorbeVio.Bll.Models.Grids.FieldDescriptor;
 
 namespace NorbeVio.Controls.Common
 {

@@ -11,9 +11,12 @@ using NorbeVio.Extensions;
 
 namespace NorbeVio.Controls.Form
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class MultilineTextEditor : Grid
 	{
+		private MultilineTextEditor Layout;
+		private BorderlessEditor Editor;
+		private SvgCachedImage DictionaryButton;
+
 		/// <summary>
 		/// Builds in code the layout the XAML would declare.
 		/// </summary>

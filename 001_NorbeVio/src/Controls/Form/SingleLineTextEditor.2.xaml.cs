@@ -17,6 +17,10 @@ using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 using Xamarin.Forms.Xaml;
 using Page = Xamarin.Forms.Page;
+using Entry = Xamarin.Forms.Entry;
+using VisualElement = Xamarin.Forms.VisualElement;
+using Application = Xamarin.Forms.Application;
+using CachedImage = FFImageLoading.Forms.CachedImage;
 
 namespace NorbeVio.Controls.Form {
     /// <summary>

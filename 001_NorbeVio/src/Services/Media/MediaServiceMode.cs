@@ -6,6 +6,7 @@ namespace NorbeVio.Services.Media
     public enum MediaServiceMode
     {
         TakePhoto,
-        PickPhoto
+        PickPhoto,
+        Camera = TakePhoto
     }
 }

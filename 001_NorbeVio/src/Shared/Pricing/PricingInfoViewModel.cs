@@ -494,7 +494,7 @@ namespace NorbeVio.Shared.Pricing
         private void ApplyChanges()
         {
             // Set up visibility of the input controls.
-            bool hourAndCostFormSpesificHideAgreedPriceAndPriceSection = PricingSource == PricingSourceType.HourAndCost
+            bool hourAndCostFormSpesificHideAgreedPriceAndPriceSection = PricingSource == PricingSourceType.HoursAndCost
                                                               && !UserRights.HasFlag(UserRightsType.SetAgreedPricesForHoursAndCost);
 
             bool materialFormSpesificHideAgreedPriceAndPriceSection = PricingSource == PricingSourceType.Material
@@ -561,7 +561,7 @@ namespace NorbeVio.Shared.Pricing
             }
             switch (PricingSource)
             {
-                case PricingSourceType.HourAndCost:
+                case PricingSourceType.HoursAndCost:
                     switch ((EPriceOriginCostElement)PriceOrigin)
                     {
                         case EPriceOriginCostElement.FraTimer:

@@ -17,6 +17,7 @@ using NorbeVio.Dal.Enums;
 using NorbeVio.Dal.Interfaces;
 using NorbeVio.Resource;
 using NorbeVio.Resource.LocalizedStrings;
+using Graphics = NorbeVio.Resource.Graphics;
 
 namespace NorbeVio.Content.PurchaseOrders.Reception
 {

@@ -7,6 +7,7 @@ using NorbeVio.Dal.Enums;
 using NorbeVio.Dal.Models;
 using NorbeVio.Resource;
 using NorbeVio.Resource.LocalizedStrings;
+using Graphics = NorbeVio.Resource.Graphics;
 
 namespace NorbeVio.Content.PurchaseOrders.Reception
 {

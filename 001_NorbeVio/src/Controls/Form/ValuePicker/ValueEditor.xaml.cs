@@ -5,6 +5,7 @@ using NorbeVio.Core.ViewModels;
 using NorbeVio.Shared;
 using NorbeVio.Resource.LocalizedStrings;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace NorbeVio.Controls.Form.ValuePicker
 {

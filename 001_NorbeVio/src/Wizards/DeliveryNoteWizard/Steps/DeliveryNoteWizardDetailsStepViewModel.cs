@@ -17,6 +17,8 @@ using NorbeVio.Dal.Enums;
 using NorbeVio.Resource;
 using NorbeVio.Resource.LocalizedStrings;
 using NorbeVio.Shared;
+using LocalizedStrings = NorbeVio.Resource.LocalizedStrings;
+using Graphics = NorbeVio.Resource.Graphics;
 
 namespace NorbeVio.Wizards.DeliveryNoteWizard.Steps
 {

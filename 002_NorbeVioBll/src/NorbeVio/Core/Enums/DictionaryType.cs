@@ -45,6 +45,7 @@ namespace NorbeVio.Core.Enums
         /// Disabled is the only negative value and marks a dictionary button as turned off rather
         /// than naming a category.
         /// </summary>
-        CustomerDescription = 6
+        CustomerDescription = 6,
+        None = Disabled
     }
 }

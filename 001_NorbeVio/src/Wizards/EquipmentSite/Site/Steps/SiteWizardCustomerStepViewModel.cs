@@ -14,6 +14,7 @@ using NorbeVio.Core.Validation;
 using NorbeVio.Resource.LocalizedStrings;
 using NorbeVio.Shared;
 using NorbeVio.Dal.Enums;
+using LocalizedStrings = NorbeVio.Resource.LocalizedStrings;
 
 namespace NorbeVio.Wizards.EquipmentSite.Site.Steps
 {

@@ -1,0 +1,7 @@
+namespace NorbeVio.Content.OrderMenu
+{
+    public static class OrderCategory
+    {
+        public const int NoEventsAndRegStates = 0;
+    }
+}
