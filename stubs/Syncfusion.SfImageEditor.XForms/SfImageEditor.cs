@@ -9,6 +9,14 @@ using Xamarin.Forms;
 
 namespace Syncfusion.SfImageEditor.XForms
 {
+    /// <summary>
+    /// Where the editor reads its localized texts from.
+    /// </summary>
+    public static class ImageEditorResourceManager
+    {
+        public static System.Resources.ResourceManager Manager { get; set; }
+    }
+
     public class ImageSavingEventArgs : EventArgs
     {
         public ImageSavingEventArgs(Stream stream)

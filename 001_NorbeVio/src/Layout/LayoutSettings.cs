@@ -18,7 +18,7 @@ namespace NorbeVio.Layout
         /// The idiom is read once, on the main thread, the first time it is needed, and cached
         /// afterwards.
         /// </summary>
-        private readonly Lazy<Idiom> _deviceIdiomLazy = new Lazy<Idiom>(() => ThreadHelper.BeginInvokeOnMainThread(() => CrossDeviceInfo.Current.Idiom));
+        private readonly Lazy<Idiom> _deviceIdiomLazy = new Lazy<Idiom>(() => ThreadHelper.BeginInvokeOnMainThread(() => CrossDeviceInfo.Current.Idiom).Result);
 
         public LayoutSettings(ISharedPreferences sharedPreferences)
         {

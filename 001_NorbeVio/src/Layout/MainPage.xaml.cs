@@ -6,6 +6,7 @@ using NorbeVio.Core.Helpers;
 using NorbeVio.Core.Messaging;
 using NorbeVio.Core.Navigation;
 using NorbeVio.Resource.LocalizedStrings;
+using NorbeVio.Resource.LocalizedStrings.Syncfusion;
 using Syncfusion.SfImageEditor.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -3,7 +3,7 @@ using System.Globalization;
 
 namespace NorbeVio.Core.Helpers
 {
-    public class NumberHelper
+    public static class NumberHelper
     {
         public static long? GetLong(string value)
         {
@@ -15,7 +15,7 @@ namespace NorbeVio.Core.Helpers
             return null;
         }
 
-        public static double? GetDouble(string value)
+        public static double? GetDouble(this string value)
         {
             //change commas to dot
             if (!string.IsNullOrEmpty(value))

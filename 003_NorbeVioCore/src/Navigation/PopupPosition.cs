@@ -10,6 +10,9 @@ namespace NorbeVio.Core.Navigation
 		Right,
 		Top,
 		Bottom,
-		BottomLeft
+		BottomLeft,
+		BottomRight,
+		Anchored,
+		Anchored_Left_Bottom = BottomLeft
 	}
 }

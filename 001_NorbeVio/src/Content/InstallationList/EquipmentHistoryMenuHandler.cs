@@ -48,7 +48,7 @@ namespace NorbeVio.Content.InstallationList
         /// </summary>
         public async Task ShowPopupMenu(int installationId)
         {
-            var menuParameters = new MenuParameters(MenuId.InstallationListActions, true);
+            var menuParameters = new MenuParameters(MenuId.EquipmentListContextSubMenu, true);
             var menuItems = _menuController.GetMenuItems(menuParameters);
             if (menuItems.Length == 0) return;
 
@@ -73,7 +73,7 @@ namespace NorbeVio.Content.InstallationList
 
             switch (menuItemId)
             {
-                case MenuItemModelId.Checklists:
+                case MenuItemModelId.EquipmentHistoryChecklists:
                     // Each target screen loads its own data from the ids, so the history fetched
                     // in the check is not reused here.
                     await _ownerModel.Navigation.NavigateToAsync<ChecklistListViewModel, ChecklistListViewModel.NavigationData>(
@@ -81,34 +81,34 @@ namespace NorbeVio.Content.InstallationList
                     result = true;
                     break;
 
-                case MenuItemModelId.ServiceOrders:
+                case MenuItemModelId.EquipmentHistoryOrders:
                     await _ownerModel.Navigation.NavigateToAsync<OrderListViewModel, OrderListViewModel.NavigationData>(
                         OrderListViewModel.NavigationData.OrdersHistory(primaryId));
                     result = true;
                     break;
 
-                case MenuItemModelId.GeneralRepairOrders:
+                case MenuItemModelId.EquipmentHistoryServiceOrders:
                     await _ownerModel.Navigation.NavigateToAsync<OrderListViewModel, OrderListViewModel.NavigationData>(
                         OrderListViewModel.NavigationData.ServiceOrdersHistory(primaryId));
                     result = true;
                     break;
 
-                case MenuItemModelId.Documents:
+                case MenuItemModelId.EquipmentHistoryDocuments:
                     await _ownerModel.Navigation.NavigateToAsync<DocumentsListViewModelOrder, DocumentsListViewModel.NavigationData>(
                         DocumentsListViewModel.NavigationData.EquipmentHistoryMode(primaryId));
                     break;
 
-                case MenuItemModelId.ChecklistReport:
+                case MenuItemModelId.ChecklistListItemReport:
                     await _ownerModel.Navigation.NavigateToAsync<ChecklistReportViewModel, ChecklistReportViewModel.NavigationData>(
                         new ChecklistReportViewModel.NavigationData(orderId: 0, checklistId: secondaryId, renderLegacyBrowser: 0, equipmentHistoryChecklistTypeId: primaryId, isEquipmentHistoryMode: true, isLaunchedFromMenu: true));
                     break;
 
-                case MenuItemModelId.ServiceOrderSummaryReport:
+                case MenuItemModelId.OrderListItemContextReport:
                     await _ownerModel.Navigation.NavigateToAsync<OrderSummaryReportViewModel, OrderSummaryReportViewModel.NavigationData>(
                         new OrderSummaryReportViewModel.NavigationData(orderId: secondaryId, equipmentHistoryOrderTypeId: primaryId, isEquipmentHistoryMode: true, isLaunchedFromMenu: true));
                     break;
 
-                case MenuItemModelId.GeneralRepairOrderSummaryReport:
+                case MenuItemModelId.EquipmentHistoryServiceOrderReport:
                     await _ownerModel.Navigation.NavigateToAsync<ServiceReportViewModel, ServiceReportViewModel.NavigationData>(
                         new ServiceReportViewModel.NavigationData(orderId: secondaryId, equipmentHistoryGeneralRepairOrderTypeId: primaryId, isLaunchedFromMenu: true));
                     break;
@@ -161,13 +161,13 @@ namespace NorbeVio.Content.InstallationList
             {
                 // Each item fetches its own history kind; report items use both ids. A null result
                 // from the manager would throw here rather than count as empty.
-                case MenuItemModelId.Checklists: return (await _equipmentHistoryManager.GetEquipmentHistoryChecklists(primaryId)).HasData;
-                case MenuItemModelId.ServiceOrders: return (await _equipmentHistoryManager.GetOrdersHistory(primaryId)).HasData;
-                case MenuItemModelId.GeneralRepairOrders: return (await _equipmentHistoryManager.GetOrdersHistory(primaryId, true)).HasData;
-                case MenuItemModelId.Documents: return (await _equipmentHistoryManager.GetEquipmentHistoryDocuments(primaryId)).HasData;
-                case MenuItemModelId.ChecklistReport: return (await _equipmentHistoryManager.GetChecklistHistoryReport(primaryId, secondaryId)).HasData;
-                case MenuItemModelId.ServiceOrderSummaryReport: return (await _equipmentHistoryManager.GetOrderSummaryReport(primaryId, secondaryId)).HasData;
-                case MenuItemModelId.GeneralRepairOrderSummaryReport: return (await _equipmentHistoryManager.GetServiceReport(primaryId, secondaryId)).HasData;
+                case MenuItemModelId.EquipmentHistoryChecklists: return (await _equipmentHistoryManager.GetEquipmentHistoryChecklists(primaryId)).HasData;
+                case MenuItemModelId.EquipmentHistoryOrders: return (await _equipmentHistoryManager.GetOrdersHistory(primaryId)).HasData;
+                case MenuItemModelId.EquipmentHistoryServiceOrders: return (await _equipmentHistoryManager.GetOrdersHistory(primaryId, true)).HasData;
+                case MenuItemModelId.EquipmentHistoryDocuments: return (await _equipmentHistoryManager.GetEquipmentHistoryDocuments(primaryId)).HasData;
+                case MenuItemModelId.ChecklistListItemReport: return (await _equipmentHistoryManager.GetChecklistHistoryReport(primaryId, secondaryId)).HasData;
+                case MenuItemModelId.OrderListItemContextReport: return (await _equipmentHistoryManager.GetOrderSummaryReport(primaryId, secondaryId)).HasData;
+                case MenuItemModelId.EquipmentHistoryServiceOrderReport: return (await _equipmentHistoryManager.GetServiceReport(primaryId, secondaryId)).HasData;
                 // Unknown menu items count as having no data, so Handle shows "no history found"
                 // and does not navigate.
                 default: return false;

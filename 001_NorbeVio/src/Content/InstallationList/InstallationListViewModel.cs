@@ -592,7 +592,7 @@ namespace NorbeVio.Content.InstallationList
         public ICommand AddNewEquipmentToOrderCommand => new CustomCommand(async () =>
         {
             // For a service-report order the picker shows installed equipment only.
-            bool showEquipmentDefaultOnly = _orderManager.GetOrderModel(Context.OrderIdInOrderEquipmentMode).Type == OrderType.ServiceReport;
+            bool showEquipmentDefaultOnly = _orderManager.GetOrderModel(Context.OrderIdInOrderEquipmentMode).Type == OrderType.Repair;
             
             // The picker opens with the items already linked to the order preselected, so its
             // result is the complete new set, which ReactivateAsync then compares against.
@@ -846,7 +846,7 @@ namespace NorbeVio.Content.InstallationList
             await base.ProcessListItemMenuAsync(menuItem, itemViewModel);
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.NewEquipment:
+                case MenuItemModelId.EquipmentListNewEquipment:
                 {
                     // The new equipment or site is created with the tapped installation and its
                     // customer as starting values.
@@ -859,7 +859,7 @@ namespace NorbeVio.Content.InstallationList
                     await aWizard.RunCreateNewFlow(anInstallation, aCustomer);
                     break;
                 }
-                case MenuItemModelId.NewSite:
+                case MenuItemModelId.EquipmentListNewSite:
                 {
                     var anInstallation = _installationManager.GetInstallationById(itemViewModel.InstallationId);
                     var aCustomer = anInstallation.Customer;
@@ -869,15 +869,15 @@ namespace NorbeVio.Content.InstallationList
                     await aWizard.RunCreateNewFlow(anInstallation, aCustomer);
                     break;
                 }
-                case MenuItemModelId.NewServiceInvoice:
+                case MenuItemModelId.EquipmentListNewRepairOrder:
                     await _orderWizardLauncher.RunWizardNewOrderFlow(new OrderWizardLauncherParameters
                     {
                         PredefinedInstallationId = itemViewModel.InstallationId,
-                        PredefinedOrderType = OrderType.ServiceReport,
+                        PredefinedOrderType = OrderType.Repair,
                         PredefinedCustomerId = itemViewModel.CustomerId
                     }, this);
                     break;
-                case MenuItemModelId.NewServiceOrder:
+                case MenuItemModelId.EquipmentListNewInstallationOrder:
                     await _orderWizardLauncher.RunWizardNewOrderFlow(new OrderWizardLauncherParameters
                     {
                         PredefinedInstallationId = itemViewModel.InstallationId,
@@ -885,12 +885,12 @@ namespace NorbeVio.Content.InstallationList
                         PredefinedCustomerId = itemViewModel.CustomerId
                     }, this);
                     break;
-                case MenuItemModelId.ShowOnMap:
+                case MenuItemModelId.EquipmentListMap:
                     var addresses = _mapService.GetAvailableAddresses(itemViewModel.Address1, itemViewModel.Address2, itemViewModel.StreetNumber, itemViewModel.PostalNumber, itemViewModel.PostalPlace, itemViewModel.Address3, itemViewModel.Address4);
                     var model = new BaseLocationViewModel(itemViewModel.InstallationId, 0, 0, itemViewModel.Address, string.Empty, addresses);
                     await Navigation.NavigateToAsync<SinglePinMapViewModel, BaseMapViewModel.NavigationData>(new BaseMapViewModel.NavigationData(new List<BaseLocationViewModel> { model }));
                     break;
-                case MenuItemModelId.DeleteEquipment:
+                case MenuItemModelId.DeleteInstallation:
                     {
                     bool okAnswer = await Dialog.ShowMessage(SharedStrings.Message_DeleteEntry, null, SharedStrings.Common_OK, SharedStrings.Common_Cancel);
                     if (okAnswer)
@@ -900,24 +900,24 @@ namespace NorbeVio.Content.InstallationList
                     }
                         break;
                     }
-                case MenuItemModelId.OpenEquipment:
+                case MenuItemModelId.InstallationDetails:
                     await Navigation.NavigateToAsync<InstallationDetailsViewModel, InstallationDetailsViewModel.NavigationData>(
                         new InstallationDetailsViewModel.NavigationData(itemViewModel.InstallationId, Context.OrderIdInOrderEquipmentMode));
                     break;
 
-                case MenuItemModelId.ShowEquipmentHistory:
+                case MenuItemModelId.EquipmentHistory:
                     await _equipmentHistoryMenuHandler.ShowPopupMenu(itemViewModel.InstallationId);
                     break;
                 
-                case MenuItemModelId.NewServiceOffer:
+                case MenuItemModelId.EquipmentListNewRepairQuote:
                     await _orderWizardLauncher.RunWizardNewQuoteFlow(new OrderWizardLauncherParameters
                     {
                         PredefinedInstallationId = itemViewModel.InstallationId,
-                        PredefinedOrderType = OrderType.ServiceReport,
+                        PredefinedOrderType = OrderType.Repair,
                         PredefinedCustomerId = itemViewModel.CustomerId
                     }, this);
                     break;
-                case MenuItemModelId.NewServiceOrderOffer:
+                case MenuItemModelId.EquipmentListNewInstallationQuote:
                     await _orderWizardLauncher.RunWizardNewQuoteFlow(new OrderWizardLauncherParameters
                     {
                         PredefinedInstallationId = itemViewModel.InstallationId,
@@ -925,7 +925,7 @@ namespace NorbeVio.Content.InstallationList
                         PredefinedCustomerId = itemViewModel.CustomerId
                     }, this);
                     break;
-                case MenuItemModelId.SetAsDefaultEquipmentForOrder:
+                case MenuItemModelId.EquipmentListSetDefaultInstallation:
                     if (Context.OrderIdInOrderEquipmentMode != 0)
                     {
                         var orderModelTemp = _orderManager.GetOrderModel(Context.OrderIdInOrderEquipmentMode);
@@ -941,7 +941,7 @@ namespace NorbeVio.Content.InstallationList
                         UpdateItems(forceReload: true);
                     }
                     break;
-                case MenuItemModelId.RemoveEquipmentFromOrder:
+                case MenuItemModelId.EquipmentListDeleteOrderInstallation:
                 {
                     // The last remaining equipment of an order cannot be removed.
                     if (Items.Count <= 1)
@@ -983,13 +983,13 @@ namespace NorbeVio.Content.InstallationList
             }
             // itemViewModel._model is the item's underlying model; the order model is passed only
             // when this list shows an order's equipment.
-            return new EquipmentListItemMenuParameters(MenuId.EquipmentListItem, itemViewModel._model, null, isPickerMode: true, 
+            return new EquipmentListItemMenuParameters(MenuId.EquipmentListContextMenu, itemViewModel._model, null, isPickerMode: true, 
                 TreeViewMode, Context.InstallationListMode, Items.Count, orderModel);
         }
 
         protected override MenuParameters GetContextMenuParameters()
         {
-            return new MenuParameters(MenuId.EquipmentListContext);
+            return new MenuParameters(MenuId.InstallationListScreenMenu);
         }
 
         private void OnListOptionsSave()
@@ -1029,7 +1029,7 @@ namespace NorbeVio.Content.InstallationList
                     await Dialog.ShowPopupAsync<InstallationListOptionsViewModel, InstallationListOptionsParameters>(parameters, PopupStyles.Default());
                     break;
                 }
-                case MenuItemModelId.Filter:
+                case MenuItemModelId.FilterOptions:
                     await Navigation.NavigateToAsync<InstallationsFilterOptionsViewModel, NullContext>(null);
                     break;
                 default:
@@ -1046,21 +1046,21 @@ namespace NorbeVio.Content.InstallationList
             {
                 SortingFieldList = new List<SortingField>()
                 {
-                    new SortingField(SortingFieldId.EquipmentName, SharedStrings.InstallationList_Sorting_Name),
-                    new SortingField(SortingFieldId.CustomerName, SharedStrings.InstallationList_Sorting_Customer),
-                    new SortingField(SortingFieldId.AddressName, SharedStrings.InstallationList_Sorting_Address),
-                    new SortingField(SortingFieldId.EquipmentPlaced, SharedStrings.EquipmentEditor_InfoPlaced),
-                    new SortingField(SortingFieldId.EquipmentServes, SharedStrings.EquipmentEditor_InfoEquipmentServes),
-                    new SortingField(SortingFieldId.EquipmentModel, SharedStrings.EquipmentList_ListItemManufacturerAndModel),
-                    new SortingField(SortingFieldId.EquipmentSerialNumber, SharedStrings.EquipmentEditor_InfoSerialNumber),
-                    new SortingField(SortingFieldId.EquipmentScanningValue, SharedStrings.EquipmentEditor_InfoScanningValue),
-                    new SortingField(SortingFieldId.WarrantyExpires, SharedStrings.EquipmentEditor_WarrantyEndDate),
-                    new SortingField(SortingFieldId.LastServiceDate, SharedStrings.EquipmentList_LastService),
-                    new SortingField(SortingFieldId.LastRepairDate, SharedStrings.EquipmentList_LastRepair),
+                    new SortingField(SortingFieldId.InstallationList_Name, SharedStrings.InstallationList_Sorting_Name),
+                    new SortingField(SortingFieldId.InstallationList_Customer, SharedStrings.InstallationList_Sorting_Customer),
+                    new SortingField(SortingFieldId.InstallationList_Address, SharedStrings.InstallationList_Sorting_Address),
+                    new SortingField(SortingFieldId.InstallationList_Placed, SharedStrings.EquipmentEditor_InfoPlaced),
+                    new SortingField(SortingFieldId.InstallationList_Serves, SharedStrings.EquipmentEditor_InfoEquipmentServes),
+                    new SortingField(SortingFieldId.InstallationList_Model, SharedStrings.EquipmentList_ListItemManufacturerAndModel),
+                    new SortingField(SortingFieldId.InstallationList_SerialNumber, SharedStrings.EquipmentEditor_InfoSerialNumber),
+                    new SortingField(SortingFieldId.InstallationList_ScanningValue, SharedStrings.EquipmentEditor_InfoScanningValue),
+                    new SortingField(SortingFieldId.InstallationList_Warranty, SharedStrings.EquipmentEditor_WarrantyEndDate),
+                    new SortingField(SortingFieldId.InstallationList_LastService, SharedStrings.EquipmentList_LastService),
+                    new SortingField(SortingFieldId.InstallationList_LastRepair, SharedStrings.EquipmentList_LastRepair),
                 };
                 if(Context.InstallationListMode == InstallationListMode.ServiceTasksInstallations)
                 {
-                    SortingFieldList.Add(new SortingField(SortingFieldId.OrderServiceTasksFinished, SharedStrings.EquipmentList_Finished));
+                    SortingFieldList.Add(new SortingField(SortingFieldId.InstallationList_UnfinishedTasks, SharedStrings.EquipmentList_Finished));
                 }
             }
 
@@ -1074,13 +1074,13 @@ namespace NorbeVio.Content.InstallationList
             switch (sortingId)
             {
 
-                case SortingFieldId.EquipmentName:
+                case SortingFieldId.InstallationList_Name:
                     fieldDescriptors.Add(new FieldDescriptor("InstallationName", direction));
                     break;
 
                 // Within equal customer names, EquipmentType descending is a fixed secondary order
                 // and names are always ascending, whatever the chosen direction.
-                case SortingFieldId.CustomerName:
+                case SortingFieldId.InstallationList_Customer:
                     // Customer name
                     fieldDescriptors.Add(new FieldDescriptor("CustomerName", direction));
                     fieldDescriptors.Add(new FieldDescriptor("EquipmentType", SortingOrder.Desc));
@@ -1088,45 +1088,45 @@ namespace NorbeVio.Content.InstallationList
                     fieldDescriptors.Add(new FieldDescriptor("InstallationName", SortingOrder.Asc));
                     break;
 
-                case SortingFieldId.AddressName:
+                case SortingFieldId.InstallationList_Address:
                     // Address
                     fieldDescriptors.Add(new FieldDescriptor("Address", direction));
                     fieldDescriptors.Add(new FieldDescriptor("EquipmentType", SortingOrder.Desc));
                     // Name
                     fieldDescriptors.Add(new FieldDescriptor("InstallationName", SortingOrder.Asc));
                     break;
-                case SortingFieldId.EquipmentPlaced:
+                case SortingFieldId.InstallationList_Placed:
                     fieldDescriptors.Add(new FieldDescriptor("Placed", direction));
                     break;
 
-                case SortingFieldId.EquipmentServes:
+                case SortingFieldId.InstallationList_Serves:
                     fieldDescriptors.Add(new FieldDescriptor("Serves", direction));
                     break;
 
-                case SortingFieldId.EquipmentModel:
+                case SortingFieldId.InstallationList_Model:
                     fieldDescriptors.Add(new FieldDescriptor("ManufacturerAndModel", direction));
                     break;
 
-                case SortingFieldId.EquipmentSerialNumber:
+                case SortingFieldId.InstallationList_SerialNumber:
                     fieldDescriptors.Add(new FieldDescriptor("SerialNumber", direction));
                     break;
 
-                case SortingFieldId.EquipmentScanningValue:
+                case SortingFieldId.InstallationList_ScanningValue:
                     fieldDescriptors.Add(new FieldDescriptor("ScanningValue", direction));
                     break;
 
-                case SortingFieldId.WarrantyExpires:
+                case SortingFieldId.InstallationList_Warranty:
                     fieldDescriptors.Add(new FieldDescriptor("WarrantyExpires", direction));
                     break;
 
-                case SortingFieldId.LastServiceDate:
+                case SortingFieldId.InstallationList_LastService:
                     fieldDescriptors.Add(new FieldDescriptor("LastServiceDate", direction));
                     break;
 
-                case SortingFieldId.LastRepairDate:
+                case SortingFieldId.InstallationList_LastRepair:
                     fieldDescriptors.Add(new FieldDescriptor("LastRepairDate", direction));
                     break;
-                case SortingFieldId.OrderServiceTasksFinished:
+                case SortingFieldId.InstallationList_UnfinishedTasks:
                     // Sorting by finished uses the remaining-tasks count.
                     fieldDescriptors.Add(new FieldDescriptor("ServiceTasksRemaining", direction));
                     break;

@@ -41,7 +41,7 @@ namespace NorbeVio.Services.Media
         }
 
         public bool IsTakingPhotoAvailable => Device.RuntimePlatform == Device.iOS
-            ? ThreadHelper.BeginInvokeOnMainThread(() => CrossMedia.Current.IsCameraAvailable && CrossMedia.Current.IsTakePhotoSupported)
+            ? ThreadHelper.BeginInvokeOnMainThread(() => CrossMedia.Current.IsCameraAvailable && CrossMedia.Current.IsTakePhotoSupported).Result
             : CrossMedia.Current.IsCameraAvailable && CrossMedia.Current.IsTakePhotoSupported;
 
         public async Task<PictureData> GetPhotoAsync(MediaServiceOptions options)
