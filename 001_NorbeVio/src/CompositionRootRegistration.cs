@@ -133,6 +133,7 @@ using NorbeVio.Core.Services.Map;
 using NorbeVio.Core.Services.PhoneMessaging;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Layout;
+using NorbeVio.Services.Map;
 using NorbeVio.Services.EventNotification;
 using NorbeVio.Services.ExternalFileReceiver;
 using NorbeVio.Services.Media;

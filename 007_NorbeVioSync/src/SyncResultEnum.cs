@@ -11,6 +11,7 @@ namespace NorbeVio.Sync
 		ConnectionFailed,
 		ServerError,
 		LocalError,
-		OldSyncServer
+		OldSyncServer,
+		ResultIsOk = Success
 	}
 }

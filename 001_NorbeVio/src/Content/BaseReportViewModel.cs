@@ -95,13 +95,13 @@ namespace NorbeVio.Content
         }
 
         protected override MenuParameters GetContextMenuParameters() =>
-            new MenuParameters(MenuId.GenericSwipeMenu);
+            new MenuParameters(MenuId.ReportMenu);
 
         protected override async Task ProcessContextMenuItemAsync(MenuItemViewModel menuItem)
         {
             // Sharing converts the report to PDF and hands the PDF path from the conversion info
             // to the share dialog; other menu items fall through to the base handler.
-            if (menuItem.MenuId == MenuItemModelId.GenericSwipeMenu_Share)
+            if (menuItem.MenuId == MenuItemModelId.CommonShare)
             {
                 IsBusy = true;
                 await SendWithAttachment(async (htmlInfo, path) =>

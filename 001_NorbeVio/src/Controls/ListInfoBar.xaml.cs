@@ -2,6 +2,7 @@ using System;
 using System.Windows.Input;
 using NorbeVio.Bll.Enums;
 using NorbeVio.Resource;
+using Graphics = NorbeVio.Resource.Graphics;
 using NorbeVio.Resource.LocalizedStrings;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,6 +1,7 @@
 using NorbeVio.Core.Extensions;
 using System.Collections;
 using System.Collections.Specialized;
+using System.Linq;
 using Xamarin.Forms;
 
 namespace NorbeVio.Controls
@@ -104,7 +105,7 @@ namespace NorbeVio.Controls
                 var picker = ((PickerBindable)bindable);
                 if (picker.ItemsSource != null)
                 {
-                    var index = picker.ItemsSource.IndexOf(picker.SelectedItem);
+                    var index = picker.ItemsSource.Cast<object>().IndexOf(picker.SelectedItem);
                     // SelectedIndex is only written when it differs, which limits the round trip
                     // back through SelectedIndexChanged.
                     if (picker.SelectedIndex != index)

@@ -265,16 +265,18 @@ namespace NorbeVio.Layout
             IsUploading = true;
             DatabaseUploadInfoIsVisible = false;
 
-            // This always forces an upload with an empty password and keeps the local file.
-            // Completion and errors come back through OnStopAsync and OnErrorAsync on this
-            // instance.
+            // Uploads the database alone; completion and errors come back through OnStopAsync and
+            // OnErrorAsync on this instance.
             await SettingsSystemToolsViewModel.UploadDataToFtpAsync(
                                             this,
                                             _sharedPreferences,
-                                            forceUpload: true,
-                                            password: string.Empty,
-                                            fileName: SettingsSystemToolsViewModel.GetFileNameForFtp(_settingsManager, _employeeManager, _sharedPreferences, true),
-                                            deleteAfterUpload: false);
+                                            true,
+                                            string.Empty,
+                                            SettingsSystemToolsViewModel.GetFileNameForFtp(_settingsManager, _employeeManager, _sharedPreferences, true),
+                                            false,
+                                            null,
+                                            null,
+                                            null);
         }
 
         public void DoDatabaseUpgrade()
@@ -288,7 +290,7 @@ namespace NorbeVio.Layout
                     // Reading the scripts fills the first 20% of the bar and executing them the
                     // remaining 80%. The flag is set by the reader and decides which finish
                     // message is shown.
-                    var queries = _databaseUpgradeManager.ReadQueriesFromScriptFiles(UpdateProgressbar, 0.2, ref deleteRecurringProductPricelistLines);
+                    var queries = _databaseUpgradeManager.ReadQueriesFromScriptFiles(UpdateProgressbar, 0.2, out deleteRecurringProductPricelistLines);
 
                     // Keeping the screen on is a UI-bound setting, so it is marshalled to the main
                     // thread. It is only switched on after the scripts are read, and the finally

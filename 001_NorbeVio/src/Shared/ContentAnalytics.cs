@@ -57,7 +57,7 @@ namespace NorbeVio.Shared
                         ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
                         ContractResolver = new ContextDataResolver(_ignoredTypes)
                     });
-                    contextJsonTime = (int)StopWatchHelper.Stop(contextJsonStopWatch, customTextWhenTrace: string.Empty);
+                    contextJsonTime = (int)StopWatchHelper.Stop(contextJsonStopWatch, comment: string.Empty);
                 }
                 catch (Exception e)
                 {
@@ -73,7 +73,7 @@ namespace NorbeVio.Shared
 
             var stopWatchLogger = StopWatchHelper.Start();
             Logger.Info($"#{System.Environment.CurrentManagedThreadId} {navigationMode} -> {GetModelShortName(viewModel.GetType())} {contextInJson}");
-            loggerTime = (int) StopWatchHelper.Stop(stopWatchLogger, customTextWhenTrace: string.Empty);
+            loggerTime = (int) StopWatchHelper.Stop(stopWatchLogger, comment: string.Empty);
 
             return new Tuple<int, int>(contextJsonTime, loggerTime);
         }

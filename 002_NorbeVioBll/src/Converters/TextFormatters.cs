@@ -197,10 +197,10 @@ namespace NorbeVio.Bll.Converters
             string postcode,
             string town,
             string adr4,
-            bool oneLine,
-            bool postcodeFirst,
-            bool displayAddress,
-            bool displayName)
+            bool oneLine = true,
+            bool postcodeFirst = false,
+            bool displayAddress = true,
+            bool displayName = true)
         {
             var address = new StringBuilder();
             if (postcodeFirst)

@@ -8,6 +8,8 @@ namespace NorbeVio.Bll.Enums
     {
         AppointmentAndAlarm,
         Appointment,
-        None
+        None,
+        AppAndAlarm = AppointmentAndAlarm,
+        App = Appointment
     }
 }

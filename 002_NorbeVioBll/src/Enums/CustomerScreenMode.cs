@@ -9,6 +9,10 @@ namespace NorbeVio.Bll.Enums
         Order,
         OrderInvoice,
         Workplace,
-        Quote
+        Quote,
+        SelectAddress = Workplace,
+        WizardAddressPicker = Workplace,
+        OfflineAll = 5,
+        CustomerPickerWorkLocation = 6
     }
 }

@@ -8,6 +8,10 @@ namespace NorbeVio.Bll.Enums
     {
         OwnStore,
         DepartmentStore,
-        Order
+        Order,
+        MainStore = DepartmentStore,
+        Rental = 3,
+        Parcel = 4,
+        Goods = 5
     }
 }

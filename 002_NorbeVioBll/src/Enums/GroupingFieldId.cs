@@ -26,6 +26,16 @@ namespace NorbeVio.Bll.Enums
         week_1,
         week_2,
         month,
-        EventTitle = EventList_Template
+        _ErpDepartmentName,
+        _ErpResponsibleDepartmentName,
+        _ErpResponsibleBranchName,
+        _ErpDepartmentId,
+        Status,
+        _ErpOfficialInChargeName,
+        _ErpResponsibleBranchId,
+        _ErpResponsibleDepartmentId,
+        EventTitle = EventList_Template,
+        DoNotGroup = None,
+        ServiceCall_Date = TravelLog_DayOfTrip
     }
 }

@@ -8,6 +8,8 @@ namespace NorbeVio.Bll.Enums
         Default,
         Phone,
         Tablet,
-        AutoDetect = Default
+        AutoDetect = Default,
+        TabletMode = Tablet,
+        AndroidMode = Phone
     }
 }

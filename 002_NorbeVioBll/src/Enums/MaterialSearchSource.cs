@@ -12,6 +12,7 @@ namespace NorbeVio.Bll.Enums
         Picklists,
         ItemPackages,
         OrderMaterials,
-        ItemGroups
+        ItemGroups,
+        ChangeCart
     }
 }

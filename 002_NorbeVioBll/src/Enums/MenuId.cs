@@ -75,6 +75,12 @@ namespace NorbeVio.Bll.Enums
         DeliveryNoteListMenu,
         DeliveryNoteSuppliersListMenu,
         EquipmentCommentListItemContextMenu,
-        MaterialDetailsNFCScanningMenu
+        MaterialDetailsNFCScanningMenu,
+        Main = MainMenu,
+        SignLaterListItemsMenu = UnsignedItemsMenu,
+        StocktakingContextMenu_Android = StockTaking,
+        StoreItemList_FloatingButtonMenu = StoreManagementMenu,
+        StoreItemList_Item = StoreManagementItemContextMenu,
+        TimerAction = TimerMenu
     }
 }

@@ -9,7 +9,8 @@ namespace NorbeVio.Bll.Enums
         Internal,
         Free,
         Favourites,
-        All
+        All,
+        JobesIPlanen
     }
 
 }

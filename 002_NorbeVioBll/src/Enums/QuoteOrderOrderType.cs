@@ -8,6 +8,9 @@ namespace NorbeVio.Bll.Enums
     {
         ForWorkOrder,
         ForInstallationOrder = 10,
-        ForRepairOrder = 11
+        ForRepairOrder = 11,
+        Order = ForWorkOrder,
+        Repair = ForRepairOrder,
+        InstallationService = ForInstallationOrder
     }
 }

@@ -19,6 +19,16 @@ namespace NorbeVio.Bll.Enums
         BreakTimer,
         Mileage,
         IncomeCategoryHours,
-        IncomeCategoryHoursTravelLog
+        IncomeCategoryHoursTravelLog,
+        HoursAndCosts = All,
+        KilometersOnly = Mileage,
+        AuthorizedSalaryCode = All,
+        Break = BreakTimer,
+        KilometerTypes = TravelTimer,
+        Ordinary = WorkTimer,
+        StopTimer_Pause = BreakTimer,
+        StopTimer_Travel = TravelTimer,
+        StopTimer_Work = WorkTimer,
+        OrderHoursAndCosts = All
     }
 }

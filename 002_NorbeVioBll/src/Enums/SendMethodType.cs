@@ -10,6 +10,8 @@ namespace NorbeVio.Bll.Enums
         FaxPrintout,
         Email,
         Ftp,
-        PurchaseFromStoreAnalysis = 4444
+        PurchaseFromStoreAnalysis = 4444,
+        Online,
+        Phone
     }
 }

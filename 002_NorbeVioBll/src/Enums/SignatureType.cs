@@ -10,6 +10,16 @@ namespace NorbeVio.Bll.Enums
         Checklist_User,
         Checklist_Customer,
         Quote_Customer,
-        Multiple
+        Multiple,
+        WorkUser = Order_User,
+        WorkCustomer = Order_Customer,
+        UserChecklist = Checklist_User,
+        CustomerChecklist = Checklist_Customer,
+        Quote = Quote_Customer,
+        Order = Order_Customer,
+        Checklist = Checklist_Customer,
+        Both = Order_Customer,
+        Comply = Checklist_Customer,
+        None = -1
     }
 }

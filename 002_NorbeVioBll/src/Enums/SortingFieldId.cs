@@ -81,6 +81,12 @@ namespace NorbeVio.Bll.Enums
         MyTaskList_StartDate,
         MyTaskList_FinishDate,
         MyTaskList_Order,
-        QuickListName
+        QuickListName,
+        Default = None,
+        ArticleNumber = StoreItemList_AricleNumber,
+        Description = StoreItemList_Description,
+        Amount = StoreItemList_Amount,
+        WholesalerName = StoreItemList_WholesalerName,
+        Time = Event_Time
     }
 }

@@ -9,6 +9,8 @@ namespace NorbeVio.Bll.Enums
         Other,
         Today,
         ThisWeek,
-        LastWeek
+        LastWeek,
+        None = Other,
+        Weekly = ThisWeek
     }
 }

@@ -8,6 +8,10 @@ namespace NorbeVio.Bll.Interfaces
         Travel,
         Work,
         Break,
-        Mileage
+        Mileage,
+        Odometer = Mileage,
+        TravelTimer = Travel,
+        WorkTimer = Work,
+        BreakTimer = Break
     }
 }

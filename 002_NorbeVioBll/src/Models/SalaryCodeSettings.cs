@@ -39,7 +39,10 @@ namespace NorbeVio.Bll.Models
         /// Allows the timer times to be adjusted.
         /// </summary>
         TimerAdjustmentAllowed = 0x0100, // Loenskode:.Mask_Arsak3:
-        BreakTimerAllowed = 0x0200 // Loenskode:.Mask_Arsak4:
+        BreakTimerAllowed = 0x0200, // Loenskode:.Mask_Arsak4:
+        RequiredComment = InfoRequired,
+        TMSInfoShow = InfoRequired,
+        CostElementUseRegistration = TimerAdjustmentAllowed
     }
 
 }

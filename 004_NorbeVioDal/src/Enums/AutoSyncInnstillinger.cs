@@ -25,6 +25,14 @@ namespace NorbeVio.Dal.Enums
         SyncMark = 0x2000,
         notUpdateOrderDeviceProjectCalendarOnRegisterComplete = 0x4000,
         TaskTimerStatus = 0x8000,
-        CheckLogIn = AutoSyncIsForcefullyLoggedOutCheck
+        ForceNfcChange = 0x10000,
+        HoursCalculation = 0x20000,
+        CorrectDateForOrderOperationStatus = 0x40000,
+        App = 0x80000,
+        Ordre = 0x100000,
+        CheckLogIn = AutoSyncIsForcefullyLoggedOutCheck,
+        InnskrevetStartDato = 0x20000,
+        NoShowAllInstallationForCustomer = 0x40000,
+        SyncOrderOnSignature = 0x80000
     }
 }

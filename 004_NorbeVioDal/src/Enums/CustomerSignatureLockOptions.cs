@@ -8,6 +8,7 @@ namespace NorbeVio.Dal.Enums
     {
         EntriesAllowed = 0,
         EntriesNotAllowed = 1,
-        CustomerDecides = 2
+        CustomerDecides = 2,
+        ShowWithDefault = CustomerDecides
     }
 }

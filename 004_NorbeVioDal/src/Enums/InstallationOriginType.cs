@@ -7,6 +7,9 @@ namespace NorbeVio.Dal.Enums
     {
         OwnEquipment = 0,
         Preinstalled = 1,
-        AssignedToOrder = Preinstalled
+        AssignedToOrder = Preinstalled,
+        Own = OwnEquipment,
+        Store = Preinstalled,
+        CAD = 2
     }
 }

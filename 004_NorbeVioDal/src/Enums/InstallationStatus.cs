@@ -14,6 +14,9 @@ namespace NorbeVio.Dal.Enums
         Scrapped = 6,
         ToBeScrapped = 7,
         Undefined = 8,
-        WrittenOff = 9
+        WrittenOff = 9,
+        ACTIVE = Installed,
+        Operational = Installed,
+        Operative = Installed
     }
 }

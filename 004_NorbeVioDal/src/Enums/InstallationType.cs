@@ -8,6 +8,7 @@ namespace NorbeVio.Dal.Enums
         Equipment = 0,
         Site = 1,
         Location = 2,
-        Installation = Equipment
+        Installation = Equipment,
+        Tilsynsanlegg = Site
     }
 }

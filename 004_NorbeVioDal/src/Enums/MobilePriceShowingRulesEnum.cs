@@ -9,6 +9,7 @@ namespace NorbeVio.Dal.Enums
         ShowCustomerPrice = 1,
         ShowCustomerAndCostPrice = 2,
         ShowAllPrices = ShowCustomerPrice,
-        ShowAllPricesWithCost = ShowCustomerAndCostPrice
+        ShowAllPricesWithCost = ShowCustomerAndCostPrice,
+        Purchase = ShowCustomerAndCostPrice
     }
 }

@@ -10,6 +10,7 @@ namespace NorbeVio.Dal.Enums
         Deleted = 2,
         Rejected = 3,
         Bekreftet = 4,
-        Udefinert = 5
+        Udefinert = 5,
+        Ulest = NotActivated
     }
 }

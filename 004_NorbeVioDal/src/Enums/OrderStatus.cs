@@ -40,6 +40,17 @@ namespace NorbeVio.Dal.Enums
         ToBeChanged = 29,
         Underway = 30,
         Canceled = 31,
-        CallDeleted = 32
+        CallDeleted = 32,
+        Active = 33,
+        ActiveRejected = 34,
+        AssignedByOther = 35,
+        ClosedWithWarning = 36,
+        ClosedWithoutInvoice = 37,
+        Confirmed = 38,
+        Draft = 39,
+        DraftApproved = 40,
+        Incomplete = 41,
+        PendingApproval = 42,
+        UnforecastedWork = 43
     }
 }

@@ -40,6 +40,18 @@ namespace NorbeVio.Dal.Enums
         Service = 43,
         Voicemails = 44,
         Warehouse = 45,
-        Worksheet = 46
+        Worksheet = 46,
+        BookingOrder = 47,
+        BookingService = 48,
+        IncidentReport = 49,
+        OrdreMAOrder = 50,
+        BoligOrdrePlusAvFall = 51,
+        BoligordrePlusUnderAvviklingAvFall = 52,
+        Order = WorkOrder,
+        InstallationService = InstallationOrder,
+        MaintenanceOrder = ServiceOrder,
+        T1Service = 54,
+        HistoricalOrder = 55,
+        OperationOrder = 53
     }
 }

@@ -24,5 +24,9 @@ namespace NorbeVio.Dal.Enums
         Handyman = 17,
         OtraWEB = 18,
         AhlsellWEB = 19,
+        Order = 20,
+        Cumulative = 21,
+        UtetFileCsv = 22,
+        EBYGGnO = 23,
     }
 }

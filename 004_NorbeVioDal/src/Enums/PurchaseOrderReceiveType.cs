@@ -17,6 +17,16 @@ namespace NorbeVio.Dal.Enums
         ItemsTakenByOtherPda = 9,
         ItemsTakenInOffice = 10,
         Pakkseddel = 11,
-        WithoutAttachment = 12
+        WithoutAttachment = 12,
+        All = 13,
+        NewPurchaseOrderReceipt = 14,
+        OpenPurchaseOrderReceipt = 15,
+        WholesalerStoreSendOpenPurchaseOrderReceipt = 16,
+        Lagerforflytning = 17,
+        Lagersalg = 18,
+        LagerflyttingMaterialer = 19,
+        LagersalgMaterialer = 20,
+        ReceptionInApp = 21,
+        ReceptionSyncPda = 22
     }
 }

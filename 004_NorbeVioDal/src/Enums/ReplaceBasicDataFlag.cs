@@ -7,5 +7,6 @@ namespace NorbeVio.Dal.Enums
     {
         DoNotReplace = 0,
         Replace = 128,
+        ReplaceAllBasicData = Replace
     }
 }

@@ -36,6 +36,8 @@ namespace NorbeVio.Dal.Enums
         KalenderAllowOnlyViewWhenAssigned = 0x800000,
         Lisenser = 0x1000000,
         Ressursplan = 0x2000000,
-        RessursplanleggerAvailable = 0x4000000
+        RessursplanleggerAvailable = 0x4000000,
+        MultipleAdressLines = UseAddress34,
+        None_showInCalendar = 0x8000000
     }
 }

@@ -10,6 +10,10 @@ namespace NorbeVio.Dal.Enums
         ThisWeek = 2,
         LastMonth = 3,
         CurrentMonth = 4,
-        CurrentWeek = 5
+        CurrentWeek = 5,
+        ThreeMonths = LastThreeMonths,
+        OneDay = Today,
+        OneWeek = ThisWeek,
+        OneMonth = LastMonth
     }
 }

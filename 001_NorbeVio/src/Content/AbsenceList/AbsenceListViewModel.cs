@@ -172,7 +172,7 @@ namespace NorbeVio.Content.AbsenceList
 
         protected override MenuParameters GetListItemMenuParameters(AbsenceListItemViewModel listItemViewModel)
         {
-            return new MenuParameters(MenuId.AbsenceListMenu, true);
+            return new MenuParameters(MenuId.AbsenceListItemContextMenu, true);
         }
 
         /// <summary>
@@ -193,14 +193,14 @@ namespace NorbeVio.Content.AbsenceList
 
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.Copy:
+                case MenuItemModelId.AbsenceListItemCopy:
                     var copyNavigationData = new HoursAndCostDetailsParams(ViewMode.Copy, model.OrderId, model.Id, true);
                     await Navigation.NavigateToAsync<HoursAndCostDetailsViewModel, HoursAndCostDetailsParams>(copyNavigationData);
                     break;
 
                 // Deletes only after the user confirms. The record is removed first, then the row.
                 // If Delete throws, the row stays in the list.
-                case MenuItemModelId.Delete:
+                case MenuItemModelId.AbsenceListItemDelete:
                     if (await Dialog.ShowMessage(SharedStrings.Message_DeleteEntry, null, SharedStrings.Common_OK,
                         SharedStrings.Common_Cancel))
                     {

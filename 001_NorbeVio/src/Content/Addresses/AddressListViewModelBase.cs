@@ -66,7 +66,7 @@ namespace NorbeVio.Content.Addresses
 
         protected override MenuParameters GetListItemMenuParameters(AddressListItemTemplateViewModel itemViewModel)
         {
-            return new AddressItemMenuParameters(MenuId.AddressListItemMenu, Context.CanAddNewOrder);
+            return new AddressItemMenuParameters(MenuId.AddressListItemContextMenu, Context.CanAddNewOrder);
         }
 
         private readonly IOrderWizardLauncher _orderWizardLauncher;
@@ -117,13 +117,13 @@ namespace NorbeVio.Content.Addresses
             await base.ProcessListItemMenuAsync(menuItem, model);
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.ShowOnMap:
+                case MenuItemModelId.AddressListShowAddress:
                     // The record is looked up again by Id in the context list; if no address
                     // matches, selectedItem is null and goes to ShowAddress unchanged.
                     var selectedItem = Context.Addresses.FirstOrDefault(item => item.Id == model.Id);
                     await ShowAddress(selectedItem);
                     break;
-                case MenuItemModelId.AddNewOrder:
+                case MenuItemModelId.AddressListAddNewOrder:
                     await _orderWizardLauncher.RunWizardNewOrderFlow(new OrderWizardLauncherParameters
                     {
                         PredefinedCustomerId = Context.CustomerId,

@@ -101,10 +101,10 @@ namespace NorbeVio.Content.ArticleList
 
             switch (menuItem.MenuId)
             {
-                case Bll.Enums.MenuItemModelId.ContactStoreBtn:
+                case Bll.Enums.MenuItemModelId.ArticleListCall:
                     _phoneMessaging.MakePhoneCall(model.PhoneNumber);
                     break;
-                case Bll.Enums.MenuItemModelId.SendSmsBtn:
+                case Bll.Enums.MenuItemModelId.ArticleListSendSms:
                     _phoneMessaging.SendSms(model.PhoneNumber);
                     break;
             }
@@ -120,7 +120,7 @@ namespace NorbeVio.Content.ArticleList
             var isSendSmsEnabled = !string.IsNullOrEmpty(itemViewModel.Model.Phone) &&
                                    _phoneMessaging.CanSendSms;
 
-            return new ArticleQueryContextMenuParameters(Bll.Enums.MenuId.ArticleQuerys,
+            return new ArticleQueryContextMenuParameters(Bll.Enums.MenuId.ArticleQueryContextMenu,
                 itemViewModel.Model, isCallEnabled, isSendSmsEnabled);
         }
 

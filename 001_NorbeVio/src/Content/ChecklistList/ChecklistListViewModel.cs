@@ -277,17 +277,17 @@ namespace NorbeVio.Content.ChecklistList
         {
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.OpenDeclarationOfConformity:
+                case MenuItemModelId.ChecklistListItemConformityDeclaration:
                     await OpenDeclarationOfConformity();
                     break;
                 
-                case MenuItemModelId.RenameChecklist:
+                case MenuItemModelId.ChecklistListItemEditProperties:
                     var comment = _checklistManager.GetCommentForChecklist(itemViewModel.Id);
                     await Navigation.NavigateToAsync<ChecklistNameViewModel, ChecklistNameViewModel.NavigationData>(
                         ChecklistNameViewModel.NavigationData.EditMode(itemViewModel.Model, comment, OnItemsChanged));
                     break;
 
-                case MenuItemModelId.CopyChecklist:
+                case MenuItemModelId.ChecklistListItemCopy:
                     string copyName;
                     // With timestamp naming the copy is created at once without asking for a name,
                     // then the list is reloaded so the new item can be found and opened. Otherwise
@@ -315,7 +315,7 @@ namespace NorbeVio.Content.ChecklistList
 
                     break;
 
-                case MenuItemModelId.DeleteChecklist:
+                case MenuItemModelId.ChecklistListItemDelete:
                 {
                     var deleteConfirmed = await Dialog.ShowMessage(SharedStrings.Message_DeleteEntry, null,
                         SharedStrings.Common_OK, SharedStrings.Common_Cancel);
@@ -328,7 +328,7 @@ namespace NorbeVio.Content.ChecklistList
                     break;
                 }
 
-                case MenuItemModelId.TakePhoto:
+                case MenuItemModelId.ChecklistListItemTakePicture:
                     var data = await _takePictureService.TakePhoto();
                     // A cancelled or failed capture returns null and ends menu handling without
                     // opening document details.
@@ -340,9 +340,9 @@ namespace NorbeVio.Content.ChecklistList
                     await Navigation.NavigateToAsync<DocumentDetailsViewModel, DocumentDetailsParameters>(parameters);
                     break;
 
-                case MenuItemModelId.SignatureChecklist:
+                case MenuItemModelId.ChecklistListItemSignature:
                     var signatureMenuModels =
-                        MenuController.GetMenuItems(new SignatureMenuParameters(MenuId.SignatureChecklist, _orderId));
+                        MenuController.GetMenuItems(new SignatureMenuParameters(MenuId.SignatureMenu, _orderId));
                     // The popup height is sized from the number of signature menu entries.
                     var menuItemCount = signatureMenuModels.Length;
 
@@ -360,7 +360,7 @@ namespace NorbeVio.Content.ChecklistList
                         signaturePopupParameters, PopupStyles.Menu(menuItemCount), true);
                     break;
 
-                case MenuItemModelId.OpenAttachmentsChecklist:
+                case MenuItemModelId.ChecklistListItemShowDocuments:
                     var data2 = new DocumentsListViewModel.NavigationData(_orderId)
                     {
                         ChecklistId = itemViewModel.Id
@@ -369,10 +369,10 @@ namespace NorbeVio.Content.ChecklistList
                         data2);
                     break;
 
-                case MenuItemModelId.ViewChecklistReport:
+                case MenuItemModelId.ChecklistListItemReport:
                     if (IsHistoryMode)
                     {
-                        await _equipmentHistoryMenuHandler.Handle(MenuItemModelId.ViewChecklistReport,
+                        await _equipmentHistoryMenuHandler.Handle(MenuItemModelId.ChecklistListItemReport,
                             itemViewModel.InstallationId, itemViewModel.Id);
                     }
                     else
@@ -415,7 +415,7 @@ namespace NorbeVio.Content.ChecklistList
             // First throws if the checklist has disappeared from Items while the popup was open.
             var model = Items.First(x => x.Id == modelId);
             // Any selection other than the owner entry is treated as a customer signature.
-            var signatureType = selectedModelId == MenuItemModelId.SignatureChecklistOwner
+            var signatureType = selectedModelId == MenuItemModelId.UserSignature
                 ? SignatureType.Owner
                 : SignatureType.Customer;
 
@@ -494,7 +494,7 @@ namespace NorbeVio.Content.ChecklistList
             // or null items open nothing.
             if (IsHistoryMode)
             {
-                await _equipmentHistoryMenuHandler.Handle(MenuItemModelId.ViewChecklistReport,
+                await _equipmentHistoryMenuHandler.Handle(MenuItemModelId.ChecklistListItemReport,
                     checklistItem.InstallationId, checklistItem.Id);
             }
             else if (checklistItem != null && !checklistItem.IsLocked)
@@ -573,7 +573,7 @@ namespace NorbeVio.Content.ChecklistList
 
         protected override async Task ProcessContextMenuItemAsync(MenuItemViewModel menuItem)
         {
-            if (menuItem.MenuId == MenuItemModelId.RefreshHistoryChecklistList)
+            if (menuItem.MenuId == MenuItemModelId.EquipmentHistoryRefresh)
             {
                 if (IsHistoryMode)
                 {
@@ -589,13 +589,13 @@ namespace NorbeVio.Content.ChecklistList
 
         protected override MenuParameters GetContextMenuParameters()
         {
-            return new ChecklistMenuParameters(MenuId.Checklists, _orderId, IsHistoryMode);
+            return new ChecklistMenuParameters(MenuId.ChecklistListMenu, _orderId, IsHistoryMode);
         }
 
         protected override MenuParameters GetListItemMenuParameters(ChecklistItemViewModel itemViewModel)
         {
             var showAddNewCommentToChecklist = !(string.IsNullOrEmpty(string.Empty));
-            return new ChecklistListItemMenuParameters(MenuId.ChecklistListItem, itemViewModel.Model, IsHistoryMode,
+            return new ChecklistListItemMenuParameters(MenuId.ChecklistListItemContextMenu, itemViewModel.Model, IsHistoryMode,
                 showAddNewCommentToChecklist);
         }
 

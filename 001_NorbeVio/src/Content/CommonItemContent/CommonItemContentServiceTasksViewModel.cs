@@ -260,7 +260,7 @@ namespace NorbeVio.Content.CommonItemContent
         {
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.ShowServiceReport:
+                case MenuItemModelId.CommonItemContentShowReport:
                     await ShowServiceReportCommandHandler();
                     break;
                 default:

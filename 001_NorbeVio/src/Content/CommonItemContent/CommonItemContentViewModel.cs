@@ -745,14 +745,14 @@ namespace NorbeVio.Content.CommonItemContent
     {
       switch (menuItem.MenuId)
       {
-        case MenuItemModelId.WoAddRepairQuote:
+        case MenuItemModelId.CommonItemContentAddRepairQuote:
           await AddRepairQuote();
           break;
-        case MenuItemModelId.ShowEquipmentHistory:
-        case MenuItemModelId.ShowEquipmentHistoryFiltered:
+        case MenuItemModelId.CommonItemContentEquipmentHistory:
+        case MenuItemModelId.CommonItemContentRefreshEquipmentHistory:
           await EquipmentHistoryCommandHandler();
           break;
-        case MenuItemModelId.ShowEquipmentDetails:
+        case MenuItemModelId.CommonItemShowEquipmentComments:
           await Navigation.NavigateToAsync<InstallationDetailsViewModel, InstallationDetailsViewModel.NavigationData>(
               new InstallationDetailsViewModel.NavigationData(Context.InstallationId)
               {

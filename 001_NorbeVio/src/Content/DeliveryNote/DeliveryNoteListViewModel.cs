@@ -204,7 +204,7 @@ namespace NorbeVio.Content.DeliveryNote
 
         protected override MenuParameters GetContextMenuParameters()
         {
-            return new MenuParameters(MenuId.DeliveryNoteListContext);
+            return new MenuParameters(MenuId.DeliveryNoteListMenu);
         }
 
         /// <summary>

@@ -148,7 +148,7 @@ namespace NorbeVio.Content.DeliveryNote
 
         protected override MenuParameters GetContextMenuParameters()
         {
-            return new MenuParameters(MenuId.DeliveryNoteList);
+            return new MenuParameters(MenuId.DeliveryNoteSuppliersListMenu);
         }
     }
 }

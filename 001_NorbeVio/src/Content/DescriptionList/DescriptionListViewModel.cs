@@ -145,7 +145,7 @@ namespace NorbeVio.Content.DescriptionList
 
         protected override MenuParameters GetContextMenuParameters()
         {
-            return new DescriptionItemMenuParameters(MenuId.DescriptionList, Context.OrderId, false);
+            return new DescriptionItemMenuParameters(MenuId.DescriptionListMenu, Context.OrderId, false);
         }
 
         /// <summary>
@@ -184,7 +184,7 @@ namespace NorbeVio.Content.DescriptionList
             switch (menuItem.MenuId)
             {
 
-                case MenuItemModelId.ListItemMenuEdit:
+                case MenuItemModelId.DescriptionListItemContextCopy:
                     {
                         if (Context.OrderId != 0)
                         {
@@ -197,7 +197,7 @@ namespace NorbeVio.Content.DescriptionList
                     }
                     break;
 
-                case MenuItemModelId.ListItemMenuDelete:
+                case MenuItemModelId.DescriptionListItemContextDelete:
                     {
                         // The record is deleted and the row removed only after the user confirms.
                         if (await Dialog.ShowMessage(LocalizedStrings.SharedStrings.Message_DeleteEntry, null, LocalizedStrings.SharedStrings.Yes, LocalizedStrings.SharedStrings.No, null))
@@ -254,7 +254,7 @@ namespace NorbeVio.Content.DescriptionList
         protected override MenuParameters GetListItemMenuParameters(DescriptionItemViewModel itemViewModel)
         {
             // Uses the order number stored on the record itself rather than the screen context.
-            return new DescriptionItemMenuParameters(MenuId.DescriptionListItem, itemViewModel.OrdreNummer, true);
+            return new DescriptionItemMenuParameters(MenuId.DescriptionListItemContextMenu, itemViewModel.OrdreNummer, true);
         }
 
         /// <summary>

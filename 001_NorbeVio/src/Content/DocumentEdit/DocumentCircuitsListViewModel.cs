@@ -152,14 +152,14 @@ namespace NorbeVio.Content.DocumentEdit
 
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.CIRCUITS_MENU_COPY_CIRCUIT:
+                case MenuItemModelId.DocumentCircuitsListItemCopy:
                     // This must be set before navigating, because both Mode and the circuit number
                     // are decided from it.
                     _originalItemForCopy = model;
                     await AddNewCircuitCommandHandler(model.InnerModel.Clone());
                     break;
 
-                case MenuItemModelId.CIRCUITS_MENU_NEW_CIRCUIT:
+                case MenuItemModelId.DocumentCircuitsInsertAfter:
                     // The new-circuit menu entry also records the tapped item, so it opens in Copy
                     // mode with the tapped item's number plus one, and the result is inserted
                     // after that item.
@@ -167,7 +167,7 @@ namespace NorbeVio.Content.DocumentEdit
                     await AddNewCircuitCommandHandler();
                     break;
 
-                case MenuItemModelId.CIRCUITS_MENU_DELETE_CIRCIUT:
+                case MenuItemModelId.DocumentCircuitsListItemDelete:
                     var result = await Dialog.ShowMessage(SharedStrings.Message_DeleteEntry, null, SharedStrings.Yes, SharedStrings.No);
                     if (result)
                     {
@@ -189,7 +189,7 @@ namespace NorbeVio.Content.DocumentEdit
 
         protected override MenuParameters GetListItemMenuParameters(DocumentCircuitsListItemViewModel itemViewModel)
         {
-            return new MenuParameters(MenuId.CIRCUITS_MENU, true);
+            return new MenuParameters(MenuId.DocumentCircuitsListItemContextMenu, true);
         }
 
         protected override async Task ProcessItemTappedAsync(DocumentCircuitsListItemViewModel obj)

@@ -235,7 +235,7 @@ namespace NorbeVio.Content.Documents
 
         protected override MenuParameters GetListItemMenuParameters(DocumentListItemViewModel listItemViewModel)
         {
-            return new DocumentItemMenuParameters(MenuId.DocumentListItem, listItemViewModel.Model, IsHistoryMode);
+            return new DocumentItemMenuParameters(MenuId.DocumentListItemContextMenu, listItemViewModel.Model, IsHistoryMode);
         }
 
         protected override List<SortingField> GetSortingFields() => SortingFieldList ?? (SortingFieldList = new List<SortingField>()
@@ -369,7 +369,7 @@ namespace NorbeVio.Content.Documents
             {
                 // History mode reads the document from the equipment history instead of the order
                 // store.
-                case MenuItemModelId.Document_ListView:
+                case MenuItemModelId.DocumentListItemEditContent:
                     DocumentModel documentModel = IsHistoryMode
                         ? _documentManager.GetHistoricalDocument(model.Id, Context.EquipmentId)
                         : _documentManager.GetDocument(model.Id);
@@ -379,11 +379,11 @@ namespace NorbeVio.Content.Documents
                     documentModel.Type = model.Type;
                     await ShowDocumentContentAsync(documentModel, false);
                     break;
-                case MenuItemModelId.Document_Edit:
+                case MenuItemModelId.DocumentListItemEditProperties:
                     DocumentDetailsParameters parameters = new SingleDocumentDetailsParameters { DocumentId = model.Model.Id };
                     await Navigation.NavigateToAsync<DocumentDetailsViewModel, DocumentDetailsParameters>(parameters);
                     break;
-                case MenuItemModelId.Document_Delete:
+                case MenuItemModelId.DocumentListItemDelete:
                     if (await Dialog.ShowMessage(
                         SharedStrings.Message_DeleteEntry,
                         null,
@@ -397,16 +397,16 @@ namespace NorbeVio.Content.Documents
                         await RemoveItem(model);
                     }
                     break;
-                case MenuItemModelId.DocumentList_Sync:
+                case MenuItemModelId.DocumentListItemGet:
                     await ShortSyncGetDocument(model.Model);
                     break;
-                case MenuItemModelId.DocumentList_Remove:
+                case MenuItemModelId.DocumentListItemRemove:
                     // The toast is shown before the removal starts and does not wait for its
                     // result; the row stays in the list until the next reload.
                     await Dialog.ShowToast(SharedStrings.DocumentsList_Remove_Toast);
                     _documentManager.RemoveDocument(model.Model, QuoteId);
                     break;
-                case MenuItemModelId.CircuitListList_Report:
+                case MenuItemModelId.DocumentListItemPrint:
                     await Navigation.NavigateToAsync<CircuitListReportViewModel, CircuitListReportViewModel.NavigationData>(
                         new CircuitListReportViewModel.NavigationData
                         {

@@ -162,28 +162,29 @@ namespace NorbeVio.Content.Documents
         {
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.DocumentFromGallery:
+                case MenuItemModelId.DocumentListAddFromGallery:
                     await CreateDocumentFromGallery();
                     break;
-                case MenuItemModelId.DocumentFolder:
+                case MenuItemModelId.DocumentListAddFromStorage:
                     await NavigateToDocumentDetails(DocumentType.Folder);
                     break;
-                case MenuItemModelId.DocumentSketch:
+                case MenuItemModelId.DocumentListMakeSketch:
                     await CreateDocumentFromSketch();
                     break;
-                case MenuItemModelId.DocumentCircuitList:
+                case MenuItemModelId.DocumentListAddCircuitList:
                     await CreateDocumentCircuitlist();
                     break;
-                case MenuItemModelId.DocumentCircuitListSync:
+                case MenuItemModelId.DocumentListImportCircuitList:
                     await SyncCircuitList();
                     break;
-                case MenuItemModelId.DocumentOffice:
+                case MenuItemModelId.DocumentListAddWord:
+                case MenuItemModelId.DocumentListAddExcel:
                     await NavigateToDocumentDetails(DocumentType.Office);
                     break;
-                case MenuItemModelId.DocumentLink:
+                case MenuItemModelId.DocumentListAddMasterLink:
                     await NavigateToDocumentDetails(DocumentType.Link);
                     break;
-                case MenuItemModelId.DocumentRefreshData:
+                case MenuItemModelId.EquipmentHistoryRefresh:
                     // Refresh does something only in history mode, where it reloads the historical
                     // data first and then rebuilds the list from it.
                     if (IsHistoryMode)
@@ -192,22 +193,18 @@ namespace NorbeVio.Content.Documents
                         await UpdateItemsAsync(true);
                     }
                     break;
-                case MenuItemModelId.DocumentLinearView:
+                case MenuItemModelId.DocumentListSwitchToListView:
                     ListViewLayoutMode = new LinearLayoutMode();
                     // The chosen layout is saved in the order-specific preference, so it applies
                     // the next time any order's document list opens.
                     SharedPreferences.DocumentListOrderLayoutMode = DocumentListLayoutMode.Linear;
                     break;
-                case MenuItemModelId.DocumentGridView:
+                case MenuItemModelId.DocumentListSwitchToGridView:
                     ListViewLayoutMode = new GridLayoutMode();
                     SharedPreferences.DocumentListOrderLayoutMode = DocumentListLayoutMode.Grid;
                     break;
-                case MenuItemModelId.DocumentTemplateSelector:
+                case MenuItemModelId.DocumentListAddFromTemplate:
                     await ShowTemplateSelectorDialogAsync();
-                    break;
-                // Camera capture goes through TakePictureCommand, so this menu entry does nothing
-                // here.
-                case MenuItemModelId.DocumentFromCamera:
                     break;
             }
         }

@@ -130,11 +130,11 @@ namespace NorbeVio.Content.Documents
         {
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.DocumentLinearView:
+                case MenuItemModelId.DocumentListSwitchToListView:
                     ListViewLayoutMode = new LinearLayoutMode();
                     SharedPreferences.DocumentListPersonalLayoutMode = DocumentListLayoutMode.Linear;
                     break;
-                case MenuItemModelId.DocumentGridView:
+                case MenuItemModelId.DocumentListSwitchToGridView:
                     ListViewLayoutMode = new GridLayoutMode();
                     SharedPreferences.DocumentListPersonalLayoutMode = DocumentListLayoutMode.Grid;
                     break;

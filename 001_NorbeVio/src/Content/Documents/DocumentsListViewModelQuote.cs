@@ -126,30 +126,31 @@ namespace NorbeVio.Content.Documents
         {
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.DocumentFromGallery:
+                case MenuItemModelId.DocumentListAddFromGallery:
                     await CreateDocumentFromGallery();
                     break;                 
-                case MenuItemModelId.DocumentFolder:
+                case MenuItemModelId.DocumentListAddFromStorage:
                     await NavigateToDocumentDetails(DocumentType.Folder);
                     break;
-                case MenuItemModelId.DocumentOffice:
+                case MenuItemModelId.DocumentListAddWord:
+                case MenuItemModelId.DocumentListAddExcel:
                     await NavigateToDocumentDetails(DocumentType.Office);
                     break;
-                case MenuItemModelId.DocumentLink:
+                case MenuItemModelId.DocumentListAddMasterLink:
                     await NavigateToDocumentDetails(DocumentType.Link);
                     break;
-                case MenuItemModelId.DocumentLinearView:
+                case MenuItemModelId.DocumentListSwitchToListView:
                     ListViewLayoutMode = new LinearLayoutMode();
                     SharedPreferences.DocumentListQuoteLayoutMode = DocumentListLayoutMode.Linear;
                     break;
-                case MenuItemModelId.DocumentGridView:
+                case MenuItemModelId.DocumentListSwitchToGridView:
                     ListViewLayoutMode = new GridLayoutMode();
                     SharedPreferences.DocumentListQuoteLayoutMode = DocumentListLayoutMode.Grid;
                     break;
-                case MenuItemModelId.DocumentSketch:
+                case MenuItemModelId.DocumentListMakeSketch:
                     await CreateDocumentFromSketch();
                     break;
-                case MenuItemModelId.DocumentTemplateSelector:
+                case MenuItemModelId.DocumentListAddFromTemplate:
                     await ShowTemplateSelectorDialogAsync();
                     break;
             }

@@ -251,7 +251,7 @@ namespace NorbeVio.Content.Events
 
         protected override MenuParameters GetContextMenuParameters()
         {
-            return new MenuParameters(MenuId.Events);
+            return new MenuParameters(MenuId.EventListMenu);
         }
 
         protected override List<FieldDescriptor> GetSortingFieldDescriptors(SortingFieldId sortingId, SortingOrder direction)
@@ -316,7 +316,7 @@ namespace NorbeVio.Content.Events
 
         protected override async Task ProcessContextMenuItemAsync(MenuItemViewModel menuItem)
         {
-            if (menuItem.MenuId == MenuItemModelId.SelectSortAndGroups)
+            if (menuItem.MenuId == MenuItemModelId.ListOptions)
             {
                 var selectedGroupingId = GetGroupingFieldId();
                 // This is null if the stored grouping is not in this mode's list.
@@ -338,22 +338,22 @@ namespace NorbeVio.Content.Events
         {
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.EventsDone:
+                case MenuItemModelId.EventItemDone:
                     await _eventSyncHelper.SetEventDone(viewModel.Model, AfterHideCallback, () => UpdateItemsAsync(true));
                     break;
-                case MenuItemModelId.EventsDismiss:
+                case MenuItemModelId.EventItemDismiss:
                     await _eventSyncHelper.SetEventDismissed(viewModel.Model, DismissalReasonPicked, () => UpdateItemsAsync(true));
                     break;
-                case MenuItemModelId.EventsUpdateTime:
+                case MenuItemModelId.EventItemEditDate:
                     // The picker is raised before the item is stored, so the save in EditedDate
                     // only sees the right item if the date arrives after this case returns.
                     ShowDatePicker?.Invoke(this, new EventArgs());
                     _selectedContextItemViewModel = viewModel;
                     break;
-                case MenuItemModelId.EventsShowNote:
+                case MenuItemModelId.EventItemViewDescription:
                     await Dialog.ShowPopupAsync<NotePopupViewModel, string>(viewModel.Model.Description, PopupStyles.Medium());
                     break;
-                case MenuItemModelId.EventsOpenOrder:
+                case MenuItemModelId.EventItemGoToOrder:
                     await Navigation.NavigateToAsync<OrderMenuViewModel, OrderMenuViewModel.OrderMenuParams>(new OrderMenuViewModel.OrderMenuParams(viewModel.Model.OrderId));
                     break;
             }

@@ -152,7 +152,7 @@ namespace NorbeVio.Content.GroupingsConfig
             GroupingValueDetailsViewModel.NavigationData navigationData;
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.Grouping_Delete:
+                case MenuItemModelId.GroupingsListsItemDelete:
                     if (await Dialog.ShowMessage(SharedStrings.Message_DeleteEntry, null, SharedStrings.Yes, SharedStrings.No))
                     {
                         DeleteItem(itemVM.Model);
@@ -163,7 +163,7 @@ namespace NorbeVio.Content.GroupingsConfig
                     }
 
                     break;
-                case MenuItemModelId.Grouping_Duplicate:
+                case MenuItemModelId.GroupingsListsItemCopy:
                     navigationData = GroupingValueDetailsViewModel.NavigationData.Add(itemVM.Model.Clone(), BuildParentGroupingItems(), SelectedGroupingItems.Select(item => item.Value));
                     await Navigation.NavigateToAsync<GroupingValueDetailsViewModel, GroupingValueDetailsViewModel.NavigationData>(navigationData);
                     break;

@@ -525,7 +525,7 @@ namespace NorbeVio.Content.HoursAndCostsList
 
         protected override MenuParameters GetContextMenuParameters()
         {
-            return new HoursAndCostsListMenuParameters(MenuId.HoursAndCostList, Context.OrderId,
+            return new HoursAndCostsListMenuParameters(MenuId.HoursAndCostListMenu, Context.OrderId,
                 IsInQuotesFilterMode, true);
         }
 
@@ -533,13 +533,13 @@ namespace NorbeVio.Content.HoursAndCostsList
         {
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.QuickListAddToOrder:
+                case MenuItemModelId.HoursAndCostListAddFromQuicklist:
                     await QuickListAddToOrder();
                     break;
-                case MenuItemModelId.OpenTravelLog:
+                case MenuItemModelId.HoursAndCostListTravelLog:
                     await OpenTravelLog();
                     break;
-                case MenuItemModelId.MoveAllToOrderFromQuote:
+                case MenuItemModelId.HoursAndCostListMoveRegistrationFromQuoteToOrder:
                     // The ids are reversed before being pushed, so popping yields them in list
                     // order. Entries already added to the order are skipped.
                     var ids = Items.Where(x => !x.IsAddedToOrder).Select(x => x.Id).Reverse();
@@ -550,10 +550,10 @@ namespace NorbeVio.Content.HoursAndCostsList
                         await MoveItemFromQuoteToOrder(id);
                     }
                     break;
-                case MenuItemModelId.OpenHoursReport:
+                case MenuItemModelId.HoursAndCostListReport:
                     await OpenHoursReport();
                     break;
-                case MenuItemModelId.MoveToAnotherOrderAll:
+                case MenuItemModelId.HoursAndCostListItemContextMoveToAnotherOrderAll:
                     await MoveToAnotherOrderAll();
                     break;
                 default:
@@ -619,11 +619,11 @@ namespace NorbeVio.Content.HoursAndCostsList
             await base.ProcessListItemMenuAsync(menuItem, model);
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.CopyHoursAndCosts:
+                case MenuItemModelId.HoursAndCostListItemContextCopy:
                     await Navigation.NavigateToAsync<HoursAndCostDetailsViewModel, HoursAndCostDetailsParams>(
                         new HoursAndCostDetailsParams(ViewMode.Copy, Context.OrderId, id: model.Id));
                     break;
-                case MenuItemModelId.DeleteHoursAndCosts:
+                case MenuItemModelId.HoursAndCostListItemContextDelete:
                     var answer = await Dialog.ShowMessage(SharedStrings.Message_DeleteEntry,
                         null, SharedStrings.Common_OK, SharedStrings.Common_Cancel);
                     if (answer)
@@ -634,10 +634,10 @@ namespace NorbeVio.Content.HoursAndCostsList
                     }
 
                     break;
-                case MenuItemModelId.MoveToOrderFromQuote:
+                case MenuItemModelId.HoursAndCostListItemContextMove:
                     await MoveItemFromQuoteToOrder(model.Id);
                     break;
-                case MenuItemModelId.MoveToAnotherOrder:
+                case MenuItemModelId.HoursAndCostListItemContextMoveToAnotherOrder:
                     await MoveToAnotherOrder(model);
 
                     break;
@@ -765,7 +765,7 @@ namespace NorbeVio.Content.HoursAndCostsList
         {
             // Quote entries get no order number. They are treated like order entries for the menu
             // flag once they have been added to the order.
-            return new HoursAndCostItemMenuParameters(MenuId.HoursAndCost, itemViewModel.Id,
+            return new HoursAndCostItemMenuParameters(MenuId.HoursAndCostListItemContextMenu, itemViewModel.Id,
                 !itemViewModel.IsQuoteHoursAndCostsModel ? itemViewModel.OrderNumber : (int?) null,
                 !itemViewModel.IsQuoteHoursAndCostsModel || itemViewModel.IsAddedToOrder,
                 IsInQuotesFilterMode, true);

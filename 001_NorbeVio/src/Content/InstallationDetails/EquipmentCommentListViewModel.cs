@@ -35,9 +35,9 @@ namespace NorbeVio.Content.InstallationDetails
 		public ICommand AddNoteCommand { get; set; }
 		#region Inherited members
 
-		protected override string ListItemNamePlural => SharedStrings.InstallationDetails_EquipmentCommentListItem_ItemNamePlural;
+		protected override string ListItemNamePlural => SharedStrings.EquipmentEditor_Comment;
 
-		protected override string ListItemNameSingular => SharedStrings.InstallationDetails_EquipmentCommentListItem_ItemNameSingular;
+		protected override string ListItemNameSingular => SharedStrings.EquipmentEditor_Comment;
 
 		public override SearchBarViewModelBase SearchBarVM { get; }
 
@@ -222,7 +222,7 @@ namespace NorbeVio.Content.InstallationDetails
 		{
 			switch (menuItem.MenuId)
 			{
-				case MenuItemModelId.InstallationDetailsEquipmentCommentListItemContextMenu_Edit:
+				case MenuItemModelId.EquipmentCommentListItemContextMenuEdit:
 					var navigationDataEdited = new EquipmentCommentEditorViewModel.NavigationData()
 					{
 						CommentToEdit = model,
@@ -230,7 +230,7 @@ namespace NorbeVio.Content.InstallationDetails
 					};
 					await Dialog.ShowPopupAsync<EquipmentCommentEditorViewModel, EquipmentCommentEditorViewModel.NavigationData>(navigationDataEdited, PopupStyles.AutoModal(), false);
 					break;
-				case MenuItemModelId.InstallationDetailsEquipmentCommentListItemContextMenu_Delete:
+				case MenuItemModelId.EquipmentCommentListItemContextMenuDelete:
 					var result = await Dialog.ShowMessage(SharedStrings.Message_DeleteEntry, SharedStrings.Handyman_Title, SharedStrings.Common_OK, SharedStrings.Common_Cancel);
 
 					if (result)
@@ -262,7 +262,7 @@ namespace NorbeVio.Content.InstallationDetails
 			var changedItem = _installationManager.GetEquipmentCommentListView(key);
 			// Returns null for a row that is missing or flagged as deleted, which takes the item
 			// out of the list.
-			if (changedItem == null || changedItem.ChangeFlag == TableChangeType.Deleted.ToInt())
+			if (changedItem == null || changedItem.ChangeFlag == Dal.Enums.EquipmentCommentChangeFlag.Deleted.ToInt())
 			{
 				return null;
 			}

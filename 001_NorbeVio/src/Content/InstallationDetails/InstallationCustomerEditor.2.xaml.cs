@@ -215,9 +215,9 @@ namespace NorbeVio.Content.InstallationDetails
             // visible as read-only when a country is already stored.
             CountryPickerViewModel = new CountryPickerViewModel(_countryManager, _sharedPreferences)
             {
-                IsEnabled = IsAllowChangeAdditionalInfo && EquipmentType == InstallationType.InHouse,
+                IsEnabled = IsAllowChangeAdditionalInfo && EquipmentType == InstallationType.Site,
                 IsVisible = (IsAllowChangeAdditionalInfo || !string.IsNullOrEmpty(Context.Model?.Country))
-                            && EquipmentType == InstallationType.InHouse
+                            && EquipmentType == InstallationType.Site
             };
 
             // The stored country code is passed as a Country holding only Alpha2, so the picker

@@ -318,7 +318,7 @@ namespace NorbeVio.Content.InstallationDetails
 		/// selected tab.
 		/// </summary>
 		public bool IsShowServiceTasksVisible => OrderModelForInstallation != null
-		                                         && OrderModelForInstallation.Type == OrderType.PeriodicService;
+		                                         && OrderModelForInstallation.Type == OrderType.ServiceOrder;
 
 		private List<RadioButtonModel> _installationTabs;
 		public List<RadioButtonModel> InstallationTabs
@@ -342,7 +342,7 @@ namespace NorbeVio.Content.InstallationDetails
 					{
 						if (CommentsTabVisible)
 						{
-							_sharedPreferences.LastInstallationDetailsTab = InstallationDetailsTabs.Notes;
+							_sharedPreferences.LastInstallationDetailsTab = InstallationDetailsTabs.Comments;
 							NavigationBarVM.ShowSearchButton = true;
 							await InitializeNotesTab();
 						}
@@ -369,7 +369,7 @@ namespace NorbeVio.Content.InstallationDetails
 		/// </summary>
 		public bool EquipmentTabVisible => SelectedInstallationTab == null || (InstallationDetailsTabs)SelectedInstallationTab.Tag == InstallationDetailsTabs.Equipment;
 
-		public bool CommentsTabVisible => SelectedInstallationTab != null && (InstallationDetailsTabs) SelectedInstallationTab.Tag == InstallationDetailsTabs.Notes;
+		public bool CommentsTabVisible => SelectedInstallationTab != null && (InstallationDetailsTabs) SelectedInstallationTab.Tag == InstallationDetailsTabs.Comments;
 
 		public EquipmentCommentListViewModel EquipmentCommentListViewModel { get; set; }
 
@@ -448,7 +448,7 @@ namespace NorbeVio.Content.InstallationDetails
 				},
 				new RadioButtonModel(SharedStrings.InstallationTab_Notes)
 				{
-					Tag = InstallationDetailsTabs.Notes
+					Tag = InstallationDetailsTabs.Comments
 				},
 			};
 
@@ -471,9 +471,9 @@ namespace NorbeVio.Content.InstallationDetails
 			// An explicitly requested tab takes precedence over the last tab the user viewed.
 			var newsTab = Context.PreselectedTab ?? _sharedPreferences.LastInstallationDetailsTab;
 
-			if (newsTab == InstallationDetailsTabs.Notes)
+			if (newsTab == InstallationDetailsTabs.Comments)
 			{
-				SelectedInstallationTab = InstallationTabs.First(x => (InstallationDetailsTabs) x.Tag == InstallationDetailsTabs.Notes);
+				SelectedInstallationTab = InstallationTabs.First(x => (InstallationDetailsTabs) x.Tag == InstallationDetailsTabs.Comments);
 			}
 			else
 			{
@@ -794,7 +794,7 @@ namespace NorbeVio.Content.InstallationDetails
 			Model.InstallationDate = InstallationDate;
 			// Status comes from the date alone: no installation date means Bestilt, any date means
 			// Installert.
-			Model.Status = InstallationDate == null ? InstallationStatus.Bestilt : InstallationStatus.Installert;
+			Model.Status = InstallationDate == null ? InstallationStatus.New : InstallationStatus.Installed;
 			Model.LastServiceDate = LastServiceDate;
 			Model.LastRepairDate = LastRepairDate;
 			Model.WarrantyStartDate = WarrantyStartDate;
@@ -843,7 +843,7 @@ namespace NorbeVio.Content.InstallationDetails
 
 			// For VarmePumpe the extra fields also count as specified info. Other types only look
 			// at the serial number and scanning value.
-			if (Model.EquipmentType == InstallationType.VarmePumpe)
+			if (Model.EquipmentType == InstallationType.Equipment)
 			{
 				IsInfoSpecified = IsInfoSpecified
 								  || !string.IsNullOrEmpty(Model.Manufacturer)
@@ -895,8 +895,8 @@ namespace NorbeVio.Content.InstallationDetails
 		{
 			// Service and repair dates only apply to VarmePumpe. In edit mode an empty date is
 			// hidden, while in view mode it is shown even when empty.
-			IsLastServiceDateVisible = EquipmentType == InstallationType.VarmePumpe && (LastServiceDate != null || !IsInEditMode);
-			IsLastRepairDateVisible = EquipmentType == InstallationType.VarmePumpe && (LastRepairDate != null || !IsInEditMode);
+			IsLastServiceDateVisible = EquipmentType == InstallationType.Equipment && (LastServiceDate != null || !IsInEditMode);
+			IsLastRepairDateVisible = EquipmentType == InstallationType.Equipment && (LastRepairDate != null || !IsInEditMode);
 			// The parent can only be edited in edit mode, when a parent already exists and
 			// settings allow changing the site relation.
 			ParentInstallationEditorViewModel.CanCommandExecute = IsInEditMode && Model.ParentInstallation != null && _settingsManager.GetSettings().EditEquipmentRules_AllowChangeSiteRelation;

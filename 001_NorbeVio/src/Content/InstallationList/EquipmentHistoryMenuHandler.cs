@@ -100,17 +100,17 @@ namespace NorbeVio.Content.InstallationList
 
                 case MenuItemModelId.ChecklistListItemReport:
                     await _ownerModel.Navigation.NavigateToAsync<ChecklistReportViewModel, ChecklistReportViewModel.NavigationData>(
-                        new ChecklistReportViewModel.NavigationData(orderId: 0, checklistId: secondaryId, renderLegacyBrowser: 0, equipmentHistoryChecklistTypeId: primaryId, isEquipmentHistoryMode: true, isLaunchedFromMenu: true));
+                        new ChecklistReportViewModel.NavigationData(orderId: 0, checklistId: secondaryId, checklistName: null, equipmentId: primaryId, isHistoryReport: true, showHeader: true));
                     break;
 
                 case MenuItemModelId.OrderListItemContextReport:
                     await _ownerModel.Navigation.NavigateToAsync<OrderSummaryReportViewModel, OrderSummaryReportViewModel.NavigationData>(
-                        new OrderSummaryReportViewModel.NavigationData(orderId: secondaryId, equipmentHistoryOrderTypeId: primaryId, isEquipmentHistoryMode: true, isLaunchedFromMenu: true));
+                        new OrderSummaryReportViewModel.NavigationData(orderId: secondaryId, equipmentId: primaryId, showHeader: true, historyMode: true));
                     break;
 
                 case MenuItemModelId.EquipmentHistoryServiceOrderReport:
                     await _ownerModel.Navigation.NavigateToAsync<ServiceReportViewModel, ServiceReportViewModel.NavigationData>(
-                        new ServiceReportViewModel.NavigationData(orderId: secondaryId, equipmentHistoryGeneralRepairOrderTypeId: primaryId, isLaunchedFromMenu: true));
+                        new ServiceReportViewModel.NavigationData(orderId: secondaryId, equipmentId: primaryId, historyMode: true));
                     break;
             }
 
@@ -162,8 +162,8 @@ namespace NorbeVio.Content.InstallationList
                 // Each item fetches its own history kind; report items use both ids. A null result
                 // from the manager would throw here rather than count as empty.
                 case MenuItemModelId.EquipmentHistoryChecklists: return (await _equipmentHistoryManager.GetEquipmentHistoryChecklists(primaryId)).HasData;
-                case MenuItemModelId.EquipmentHistoryOrders: return (await _equipmentHistoryManager.GetOrdersHistory(primaryId)).HasData;
-                case MenuItemModelId.EquipmentHistoryServiceOrders: return (await _equipmentHistoryManager.GetOrdersHistory(primaryId, true)).HasData;
+                case MenuItemModelId.EquipmentHistoryOrders: return (await _equipmentHistoryManager.GetOrdersHistory(primaryId, false, false)).HasData;
+                case MenuItemModelId.EquipmentHistoryServiceOrders: return (await _equipmentHistoryManager.GetOrdersHistory(primaryId, true, false)).HasData;
                 case MenuItemModelId.EquipmentHistoryDocuments: return (await _equipmentHistoryManager.GetEquipmentHistoryDocuments(primaryId)).HasData;
                 case MenuItemModelId.ChecklistListItemReport: return (await _equipmentHistoryManager.GetChecklistHistoryReport(primaryId, secondaryId)).HasData;
                 case MenuItemModelId.OrderListItemContextReport: return (await _equipmentHistoryManager.GetOrderSummaryReport(primaryId, secondaryId)).HasData;

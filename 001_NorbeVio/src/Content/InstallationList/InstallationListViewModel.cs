@@ -50,7 +50,7 @@ namespace NorbeVio.Content.InstallationList
             {
                 return new NavigationData
                 {
-                    InstallationListMode = InstallationListMode.PickerForNewOrder,
+                    InstallationListMode = InstallationListMode.Picker,
                     CustomerId = customerId,
                     ForNewOrder = true,
                     ShowInstalledOnly = showInstalledOnly,
@@ -77,7 +77,7 @@ namespace NorbeVio.Content.InstallationList
             {
                 return new NavigationData
                 {
-                    InstallationListMode = InstallationListMode.PickerForNewOrder,
+                    InstallationListMode = InstallationListMode.Picker,
                     CustomerId = customerId,
                     SubtreePickerInstallationId = installationId,
                     IgnoreFilter = true
@@ -115,7 +115,7 @@ namespace NorbeVio.Content.InstallationList
             public static NavigationData SubtreePicker(int installationId)
             {
                 return new NavigationData {
-                    InstallationListMode = InstallationListMode.PickerForNewOrder,
+                    InstallationListMode = InstallationListMode.Picker,
                     SubtreePickerInstallationId = installationId,
                     IgnoreFilter = true
                 };
@@ -125,7 +125,7 @@ namespace NorbeVio.Content.InstallationList
             {
                 return new NavigationData
                 {
-                    InstallationListMode = InstallationListMode.PickerForNewOrder,
+                    InstallationListMode = InstallationListMode.Picker,
                     ShowSitesOnly = true,
                     IgnoreFilter = true
                 };
@@ -136,7 +136,7 @@ namespace NorbeVio.Content.InstallationList
                 return otherContext is NavigationData other && other.InstallationListMode == InstallationListMode;
             }
 
-            public InstallationListMode InstallationListMode { get; private set; } = InstallationListMode.EquipmentList;
+            public InstallationListMode InstallationListMode { get; private set; } = InstallationListMode.Standalone;
             public int? CustomerId { get; private set; }
             public int OrderIdForPickerMode { get; private set; }
             public int OrderIdInOrderEquipmentMode { get; private set; }
@@ -207,7 +207,7 @@ namespace NorbeVio.Content.InstallationList
 
         
         #region ListViewModes
-        public bool IsSinglePickerMode => Context.InstallationListMode == InstallationListMode.PickerForNewOrder; 
+        public bool IsSinglePickerMode => Context.InstallationListMode == InstallationListMode.Picker; 
         public bool IsMultiPickerMode => Context.InstallationListMode == InstallationListMode.MultiPicker;
         public bool IsSingleOrMultiPickerMode => IsSinglePickerMode || IsMultiPickerMode;
 
@@ -460,8 +460,8 @@ namespace NorbeVio.Content.InstallationList
 
             InvalidatePageMenu();
            
-            CreatorButtonsAreVisible = Context.InstallationListMode == InstallationListMode.EquipmentList 
-                                       && Settings != null && (HandymanFeature.EquipmentFull & Settings.LisensInfo) != 0
+            CreatorButtonsAreVisible = Context.InstallationListMode == InstallationListMode.Standalone 
+                                       && Settings != null && (LicenseInfo.LicenseService & Settings.LisensInfo) != 0
                                        && Settings.EditEquipmentRules_AllowAddEquipment;
 
             // Must be set before RefreshStatusItems and UpdateItemsAsync, which both read
@@ -481,12 +481,12 @@ namespace NorbeVio.Content.InstallationList
                 var orderModel=_orderManager.GetOrderModel(Context.OrderIdInOrderEquipmentMode);
                 // The report button needs a collective service report with at least two linked
                 // items, so it is evaluated only after the items are loaded.
-                IsReportButtonVisible = OrderType.CollectiveServiceReport.Equals(orderModel.Type) && Items.Count>1;
+                IsReportButtonVisible = OrderType.ServiceOrder.Equals(orderModel.Type) && Items.Count>1;
                 // Counts listed items belonging to a different customer than the order; the add
                 // button is shown only when there are none.
                 var count=Items?.Count(item => item.CustomerId != orderModel.CustomerId)??0;
-                IsAddNewEquipmentToOrderButtonVisible = !OrderType.CollectiveServiceReport.Equals(orderModel.Type)
-                                                        && (SettingsManager.GetSettings().AutoSyncInnstillinger).HasFlag(AutoSyncInnstillinger.ShowAddEquipmentButtonOnEquipmentListInSelectionModeInDetails)
+                IsAddNewEquipmentToOrderButtonVisible = !OrderType.ServiceOrder.Equals(orderModel.Type)
+                                                        && (SettingsManager.GetSettings().AutoSyncInnstillinger).HasFlag(AutoSyncInnstillinger.AutoSyncMultipleEquipmentEdit)
                                                         && count == 0;
                 OnPropertyChanged(nameof(IsReportButtonVisible));
                 OnPropertyChanged(nameof(IsAddNewEquipmentToOrderButtonVisible));
@@ -573,7 +573,7 @@ namespace NorbeVio.Content.InstallationList
         private void SetNewDefaultEquipmentForOrder()
         {
             var orderModelTemp = _orderManager.GetOrderModel(Context.OrderIdInOrderEquipmentMode);
-            var newSelectedItems = _installationManager.GetInstallationLinkedToOrder(Context.OrderIdInOrderEquipmentMode);
+            var newSelectedItems = _installationManager.GetInstallationLinkedToOrder(Context.OrderIdInOrderEquipmentMode, 0);
 
             var newDefaultInstallation = newSelectedItems.FirstOrDefault(item => item.EquipmentType == 1 && item.Id != orderModelTemp.InstallationID);
 
@@ -592,12 +592,12 @@ namespace NorbeVio.Content.InstallationList
         public ICommand AddNewEquipmentToOrderCommand => new CustomCommand(async () =>
         {
             // For a service-report order the picker shows installed equipment only.
-            bool showEquipmentDefaultOnly = _orderManager.GetOrderModel(Context.OrderIdInOrderEquipmentMode).Type == OrderType.Repair;
+            bool showEquipmentDefaultOnly = _orderManager.GetOrderModel(Context.OrderIdInOrderEquipmentMode).Type == OrderType.ServiceOrder;
             
             // The picker opens with the items already linked to the order preselected, so its
             // result is the complete new set, which ReactivateAsync then compares against.
             var addedItemsBeforeCurrentCommand=
-                _installationManager.GetInstallationLinkedToOrder(Context.OrderIdInOrderEquipmentMode)
+                _installationManager.GetInstallationLinkedToOrder(Context.OrderIdInOrderEquipmentMode, 0)
                     .Select(item => item.Id).ToList();
             
             var parameters = NavigationData.MultiPicker(Context.CustomerId, installationId:0, addedItemsBeforeCurrentCommand,
@@ -680,8 +680,8 @@ namespace NorbeVio.Content.InstallationList
             // Placed or NotPlaced.
             var statusFilter = Context.ShowInstalledOnly != null
                 ? (Context.ShowInstalledOnly.Value
-                    ? new[] {InstallationStatus.Placed}
-                    : new[] {InstallationStatus.Placed, InstallationStatus.NotPlaced})
+                    ? new[] {InstallationStatus.Installed}
+                    : new[] {InstallationStatus.Installed, InstallationStatus.New})
                 : null;
 
             int? parentId = null;
@@ -809,7 +809,7 @@ namespace NorbeVio.Content.InstallationList
                 // The child lookup passes OrderIdForPickerMode, not OrderIdInOrderEquipmentMode,
                 // and switches off filtering and service-task mode.
                 var installations = _installationManager.GetInstallations(Context.CustomerId, Context.OrderIdForPickerMode,
-                    parentId: itemViewModel.InstallationId, GetSortingInfo(), null, null, Context.ForNewOrder, false, false);
+                    parentInstallationId: itemViewModel.InstallationId, GetSortingInfo(), null, null, Context.ForNewOrder, false, false);
                 var installationFilter=installations.ToList();
                 if (installationFilter.Any())
                 {
@@ -873,7 +873,7 @@ namespace NorbeVio.Content.InstallationList
                     await _orderWizardLauncher.RunWizardNewOrderFlow(new OrderWizardLauncherParameters
                     {
                         PredefinedInstallationId = itemViewModel.InstallationId,
-                        PredefinedOrderType = OrderType.Repair,
+                        PredefinedOrderType = OrderType.RepairOrder,
                         PredefinedCustomerId = itemViewModel.CustomerId
                     }, this);
                     break;
@@ -913,7 +913,7 @@ namespace NorbeVio.Content.InstallationList
                     await _orderWizardLauncher.RunWizardNewQuoteFlow(new OrderWizardLauncherParameters
                     {
                         PredefinedInstallationId = itemViewModel.InstallationId,
-                        PredefinedOrderType = OrderType.Repair,
+                        PredefinedOrderType = OrderType.RepairOrder,
                         PredefinedCustomerId = itemViewModel.CustomerId
                     }, this);
                     break;
@@ -933,12 +933,12 @@ namespace NorbeVio.Content.InstallationList
                         // attached to the order after the default moves.
                         if (!_installationManager.CheckOrderInstallation(orderModelTemp.Id, orderModelTemp.InstallationID))
                         {
-                            _installationManager.CreateOrderInstallation(orderModelTemp.Id, orderModelTemp.InstallationID);
+                            _installationManager.CreateOrderInstallation(orderModelTemp.Id, orderModelTemp.InstallationID, false);
                         }
                         orderModelTemp.InstallationID = itemViewModel.InstallationId;
                         _orderManager.SaveOrderModel(orderModelTemp);
                         _orderManager.MarkOrderAsChanged(Context.OrderIdInOrderEquipmentMode);
-                        UpdateItems(forceReload: true);
+                        UpdateItems(true);
                     }
                     break;
                 case MenuItemModelId.EquipmentListDeleteOrderInstallation:
@@ -961,7 +961,7 @@ namespace NorbeVio.Content.InstallationList
                         if (itemViewModel.IsDefaultOrderInstallation)
                         {
                             SetNewDefaultEquipmentForOrder();
-                            await UpdateItemsAsync(forceReload: true);
+                            await UpdateItemsAsync(true);
                         }
                         else
                         {
@@ -983,7 +983,7 @@ namespace NorbeVio.Content.InstallationList
             }
             // itemViewModel._model is the item's underlying model; the order model is passed only
             // when this list shows an order's equipment.
-            return new EquipmentListItemMenuParameters(MenuId.EquipmentListContextMenu, itemViewModel._model, null, isPickerMode: true, 
+            return new EquipmentListItemMenuParameters(MenuId.EquipmentListContextMenu, itemViewModel._model, null, isContext: true, 
                 TreeViewMode, Context.InstallationListMode, Items.Count, orderModel);
         }
 
@@ -995,7 +995,7 @@ namespace NorbeVio.Content.InstallationList
         private void OnListOptionsSave()
         {
             UpdateListOptionsLocal();
-            UpdateItems(forceReload: true);
+            UpdateItems(true);
         }
         
         /// <summary>
@@ -1195,7 +1195,7 @@ namespace NorbeVio.Content.InstallationList
                             // order.
                             if (Context.OrderIdInOrderEquipmentMode != 0)
                             {
-                                _installationManager.CreateOrderInstallation(Context.OrderIdInOrderEquipmentMode, newItem.InstallationId);
+                                _installationManager.CreateOrderInstallation(Context.OrderIdInOrderEquipmentMode, newItem.InstallationId, false);
                             }
                             
                             // In tree mode a new item whose parent is not the open group is not
@@ -1208,7 +1208,7 @@ namespace NorbeVio.Content.InstallationList
                             if (sameParent)
                             {
                                 Items.Insert(0, newItem);
-                                UpdateItemsCountWithIncrement();
+                                UpdateItemsCountWithIncrement(1);
                             }
                             else
                             {
@@ -1263,7 +1263,7 @@ namespace NorbeVio.Content.InstallationList
 
                 searchBarVM.IsSearchEnabled = true;
 
-                await UpdateItemsAsync(forceReload: true);
+                await UpdateItemsAsync(true);
 
                 // No match shows a toast; exactly one match is opened as if tapped; several
                 // matches stay listed for the user to choose.

@@ -56,6 +56,15 @@ namespace NorbeVio.Content.KnownOrderNumber
 
         #endregion
 
+        public KnownOrderNumberViewModel(MenuController menuController, ISyncManager syncManager, IOrderManager orderManager)
+            : base(menuController)
+        {
+            _syncManager = syncManager;
+            _orderManager = orderManager;
+            OrderNumberText = new Validatable<string>().AddRule(new IsNotNullOrEmptyRule<string>());
+            VerifyCommand = new CustomCommand(Verify);
+        }
+
         protected override async Task OnInitializeAsync()
         {
             await base.OnInitializeAsync();

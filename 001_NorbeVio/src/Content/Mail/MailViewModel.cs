@@ -54,7 +54,7 @@ namespace NorbeVio.Content.Mail
 				// Prefer the inner exception's message, since the outer one from the send call may
 				// only wrap the real cause.
 				var errorMessage = ex.InnerException != null ? ex.InnerException.Message : ex.Message;
-				await _dialogService.ShowErrorMessage<ErrorDialogViewModel>(new Core.Logging.ErrorMessage(SharedStrings.ErrorSendingMail, errorMessage), PopupStyles.AutoModal());
+				await _dialogService.ShowErrorMessage<ErrorDialogViewModel>(new Core.Logging.ErrorMessage(SharedStrings.ErrorSendingMail, errorMessage), NorbeVio.Shared.PopupStyles.AutoModal());
 			}
 		});
 

@@ -366,20 +366,20 @@ namespace NorbeVio.Content.Map
         {
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.ShowMapRoute:
+                case MenuItemModelId.MapShowPath:
                     await ShowMapRoute();
                     break;
-                case MenuItemModelId.ShowDefaultMap:
+                case MenuItemModelId.MapDefault:
                     await ShowDefaultMap();
                     break;
-                case MenuItemModelId.MapTypeSatellite:
+                case MenuItemModelId.MapSatellite:
                     MapType = MapType.Satellite;
                     break;
-                case MenuItemModelId.MapTypeHybrid:
+                case MenuItemModelId.MapTerrain:
                     // The hybrid menu item maps to the Terrain map type.
                     MapType = MapType.Terrain;
                     break;
-                case MenuItemModelId.ShowStreetView:
+                case MenuItemModelId.MapStreetView:
                     await ShowStreetView();
                     break;
                 default:

@@ -222,7 +222,7 @@ namespace NorbeVio.Content.MaterialAdditionalInfo
             // the other modes.
             if (Context?.Mode == ViewMode.AddToOrder)
             {
-                EquipmentPickerViewModel = new EquipmentPickerViewModel(_installationManager, _sharedPreferences, Context.OrderId);
+                EquipmentPickerViewModel = new EquipmentPickerViewModel(_installationManager, _sharedPreferences, Context.OrderId, 0);
                 // Selecting or clearing equipment changes IsFormValid, so the save button's
                 // enabled state is refreshed here.
                 EquipmentPickerViewModel.SelectedEquipment.IsValidChanged += (object sender, EventArgs args) => SaveCommand.RaiseCanExecuteChanged();

@@ -34,7 +34,7 @@ namespace NorbeVio.Content.MaterialDetails
                 // Opens the actual-quantity picker when the view model raises
                 // SelectActualQuantity, once the editor's Text binding has settled.
                 _bindingSync = new BindingsWaitAllEventSync(
-                    ActualQuantityEditor, (nameof(Controls.Form.ValuePicker.ValueEditor.Text)),
+                    ActualQuantityEditor, new[] { nameof(Controls.Form.ValuePicker.ValueEditor.Text) },
                     trigger => materialDetailsViewModel.SelectActualQuantity += trigger,
                     trigger => materialDetailsViewModel.SelectActualQuantity -= trigger,
                     () => ActualQuantityEditor.OpenValuePicker.Execute(null));

@@ -318,7 +318,7 @@ namespace NorbeVio.Content.MaterialDetails
 
         public string ActualQuantityLabel =>
             (PlannedQuantity != 0 ? MaterialEdit_UsedQuantity : Common_Quantity) + " (" +
-            GetMaterialUnitForUI(Unit) + ")";
+            GetMaterialUnitForUI(Unit, false) + ")";
 
         public bool ArticleNumberVisible => Common.Mode.Equals(ViewMode.AddArticleWithKnownNr) ||
                                             !string.IsNullOrEmpty(ArticleNumber) || !IsMiscArticle;
@@ -1500,7 +1500,7 @@ namespace NorbeVio.Content.MaterialDetails
                     {
                         //an nfc scan can't tell which field it belongs to,
                         //so the user chooses between the article number field and the serial number field
-                        var menuArguments = new MenuParameters(MenuId.NumberInput, true);
+                        var menuArguments = new MenuParameters(MenuId.MaterialDetailsNFCScanningMenu, true);
                         var menuItems = _menuController.GetMenuItems(menuArguments);
                         if (menuItems.Length > 0)
                         {
@@ -1520,10 +1520,10 @@ namespace NorbeVio.Content.MaterialDetails
         {
             switch (menuItemId)
             {
-                case MenuItemModelId.ItemNumber:
+                case MenuItemModelId.MaterialDetailsNFCScanningMenuItemNr:
                     await OnScanArticleNumberFinished(result);
                     break;
-                case MenuItemModelId.MaterialSerial:
+                case MenuItemModelId.MaterialDetailsNFCScanningMenuSerialNr:
                     OnScanSerialNumberFinished(result);
                     break;
             }

@@ -52,7 +52,7 @@ namespace NorbeVio.Content.MaterialList
 
         public bool IsInstallationOrder => InnerModel.IsInstallationOrder;
 
-        public bool IsInstalledMaterial => InnerModel.Type == MaterialListType.InstalledMaterial;
+        public bool IsInstalledMaterial => InnerModel.Type == MaterialListType.Installed;
 
         public double Price => InnerModel.TotalPrice;
 
@@ -70,7 +70,7 @@ namespace NorbeVio.Content.MaterialList
 
         public double PlannedQuantity => InnerModel.PlannedQuantity;
 
-        public bool IsFull => InnerModel.MaterialCountStatusStatus == MaterialsCountStatus.Full;
+        public bool IsFull => InnerModel.MaterialCountStatusStatus == MaterialsCountStatus.All;
 
         public bool IsAddedToOrder => InnerModel.IsAddedToOrder;
 
@@ -91,7 +91,7 @@ namespace NorbeVio.Content.MaterialList
                         return ListItem.ListItemMaterialNone;
                     case MaterialsCountStatus.Some:
                         return ListItem.ListItemMaterialSome;
-                    case MaterialsCountStatus.Full:
+                    case MaterialsCountStatus.All:
                         return ListItem.ListItemMaterialAll;
                     default:
                         return null;

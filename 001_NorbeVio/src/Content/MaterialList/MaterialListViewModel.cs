@@ -147,7 +147,7 @@ namespace NorbeVio.Content.MaterialList
 
             _standardMaterialsModel = new RadioButtonModel(SharedStrings.MaterialsList_Standard, MaterialListType.Standard);
             _installedMaterialsModel = new RadioButtonModel(SharedStrings.MaterialsList_Installed, MaterialListType.Installed);
-            _quoteMaterialsModel = new RadioButtonModel(SharedStrings.MaterialsList_Quote, MaterialListType.Quote);
+            _quoteMaterialsModel = new RadioButtonModel(SharedStrings.MaterialsList_Quote, MaterialListType.Quotes);
 
             _materialChanges = SubscribeTableChanges("Materiell");
 
@@ -226,7 +226,7 @@ namespace NorbeVio.Content.MaterialList
 
             if (materialListItem.IsInstalledMaterial) { return; }
 
-            if ((MaterialListType)SelectedMaterialListTypeViewModel.Tag == MaterialListType.Quote)
+            if ((MaterialListType)SelectedMaterialListTypeViewModel.Tag == MaterialListType.Quotes)
             {
                 await Navigation.NavigateToAsync<QuoteMaterialDetailsViewModel, QuoteMaterialDetailsViewModel.NavigationData>(
                     QuoteMaterialDetailsViewModel.NavigationData.View(materialListItem.InnerModel.FR_QuoteOrder, materialListItem.Id));
@@ -258,7 +258,7 @@ namespace NorbeVio.Content.MaterialList
             {
                 materialListTypeVms.Add(_installedMaterialsModel);
             }
-            if (orderMaterialListTypes.Contains(MaterialListType.Quote))
+            if (orderMaterialListTypes.Contains(MaterialListType.Quotes))
             {
                 materialListTypeVms.Add(_quoteMaterialsModel);
             }
@@ -274,8 +274,8 @@ namespace NorbeVio.Content.MaterialList
 
         protected override MenuParameters GetContextMenuParameters()
         {
-            var quoteMode = SelectedMaterialListTypeViewModel != null && (MaterialListType)SelectedMaterialListTypeViewModel.Tag == MaterialListType.Quote;
-            return new MaterialListMenuParameters(MenuId.List, Context.OrderId, quoteMode);
+            var quoteMode = SelectedMaterialListTypeViewModel != null && (MaterialListType)SelectedMaterialListTypeViewModel.Tag == MaterialListType.Quotes;
+            return new MaterialListMenuParameters(MenuId.MaterialListMenu, Context.OrderId, quoteMode);
         }
 
         protected override async Task ProcessContextMenuItemAsync(MenuItemViewModel menuItem)
@@ -283,7 +283,7 @@ namespace NorbeVio.Content.MaterialList
             switch (menuItem.MenuId)
             {
                 //Move all to this order
-                case MenuItemModelId.MaterialListContextMenu_MoveAllToThisOrder:
+                case MenuItemModelId.MaterialListMoveQuoteOrder:
                     var idsToAdd = Items.Where(x => !x.IsAddedToOrder).Select(x => x.Id).Reverse();
                     _idsMarkedToBeMoved = new Stack<int>(idsToAdd);
 
@@ -296,7 +296,7 @@ namespace NorbeVio.Content.MaterialList
 
                     break;
                 //Move to another order
-                case MenuItemModelId.MaterialListContextMenu_MoveToAnotherOrder:
+                case MenuItemModelId.MaterialListItemContextMoveToAnotherOrderAll:
                     await MoveToAnotherOrderAll();
                     break;
                 default:
@@ -317,7 +317,7 @@ namespace NorbeVio.Content.MaterialList
 
             UpdateSorting();
 
-            var isQuoteOrder = (MaterialListType)SelectedMaterialListTypeViewModel.Tag == MaterialListType.Quote;
+            var isQuoteOrder = (MaterialListType)SelectedMaterialListTypeViewModel.Tag == MaterialListType.Quotes;
             var orderLocked = _orderManager.IsOrderLocked(Context.OrderId) || _checklistManager.OrderHasUnfinishedMandatoryPoints(Context.OrderId);
             IsAddButtonVisible = IsScanButtonVisible = !orderLocked && !isQuoteOrder;
 
@@ -387,7 +387,7 @@ namespace NorbeVio.Content.MaterialList
                     return _materialManager.GetStandardMaterialsList(Context.OrderId, GetSortingInfo(), searchParams);
                 case MaterialListType.Installed:
                     return _materialManager.GetInstalledMaterialsList(Context.OrderId, GetSortingInfo(), searchParams);
-                case MaterialListType.Quote:
+                case MaterialListType.Quotes:
                     return _materialManager.GetQuoteOrderMaterialsList(Context.OrderId, GetSortingInfo(), searchParams);
                 default:
                     return null;
@@ -398,10 +398,10 @@ namespace NorbeVio.Content.MaterialList
         {
             SortingFieldList = new List<SortingField>();
 
-            var quoteMode = SelectedMaterialListTypeViewModel != null && (MaterialListType)SelectedMaterialListTypeViewModel.Tag == MaterialListType.Quote;
+            var quoteMode = SelectedMaterialListTypeViewModel != null && (MaterialListType)SelectedMaterialListTypeViewModel.Tag == MaterialListType.Quotes;
 
-            SortingFieldList.Add(new SortingField(SortingFieldId.MaterialList_ArticleNumber, SharedStrings.MaterialList_ArticleNo));
-            SortingFieldList.Add(new SortingField(SortingFieldId.MaterialList_DescriptionText, SharedStrings.MaterialList_Description));
+            SortingFieldList.Add(new SortingField(SortingFieldId.MaterialList_ArticleNo, SharedStrings.MaterialList_ArticleNo));
+            SortingFieldList.Add(new SortingField(SortingFieldId.MaterialList_Description, SharedStrings.MaterialList_Description));
 
             if (!quoteMode)
             {
@@ -416,10 +416,10 @@ namespace NorbeVio.Content.MaterialList
             var fields = new List<FieldDescriptor>();
             switch (sortingId)
             {
-                case SortingFieldId.MaterialList_ArticleNumber:
+                case SortingFieldId.MaterialList_ArticleNo:
                     fields.Add(new FieldDescriptor(nameof(MaterialListItemViewModel.ArticleNumber), direction));
                     break;
-                case SortingFieldId.MaterialList_DescriptionText:
+                case SortingFieldId.MaterialList_Description:
                     fields.Add(new FieldDescriptor(nameof(MaterialListItemViewModel.DescriptionText), direction));
                     break;
                 case SortingFieldId.MaterialList_Store:
@@ -433,7 +433,7 @@ namespace NorbeVio.Content.MaterialList
         {
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.MaterialListItemMenu_Copy:
+                case MenuItemModelId.MaterialListItemCopy:
 
                     if (model != null)
                     {
@@ -442,7 +442,7 @@ namespace NorbeVio.Content.MaterialList
                     }
 
                     break;
-                case MenuItemModelId.MaterialListItemMenu_Delete:
+                case MenuItemModelId.MaterialListItemDelete:
 
                     var choice = await Dialog.ShowMessage(SharedStrings.Message_DeleteEntry, null, SharedStrings.Yes, SharedStrings.No);
 
@@ -452,30 +452,30 @@ namespace NorbeVio.Content.MaterialList
                     }
 
                     break;
-                case MenuItemModelId.MaterialListItemMenu_TotalItems:
+                case MenuItemModelId.MaterialListItemTotalForArticle:
                     await ShowTotalItemsForArticle(model);
                     break;
-                case MenuItemModelId.MaterialListItemMenu_Installation_Add:
+                case MenuItemModelId.MaterialListItemAddInstalled:
                     await Navigation.NavigateToAsync<InstalledMaterialHandlingViewModel, InstalledMaterialHandlingViewModel.NavigationData>(
                         InstalledMaterialHandlingViewModel.NavigationData.Add(model.IsInstalledMaterial ? model.InnerModel.IdInstalledMaterial : model.Id, Context.OrderId, model.IsInstalledMaterial));
                     break;
-                case MenuItemModelId.MaterialListItemMenu_Installation_Remove:
+                case MenuItemModelId.MaterialListItemRemoveInstalled:
                     await Navigation.NavigateToAsync<InstalledMaterialHandlingViewModel, InstalledMaterialHandlingViewModel.NavigationData>(
                         InstalledMaterialHandlingViewModel.NavigationData.Remove(model.IsInstalledMaterial ? model.InnerModel.IdInstalledMaterial : model.Id, Context.OrderId, model.IsInstalledMaterial));
                     break;
-                case MenuItemModelId.MaterialListItemMenu_Installation_Replace:
+                case MenuItemModelId.MaterialListItemReplaceInstalled:
                     await Navigation.NavigateToAsync<InstalledMaterialHandlingViewModel, InstalledMaterialHandlingViewModel.NavigationData>(
                         InstalledMaterialHandlingViewModel.NavigationData.Replace(model.IsInstalledMaterial ? model.InnerModel.IdInstalledMaterial : model.Id, Context.OrderId, model.IsInstalledMaterial));
                     break;
                 //Add to order
-                case MenuItemModelId.MaterialListItemMenu_AddToOrder:
+                case MenuItemModelId.MaterialListItemMoveQuoteOrder:
                     await MoveItemFromQuoteToOrder(model);
                     break;
-                case MenuItemModelId.MaterialListItemMenu_SearchForPackages:
+                case MenuItemModelId.MaterialListItemShowPackageContent:
                     await Navigation.NavigateToAsync<MaterialSearchViewModel, MaterialSearchViewModel.NavigationData>(
                         MaterialSearchViewModel.NavigationData.ArticlePackageInfo(model.ArticleNumber, model.DescriptionText));
                     break;
-                case MenuItemModelId.MaterialListItemMenu_MoveToAnotherOrder:
+                case MenuItemModelId.MaterialListItemContextMoveToAnotherOrder:
                     await MoveToAnotherOrder(model);
                     break;
             }
@@ -528,15 +528,15 @@ namespace NorbeVio.Content.MaterialList
             return _pikerItemViewModels ?? (_pikerItemViewModels = new List<PickerItem>
             {
                 new PickerItem(MaterialsListOptionalContent.Description, SharedStrings.MaterialList_Description),
-                new PickerItem(MaterialsListOptionalContent.Article, SharedStrings.MaterialSearch_Article2),
+                new PickerItem(MaterialsListOptionalContent.AtricleNo2, SharedStrings.MaterialSearch_Article2),
                 new PickerItem(MaterialsListOptionalContent.Category, SharedStrings.Common_Category),
                 new PickerItem(MaterialsListOptionalContent.Date, SharedStrings.MaterialList_Date),
-                new PickerItem(MaterialsListOptionalContent.Employee, SharedStrings.MaterialList_EmployeeName),
-                new PickerItem(MaterialsListOptionalContent.Installation, SharedStrings.MaterialList_Equipment),
+                new PickerItem(MaterialsListOptionalContent.EmployeeName, SharedStrings.MaterialList_EmployeeName),
+                new PickerItem(MaterialsListOptionalContent.Equipment, SharedStrings.MaterialList_Equipment),
                 new PickerItem(MaterialsListOptionalContent.Reference, SharedStrings.MaterialList_Reference),
-                new PickerItem(MaterialsListOptionalContent.SerialNumber, SharedStrings.MaterialList_SerialNo),
+                new PickerItem(MaterialsListOptionalContent.SerialNo, SharedStrings.MaterialList_SerialNo),
                 new PickerItem(MaterialsListOptionalContent.Unit, SharedStrings.MaterialList_Unit),
-                new PickerItem(MaterialsListOptionalContent.Supplier, SharedStrings.MaterialList_Wholesaler)
+                new PickerItem(MaterialsListOptionalContent.Wholesaler, SharedStrings.MaterialList_Wholesaler)
             });
         }
 
@@ -563,12 +563,12 @@ namespace NorbeVio.Content.MaterialList
 
         protected override MenuParameters GetListItemMenuParameters(MaterialListItemViewModel itemViewModel)
         {
-            return new MaterialItemMenuParameters(MenuId.ListItemMenu, Context.OrderId, itemViewModel.InnerModel);
+            return new MaterialItemMenuParameters(MenuId.MaterialListItemContextMenu, Context.OrderId, itemViewModel.InnerModel);
         }
 
         private async Task AddNew()
         {
-            await Navigation.NavigateToAsync<MaterialSearchViewModel, MaterialSearchViewModel.NavigationData>(MaterialSearchViewModel.NavigationData.AddToOrder(Context.OrderId));
+            await Navigation.NavigateToAsync<MaterialSearchViewModel, MaterialSearchViewModel.NavigationData>(MaterialSearchViewModel.NavigationData.AddToOrder(Context.OrderId, 0));
         }
 
         private void UpdateSorting()
@@ -633,7 +633,7 @@ namespace NorbeVio.Content.MaterialList
             negativeOrderExportRecordForPreparation.Locked = 0;
             negativeOrderExportRecordForPreparation.MaterialId = 0;
             negativeOrderExportRecordForPreparation.OrderId = Context.OrderId;
-            _materialManager.SaveOrderMaterial(negativeOrderExportRecordForPreparation, 0, updateStore, 0);
+            _materialManager.SaveOrderMaterial(negativeOrderExportRecordForPreparation, 0, updateStore, 0, false);
             _orderManager.MarkOrderAsChanged(Context.OrderId);
         }
 
@@ -669,7 +669,7 @@ namespace NorbeVio.Content.MaterialList
                 materialData.MaterialId = 0;
             }
 
-            _materialManager.SaveOrderMaterial(materialData, 0, false, 0);
+            _materialManager.SaveOrderMaterial(materialData, 0, false, 0, false);
             _orderManager.MarkOrderAsChanged(orderModel.IdOrdre);
 
             if (needsNegativeRecord)

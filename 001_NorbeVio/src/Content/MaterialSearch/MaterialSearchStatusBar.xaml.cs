@@ -59,9 +59,9 @@ namespace NorbeVio.Content.MaterialSearch
 
          // The resolver picks the singular or plural wording for the count, so for example 1 gives
          // the singular text and 3 the plural text.
-         String articleName = sb._lingvoResolver.Resolve(amount: count,
-                                                         singularText: SharedStrings.ArticleList_ListItemName_Si,
-                                                         pluralText: SharedStrings.ArticleList_ListItemName_Pl);
+         String articleName = sb._lingvoResolver.Resolve(count,
+                                                         SharedStrings.ArticleList_ListItemName_Si,
+                                                         SharedStrings.ArticleList_ListItemName_Pl);
          sb.CountLabel.Text = $"{count} {articleName}";
       }
 

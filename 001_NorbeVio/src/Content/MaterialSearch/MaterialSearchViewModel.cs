@@ -352,7 +352,7 @@ namespace NorbeVio.Content.MaterialSearch
 				return;
 			}
 
-			var purchaseOrderListModel = _purchaseOrderListManager.GetPurchaseOrderListModel(Context.PurchaseOrderId, PurchaseOrderListStatus.Normal);
+			var purchaseOrderListModel = _purchaseOrderListManager.GetPurchaseOrderListModel(Context.PurchaseOrderId, PurchaseOrderListStatus.NotSent);
 
 			await Navigation.NavigateToAsync<PurchaseOrderListItemListViewModel, PurchaseOrderListItemListViewModel.NavigationData>(
 				new PurchaseOrderListItemListViewModel.NavigationData(purchaseOrderListModel, PurchaseOrderListItemListViewModel.Mode.Standard, false), this);
@@ -446,7 +446,7 @@ namespace NorbeVio.Content.MaterialSearch
 		{
 			var previousSearchString = previousSearchSource?.ListContentVM?.SearchBarVM?.SearchText;
 
-			ListInfo.ShowSortingInfo = _selectedSearchSource.Tag != MaterialSearchSource.CategoryGroupings;
+			ListInfo.ShowSortingInfo = _selectedSearchSource.Tag != MaterialSearchSource.ItemGroups;
 
 			if (SelectedSearchSource.ListContentVM == null)
 			{
@@ -477,7 +477,7 @@ namespace NorbeVio.Content.MaterialSearch
 																			_materialHelperManager,
 																			_departmentStoreManager);
 						break;
-					case MaterialSearchSource.Favourite:
+					case MaterialSearchSource.FavouriteMaterials:
 						source.ListContentVM = new FavouriteViewModel(_sharedPreferences,
 																	MenuController,
 																	_settingsManager,
@@ -485,7 +485,7 @@ namespace NorbeVio.Content.MaterialSearch
 																	_favoriteManager,
 																	_materialHelperManager);
 						break;
-					case MaterialSearchSource.Catalogue:
+					case MaterialSearchSource.SuppliersCatalogue:
 						source.ListContentVM = new SuppliersCatalogueViewModel(_sharedPreferences,
 																	MenuController,
 																	_settingsManager,
@@ -495,7 +495,7 @@ namespace NorbeVio.Content.MaterialSearch
 																	_pricelistManager,
 																	SwitchToPackagesAndSelectPackage);
 						break;
-					case MaterialSearchSource.Picklist:
+					case MaterialSearchSource.Picklists:
 						source.ListContentVM = new PicklistsViewModel(_sharedPreferences,
 																		MenuController,
 																		_settingsManager,
@@ -505,7 +505,7 @@ namespace NorbeVio.Content.MaterialSearch
 																		ChangeAddButtonVisibility,
 																		SelectFirstSourceAndHidePicklistAsync);
 						break;
-					case MaterialSearchSource.ItemPackage:
+					case MaterialSearchSource.ItemPackages:
 						source.ListContentVM = new PackageViewModel(_sharedPreferences,
 																	MenuController,
 																	_settingsManager,
@@ -516,7 +516,7 @@ namespace NorbeVio.Content.MaterialSearch
 																	_packageShowContent,
 																	Context.Mode == ViewMode.Find);
 						break;
-					case MaterialSearchSource.CategoryGroupings:
+					case MaterialSearchSource.ItemGroups:
 						source.ListContentVM = new ItemGroupViewModel(_sharedPreferences,
 																	MenuController,
 																	_settingsManager,
@@ -541,7 +541,7 @@ namespace NorbeVio.Content.MaterialSearch
 						throw new NotImplementedException($"No VM for {SelectedSearchSource.Tag}");
 				}
 
-				RegisterImplicitChild(source.ListContentVM);
+				RegisterImplicitChild((ContentViewModel)source.ListContentVM);
 
 				// Carries the previous source's search text into a freshly created source and
 				// suppresses the single-result auto-open for that first run, so switching tabs
@@ -563,12 +563,12 @@ namespace NorbeVio.Content.MaterialSearch
 			}
 			else
 			{
-				if (SelectedSearchSource.Tag == MaterialSearchSource.ItemPackage && _packageShowContent != null)
+				if (SelectedSearchSource.Tag == MaterialSearchSource.ItemPackages && _packageShowContent != null)
 				{
 					var packages = (PackageViewModel)SelectedSearchSource.ListContentVM;
 					// Only set when arriving with a requested package, not when the user picks the
 					// package source directly.
-					packages.SearchBarVM.CheckboxStatus = true; // only at arrival from other screen info/packages, not from ItemPackage search source
+					((MaterialSearchSearchBarViewModel)packages.SearchBarVM).CheckboxStatus = true; // only at arrival from other screen info/packages, not from ItemPackage search source
 					packages._packageShowContent = _packageShowContent;
 					packages.InitializePackagePicker();
 				}
@@ -621,9 +621,9 @@ namespace NorbeVio.Content.MaterialSearch
 				tuples.Add(new SourceButtonViewModel("", MaterialSearchSource.DepartmentStore) { Icon = Graphics.Forms.DepartmentStore });
 			}
 
-			tuples.Add(new SourceButtonViewModel("", MaterialSearchSource.Catalogue) { Icon = Graphics.Forms.SuppliersCatalogue });
+			tuples.Add(new SourceButtonViewModel("", MaterialSearchSource.SuppliersCatalogue) { Icon = Graphics.Forms.SuppliersCatalogue });
 
-			_favouriteSourceButtonViewModel = new SourceButtonViewModel("", MaterialSearchSource.Favourite) { Icon = Graphics.Forms.FavouriteMaterial };
+			_favouriteSourceButtonViewModel = new SourceButtonViewModel("", MaterialSearchSource.FavouriteMaterials) { Icon = Graphics.Forms.FavouriteMaterial };
 			tuples.Add(_favouriteSourceButtonViewModel);
 			// The favourite source is always in the list but hidden when there are no favourites;
 			// HandleFavouriteChangedMessage shows it when one is added.
@@ -632,12 +632,12 @@ namespace NorbeVio.Content.MaterialSearch
 			// Picklists are offered only when adding to an order that has at least one picklist.
 			if (Context.Mode == ViewMode.AddToOrder && _materialManager.HasAnyPicklist(Context.OrderId))
 			{
-				tuples.Add(new SourceButtonViewModel("", MaterialSearchSource.Picklist) { Icon = Graphics.Forms.Picklist });
+				tuples.Add(new SourceButtonViewModel("", MaterialSearchSource.Picklists) { Icon = Graphics.Forms.Picklist });
 			}
 
 			if (Context.Mode != ViewMode.AddToOwnStore && _materialManager.HasPackages())
 			{
-				tuples.Add(new SourceButtonViewModel("", MaterialSearchSource.ItemPackage) { Icon = Graphics.Forms.ItemPackage });
+				tuples.Add(new SourceButtonViewModel("", MaterialSearchSource.ItemPackages) { Icon = Graphics.Forms.ItemPackage });
 			}
 
 			// Order materials need a real order, so OrderId 0 never shows this source.
@@ -648,7 +648,7 @@ namespace NorbeVio.Content.MaterialSearch
 
 			if (_materialManager.GetMaterialCategoryTypes().Any())
 			{
-				tuples.Add(new SourceButtonViewModel("", MaterialSearchSource.CategoryGroupings) { Icon = Graphics.Forms.Grouping });
+				tuples.Add(new SourceButtonViewModel("", MaterialSearchSource.ItemGroups) { Icon = Graphics.Forms.Grouping });
 			}
 
 			MaterialSearchSources = new ObservableCollection<SourceButtonViewModel>(tuples);
@@ -660,7 +660,7 @@ namespace NorbeVio.Content.MaterialSearch
 			// below.
 			if (Context.Mode == ViewMode.ArticlePackageInfo)
 			{
-				var tab = tuples.FirstOrDefault(x => x.Tag == MaterialSearchSource.ItemPackage);
+				var tab = tuples.FirstOrDefault(x => x.Tag == MaterialSearchSource.ItemPackages);
 
 				if (tab != null)
 				{
@@ -668,14 +668,14 @@ namespace NorbeVio.Content.MaterialSearch
 					// UpdateContentAsync, which reads and then clears this field.
 					_packageShowContent = Context.PackageShowContent;
 
-					SelectedSearchSource = tuples.FirstOrDefault(x => x.Tag == MaterialSearchSource.ItemPackage);
+					SelectedSearchSource = tuples.FirstOrDefault(x => x.Tag == MaterialSearchSource.ItemPackages);
 					return;
 				}
 			}
 
 			// A picklist source, when present, always wins over the remembered source; if the
 			// remembered tag is no longer among the sources, the first source is used instead.
-			SelectedSearchSource = tuples.FirstOrDefault(x => x.Tag == MaterialSearchSource.Picklist) ??
+			SelectedSearchSource = tuples.FirstOrDefault(x => x.Tag == MaterialSearchSource.Picklists) ??
 								   tuples.FirstOrDefault(x => x.Tag == lastSelectedSource) ??
 								   tuples.FirstOrDefault();
 		}
@@ -710,7 +710,7 @@ namespace NorbeVio.Content.MaterialSearch
 			// In purchase-order mode, package and order-material items are handled by their own
 			// list, so only the other sources ask for an amount here.
 			if (Context.Mode == ViewMode.AddToPurchaseOrder
-				&& SelectedSearchSource.Tag != MaterialSearchSource.ItemPackage
+				&& SelectedSearchSource.Tag != MaterialSearchSource.ItemPackages
 				&& SelectedSearchSource.Tag != MaterialSearchSource.OrderMaterials)
 			{
 				await OpenPurchaseOrderItemAmountPicker(model);
@@ -730,8 +730,8 @@ namespace NorbeVio.Content.MaterialSearch
 			}
 			else if (Context.Mode != ViewMode.Find &&
 											Context.Mode != ViewMode.ArticlePackageInfo &&
-											SelectedSearchSource.Tag != MaterialSearchSource.ItemPackage &&
-											SelectedSearchSource.Tag != MaterialSearchSource.Picklist &&
+											SelectedSearchSource.Tag != MaterialSearchSource.ItemPackages &&
+											SelectedSearchSource.Tag != MaterialSearchSource.Picklists &&
 											SelectedSearchSource.Tag != MaterialSearchSource.OrderMaterials)
 			{
 				if (await _materialManager.CheckItemsAreMiscOrInPriceList(new List<string> { model.ArticleNumber }))
@@ -785,7 +785,7 @@ namespace NorbeVio.Content.MaterialSearch
 				await Navigation.NavigateToAsync<StoreItemEditViewModel, StoreItemEditViewModel.NavigationData>(StoreItemEditViewModel.NavigationData.Add());
 			}
 			else if (Context.Mode == ViewMode.AddToPurchaseOrder
-				&& SelectedSearchSource.Tag != MaterialSearchSource.ItemPackage
+				&& SelectedSearchSource.Tag != MaterialSearchSource.ItemPackages
 				&& SelectedSearchSource.Tag != MaterialSearchSource.OrderMaterials)
 			{
 				await Navigation.NavigateToAsync<MaterialDetailsPurchaseOrderViewModel, MaterialDetailsPurchaseOrderViewModel.NavigationData>(new MaterialDetailsPurchaseOrderViewModel.NavigationData(Context.PurchaseOrderId));
@@ -812,7 +812,7 @@ namespace NorbeVio.Content.MaterialSearch
 		{
 			if (result != null && result.RecordsCreated)
 			{
-				if (SelectedSearchSource.Tag == MaterialSearchSource.Picklist)
+				if (SelectedSearchSource.Tag == MaterialSearchSource.Picklists)
 				{
 					var picklists = (PicklistsViewModel)SelectedSearchSource.ListContentVM;
 					var selectedPicklistItems = picklists.Items.Where(x => x.IsChecked).ToList();
@@ -876,8 +876,8 @@ namespace NorbeVio.Content.MaterialSearch
 			if (result.Successed)
 			{
 				if (_selectedSearchSource.Tag == MaterialSearchSource.OrderMaterials ||
-				    _selectedSearchSource.Tag == MaterialSearchSource.ItemPackage ||
-				    _selectedSearchSource.Tag == MaterialSearchSource.Picklist)
+				    _selectedSearchSource.Tag == MaterialSearchSource.ItemPackages ||
+				    _selectedSearchSource.Tag == MaterialSearchSource.Picklists)
 				{
 					await SelectedSearchSource.ListContentVM.ReactivateAsync();
 				}
@@ -983,7 +983,7 @@ namespace NorbeVio.Content.MaterialSearch
 		{
 			// Scanning is not offered for packages; a scanner already on the navigation stack is
 			// closed so its result cannot reach the package list.
-			IsScanButtonVisible = SelectedSearchSource.Tag != MaterialSearchSource.ItemPackage;
+			IsScanButtonVisible = SelectedSearchSource.Tag != MaterialSearchSource.ItemPackages;
 			if (!IsScanButtonVisible)
 			{
 				var scanBarcodeVm = Navigation.NavigationStack.FirstOrDefault(x => x is ScanBarcodeViewModel);
@@ -1004,12 +1004,12 @@ namespace NorbeVio.Content.MaterialSearch
 			}
 
 			// Multi-select sources show the add button only while at least one item is checked.
-			if (SelectedSearchSource.Tag == MaterialSearchSource.ItemPackage)
+			if (SelectedSearchSource.Tag == MaterialSearchSource.ItemPackages)
 			{
 				var items = ((PackageViewModel)SelectedSearchSource.ListContentVM).Items;
 				IsAddButtonVisible = items != null && items.Any(x => x.IsChecked);
 			}
-			else if (SelectedSearchSource.Tag == MaterialSearchSource.Picklist)
+			else if (SelectedSearchSource.Tag == MaterialSearchSource.Picklists)
 			{
 				var items = ((PicklistsViewModel)SelectedSearchSource.ListContentVM).Items;
 				IsAddButtonVisible = items != null && items.Any(x => x.IsChecked);
@@ -1027,7 +1027,7 @@ namespace NorbeVio.Content.MaterialSearch
 
 		private void SwitchToPackagesAndSelectPackage(BaseMaterialSearchItemViewModel packageFromPricelist)
 		{
-			var package = MaterialSearchSources.FirstOrDefault(x => x.Tag == MaterialSearchSource.ItemPackage);
+			var package = MaterialSearchSources.FirstOrDefault(x => x.Tag == MaterialSearchSource.ItemPackages);
 
 			if (package != null)
 			{
@@ -1041,14 +1041,14 @@ namespace NorbeVio.Content.MaterialSearch
 		private async Task SelectFirstSourceAndHidePicklistAsync()
 		{
 			// Falls back to the first non-picklist source; when none exists the screen is left.
-			var firstSource = MaterialSearchSources.FirstOrDefault(x => !(x.Tag == MaterialSearchSource.Picklist));
+			var firstSource = MaterialSearchSources.FirstOrDefault(x => !(x.Tag == MaterialSearchSource.Picklists));
 
 			if (firstSource != null)
 			{
 				// The new source is selected before the picklist tab is removed, so the selection
 				// never points at a removed source.
 				SelectedSearchSource = firstSource;
-				var picklistSource = MaterialSearchSources.First(x => x.Tag == MaterialSearchSource.Picklist);
+				var picklistSource = MaterialSearchSources.First(x => x.Tag == MaterialSearchSource.Picklists);
 				// The collection is bound to the UI, so it is changed on the main thread.
 				await ThreadHelper.BeginInvokeOnMainThreadAsync(() =>
 					MaterialSearchSources.Remove(picklistSource));

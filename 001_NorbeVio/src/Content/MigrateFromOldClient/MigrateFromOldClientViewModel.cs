@@ -398,7 +398,7 @@ namespace NorbeVio.Content.MigrateFromOldClient
             _sharedPreferences.LastUsedStoreId = sharedPreferencesFile.KEY_LAST_USED_STORE;
 
             // true selects delete-and-transfer, and false selects add-only-new.
-            _sharedPreferences.LastUsedSyncDocumentOperation = sharedPreferencesFile.KEY_LAST_USED_REMOVE_DOCUMENT_OPTION ? DocumentSyncOperation.DeleteExistingFilesAndTransferNewFiles : DocumentSyncOperation.AddOnlyNewFilesAndKeepExisting;
+            _sharedPreferences.LastUsedSyncDocumentOperation = sharedPreferencesFile.KEY_LAST_USED_REMOVE_DOCUMENT_OPTION ? Dal.Enums.DocumentSyncOperation.Delete : Dal.Enums.DocumentSyncOperation.None;
 
             _sharedPreferences.IsSmtpDefaultCredentialsActive = sharedPreferencesFile.KEY_EMAIL_DEFAULT_CREDENTIALS;
             _sharedPreferences.SmtpPort = sharedPreferencesFile.KEY_EMAIL_PORT;
@@ -427,7 +427,7 @@ namespace NorbeVio.Content.MigrateFromOldClient
 
             // Starts from the current grouping. Old values other than 1 to 8 leave it as it was,
             // and it is then written back unchanged.
-            var selectedGroupingFieldId = _sharedPreferences.GetGroupingField("OrderListViewModel");
+            var selectedGroupingFieldId = _sharedPreferences.GetGroupingField("OrderListViewModel", GroupingFieldId.None);
             switch (sharedPreferencesFile.KEY_ORDER_LIST_GROUPING)
             {
                 case 1: selectedGroupingFieldId = GroupingFieldId._ErpDepartmentName; break;
@@ -472,7 +472,7 @@ namespace NorbeVio.Content.MigrateFromOldClient
             // Same rule as above: only exact matches change the stored field.
             switch (sharedPreferencesFile.KEY_MATERIAL_LIST_DISPLAY_MODE)
             {
-                case "ARTICLE_NO_2": selectedMaterialsListOptionalContent = MaterialsListOptionalContent.Article2; break;
+                case "ARTICLE_NO_2": selectedMaterialsListOptionalContent = MaterialsListOptionalContent.AtricleNo2; break;
                 case "UNIT": selectedMaterialsListOptionalContent = MaterialsListOptionalContent.Unit; break;
                 case "CATEGORY": selectedMaterialsListOptionalContent = MaterialsListOptionalContent.Category; break;
                 case "PRICE": selectedMaterialsListOptionalContent = MaterialsListOptionalContent.Price; break;

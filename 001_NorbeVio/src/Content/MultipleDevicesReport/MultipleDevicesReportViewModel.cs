@@ -46,7 +46,7 @@ namespace NorbeVio.Content.MultipleDevicesReport
             var orderReportDataProvider = new MultipleDevicesReportDataProvider(_orderRepository, _categoryManager);
 
             var reportManager = new MultipleDevicesReportManager(_orderManager,
-                dvs,
+                _settingsManager,
                 _fileRepository,
                 orderReportDataProvider, _reportMultipleDevicesRepository);
 

@@ -69,9 +69,9 @@ namespace NorbeVio.Content.MyTasks
         {
             new PickerItemModel(0, LocalizedStrings.SharedStrings.State_NotActive, AppointmentTaskStatus.NotActive, NorbeVio.Resource.Graphics.ListItem.Stopped),
             new PickerItemModel(1, LocalizedStrings.SharedStrings.State_Started, AppointmentTaskStatus.Started, NorbeVio.Resource.Graphics.ListItem.ListItemStatusStarted),
-            new PickerItemModel(2, LocalizedStrings.SharedStrings.State_Pause, AppointmentTaskStatus.Pause, NorbeVio.Resource.Graphics.ListItem.Paused),
+            new PickerItemModel(2, LocalizedStrings.SharedStrings.State_Pause, AppointmentTaskStatus.Paused, NorbeVio.Resource.Graphics.ListItem.Paused),
             new PickerItemModel(3, LocalizedStrings.SharedStrings.State_Finished, AppointmentTaskStatus.Finished, NorbeVio.Resource.Graphics.ListItem.ListItemOrderStatusIsFinished),
-            new PickerItemModel(5, LocalizedStrings.SharedStrings.State_Ongoing, AppointmentTaskStatus.Ongoing,  NorbeVio.Resource.Graphics.ListItem.ActiveRegistrations)
+            new PickerItemModel(5, LocalizedStrings.SharedStrings.State_Ongoing, AppointmentTaskStatus.Active,  NorbeVio.Resource.Graphics.ListItem.ActiveRegistrations)
         };
 
         public MyTaskFormViewModel(
@@ -136,7 +136,7 @@ namespace NorbeVio.Content.MyTasks
                 FinishDate = FinishDate,
                 Description = Description,
                 Location = WorkLocation,
-                TaskStatus = Context.IsPersonalAppointment ? AppointmentTaskStatus.Personal : (AppointmentTaskStatus)SelectedState.Value,
+                TaskStatus = Context.IsPersonalAppointment ? AppointmentTaskStatus.PersonalAppointment : (AppointmentTaskStatus)SelectedState.Value,
                 EmployeeId = CurrentMyTask != null ? CurrentMyTask.EmployeeId : _settingsManager.GetMachineOwner().Id,
                 ActualStartDate = Context.IsPersonalAppointment ? null : ActualStartDate,
                 ActualFinishDate = Context.IsPersonalAppointment ? null : ActualFinishDate
@@ -144,7 +144,7 @@ namespace NorbeVio.Content.MyTasks
 
             if (Context.Mode == NavigationData.ViewMode.Add)
             {
-                taskToSave.ChangeFlag = AppointmentChangeFlag.InsertOrUpdate;
+                taskToSave.ChangeFlag = AppointmentChangeFlag.New;
                 taskToSave.Id = _appointmentManager.CreateAppointment(taskToSave);
 
                 if (Context.IsPersonalAppointment == false)
@@ -166,9 +166,9 @@ namespace NorbeVio.Content.MyTasks
                 // An item that was inserted and not yet synced must keep InsertOrUpdate. If it
                 // were downgraded to Change, the sync would treat an unsent new record as an edit
                 // of one that already exists.
-                taskToSave.ChangeFlag = oldTaskState.ChangeFlag == AppointmentChangeFlag.InsertOrUpdate
-                    ? AppointmentChangeFlag.InsertOrUpdate
-                    : AppointmentChangeFlag.Change;
+                taskToSave.ChangeFlag = oldTaskState.ChangeFlag == AppointmentChangeFlag.New
+                    ? AppointmentChangeFlag.New
+                    : AppointmentChangeFlag.Changed;
                 _appointmentManager.UpdateAppointment(taskToSave);
 
                 if (Context.IsPersonalAppointment == false)
@@ -614,7 +614,7 @@ namespace NorbeVio.Content.MyTasks
             }
             else
             {
-                if (oldValue == AppointmentTaskStatus.NotActive && (newValue == AppointmentTaskStatus.Ongoing || newValue == AppointmentTaskStatus.Started))
+                if (oldValue == AppointmentTaskStatus.NotActive && (newValue == AppointmentTaskStatus.Active || newValue == AppointmentTaskStatus.Started))
                 {
                     // Starting a task that was not active moves it to now and keeps its planned
                     // length. For example, a plan of 08:00 to 10:00 started at 13:30 becomes 13:30
@@ -630,7 +630,7 @@ namespace NorbeVio.Content.MyTasks
                     _dialog.ShowToast(LocalizedStrings.SharedStrings.AppointmentDateAdjusted);
                 }
 
-                if (oldValue == AppointmentTaskStatus.Ongoing || oldValue == AppointmentTaskStatus.Started)
+                if (oldValue == AppointmentTaskStatus.Active || oldValue == AppointmentTaskStatus.Started)
                 {
                     if (newValue == AppointmentTaskStatus.Finished)
                     {

@@ -195,7 +195,7 @@ namespace NorbeVio.Content.MyTasks
                 new PickerItemModel(0, LocalizedStrings.SharedStrings.State_NotActive, AppointmentTaskStatus.NotActive, ListItem.Stopped),
                 new PickerItemModel(1, LocalizedStrings.SharedStrings.State_Started, AppointmentTaskStatus.Started, ListItem.ListItemStatusStarted),
                 new PickerItemModel(2, LocalizedStrings.SharedStrings.State_Pause, AppointmentTaskStatus.Paused, ListItem.Paused),
-                new PickerItemModel(5, LocalizedStrings.SharedStrings.State_Ongoing, AppointmentTaskStatus.Ongoing, ListItem.ActiveRegistrations),
+                new PickerItemModel(5, LocalizedStrings.SharedStrings.State_Ongoing, AppointmentTaskStatus.Active, ListItem.ActiveRegistrations),
                 new PickerItemModel(3, LocalizedStrings.SharedStrings.State_Finished, AppointmentTaskStatus.Finished, ListItem.ListItemOrderStatusIsFinished)
             };
 
@@ -236,7 +236,7 @@ namespace NorbeVio.Content.MyTasks
                     case AppointmentTaskStatus.Finished:
                         icon = ListItem.ListItemOrderStatusIsFinished;
                         break;
-                    case AppointmentTaskStatus.Ongoing:
+                    case AppointmentTaskStatus.Active:
                         icon = ListItem.ActiveRegistrations;
                         break;
                     case AppointmentTaskStatus.Paused:
@@ -248,7 +248,7 @@ namespace NorbeVio.Content.MyTasks
                     case AppointmentTaskStatus.Started:
                         icon = ListItem.ListItemStatusStarted;
                         break;
-                    case AppointmentTaskStatus.Template:
+                    case AppointmentTaskStatus.NotStarted:
                         icon = string.Empty;
                         break;
                 }
@@ -282,7 +282,7 @@ namespace NorbeVio.Content.MyTasks
 
             switch (state)
             {
-                case AppointmentTaskStatus.Ongoing:
+                case AppointmentTaskStatus.Active:
                     return Color.FromRgb(255, 190, 94);
                 case AppointmentTaskStatus.Finished:
                     return Color.FromRgb(193, 244, 156);
@@ -292,7 +292,7 @@ namespace NorbeVio.Content.MyTasks
                     return Color.FromRgb(168, 213, 255);
                 case AppointmentTaskStatus.Started:
                     return Color.FromRgb(255, 247, 165);
-                case AppointmentTaskStatus.Template:
+                case AppointmentTaskStatus.NotStarted:
                     return Color.FromRgb(237, 237, 237);
             }
 
@@ -312,7 +312,7 @@ namespace NorbeVio.Content.MyTasks
             // Warns when active work (Ongoing, Paused, Started) is past its end, or NotActive work
             // should already have begun. IsWarning is only ever set to true here, so re-running
             // Initialize on the same item never clears an earlier warning.
-            if (((State == AppointmentTaskStatus.Ongoing || State == AppointmentTaskStatus.Paused ||
+            if (((State == AppointmentTaskStatus.Active || State == AppointmentTaskStatus.Paused ||
                   State == AppointmentTaskStatus.Started) && EndDate < DateTime.Now) || State == AppointmentTaskStatus.NotActive && StartDate > DateTime.Now)
             {
                 IsWarning = true;
@@ -354,7 +354,7 @@ namespace NorbeVio.Content.MyTasks
             }
             else
             {
-                if (oldStatus == AppointmentTaskStatus.NotActive && (newState == AppointmentTaskStatus.Ongoing || newState == AppointmentTaskStatus.Started))
+                if (oldStatus == AppointmentTaskStatus.NotActive && (newState == AppointmentTaskStatus.Active || newState == AppointmentTaskStatus.Started))
                 {
                     // Duration is taken from this view model's dates, which Initialize copied from
                     // the model, so the planned length is kept. Example: 08:00–10:30 started at
@@ -370,7 +370,7 @@ namespace NorbeVio.Content.MyTasks
 
                     await _dialog.ShowToast(LocalizedStrings.SharedStrings.AppointmentDateAdjusted);
                 }
-                else if ((oldStatus == AppointmentTaskStatus.Ongoing || oldStatus == AppointmentTaskStatus.Started) && newState == AppointmentTaskStatus.Finished)
+                else if ((oldStatus == AppointmentTaskStatus.Active || oldStatus == AppointmentTaskStatus.Started) && newState == AppointmentTaskStatus.Finished)
                 {
                     var now = DateTime.Now;
                     _model.FinishDate = new DateTime(now.Year, now.Month, now.Day, now.Hour, now.Minute, 0);
@@ -394,7 +394,7 @@ namespace NorbeVio.Content.MyTasks
                 appointment.TaskStatus = _model.MyTaskStatus;
                 // An appointment not yet synced must stay New so it is created on the server, not
                 // treated as an update to a missing record.
-                appointment.ChangeFlag = appointment.ChangeFlag == AppointmentChangeFlag.New ? AppointmentChangeFlag.New : AppointmentChangeFlag.Updated;
+                appointment.ChangeFlag = appointment.ChangeFlag == AppointmentChangeFlag.New ? AppointmentChangeFlag.New : AppointmentChangeFlag.Changed;
                 _appointmentManager.UpdateAppointment(appointment);
             }
 
@@ -409,7 +409,7 @@ namespace NorbeVio.Content.MyTasks
 
             // Sync runs without being awaited so the list stays responsive; the previous status is
             // passed along with the appointment id.
-            ThreadHelper.FireAndForget(() => _syncHelper.ChangeTaskStatusAsync(_model.AppointmentId, oldStatus));
+            ThreadHelper.FireAndForget(() => _syncHelper.ChangeTaskStatusAsync(_model.AppointmentId, oldStatus, _model.OrderId < 0));
         }
         public enum AppointmentType { Regular, Holiday, FromExternalCalendar, PersonalHolidayOrSickleave};
     }

@@ -101,7 +101,7 @@ namespace NorbeVio.Content.MyTasks
 
         public void ForceUpdateSortings(System.Collections.Generic.IEnumerable<FieldDescriptor> sortings)
         {
-            ListView?.UpdateSorting(sortings, forced: true);
+            ListView?.UpdateSorting(sortings, forceUpdate: true);
         }
 
         public Task Invalidate(bool navigatedBackward)

@@ -285,7 +285,7 @@ namespace NorbeVio.Content.MyTasks
                     myTaskBll.FinishDate = myTaskBll.StartDate.Add(duration);
                     // A task not yet synced keeps its New flag so it is still created on sync;
                     // anything else becomes Modified.
-                    myTaskBll.ChangeFlag = myTaskBll.ChangeFlag == AppointmentChangeFlag.New ? AppointmentChangeFlag.New : AppointmentChangeFlag.Modified;
+                    myTaskBll.ChangeFlag = myTaskBll.ChangeFlag == AppointmentChangeFlag.New ? AppointmentChangeFlag.New : AppointmentChangeFlag.Changed;
                     _appointmentManager.UpdateAppointment(myTaskBll);
 
                     // Tasks tied to an order also change that order's start and finish dates, so
@@ -409,12 +409,12 @@ namespace NorbeVio.Content.MyTasks
             if (!Context.IsOrderMode) {
                 temp = new ObservableCollection<MyTasksListItemViewModel>(
                     _myTaskManager.GetTaskLists().Select(model => new MyTasksListItemViewModel(this, model, _appointmentManager, _settingsManager,
-                                                             _orderManager, _syncHelper, _eventNotificationService, _dialog, Context.IsOrderMode)));
+                                                             _orderManager, _syncHelper, _eventNotificationService, _dialog, Context.IsOrderMode, MyTasksListItemViewModel.AppointmentType.Regular)));
             } else {
                 temp = new ObservableCollection<MyTasksListItemViewModel>(
                     _myTaskManager.GetTaskListsByOrderId(Context.OrderId).Select(model => new MyTasksListItemViewModel(this, model, _appointmentManager,
                                                                                      _settingsManager, _orderManager, _syncHelper,
-                                                                                     _eventNotificationService, _dialog, Context.IsOrderMode)));
+                                                                                     _eventNotificationService, _dialog, Context.IsOrderMode, MyTasksListItemViewModel.AppointmentType.Regular)));
 
                 // In order mode with no tasks, a default task may be created. The appointment
                 // change listener is disposed first and subscribed again afterwards so that this
@@ -427,7 +427,7 @@ namespace NorbeVio.Content.MyTasks
                     temp = new ObservableCollection<MyTasksListItemViewModel>(
                         _myTaskManager.GetTaskListsByOrderId(Context.OrderId).Select(model => new MyTasksListItemViewModel(this, model, _appointmentManager,
                                                                                          _settingsManager, _orderManager, _syncHelper,
-                                                                                         _eventNotificationService, _dialog, Context.IsOrderMode)));
+                                                                                         _eventNotificationService, _dialog, Context.IsOrderMode, MyTasksListItemViewModel.AppointmentType.Regular)));
                 }
             }
 
@@ -450,7 +450,7 @@ namespace NorbeVio.Content.MyTasks
             // Filters apply only outside order mode. Current tasks always stay visible whatever
             // filter is chosen.
             if (!Context.IsOrderMode && ActiveFilters != null && ActiveFilters.Count > 0) {
-                temp = temp.Where(cus => ActiveFilters.Contains(cus.State) || cus.State == AppointmentTaskStatus.Current).ToObservableCollection();
+                temp = temp.Where(cus => ActiveFilters.Contains(cus.State) || cus.State == AppointmentTaskStatus.Next).ToObservableCollection();
             }
 
             // Holidays and sick leave are added only for the schedule, and after the count, so
@@ -541,13 +541,13 @@ namespace NorbeVio.Content.MyTasks
         {
             List<FieldDescriptor> sortingColumns = new List<FieldDescriptor>();
             switch (sortingId) {
-                case SortingFieldId.Task_StartDate:
+                case SortingFieldId.MyTaskList_StartDate:
                     sortingColumns.Add(new FieldDescriptor(nameof(MyTasksListItemViewModel.StartDate), direction));
                     break;
-                case SortingFieldId.Task_FinishDate:
+                case SortingFieldId.MyTaskList_FinishDate:
                     sortingColumns.Add(new FieldDescriptor(nameof(MyTasksListItemViewModel.EndDate), direction));
                     break;
-                case SortingFieldId.Task_OrderId:
+                case SortingFieldId.MyTaskList_Order:
                     sortingColumns.Add(new FieldDescriptor(nameof(MyTasksListItemViewModel.OrderId), direction));
                     break;
             }
@@ -558,9 +558,9 @@ namespace NorbeVio.Content.MyTasks
         {
             return SortingFieldList ?? (SortingFieldList = new List<SortingField>
                                                            {
-                                                               new SortingField(SortingFieldId.Task_FinishDate, LocalizedStrings.SharedStrings.Finish_Date),
-                                                               new SortingField(SortingFieldId.Task_StartDate, LocalizedStrings.SharedStrings.Start_Date),
-                                                               new SortingField(SortingFieldId.Task_OrderId, LocalizedStrings.SharedStrings.Common_Order)
+                                                               new SortingField(SortingFieldId.MyTaskList_FinishDate, LocalizedStrings.SharedStrings.Finish_Date),
+                                                               new SortingField(SortingFieldId.MyTaskList_StartDate, LocalizedStrings.SharedStrings.Start_Date),
+                                                               new SortingField(SortingFieldId.MyTaskList_Order, LocalizedStrings.SharedStrings.Common_Order)
                                                            });
         }
 
@@ -578,7 +578,7 @@ namespace NorbeVio.Content.MyTasks
             }
 
             await Navigation.NavigateToAsync<MyTaskFormViewModel, MyTaskFormViewModel.NavigationData>(
-                new MyTaskFormViewModel.NavigationData(model.MyTaskId, model.OrderId, viewMode, Context.IsOrderMode, viewModel: myTaskViewModel, isPersonal: model.OrderId == 0));
+                new MyTaskFormViewModel.NavigationData(model.MyTaskId, model.OrderId, viewMode, Context.IsOrderMode, externalModel: myTaskViewModel, isPersonalAppointment: model.OrderId == 0));
         }
 
         protected override MenuParameters GetListItemMenuParameters(MyTasksListItemViewModel itemViewModel)
@@ -595,7 +595,7 @@ namespace NorbeVio.Content.MyTasks
         protected override async Task ProcessContextMenuItemAsync(MenuItemViewModel menuItem)
         {
             switch (menuItem.MenuId) {
-                case MenuItemModelId.ContextMenu_MyTasks_Map: {
+                case MenuItemModelId.MyTasksListMap: {
                     var baseLocationViewModels = Items.Where(item => item.OrderId != 0).Select(item =>
                         new OrderWorkLocationProvider(item.OrderId, _settingsManager, _orderManager, _mapService).BuildBaseLocationViewModel()).ToList();
 
@@ -603,23 +603,23 @@ namespace NorbeVio.Content.MyTasks
                     await Navigation.NavigateToAsync<MultiPinMapViewModel, BaseMapViewModel.NavigationData>(navigationData);
                 }
                 break;
-                case MenuItemModelId.ContextMenu_MyTasks_ViewBy: {
+                case MenuItemModelId.MyTasksListFilterSettings: {
                     await Navigation.NavigateToAsync<MyTasksListFilterViewModel, NullContext>();
                 }
                 break;
-                case MenuItemModelId.MyTasksList_ScheduleView_Day:
+                case MenuItemModelId.MyTaskListDayView:
                     ScheduleViewMode = ScheduleView.DayView;
                     break;
-                case MenuItemModelId.MyTasksList_ScheduleView_5Days:
+                case MenuItemModelId.MyTaskListWeekView:
                     ScheduleViewMode = ScheduleView.WeekView;
                     break;
-                case MenuItemModelId.MyTasksList_ScheduleView_Month:
+                case MenuItemModelId.MyTaskListMonthView:
                     ScheduleViewMode = ScheduleView.MonthView;
                     break;
-                case MenuItemModelId.MyTasksList_ScheduleView_Timeline:
+                case MenuItemModelId.MyTaskListTimelineView:
                     ScheduleViewMode = ScheduleView.TimelineView;
                     break;
-                case MenuItemModelId.MyTasksList_ScheduleSettings: {
+                case MenuItemModelId.MyTaskListSchedulerOptions: {
                     var args = new MyTasksSchedulerOptionsViewModel.NavigationData(async () => {
                         UpdateScheduleSettings();
                         await UpdateItemsAsync(false);
@@ -638,15 +638,15 @@ namespace NorbeVio.Content.MyTasks
             await base.ProcessListItemMenuAsync(menuItem, model);
 
             switch (menuItem.MenuId) {
-                case MenuItemModelId.MyTaskItemMenu_AddHoursCosts: {
+                case MenuItemModelId.MyTasksListItemContextHoursAndCostAdd: {
                     await Navigation.NavigateToAsync<HoursAndCostDetailsViewModel, HoursAndCostDetailsParams>(
                         new HoursAndCostDetailsParams(ViewMode.Add, model.OrderId, myTaskId: model.MyTaskId));
                 }
                 break;
-                case MenuItemModelId.MyTaskItemMenu_LastLocation: {
+                case MenuItemModelId.MyTasksListItemContextMap: {
                     BaseLocationViewModel location;
                     if (model.IsFromExternalCalendar) {
-                        location = new BaseLocationViewModel(0, 0, 0, model.Location, string.Empty, model.Location);
+                        location = new BaseLocationViewModel(0, 0, 0, model.Location, string.Empty, new[] { model.Location });
                     } else if (model.IsHolidayOrSickleave) {
                         location = null;
                     } else {
@@ -658,18 +658,18 @@ namespace NorbeVio.Content.MyTasks
                     }
                 }
                 break;
-                case MenuItemModelId.MyTaskItemMenu_OrderMenu: {
+                case MenuItemModelId.MyTasksListItemContextGoToOrder: {
                     await Navigation.NavigateInPlaceAsync<OrderMenuViewModel, OrderMenuViewModel.OrderMenuParams>(new OrderMenuViewModel.OrderMenuParams(model.OrderId));
                 }
                 break;
-                case MenuItemModelId.MyTaskItemMenu_ShowArticles:
-                case MenuItemModelId.MyTaskItemMenu_ShowOrder:
+                case MenuItemModelId.MyTasksListItemContextView:
+                case MenuItemModelId.MyTasksListItemContextEdit:
                     await ProcessItemTappedAsync(model);
                     break;
-                case MenuItemModelId.MyTaskItemMenu_DeleteTask:
+                case MenuItemModelId.MyTasksListItemContextDelete:
                     await DeleteMyTask(model.MyTaskId);
                     break;
-                case MenuItemModelId.MyTaskItemMenu_Timers: {
+                case MenuItemModelId.MyTasksListItemContextTimers: {
                     if (Settings.TmsAndContinuousTimersInUse) {
                         await Navigation.NavigateToAsync<TimersViewModel, TimersViewModel.NavigationData>(
                             new TimersViewModel.NavigationData(true, model.OrderId, model.MyTaskId));
@@ -680,7 +680,7 @@ namespace NorbeVio.Content.MyTasks
 
                 }
                 break;
-                case MenuItemModelId.MyTaskItemMenu_ShowOnSchedule: {
+                case MenuItemModelId.MyTasksListItemViewInCalendar: {
                     ScheduleSelectedDate = SelectedItem?.StartDate;
                     SelectedMyTaskTab = MyTaskTabs.First(x => (MyTaskTabsEnum) x.Tag == MyTaskTabsEnum.Schedule);
                     ScheduleViewMode = ScheduleView.DayView;
@@ -738,7 +738,7 @@ namespace NorbeVio.Content.MyTasks
         {
             var model = _myTaskManager.GetTaskById(id);
             if (model != null) {
-                var viewModel = new MyTasksListItemViewModel(this, model, _appointmentManager, _settingsManager, _orderManager, _syncHelper, _eventNotificationService, _dialog, Context.IsOrderMode);
+                var viewModel = new MyTasksListItemViewModel(this, model, _appointmentManager, _settingsManager, _orderManager, _syncHelper, _eventNotificationService, _dialog, Context.IsOrderMode, MyTasksListItemViewModel.AppointmentType.Regular);
                 Items.Add(viewModel);
                 ListViewItemUpdater.ForceUpdateSortings(GetSortingFieldDescriptors(GetSortingFieldId(), ListInfoBarViewModel.SelectedSortingOrder));
                 SelectedItem = viewModel;
@@ -790,7 +790,7 @@ namespace NorbeVio.Content.MyTasks
 
         private async Task DeleteMyTask(int myTaskId)
         {
-            var result = await Dialog.ShowMessage(LocalizedStrings.SharedStrings.Message_DeleteEntry, okLabel: LocalizedStrings.SharedStrings.Common_OK, cancelLabel: LocalizedStrings.SharedStrings.Common_Cancel);
+            var result = await Dialog.ShowMessage(LocalizedStrings.SharedStrings.Message_DeleteEntry, null, LocalizedStrings.SharedStrings.Common_OK, LocalizedStrings.SharedStrings.Common_Cancel);
             if (result) {
                 var appointment = _appointmentManager.GetAppointmentById(myTaskId);
                 // Deleting only marks the appointment as deleted so sync can pass it on. The list

@@ -27,8 +27,11 @@ namespace NorbeVio.Content.NfcReader
 
     public class ScanNfcViewModel : ContentViewModel<NullContext>
     {
-        public ScanNfcViewModel()
+        private readonly INfcListenerService _nfcListenerService;
+
+        public ScanNfcViewModel(INfcListenerService nfcListenerService)
         {
+            _nfcListenerService = nfcListenerService;
             CancelCommand = new CustomCommand(async () =>
             {
                 await OnCancelCommand();
@@ -44,7 +47,7 @@ namespace NorbeVio.Content.NfcReader
         protected override async Task OnInitializeAsync()
         {
             var provider = DependencyService.Get<INfcService>();
-            provider.Init(Dialog);
+            provider.Init(Dialog, _nfcListenerService);
 
             var tag = await provider.ScanString();
 

@@ -232,12 +232,12 @@ namespace NorbeVio.Content.OrderDetails
         public bool ActualDatesAreVisible => OrderGeneralMode == GeneralModeType.OrderMode;
 
         public bool IsHandymanNumberVisible => OrderGeneralMode == GeneralModeType.OrderMode && _order != null
-                                                                                               && (_order.State == OrderStatus.Cancelled
-                                                                                                   || _order.State == OrderStatus.Disapproved
+                                                                                               && (_order.State == OrderStatus.Canceled
                                                                                                    || _order.State == OrderStatus.Rejected
-                                                                                                   || _order.State == OrderStatus.WaitApprovement
-                                                                                                   || _order.State == OrderStatus.WaitApprovement2
-                                                                                                   || _order.State == OrderStatus.WaitApprovement3);
+                                                                                                   || _order.State == OrderStatus.Rejected
+                                                                                                   || _order.State == OrderStatus.PendingApproval
+                                                                                                   || _order.State == OrderStatus.PendingApproval
+                                                                                                   || _order.State == OrderStatus.PendingApproval);
 
         public bool DatesAreEnabled => GetDateIsEnabled();
 
@@ -483,7 +483,7 @@ namespace NorbeVio.Content.OrderDetails
                     // The wizard categories are hosted inline as a child. Its validity feeds this
                     // IsValid through the event subscribed above, so the subscription has to come
                     // before initialization to catch the first change.
-                    await InitializeChildAsync(InlineCategoriesViewModel, new CategoriesCommonContext(_order, false, false, CategoryControlMode.WizardMode, _settingsManager));
+                    await InitializeChildAsync<CategoriesCommonViewModel, ICategoriesCommonContext>(InlineCategoriesViewModel, new CategoriesCommonContext(_order, false, false, CategoryControlMode.WizardMode, _settingsManager));
 
                     //preselect
                     if (string.IsNullOrEmpty(Requisition))
@@ -706,7 +706,7 @@ namespace NorbeVio.Content.OrderDetails
                 return true;
             }
 
-            //Visiable pre-entry timesheet rights(SettingsRights.PreEnterTimeSheet)
+            //Visiable pre-entry timesheet rights(SettingsRights.Hours)
             //>= 2 Appointments linked(_orderManager.NumberOfAppintmentsLinkedToOrder)
 
             if (OrderGeneralMode == GeneralModeType.OrderMode
@@ -715,7 +715,7 @@ namespace NorbeVio.Content.OrderDetails
                 && !_orderManager.OrderHasFreeLock(_order.Id)
                 && (_order.IsMainParticipant || _order.DateFromParticipiant != 0
                     || _order.CreateFreeOrder)
-                && _settingsManager.GetSettings().Rettigheter.HasFlag(SettingsRights.PreEnterTimeSheet)
+                && _settingsManager.GetSettings().Rettigheter.HasFlag(SettingsRights.Hours)
                 && _orderManager.NumberOfAppintmentsLinkedToOrder(_order.Id) < 2)
             {
                 return true;

@@ -1237,7 +1237,7 @@ namespace NorbeVio.Content.OrderList
 
             // An order with no timer status has TimerStatus null, which hides timer menu options
             // for items other than the active timer's order.
-            var isExtra = itemViewModel.OrderListView.Type == OrderType.Service;
+            var isExtra = itemViewModel.OrderListView.Type == OrderType.ServiceOrder;
             var hasTimer = itemViewModel.TimerStatus.HasValue;
 
             return new OrderListItemMenuParameters(MenuId.OrderListItemContextMenu, itemViewModel.OrderListView, hasFreeStatus, IsHistoryMode, isExtra, hasTimer);

@@ -80,7 +80,7 @@ namespace NorbeVio.Content.OrderSummaryReport
             {
                 dataProvider = new LocalOrderReportDataProvider(_orderRepository, _reportOrderSummaryRepository, _categoryManager, Context.OrderId);
             }
-            var reportManager = new OrderSummaryReportManager(_orderManager, dvs, _fileRepository, _checklistManager, _checklistRepository, dataProvider);
+            var reportManager = new OrderSummaryReportManager(_orderManager, _settingsManager, _fileRepository, _checklistManager, _checklistRepository, dataProvider);
             // Read after the provider exists and before base initialization, since
             // TypeIdForTemplates returns this value and stays zero until then.
             _orderType = dataProvider.GetOrderType();

@@ -64,7 +64,7 @@ namespace NorbeVio.Content.OrderWorkLocation
 		{
 			await base.OnInitializeAsync();
 
-			Title = Context.CustomerMode == CustomerScreenMode.WorkLocation
+			Title = Context.CustomerMode == CustomerScreenMode.Workplace
 				? SharedStrings.Work_Location
 				: SharedStrings.CustomerInfo_Address;
 
@@ -74,7 +74,7 @@ namespace NorbeVio.Content.OrderWorkLocation
 							 && Context.CustomerMode != CustomerScreenMode.CustomerPickerWorkLocation)
 							&& !_orderManager.OrderHasFreeLock(Context.OrderId)
 							&& !_settingsManager.GetSettings().LicenseHoursAndCostsClientWithOrWithoutChecklist
-							&& (Context.CustomerMode != CustomerScreenMode.Address //If not an address, or the order has no customer, leave editable
+							&& (Context.CustomerMode != CustomerScreenMode.Order //If not an address, or the order has no customer, leave editable
 								|| _orderManager.GetOrderModel(Context.OrderId).CustomerId <= 0));
 
 			// IsEnabled has no change notification of its own, so the toolbar texts and the

@@ -30,10 +30,10 @@ namespace NorbeVio.Content.OrderWorkLocation
                     _order.WorkLocationPostalCode,
                     _order.WorkLocationTown,
                     _order.WorkLocationAddress4,
-                    spaceAfterCountry: false,
-                    postnrForst: _settings.GetSettingsLocal().VisPostnrForst,
-                    isPostal: true,
-                    addCountry: false);
+                    oneLine: false,
+                    postcodeFirst: _settings.GetSettingsLocal().VisPostnrForst,
+                    displayAddress: true,
+                    displayName: true);
             }
         }
 

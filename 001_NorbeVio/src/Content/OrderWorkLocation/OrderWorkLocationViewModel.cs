@@ -189,7 +189,7 @@ namespace NorbeVio.Content.OrderWorkLocation
         private async Task AddressDetailsOpen()
         {
             var model = _workLocationProvider.BuildAddressLocationModel();
-            var mode = Context.IsQuoteMode ? CustomerScreenMode.QuoteWorkplace : CustomerScreenMode.Workplace;
+            var mode = Context.IsQuoteMode ? CustomerScreenMode.Quote : CustomerScreenMode.Workplace;
             await Navigation.NavigateToAsync<OrderWorkLocationAddressDetailsViewModel,
                 OrderWorkLocationAddressDetailsViewModel.NavigationData>(
                 new OrderWorkLocationAddressDetailsViewModel.NavigationData(model, mode, Context.Id), null);

@@ -43,19 +43,19 @@ namespace NorbeVio.Content.Participants
             {
                 switch (_model.Status)
                 {
-                    case Bll.Enums.ParticipantStatus.ValidationWarning:
-                        return Controls.ValidationWarning;
+                    case Bll.Enums.ParticipantStatus.NotSyncronized:
+                        return Resource.Graphics.Controls.ValidationWarning;
 
-                    case Bll.Enums.ParticipantStatus.NotRegistered:
+                    case Bll.Enums.ParticipantStatus.ReceivedNoRegistrationYet:
                         return ListItem.NoRegistrations;
 
                     case Bll.Enums.ParticipantStatus.Finished:
                         return ListItem.ListItemOrderStatusIsFinished;
 
-                    case Bll.Enums.ParticipantStatus.Registered:
+                    case Bll.Enums.ParticipantStatus.ActiveRegistrationsMade:
                         return ListItem.ActiveRegistrations;
 
-                    case Bll.Enums.ParticipantStatus.Cancelled:
+                    case Bll.Enums.ParticipantStatus.OrderRejected:
                         return Menu.Reject;
                 }
 
@@ -81,7 +81,7 @@ namespace NorbeVio.Content.Participants
         }
 
         public bool Exists => _model.Exists;
-        public bool ShowParticipantStatus => _model.Status != Bll.Enums.ParticipantStatus.None;
+        public bool ShowParticipantStatus => _model.Status != Bll.Enums.ParticipantStatus.NotParticipant;
 
         public string PhoneNumber => _model.PhoneNumber;
 

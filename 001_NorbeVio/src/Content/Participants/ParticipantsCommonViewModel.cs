@@ -182,7 +182,7 @@ namespace NorbeVio.Content.Participants
 
             switch ((MenuItemModelId)menuItem.MenuId)
             {
-                case MenuItemModelId.ParticipantsListItemMenu_MarkAsMain:
+                case MenuItemModelId.ParticipantsListItemSetMainParticipant:
                     {
                         MarkMainParticipant(viewModel);
                         break;
@@ -190,7 +190,7 @@ namespace NorbeVio.Content.Participants
 
                 // The removed person goes back into the choices so they can be added again without
                 // a reload.
-                case MenuItemModelId.ParticipantsListItemMenu_Delete:
+                case MenuItemModelId.ParticipantsListItemDelete:
                     {
                         await RemoveItem(viewModel);
 
@@ -201,13 +201,13 @@ namespace NorbeVio.Content.Participants
                         break;
                     }
 
-                case MenuItemModelId.ParticipantsListItemMenu_Call:
+                case MenuItemModelId.ParticipantsListItemCall:
                     {
                         _phoneMessaging.MakePhoneCall(viewModel.PhoneNumber);
                         break;
                     }
 
-                case MenuItemModelId.ParticipantsListItemMenu_Send_SMS:
+                case MenuItemModelId.ParticipantsListItemSendSms:
                     {
                         _phoneMessaging.SendSms(viewModel.PhoneNumber);
                         break;

@@ -264,7 +264,7 @@ namespace NorbeVio.Content.PurchaseOrderInfo
         /// </summary>
         private bool IsPurchaseSent(PurchaseOrderModel purchaseOrder)
         {
-            return purchaseOrder.Sent != PurchaseOrderSendStatus.NotSent;
+            return purchaseOrder.Sent != PurchaseOrderSentState.NotSent;
         }
 
         private void InitializeDeliveryDate(PurchaseOrderModel purchaseOrder)
@@ -295,12 +295,12 @@ namespace NorbeVio.Content.PurchaseOrderInfo
         private void InitializeDeliveryStatus(PurchaseOrderModel purchaseOrder)
         {
             // Any value other than Ja is shown as partially received.
-            DeliveryStatusText = purchaseOrder.AlleMottatt == MottattInfo.Ja
+            DeliveryStatusText = purchaseOrder.AlleMottatt == MottattInfo.Mottatt
                 ? SharedStrings.PurchaseOrderInfo_DeliveryStatusReceived
                 : SharedStrings.PurchaseOrderInfo_DeliveryStatusPartially;
             // Only a fully received, sent order shows the status, so the "partially" text assigned
             // above is never displayed.
-            IsDeliveryStatusVisible = purchaseOrder.AlleMottatt == MottattInfo.Ja && IsPurchaseSent(purchaseOrder);
+            IsDeliveryStatusVisible = purchaseOrder.AlleMottatt == MottattInfo.Mottatt && IsPurchaseSent(purchaseOrder);
         }
 
         private void InitializeProject(PurchaseOrderModel purchaseOrder)
@@ -335,7 +335,7 @@ namespace NorbeVio.Content.PurchaseOrderInfo
             // "<wholesaler> <email text>". OfficeSync shows only its own text.
             switch (purchaseOrder.SendMethod)
             {
-                case SendMethodType.OfficeSync:
+                case SendMethodType.OfficeViaSync:
                     SendingMethodText = SharedStrings.PurchaseOrderInfo_SendMethodOfficeSync;
                     SendingMethodIcon = Graphics.Forms.Internal;
                     break;

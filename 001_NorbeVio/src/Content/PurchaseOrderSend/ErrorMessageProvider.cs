@@ -13,11 +13,11 @@ namespace NorbeVio.Content.PurchaseOrderSend
         {
             switch (e.Reason)
             {
-                case SupplierClientException.ExceptionReason.Communication:
+                case SupplierClientException.ExceptionReason.DataError:
                     return SharedStrings.PurchaseOrder_DataError;
-                case SupplierClientException.ExceptionReason.Connection:
+                case SupplierClientException.ExceptionReason.ConnectionFails:
                     return SharedStrings.PurchaseOrder_ConnectionError;
-                case SupplierClientException.ExceptionReason.Configuration:
+                case SupplierClientException.ExceptionReason.ConfigurationError:
                     return SharedStrings.PurchaseOrder_ConfigurationError;
                 default:
                     return SharedStrings.Error_UnknownError;

@@ -155,7 +155,7 @@ namespace NorbeVio.Content.PurchaseOrderSend
             var isOrderWorkLocationVisible = Context.Order != null;
             // The store address is offered only when the order is delivered, not for other
             // delivery methods.
-            var isWholesalersStoreVisisble = Context.WholesalerStore != null && Context.DeliveryMethod == DeliveryMethodType.Delivery;
+            var isWholesalersStoreVisisble = Context.WholesalerStore != null && Context.DeliveryMethod == DeliveryMethodType.WillBeSent;
 
             _providedAddress = Context.Address;
             // Built even when nothing is saved; IsLastUsedAddressEmpty tells that case apart by

@@ -243,7 +243,7 @@ namespace NorbeVio.Content.PurchaseOrderSend
 			{
 				new PurchaseOrderDeliveryMethodItem
 				{
-					DeliveryMethod = DeliveryMethodType.WillBeSentWithCarrier,
+					DeliveryMethod = DeliveryMethodType.WillBeSent,
 					DisplayName = SharedStrings.PurchaseOrderSendDelivery_DeliveryMethod_WillBeSent,
 					Id = PurchaseOrderDeliveryMethodWillBeSentId
 				},
@@ -263,7 +263,7 @@ namespace NorbeVio.Content.PurchaseOrderSend
 				{
 					deliveryMethods.Add(new PurchaseOrderDeliveryMethodItem
 					{
-						DeliveryMethod = DeliveryMethodType.BySpecialCourier,
+						DeliveryMethod = DeliveryMethodType.Courier,
 						DisplayName = SharedStrings.PurchaseOrderSendDelivery_DeliveryMethod_Curier,
 						Id = PurchaseOrderDeliveryMethodCurierId
 					});
@@ -330,7 +330,7 @@ namespace NorbeVio.Content.PurchaseOrderSend
 
 			// For courier the address is left as it was. Only "sent" and "collected" reset it to
 			// the default.
-			if (_selectedDeliveryMethod.DeliveryMethod == DeliveryMethodType.WillBeSentWithCarrier
+			if (_selectedDeliveryMethod.DeliveryMethod == DeliveryMethodType.WillBeSent
 				|| _selectedDeliveryMethod.DeliveryMethod == DeliveryMethodType.WillBeCollected)
 			{
 				GetDefaultDeliveryAddress();
@@ -379,7 +379,7 @@ namespace NorbeVio.Content.PurchaseOrderSend
 
 			switch (Context.SendModel.SendingMethod)
 			{
-				case SendMethodType.Report:
+				case SendMethodType.FaxPrintout:
 					await ShowOrderAsync();
 					break;
 
@@ -424,7 +424,7 @@ namespace NorbeVio.Content.PurchaseOrderSend
 			// The progress dialog cannot be cancelled, so it must be closed on both the success
 			// path and the failure path.
 			var progressVM = await Dialog
-				.ShowPopupAsync<IndeterminateProgressDialogViewModel, NullContext>(NullContext.Value, PopupStyles.AutoModal(), cancellable: false);
+				.ShowPopupAsync<IndeterminateProgressDialogViewModel, NullContext>(NullContext.Value, PopupStyles.AutoModal(), false);
 			progressVM.NavigationBarVM.Title = SharedStrings.UploadingDataToWholesalerDialogTitle;
 			progressVM.Status = SharedStrings.UploadingDataToWholesalerDialogMessage;
 
@@ -471,7 +471,7 @@ namespace NorbeVio.Content.PurchaseOrderSend
 				}
 
 				await Dialog.ShowErrorMessage<Content.ExceptionHandling.ErrorDialogViewModel>(
-					new ErrorMessage(SharedStrings.PurchaseOrder_SendingError, serverErrorDetails, shouldHaveAttachments: true), PopupStyles.AutoModal());
+					new ErrorMessage(SharedStrings.PurchaseOrder_SendingError, serverErrorDetails, true), PopupStyles.AutoModal());
 			}
 		}
 
@@ -490,11 +490,11 @@ namespace NorbeVio.Content.PurchaseOrderSend
 			var orderId = Context.Order?.Order?.Ordrenummer ?? string.Empty;
 
 			StoreItemModel store = null;
-			if (Context.Destination == PurchaseOrderDestination.UserStore) 
+			if (Context.Destination == PurchaseOrderDestination.PurchasedToOwnStore) 
 			{
 				store = _storeManager.GetUserStore();
 			}
-			else if (Context.Destination == PurchaseOrderDestination.DepartmentStore) 
+			else if (Context.Destination == PurchaseOrderDestination.PurchasedToDepartmentStore) 
 			{ 
 				store = _storeManager.GetDepartmentStore();
 			}
@@ -507,7 +507,7 @@ namespace NorbeVio.Content.PurchaseOrderSend
 			{
 				whereToOrderFromCode = 3;
 			}
-			if (Context.SendModel.SendingMethod == SendMethodType.Report)
+			if (Context.SendModel.SendingMethod == SendMethodType.FaxPrintout)
 			{
 				whereToOrderFromCode = 5;
 			}
@@ -518,23 +518,23 @@ namespace NorbeVio.Content.PurchaseOrderSend
 
 			// The transport code defaults to "will be sent". Its localized text stays empty unless
 			// one of the three known methods matches.
-			TransportCode transportCode = TransportCode.WillBeSentWithCarrier;;
+			TransportCode transportCode = TransportCode.Send;;
             var transportCodeLocalized = string.Empty;
-			if (Context.SendModel.DeliveryMethod == DeliveryMethodType.BySpecialCourier)
+			if (Context.SendModel.DeliveryMethod == DeliveryMethodType.Courier)
 			{
-				transportCode = TransportCode.BySpecialCourier;
+				transportCode = TransportCode.Courier;
 				transportCodeLocalized = SharedStrings.PurchaseOrderSendDelivery_DeliveryMethod_Curier;
 			}
 
-			if (Context.SendModel.DeliveryMethod == DeliveryMethodType.WillBeSentWithCarrier)
+			if (Context.SendModel.DeliveryMethod == DeliveryMethodType.WillBeSent)
 			{
-				transportCode = TransportCode.WillBeSentWithCarrier;
+				transportCode = TransportCode.Send;
 				transportCodeLocalized = SharedStrings.PurchaseOrderSendDelivery_DeliveryMethod_WillBeSent;
 			}
 
 			if (Context.SendModel.DeliveryMethod == DeliveryMethodType.WillBeCollected)
 			{
-				transportCode = TransportCode.WillBeCollected;
+				transportCode = TransportCode.Fetch;
                 transportCodeLocalized = SharedStrings.PurchaseOrderSendDelivery_DeliveryMethod_WillBeCollected;
 			}
 

@@ -322,7 +322,7 @@ namespace NorbeVio.Content.PurchaseOrderSend
             // is loaded.
             _destination = Context.OrderId.ToDestination();
 
-            if (_destination == PurchaseOrderDestination.Purchase)
+            if (_destination == PurchaseOrderDestination.PurchasedToOrder)
             {
                 // Only a Purchase destination has an order to load; for stores _orderModel stays
                 // null.
@@ -336,7 +336,7 @@ namespace NorbeVio.Content.PurchaseOrderSend
                 _destination = _orderModel.Id.ToDestination();
             }
 
-            if (_destination == PurchaseOrderDestination.Purchase)
+            if (_destination == PurchaseOrderDestination.PurchasedToOrder)
             {
                 // Reached only with a Purchase destination, which on this path requires a loaded
                 // order.
@@ -345,13 +345,13 @@ namespace NorbeVio.Content.PurchaseOrderSend
                 PurchaseOrderDestinationText = SharedStrings.PurchaseOrderSendGeneral_Destination_Order + " " + tmpCustomerItem;
                 PurchaseOrderDestinationImage = Graphics.Forms.Order;
             }
-            else if (_destination == PurchaseOrderDestination.OwnStore)
+            else if (_destination == PurchaseOrderDestination.PurchasedToOwnStore)
             {
                 var tmpItem = _userStore?.Name;
                 PurchaseOrderDestinationText = SharedStrings.PurchaseOrderSendGeneral_Destination_OwnStore + " " + tmpItem;
                 PurchaseOrderDestinationImage = Graphics.Forms.OwnStore;
             }
-            else if (_destination == PurchaseOrderDestination.DepartmentStore)
+            else if (_destination == PurchaseOrderDestination.PurchasedToDepartmentStore)
             {
                 PurchaseOrderDestinationText = SharedStrings.PurchaseOrderSendGeneral_Destination_DepartmentStore;
                 PurchaseOrderDestinationImage = Graphics.Forms.DepartmentStore;
@@ -487,7 +487,7 @@ namespace NorbeVio.Content.PurchaseOrderSend
                     var needsDefaultReferance = false;
                     switch (_destination)
                     {
-                        case PurchaseOrderDestination.Purchase:
+                        case PurchaseOrderDestination.PurchasedToOrder:
                             string orderNumber = null;
                             if (_orderModel != null)
                             {
@@ -527,7 +527,7 @@ namespace NorbeVio.Content.PurchaseOrderSend
                             }
                             break;
 
-                        case PurchaseOrderDestination.OwnStore:
+                        case PurchaseOrderDestination.PurchasedToOwnStore:
                             string backOfficeIdOwn = null;
                             if (_userStore != null)
                             {
@@ -564,7 +564,7 @@ namespace NorbeVio.Content.PurchaseOrderSend
 
                             break;
 
-                        case PurchaseOrderDestination.DepartmentStore:
+                        case PurchaseOrderDestination.PurchasedToDepartmentStore:
                             string backOfficeIdDepartment = null;
                             if (_departmentStore != null)
                             {
@@ -694,7 +694,7 @@ namespace NorbeVio.Content.PurchaseOrderSend
                 IsSendToOffice = IsSendToOfficeSelected,
                 LabelMarking = LabelMarking,
                 MessageToCarrier = MessageToCarrier,
-                Order = _destination == PurchaseOrderDestination.Purchase
+                Order = _destination == PurchaseOrderDestination.PurchasedToOrder
                     ? _orderModel
                     : null,
                 Project = SelectedProject?.Project,

@@ -120,7 +120,7 @@ namespace NorbeVio.Content.PurchaseOrders
 		/// True once the order is no longer New; the command's can-execute negates it, so order
 		/// selection stays enabled only for New orders.
 		/// </summary>
-		public bool SelectOrderCommandCanExecute => Context?.Model?.Sent == PurchaseOrderSentState.New;
+		public bool SelectOrderCommandCanExecute => Context?.Model?.Sent == PurchaseOrderSentState.NotSent;
 
 		public string OfficialInChargeLabel
 		{
@@ -274,7 +274,7 @@ namespace NorbeVio.Content.PurchaseOrders
 					SelectedOfficialInCharge = OfficialInCharges.FirstOrDefault(o => o.Id == Context.Model.OfficialInChargeId);
 					PreselectPurchaseOrderType();
 					// In Edit mode the type can only be changed for orders sent electronically.
-					IsPurchaseOrderTypeEnabled = Context.Model.SendMethod == SendMethod.Electronics;
+					IsPurchaseOrderTypeEnabled = Context.Model.SendMethod == SendMethodType.Ftp;
 					// Sent state comes from Context.Model, so the command state is refreshed after
 					// the context is read.
 					SelectOrderCommand.RaiseCanExecuteChanged();
@@ -299,7 +299,7 @@ namespace NorbeVio.Content.PurchaseOrders
 		private void PreselectPurchaseOrderType()
 		{
 			// An electronic send method always maps to own store, even when an order Id is stored.
-			if (Context.Model.OrderId == 0 || Context.Model.SendMethod == SendMethod.Electronics)
+			if (Context.Model.OrderId == 0 || Context.Model.SendMethod == SendMethodType.Ftp)
 			{
 				SelectedPurchaseOrderType = OwnStoreButton;
 			}
@@ -346,8 +346,8 @@ namespace NorbeVio.Content.PurchaseOrders
 			if (Context.PurchaseOrderMode == PurchaseOrderModeType.Add || Context.PurchaseOrderMode == PurchaseOrderModeType.Copy)
 			{
 				purchaseOrder.IdBestilling = _purchaseOrderManager.GetNewPurchaseOrderId();
-				purchaseOrder.Sent = PurchaseOrderSentState.New;
-				purchaseOrder.AlleMottatt = MottattInfo.NotReceived;
+				purchaseOrder.Sent = PurchaseOrderSentState.NotSent;
+				purchaseOrder.AlleMottatt = MottattInfo.IkkeMottatt;
 				purchaseOrder.UnikID = _purchaseOrderManager.CreateUniquePurchaseId();
 			}
 

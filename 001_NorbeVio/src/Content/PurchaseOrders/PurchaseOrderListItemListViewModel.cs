@@ -150,18 +150,18 @@ namespace NorbeVio.Content.PurchaseOrders
 
         protected override MenuParameters GetListItemMenuParameters(PurchaseOrderListItemListTemplate itemViewModel)
         {
-            return new MenuParameters(MenuId.PurchaseOrderListItemSwipeMenu, true);
+            return new MenuParameters(MenuId.PurchaseOrderListItemListContextMenu, true);
         }
 
         protected override async Task ProcessContextMenuItemAsync(MenuItemViewModel menuItem)
         {
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.PurchaseOrder_Send:
+                case MenuItemModelId.PurchaseOrderListItemSend:
                     await SendCommandHandler();
                     break;
 
-                case MenuItemModelId.PurchaseOrder_Query:
+                case MenuItemModelId.PurchaseOrderListItemCheckSupplierStatus:
                     await Navigation.NavigateToAsync<QuerySupplierViewModel, QuerySupplierViewModel.NavigationData>(new QuerySupplierViewModel.NavigationData(Context.Model));
                     break;
 
@@ -179,7 +179,7 @@ namespace NorbeVio.Content.PurchaseOrders
 
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.PurchaseOrderItemsList_Copy:
+                case MenuItemModelId.PurchaseOrderListItemCopy:
                     // The list is not changed here. The copied row is expected to arrive as an
                     // Insert through ProcessDatabaseChanges.
                     _purchaseOrderManager.CopyPurchaseOrderListItem(itemViewModel.Model.Id);
@@ -187,7 +187,7 @@ namespace NorbeVio.Content.PurchaseOrders
 
                 // Delete changes are filtered out in ProcessDatabaseChanges, so the row must be
                 // removed from Items here. Otherwise it would stay visible.
-                case MenuItemModelId.PurchaseOrderItemsList_Delete:
+                case MenuItemModelId.PurchaseOrderListItemDelete:
                     _purchaseOrderManager.DeletePurchaseOrderListItem(itemViewModel.Model.Id);
 
                     await RemoveItem(itemViewModel);
@@ -233,9 +233,9 @@ namespace NorbeVio.Content.PurchaseOrders
             var visibilityHelper = new FloatingButtonsVisibilityHelper();
 
             visibilityHelper.SetVisibility(() => { return CanAddNew = !IsReadOnly; }, () => { return CanAddNew = false; });
-            visibilityHelper.SetVisibility(() => { return CanSend = !IsReadOnly && !hiddenItems.Contains(MenuItemModelId.PurchaseOrder_Send); }, () => { return CanSend = false; });
-            visibilityHelper.SetVisibility(() => { return CanCopy = !hiddenItems.Contains(MenuItemModelId.PurchaseOrderItemsList_Copy); }, () => { return CanCopy = false; });
-            visibilityHelper.SetVisibility(() => { return CanShowInfo = !hiddenItems.Contains(MenuItemModelId.PurchaseOrder_Info); }, () => { return CanShowInfo = false; });
+            visibilityHelper.SetVisibility(() => { return CanSend = !IsReadOnly && !hiddenItems.Contains(MenuItemModelId.PurchaseOrderListItemSend); }, () => { return CanSend = false; });
+            visibilityHelper.SetVisibility(() => { return CanCopy = !hiddenItems.Contains(MenuItemModelId.PurchaseOrderListItemCopy); }, () => { return CanCopy = false; });
+            visibilityHelper.SetVisibility(() => { return CanShowInfo = !hiddenItems.Contains(MenuItemModelId.PurchaseOrderListItemInfo); }, () => { return CanShowInfo = false; });
         }
 
         protected override Task UpdateItemsImplAsync()
@@ -324,8 +324,8 @@ namespace NorbeVio.Content.PurchaseOrders
             // same instance.
             return SortingFieldList ?? (SortingFieldList = new List<SortingField>
             {
-                new SortingField(SortingFieldId.PurchaseOrder_ItemList_ByItemNumber, SharedStrings.PurchaseOrderListItemList_ItemNumber),
-                new SortingField(SortingFieldId.PurchaseOrder_ItemList_ByDescription, SharedStrings.Description)
+                new SortingField(SortingFieldId.PurchaseOrderListItemList_ItemNumber, SharedStrings.PurchaseOrderListItemList_ItemNumber),
+                new SortingField(SortingFieldId.PurchaseOrderListItemList_Description, SharedStrings.Description)
             });
         }
 
@@ -335,13 +335,13 @@ namespace NorbeVio.Content.PurchaseOrders
 
             switch (sortingId)
             {
-                case SortingFieldId.PurchaseOrder_ItemList_ByItemNumber:
+                case SortingFieldId.PurchaseOrderListItemList_ItemNumber:
                     // "SortItemNumber" and "SortDescription" are property names on the line
                     // template and must match it. An unknown sortingId gives an empty list.
                     descriptors.Add(new FieldDescriptor("SortItemNumber", direction));
                     break;
 
-                case SortingFieldId.PurchaseOrder_ItemList_ByDescription:
+                case SortingFieldId.PurchaseOrderListItemList_Description:
                     descriptors.Add(new FieldDescriptor("SortDescription", direction));
                     break;
             }

@@ -131,7 +131,7 @@ namespace NorbeVio.Content.PurchaseOrders
             // The icon only appears for to-do lists and for receptions made in this app or synced
             // from a PDA; any other list status or receive type leaves it empty, which hides the
             // icon.
-            if (PurchaseOrderListStatus != PurchaseOrderListStatus.ToDo ||
+            if (PurchaseOrderListStatus != PurchaseOrderListStatus.NotSent ||
                 model.PurchaseOrderReceiveType != PurchaseOrderReceiveType.ReceptionInApp &&
                 model.PurchaseOrderReceiveType != PurchaseOrderReceiveType.ReceptionSyncPda)
             {

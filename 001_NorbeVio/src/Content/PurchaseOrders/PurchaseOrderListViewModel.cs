@@ -357,11 +357,11 @@ namespace NorbeVio.Content.PurchaseOrders
                
                 if (purchaseOrder == null) return;
 
-                if ((purchaseOrder.Sent == PurchaseOrderSentState.Acknowledged || purchaseOrder.AlleMottatt == MottattInfo.All) && CurrentStatus != PurchaseOrderListStatus.Completed)
+                if ((purchaseOrder.Sent == PurchaseOrderSentState.SentAndFinished || purchaseOrder.AlleMottatt == MottattInfo.AllReceived) && CurrentStatus != PurchaseOrderListStatus.Completed)
                 {
                     DeleteItem(id);
                 }
-                else if (purchaseOrder.Sent == PurchaseOrderSentState.Sent && purchaseOrder.AlleMottatt != MottattInfo.All && CurrentStatus == PurchaseOrderListStatus.NotSent)
+                else if (purchaseOrder.Sent == PurchaseOrderSentState.Sent && purchaseOrder.AlleMottatt != MottattInfo.AllReceived && CurrentStatus == PurchaseOrderListStatus.NotSent)
                 {
                     CurrentStatusVm = StatusListVMs.FirstOrDefault(s => (PurchaseOrderListStatus)s.Tag == PurchaseOrderListStatus.Receipts);
                 }
@@ -393,7 +393,7 @@ namespace NorbeVio.Content.PurchaseOrders
 
         protected override MenuParameters GetListItemMenuParameters(PurchaseOrderListItemViewModel itemViewModel)
         {
-           return new PurchaseOrderListItemContextMenuParameters(MenuId.PurchaseOrderListItem, itemViewModel.Model, itemViewModel.PurchaseOrderListStatus);
+           return new PurchaseOrderListItemContextMenuParameters(MenuId.PurchaseOrderListItemContextMenu, itemViewModel.Model, itemViewModel.PurchaseOrderListStatus);
         }
 
         public override async Task ProcessListItemMenuAsync(MenuItemViewModel menuItem, PurchaseOrderListItemViewModel itemViewModel)
@@ -402,7 +402,7 @@ namespace NorbeVio.Content.PurchaseOrders
 
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.CreatePurchaseOrderSendSendMessage:
+                case MenuItemModelId.PurchaseOrderListItemSend:
                 {
                     PurchaseOrderSendNavParam navParam = new PurchaseOrderSendNavParam
                                                          {
@@ -412,30 +412,30 @@ namespace NorbeVio.Content.PurchaseOrders
                     await Navigation.NavigateToAsync<PurchaseOrderSendGeneralViewModel, PurchaseOrderSendNavParam>(navParam);
                     break;
                 }
-                case MenuItemModelId.QuerySendMessage:
+                case MenuItemModelId.PurchaseOrderListItemCheckSupplierStatus:
                     await Navigation.NavigateToAsync<QuerySupplierViewModel, QuerySupplierViewModel.NavigationData>(new QuerySupplierViewModel.NavigationData(itemViewModel.Model));
                     break;
-                case MenuItemModelId.AddMaterialToPurchaseOrder:
+                case MenuItemModelId.PurchaseOrderListItemAddMaterial:
                     await AddMaterialToPurchaseOrder(itemViewModel.Model.IdOrder, itemViewModel.Id);
                     break;
-                case MenuItemModelId.Edit:
+                case MenuItemModelId.PurchaseOrderListItemEdit:
                     await _purchaseOrderHelper.OpenAddPurchaseOrder(PurchaseOrderEditorViewModel.PurchaseOrderModeType.Edit, itemViewModel.Id);
                     break;
-                case MenuItemModelId.Copy:
+                case MenuItemModelId.PurchaseOrderListItemCopy:
                     await _purchaseOrderHelper.OpenAddPurchaseOrder(PurchaseOrderEditorViewModel.PurchaseOrderModeType.Copy, itemViewModel.Id);
                     break;
                 // Only the row is deleted here; the list then updates through the database change
                 // handler.
-                case MenuItemModelId.Delete:
+                case MenuItemModelId.PurchaseOrderListItemDelete:
                     if (await Dialog.ShowMessage(SharedStrings.Message_DeleteEntry, null, SharedStrings.Common_OK, SharedStrings.Common_Cancel))
                     {
                         _purchaseOrderManager.DeletePurchaseOrder(itemViewModel.Id);
                     }
                     break;
-                case MenuItemModelId.AcceptPurchaseOrder:
+                case MenuItemModelId.PurchaseOrderListItemAccept:
                     await AcceptPurchaseOrder(itemViewModel);
                     break;
-                case MenuItemModelId.PurchaseOrderInfo:
+                case MenuItemModelId.PurchaseOrderListItemInfo:
                     await _purchaseOrderHelper.ShowPurchaseOrderInfo(itemViewModel.Id);
                     break;
             }
@@ -457,7 +457,8 @@ namespace NorbeVio.Content.PurchaseOrders
                     new PurchaseOrderConfirmReceiptViewModel.NavigationData(
                         model.Id,
                         model.PurchaseOrderReceiveType,
-                        model.OrderId));
+                        model.OrderId,
+                        null));
             }
         }
 
@@ -504,8 +505,8 @@ namespace NorbeVio.Content.PurchaseOrders
 
             SortingFieldList = new List<SortingField>
             {
-                new SortingField(SortingFieldId.PurchaseOrderListDate, SharedStrings.Common_Date),
-                new SortingField(SortingFieldId.PurchaseOrderListName, SharedStrings.Common_Title_Name),
+                new SortingField(SortingFieldId.PurchaseOrderList_Date, SharedStrings.Common_Date),
+                new SortingField(SortingFieldId.PurchaseOrderList_Name, SharedStrings.Common_Title_Name),
             };
 
             return SortingFieldList;
@@ -520,10 +521,10 @@ namespace NorbeVio.Content.PurchaseOrders
             var fieldDescriptors = new List<FieldDescriptor>();
             switch (sortingId)
             {
-                case SortingFieldId.PurchaseOrderListDate:
+                case SortingFieldId.PurchaseOrderList_Date:
                     fieldDescriptors.Add(new FieldDescriptor("DateForSorting", direction));
                     break;
-                case SortingFieldId.PurchaseOrderListName:
+                case SortingFieldId.PurchaseOrderList_Name:
                     fieldDescriptors.Add(new FieldDescriptor("Name",  direction));
                     break;
             }
@@ -532,7 +533,7 @@ namespace NorbeVio.Content.PurchaseOrders
 
         protected override MenuParameters GetContextMenuParameters()
         {
-            return new MenuParameters(MenuId.PurchaseOrderList, true);
+            return new MenuParameters(MenuId.PurchaseOrderListMenu, true);
         }
 
         /// <summary>

@@ -15,6 +15,7 @@ using NorbeVio.Bll.SharedPreferences;
 using NorbeVio.Shared;
 using NorbeVio.Shared.IncomeCategory;
 
+using DateHelper = NorbeVio.Dal.Core.DateHelper;
 namespace NorbeVio.Content.QuickList
 {
     /// <summary>
@@ -182,15 +183,15 @@ namespace NorbeVio.Content.QuickList
           EmployeePickerViewModel = new EmployeePickerViewModel(
                 _hoursAndCostsManager, _salaryCodeManager, _settingsManager, _orderManager, _sharedPreferences,
                 true, Context?.Mode == NavigationData.ViewMode.Edit || Context?.Mode == NavigationData.ViewMode.Copy,
-                SelectedEmployeeChanged, EvaluateIsValid);
-            EmployeePickerViewModel.SetupEmployee(quicklistItemModel?.FrEmployee);
+                SelectedEmployeeChanged, EvaluateIsValid, false);
+            EmployeePickerViewModel.SetupEmployee(quicklistItemModel?.FrEmployee, null);
 
             // Salary code.
             SalaryCodePickerViewModel = new SalaryCodePickerViewModel(_salaryCodeManager, _settingsManager, _sharedPreferences,
                 true, SelectedSalaryCodeChanged, EvaluateIsValid);
             // Runs after the employee is set up so the pay codes can be filtered by the selected
             // employee id; changing this order would set up pay codes without an employee.
-            SalaryCodePickerViewModel.SetupSalaryCode_OrderHoursAndCosts(quicklistItemModel?.FrCostElement, EmployeePickerViewModel?.SelectedEmployeeId);
+            SalaryCodePickerViewModel.SetupSalaryCode_OrderHoursAndCosts(quicklistItemModel?.FrCostElement, EmployeePickerViewModel?.SelectedEmployeeId, null, false);
 
             // Income category
             IncomeCategoryPickerViewModel = new IncomeCategoryPickerViewModel(_incomeCategoryManager, _settingsManager,
@@ -257,7 +258,7 @@ namespace NorbeVio.Content.QuickList
         {
             // A new employee resets the pay code to 0, so a pay code chosen for the previous
             // employee is not carried over.
-            SalaryCodePickerViewModel?.SetupSalaryCode_OrderHoursAndCosts(0, EmployeePickerViewModel?.SelectedEmployeeId);
+            SalaryCodePickerViewModel?.SetupSalaryCode_OrderHoursAndCosts(0, EmployeePickerViewModel?.SelectedEmployeeId, null, false);
             EvaluateIsValid();
         }
 

@@ -171,7 +171,7 @@ namespace NorbeVio.Content.QuickList
 
         protected override MenuParameters GetListItemMenuParameters(QuickListListItemViewModel itemViewModel)
         {
-            return new MenuParameters(MenuId.QuickListItemMenu, true);
+            return new MenuParameters(MenuId.QuickListContextMenu, true);
         }
 
         public override async Task ProcessListItemMenuAsync(MenuItemViewModel menuItem, QuickListListItemViewModel model)
@@ -180,15 +180,15 @@ namespace NorbeVio.Content.QuickList
 
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.MenuItemEdit:
+                case MenuItemModelId.QuickListEdit:
                     await Navigation.NavigateToAsync<QuickListEditViewModel, QuickListEditViewModel.NavigationData>(new QuickListEditViewModel.NavigationData(QuickListEditViewModel.NavigationData.ViewMode.Edit, model.IdQuickList));
                     break;
 
-                case MenuItemModelId.MenuItemCopy:
+                case MenuItemModelId.QuickListCopy:
                     await Navigation.NavigateToAsync<QuickListEditViewModel, QuickListEditViewModel.NavigationData>(new QuickListEditViewModel.NavigationData(QuickListEditViewModel.NavigationData.ViewMode.Copy, model.IdQuickList));
                     break;
 
-                case MenuItemModelId.MenuItemDelete:
+                case MenuItemModelId.QuickListDelete:
                     var result = await Dialog.ShowMessage(SharedStrings.Message_DeleteEntry, null, SharedStrings.Common_OK, SharedStrings.Common_Cancel);
                     if (result)
                     {

@@ -190,7 +190,7 @@ namespace NorbeVio.Content.QuoteHoursAndCosts
         protected override Task UpdateItemsImplAsync()
         {
             // get items
-            var items = _hoursAndCostsManager.GetQuoteHoursAndCostsByQuoteId(Context.QuoteId).Select(model => new QuoteHoursAndCostsItemViewModel(this, model, _salaryCodeManager, _incomeCategoryManager,
+            var items = _hoursAndCostsManager.GetQuoteHoursAndCostsByQuoteId(Context.QuoteId, GetSortingInfo(), null).Select(model => new QuoteHoursAndCostsItemViewModel(this, model, _salaryCodeManager, _incomeCategoryManager,
                 SettingsManager, IsAddVisible)).ToList();
 
             // update observable collection
@@ -213,9 +213,9 @@ namespace NorbeVio.Content.QuoteHoursAndCosts
             var isIncomeCategoryExists = _incomeCategoryManager.IncomeCategoriesExist();
 
             SortingFieldList.Add(isIncomeCategoryExists
-                ? new SortingField(SortingFieldId.QuoteOrderHoursAndCosts_IncomeCategory,
+                ? new SortingField(SortingFieldId.QuoteHoursAndCostList_IncomeCategory,
                     SharedStrings.QuoteHoursAndCosts_IncomeCategory)
-                : new SortingField(SortingFieldId.QuoteOrderHoursAndCosts_SalaryCode,
+                : new SortingField(SortingFieldId.QuoteHoursAndCostList_CostElement,
                     SharedStrings.QuoteHoursAndCosts_CostElement));
 
             return SortingFieldList;
@@ -229,10 +229,10 @@ namespace NorbeVio.Content.QuoteHoursAndCosts
             // Any other id gives an empty list, which means no sort order.
             switch (sortingId)
             {
-                case SortingFieldId.QuoteOrderHoursAndCosts_IncomeCategory:
+                case SortingFieldId.QuoteHoursAndCostList_IncomeCategory:
                     fieldDescriptors.Add(new FieldDescriptor(nameof(QuoteOrderHoursAndCostsModel.IncomeCategoryId), direction));
                     break;
-                case SortingFieldId.QuoteOrderHoursAndCosts_SalaryCode:
+                case SortingFieldId.QuoteHoursAndCostList_CostElement:
                     fieldDescriptors.Add(new FieldDescriptor(nameof(QuoteOrderHoursAndCostsModel.SalaryCodeId), direction));
                     break;
             }
@@ -246,7 +246,7 @@ namespace NorbeVio.Content.QuoteHoursAndCosts
 
         protected override MenuParameters GetContextMenuParameters()
         {
-            return new MenuParameters(MenuId.QuoteHoursAndCostsList, true);
+            return new MenuParameters(MenuId.QuoteHoursAndCostsListMenu, true);
         }
 
         #endregion
@@ -280,17 +280,18 @@ namespace NorbeVio.Content.QuoteHoursAndCosts
 
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.CopyQuoteHoursAndCosts:
+                case MenuItemModelId.QuoteHoursAndCostsListItemCopy:
                     await Navigation.NavigateToAsync<QuoteHoursEditViewModel, QuoteHoursEditViewModel.NavigationData>(
                         QuoteHoursEditViewModel.NavigationData.Copy(model.Model.Id, model.Model.QuoteOrderId));
                     break;
 
-                case MenuItemModelId.DeleteQuoteHoursAndCosts:
+                case MenuItemModelId.QuoteHoursAndCostsListItemDelete:
                     await Dialog.ShowMessage(
                         SharedStrings.QuoteHoursAndCosts_DeleteQuestion,
-                        yescaption: SharedStrings.Common_OK,
-                        nocaption: SharedStrings.Common_Cancel,
-                        completed: DeleteQuoteCallback);
+                        null,
+                        SharedStrings.Common_OK,
+                        SharedStrings.Common_Cancel,
+                        DeleteQuoteCallback);
                     break;
                 default:
                     await base.ProcessListItemMenuAsync(menuItem, model);
@@ -327,7 +328,7 @@ namespace NorbeVio.Content.QuoteHoursAndCosts
         protected override string ListItemNameSingular => SharedStrings.HoursAndCosts_Info_Entry_Si;
         protected override MenuParameters GetListItemMenuParameters(QuoteHoursAndCostsItemViewModel itemViewModel)
         {
-            return new MenuParameters(MenuId.QuoteOrderHoursAndCostsMenu, true);
+            return new MenuParameters(MenuId.QuoteHoursAndCostsListItemContextMenu, true);
         }
 
         #region Navigation

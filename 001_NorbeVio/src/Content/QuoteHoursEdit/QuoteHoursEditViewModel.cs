@@ -215,7 +215,7 @@ namespace NorbeVio.Content.QuoteHoursEdit
             var quoteOrderId = Context.QuoteOrderId ?? _quoteOrderHoursAndCost?.QuoteOrderId ?? 0;
             _quoteOrder = _quoteOrderManager.GetQuoteOrder(quoteOrderId);
 
-            var isAgreedPrice = _quoteOrderHoursAndCost?.PriceOrigin == Dal.Enums.EPriceOriginCostElement.AgreedPrice;
+            var isAgreedPrice = _quoteOrderHoursAndCost?.PriceOrigin == Dal.Enums.EPriceOriginCostElement.AgreedCustomerPrice;
             PricingInfoSettings = new PricingInfoViewModel(Navigation, _settingsManager, PricingSourceType.HoursAndCost, PricingModeType.Quote)
             {
                 IsReadOnly = !IsEditable,
@@ -307,8 +307,8 @@ namespace NorbeVio.Content.QuoteHoursEdit
             if (!IsAmountTime)
             {
                 AmountNumericButtonSet = IncomeCategoryPickerViewModel.IsICVisible || isAmountTime
-                    ? ValuePickerButtonSet.Numeric2Precision
-                    : ValuePickerButtonSet.Numeric1Precision;
+                    ? ValuePickerButtonSet.WorkHoursAmount
+                    : ValuePickerButtonSet.DefaultDouble;
             }
             else
             {
@@ -341,7 +341,7 @@ namespace NorbeVio.Content.QuoteHoursEdit
                 && _quoteOrderHoursAndCost.IncomeCategoryId == (IncomeCategoryPickerViewModel.SelectedIncomeCategory?.Value?.Id ?? 0))
             {
                 PricingInfoSettings.PriceBasis = _quoteOrderHoursAndCost.PriceBasis;
-                if (_quoteOrderHoursAndCost.PriceOrigin != Dal.Enums.EPriceOriginCostElement.AgreedPrice)
+                if (_quoteOrderHoursAndCost.PriceOrigin != Dal.Enums.EPriceOriginCostElement.AgreedCustomerPrice)
                 {
                     PricingInfoSettings.DefaultCustomerPriceValue = _quoteOrderHoursAndCost.Price;
                 }
@@ -486,14 +486,14 @@ namespace NorbeVio.Content.QuoteHoursEdit
             // The non-short-circuit | is harmless here because both operands are plain bools.
             if (PricingInfoSettings.IsAgreedPriceChecked | isTotalSum)
             {
-                quoteHoursAndCost.PriceOrigin = Dal.Enums.EPriceOriginCostElement.AgreedPrice;
+                quoteHoursAndCost.PriceOrigin = Dal.Enums.EPriceOriginCostElement.AgreedCustomerPrice;
                 quoteHoursAndCost.PriceBasis = PricingInfoSettings.PriceBasis;
             }
-            else if (quoteHoursAndCost.PriceOrigin == Dal.Enums.EPriceOriginCostElement.AgreedPrice)
+            else if (quoteHoursAndCost.PriceOrigin == Dal.Enums.EPriceOriginCostElement.AgreedCustomerPrice)
             {
                 quoteHoursAndCost.PriceOrigin = quoteHoursAndCost.IncomeCategoryId != 0
-                    ? Dal.Enums.EPriceOriginCostElement.BasedOnInomeCategory
-                    : Dal.Enums.EPriceOriginCostElement.BasedOnSalaryCode;
+                    ? Dal.Enums.EPriceOriginCostElement.CompanyIncomeCategory
+                    : Dal.Enums.EPriceOriginCostElement.SalaryCode;
             }
 
             if (_mode == ViewMode.Add || _mode == ViewMode.Copy)

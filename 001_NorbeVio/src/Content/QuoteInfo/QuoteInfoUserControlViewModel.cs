@@ -100,7 +100,7 @@ namespace NorbeVio.Content.QuoteInfo
                 if (SetField(ref _selectedPricingType, value))
                 {
                     // The setter assumes a non-null value; assigning null would throw here.
-                    IsPriceFromGroupingsTypeSelected = _selectedPricingType.Tag == QuoteOrderPricingType.PriceFromGroupings;
+                    IsPriceFromGroupingsTypeSelected = _selectedPricingType.Tag == QuoteOrderPricingType.FixedPriceFromGroupings;
 
                     ValidateGetPricePicker();
 
@@ -354,7 +354,7 @@ namespace NorbeVio.Content.QuoteInfo
                 await InitializeChildAsync<QuoteHoursAndCostsInfoBarViewModel, QuoteHoursAndCostsInfoBarViewModel.NavigationData>(QuoteInfoBarViewModel, new QuoteHoursAndCostsInfoBarViewModel.NavigationData(Context.QuoteId, OnInfoBarRefreshed));
             }
 
-            var groupingForPricingHeader = _terminologyManager.GetGroupingsHeader();
+            var groupingForPricingHeader = _terminologyManager.GetGroupingsHeader(null);
 
             InitializePricingType(_quoteOrderModel, groupingForPricingHeader);
             InitializeGroupingForPricing(_quoteOrderModel);
@@ -383,8 +383,8 @@ namespace NorbeVio.Content.QuoteInfo
             PricingTypes = new List<PricingTypeRadioButtonModel>
             {
                 new PricingTypeRadioButtonModel(SharedStrings.QuoteInfo_FixedPrice, QuoteOrderPricingType.FixedPrice) {IsEnabled = true},
-                new PricingTypeRadioButtonModel($"{SharedStrings.QuoteInfo_FixedPriceFrom} {groupingsHeader}", QuoteOrderPricingType.PriceFromGroupings) {IsEnabled = true},
-                new PricingTypeRadioButtonModel(SharedStrings.QuoteInfo_RunningExpences, QuoteOrderPricingType.RunningExpenses) { IsEnabled = true },
+                new PricingTypeRadioButtonModel($"{SharedStrings.QuoteInfo_FixedPriceFrom} {groupingsHeader}", QuoteOrderPricingType.FixedPriceFromGroupings) {IsEnabled = true},
+                new PricingTypeRadioButtonModel(SharedStrings.QuoteInfo_RunningExpences, QuoteOrderPricingType.RunningCosts) { IsEnabled = true },
             };
 
             // A new quote defaults to fixed pricing; an existing one must hold a pricing type
@@ -621,9 +621,9 @@ namespace NorbeVio.Content.QuoteInfo
         {
             DocumentDetailsItems = new List<PickerItemModel>
             {
-                new PickerItemModel(0, SharedStrings.QuoteInfo_DescriptionTotal, QuoteOrderDocumentDetails.None),
-                new PickerItemModel(1, SharedStrings.QuoteInfo_DescriptionHoursMaterialsTotal, QuoteOrderDocumentDetails.HoursMaterialsTotal),
-                new PickerItemModel(2, SharedStrings.QuoteInfo_AllDetails, QuoteOrderDocumentDetails.AllDetails),
+                new PickerItemModel(0, SharedStrings.QuoteInfo_DescriptionTotal, QuoteOrderDocumentDetails.GrandTotal),
+                new PickerItemModel(1, SharedStrings.QuoteInfo_DescriptionHoursMaterialsTotal, QuoteOrderDocumentDetails.TotalsAndGrandTotal),
+                new PickerItemModel(2, SharedStrings.QuoteInfo_AllDetails, QuoteOrderDocumentDetails.AllDetailsAndTotalsAndGrandTotal),
             };
 
             // A new quote starts with the least detailed document; an existing quote's value must
@@ -640,7 +640,7 @@ namespace NorbeVio.Content.QuoteInfo
 
             // A grouping is stored only for grouping-based pricing; other pricing types save None
             // whatever the picker shows.
-            var quoteOrderGrouping = pricingType == QuoteOrderPricingType.PriceFromGroupings
+            var quoteOrderGrouping = pricingType == QuoteOrderPricingType.FixedPriceFromGroupings
                 ? (QuoteOrderGrouping)SelectedGroupingForPricingItem.Value
                 : QuoteOrderGrouping.None;
 
@@ -660,7 +660,7 @@ namespace NorbeVio.Content.QuoteInfo
                     break;
             }
 
-            if (pricingType == QuoteOrderPricingType.PriceFromGroupings)
+            if (pricingType == QuoteOrderPricingType.FixedPriceFromGroupings)
             {
                 quoteInfoModel.IsGroupingsRequired = true;
             }

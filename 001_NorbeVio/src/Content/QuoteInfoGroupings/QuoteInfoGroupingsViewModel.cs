@@ -65,7 +65,7 @@ public class QuoteInfoGroupingsViewModel : ContentViewModel<QuoteInfoGroupingsVi
             // Rows are read-only in statistics mode; the row name is the group value that submit
             // uses to match rows back.
             items.Add(new QuoteInfoGroupingItemViewModel(groupingItem.Value, groupingExpense?.Price ?? 0, price,
-                Context.Mode != QuoteInfoMode.Statistic));
+                Context.Mode != QuoteInfoMode.ViewMode));
         }
 
         GropingItems = items;

@@ -110,7 +110,8 @@ namespace NorbeVio.Content.QuoteList
                 Model.WorkplaceAddress3,
                 Model.WorkplacePostcode,
                 Model.WorkplaceTown,
-                Model.WorkplaceAddress4);
+                Model.WorkplaceAddress4,
+                false, false, true, true);
         }
 
         /// <summary>
@@ -119,12 +120,12 @@ namespace NorbeVio.Content.QuoteList
         /// </summary>
         private string GetApprovalStateIcon()
         {
-            if (Model.AmountLimitExceededStatus == QuoteOrderAmountLimitExceededStatus.UserAmountLimitExceeded)
+            if (Model.AmountLimitExceededStatus == QuoteOrderAmountLimitExceededStatus.Pending)
             {
                 return Graphics.Forms.Pricing;
             }
 
-            if (Model.AmountLimitExceededStatus == QuoteOrderAmountLimitExceededStatus.ManagerAmountLimitExceeded)
+            if (Model.AmountLimitExceededStatus == QuoteOrderAmountLimitExceededStatus.Accepted)
             {
                 return Graphics.ListItem.Approved;
             }

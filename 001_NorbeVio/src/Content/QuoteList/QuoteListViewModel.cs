@@ -239,11 +239,11 @@ namespace NorbeVio.Content.QuoteList
         {
             return SortingFieldList ?? (SortingFieldList = new List<SortingField>
             {
-                new SortingField(SortingFieldId.QuoteNumber, SharedStrings.QuoteList_QuoteNo),
-                new SortingField(SortingFieldId.CustomerName, SharedStrings.QuoteList_CustomerName),
-                new SortingField(SortingFieldId.WorkLocation, SharedStrings.QuoteList_WorkLocation),
-                new SortingField(SortingFieldId.CreationDate, SharedStrings.QuoteList_CreationDate),
-                new SortingField(SortingFieldId.ExpiryDate, SharedStrings.QuoteList_ExpiryDate)
+                new SortingField(SortingFieldId.QuoteList_QuoteNumber, SharedStrings.QuoteList_QuoteNo),
+                new SortingField(SortingFieldId.QuoteList_CustomerName, SharedStrings.QuoteList_CustomerName),
+                new SortingField(SortingFieldId.QuoteList_WorkLocation, SharedStrings.QuoteList_WorkLocation),
+                new SortingField(SortingFieldId.QuoteList_CreationDate, SharedStrings.QuoteList_CreationDate),
+                new SortingField(SortingFieldId.QuoteList_ExpiryDate, SharedStrings.QuoteList_ExpiryDate)
             });
         }
 
@@ -256,22 +256,22 @@ namespace NorbeVio.Content.QuoteList
             var result = new List<FieldDescriptor>();
             switch (sortingId)
             {
-                case SortingFieldId.QuoteNumber:
+                case SortingFieldId.QuoteList_QuoteNumber:
                     result.Add(new FieldDescriptor("QuoteNumber", direction));
                     break;
-                case SortingFieldId.CustomerName:
+                case SortingFieldId.QuoteList_CustomerName:
                     result.Add(new FieldDescriptor("CustomerName", direction));
                     break;
                 // Work location sorts by first address line, then second line as a tie-break, both
                 // in the same direction.
-                case SortingFieldId.WorkLocation:
+                case SortingFieldId.QuoteList_WorkLocation:
                     result.Add(new FieldDescriptor("WorkAddress1", direction));
                     result.Add(new FieldDescriptor("WorkAddress2", direction));
                     break;
-                case SortingFieldId.CreationDate:
+                case SortingFieldId.QuoteList_CreationDate:
                     result.Add(new FieldDescriptor("CreationDate", direction));
                     break;
-                case SortingFieldId.ExpiryDate:
+                case SortingFieldId.QuoteList_ExpiryDate:
                     result.Add(new FieldDescriptor("ExpiryDate", direction));
                     break;
             }
@@ -281,7 +281,7 @@ namespace NorbeVio.Content.QuoteList
         protected override async Task ProcessContextMenuItemAsync(MenuItemViewModel menuItem)
         {
             // Map of all currently listed quotes, so an active search filter also limits the pins.
-            if (menuItem.MenuId == MenuItemModelId.QuoteContextMenu_ViewMap)
+            if (menuItem.MenuId == MenuItemModelId.QuoteList_QuoteListCustomerPosition)
             {
                 var locationrModels = Items.Select(itemViewModel =>
                     new BaseLocationViewModel(itemViewModel.Model.QuoteId, itemViewModel.Model.WorkplaceLatitude,
@@ -306,7 +306,7 @@ namespace NorbeVio.Content.QuoteList
             SelectedItem = model;
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.QuoteViewLocation:
+                case MenuItemModelId.QuoteList_QuoteCustomerLocation:
                     var locationModel = new BaseLocationViewModel(model.Model.QuoteId, model.Model.WorkplaceLatitude, model.Model.WorkplaceLongitude,
                         model.CustomerAddress, model.Model.Name, _mapService.GetAvailableAddresses(model.Model.WorkplaceAddress1,
                             model.Model.WorkplaceAddress2, model.Model.WorkplaceStreetNo, model.Model.WorkplacePostcode,
@@ -314,24 +314,24 @@ namespace NorbeVio.Content.QuoteList
                     await Navigation.NavigateToAsync<SinglePinMapViewModel, BaseMapViewModel.NavigationData>(
                         new BaseMapViewModel.NavigationData(new List<BaseLocationViewModel>() { locationModel }));
                     break;
-                case MenuItemModelId.QuoteDelete:
+                case MenuItemModelId.QuoteList_Delete:
                     // Delete only after the user confirms; Cancel leaves the quote untouched.
                     if (await Dialog.ShowMessage(SharedStrings.QuoteList_DeleteQuoteQuestion, null, SharedStrings.Common_OK, SharedStrings.Common_Cancel))
                     {
                         _quoteManager.DeleteQuote(model.Model);
                     }
                     break;
-                case MenuItemModelId.QuoteReject:
+                case MenuItemModelId.QuoteList_Reject:
                     await Navigation.NavigateToAsync<RejectOrderViewModel, RejectOrderViewModel.NavigationData>(
                         new RejectOrderViewModel.NavigationData(model.Model.QuoteId, GeneralModeType.QuoteMode));
                     break;
-                case MenuItemModelId.QuoteViewSummary:
+                case MenuItemModelId.QuoteList_Print:
                     await QuoteSharedUI.OpenReportScreenAsync(model.Model.QuoteId, false, _quoteOrderManager, _syncManager, this, _dialogService, SettingsManager, false, _quoteSummaryReportViewModel);
                     break;
-                case MenuItemModelId.QuoteAccept:
+                case MenuItemModelId.QuoteList_Accept:
                     // The price limit is checked unless the quote was already approved, so an
                     // approved quote above the limit can still be accepted.
-                    await QuoteSharedUI.OpenReportScreenAsync(model.Model.QuoteId, true, _quoteOrderManager, _syncManager, this, _dialogService, SettingsManager, model.Model.AmountLimitExceededStatus != QuoteOrderAmountLimitExceededStatus.Approved, _quoteSummaryReportViewModel);
+                    await QuoteSharedUI.OpenReportScreenAsync(model.Model.QuoteId, true, _quoteOrderManager, _syncManager, this, _dialogService, SettingsManager, model.Model.AmountLimitExceededStatus != QuoteOrderAmountLimitExceededStatus.Accepted, _quoteSummaryReportViewModel);
                     break;
             }
         }

@@ -43,7 +43,7 @@ namespace NorbeVio.Content.QuoteList
                     // Busy is cleared before the result check so a failed sync does not leave the
                     // screen busy.
                     viewModel.IsBusy = false;
-                    if (!syncResult.GetSyncResultCode().Equals(SyncResultEnum.Ok))
+                    if (!syncResult.GetSyncResultCode().Equals(SyncResultEnum.Success))
                     {
                         await viewModel.Dialog.ShowToast(SharedStrings.Sync_ErrorWhileSync);
                         return;
@@ -93,7 +93,7 @@ namespace NorbeVio.Content.QuoteList
         private static async Task ApproveQuote(int quoteId, ContentViewModel viewModel, IQuoteOrderManager quoteOrderManager, QuoteSummaryReportViewModel quoteSummaryReportViewModel)
         {
             var report = await quoteSummaryReportViewModel.GenerateQuoteReportAsync(quoteId);
-            quoteOrderManager.UpdateQuoteAmountLimitExceededStatus(quoteId, QuoteOrderAmountLimitExceededStatus.ApprovalSent, report);
+            quoteOrderManager.UpdateQuoteAmountLimitExceededStatus(quoteId, QuoteOrderAmountLimitExceededStatus.Pending, report);
 
             //Navigate to Sync directly
             await viewModel.Navigation.NavigateToRootAsync<SyncViewModel, SyncViewModel.SyncParameters>(

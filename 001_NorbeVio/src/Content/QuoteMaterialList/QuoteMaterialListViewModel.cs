@@ -180,12 +180,12 @@ namespace NorbeVio.Content.QuoteMaterialList
         {
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.Copy:
+                case MenuItemModelId.QuoteMaterialsListItemCopy:
                     QuoteMaterialDetailsViewModel.NavigationData data =
                         QuoteMaterialDetailsViewModel.NavigationData.Copy(Context.QuoteId, model.Id);
                     await Navigation.NavigateToAsync<QuoteMaterialDetailsViewModel, QuoteMaterialDetailsViewModel.NavigationData>(data);
                     break;
-                case MenuItemModelId.Delete:
+                case MenuItemModelId.QuoteMaterialsListItemDelete:
                     var result = await Dialog.ShowMessage(SharedStrings.Message_DeleteEntry, null,
                         SharedStrings.Common_OK, SharedStrings.Common_Cancel);
                     // Deletion happens only after the user confirms. The list is not reloaded
@@ -218,12 +218,12 @@ namespace NorbeVio.Content.QuoteMaterialList
 
         protected override MenuParameters GetContextMenuParameters()
         {
-            return new MenuParameters(MenuId.QuoteOrderMaterialList, true);
+            return new MenuParameters(MenuId.QuoteMaterialsListMenu, true);
         }
 
         protected override MenuParameters GetListItemMenuParameters(QuoteMaterialListItemViewModel itemViewModel)
         {
-            return new MenuParameters(MenuId.QuoteOrderMaterialListItem, true);
+            return new MenuParameters(MenuId.QuoteMaterialsListItemContextMenu, true);
         }
         
                 

@@ -163,20 +163,20 @@ namespace NorbeVio.Content.QuoteMenu
         {
             switch (model.MenuId)
             {
-                case MenuItemModelId.QuoteMenu_Info:
+                case MenuItemModelId.QuoteMenuQuote:
                     // The info screen opens read-only while the quote is locked by approval of its
                     // amount limit, and editable otherwise.
                     await Navigation.NavigateToAsync<QuoteInfoViewModel, QuoteInfoUserControlViewModel.NavigationData>(
-                        new QuoteInfoUserControlViewModel.NavigationData(quoteModel.AmountLimitExceededStatus.IsQuoteLockedByApproval() ? QuoteInfoMode.ReadOnly : QuoteInfoMode.Edit) { QuoteId = QuoteId });
+                        new QuoteInfoUserControlViewModel.NavigationData(quoteModel.AmountLimitExceededStatus.IsQuoteLockedByApproval() ? QuoteInfoMode.ViewMode : QuoteInfoMode.EditMode) { QuoteId = QuoteId });
                     break;
-                case MenuItemModelId.QuoteMenu_HoursAndCosts:
+                case MenuItemModelId.OrderMenuHoursAndCosts:
                     await Navigation.NavigateToAsync<QuoteHoursAndCostsListViewModel, QuoteHoursAndCostsListViewModel.NavigationData>(new QuoteHoursAndCostsListViewModel.NavigationData(Context.QuoteId));
                     break;
-                case MenuItemModelId.QuoteMenu_Materials:
+                case MenuItemModelId.OrderMenuMaterial:
                     await Navigation.NavigateToAsync<QuoteMaterialListViewModel, QuoteMaterialListViewModel.NavigationData>(
                         new QuoteMaterialListViewModel.NavigationData(QuoteId, quoteModel.AmountLimitExceededStatus));
                     break;
-                case MenuItemModelId.QuoteMenu_Description:
+                case MenuItemModelId.OrderMenuDescriptions:
                     // When the single-description setting is on, the description opens directly
                     // and the list screen is skipped.
                     if (_settingsManager.GetSettings().EnBeskrivelse)
@@ -188,22 +188,22 @@ namespace NorbeVio.Content.QuoteMenu
                     await Navigation.NavigateToAsync<DescriptionListViewModel, DescriptionListViewModel.NavigationData>(
                         new DescriptionListViewModel.NavigationData { QuoteId = Context.QuoteId });
                     break;
-                case MenuItemModelId.QuoteMenu_Documents:
+                case MenuItemModelId.OrderMenuDocuments:
                     await Navigation.NavigateToAsync<DocumentsListViewModelQuote, DocumentsListViewModel.NavigationData>
                             (DocumentsListViewModel.NavigationData.QuoteMode(quoteModel.QuoteOrderId));
                     break;
-                case MenuItemModelId.QuoteMenu_Customer:
+                case MenuItemModelId.OrderMenuCustomer:
                     await OpenQuoteCustomerScreen();
                     break;
-                case MenuItemModelId.QuoteMenu_MapWorkLocation:
+                case MenuItemModelId.OrderMenuWorkLocation:
                     await Navigation.NavigateToAsync<OrderWorkLocationViewModel, OrderWorkLocationViewModel.NavigationData>(OrderWorkLocationViewModel.NavigationData.FromQuote(QuoteId), null);
                     break;
-                case MenuItemModelId.QuoteMenu_Installation:
+                case MenuItemModelId.OrderMenuEquipment:
                     await this.Navigation.NavigateToAsync<InstallationDetailsViewModel, InstallationDetailsViewModel.NavigationData>(
                         new InstallationDetailsViewModel.NavigationData(this.quoteModel.InstallationId));
                     break;
 
-                case MenuItemModelId.QuoteMenu_DefectDescription:
+                case MenuItemModelId.OrderMenuDefectDescription:
                     await this.Navigation.NavigateToAsync<QuoteMenuDefectDescriptionViewModel,
                         DefectDescriptionViewModelBase.NavigationData>(
                         DefectDescriptionViewModelBase.NavigationData.CreateQuoteContext(QuoteId));
@@ -216,7 +216,7 @@ namespace NorbeVio.Content.QuoteMenu
                         new DefectDescription.Base.DefectInfoViewModelBase.NavigationData
                         { QuoteId = this.QuoteId, IsReadOnly = true });
                     break;
-                case MenuItemModelId.QuoteMenu_GeneralInformation:
+                case MenuItemModelId.OrderMenuGeneral:
                     await this.Navigation.NavigateToAsync<QuoteGeneralViewModel,
                         GeneralViewModelBase.NavigationData>(
                         new GeneralViewModelBase.NavigationData { QuoteId = this.QuoteId });
@@ -270,7 +270,7 @@ namespace NorbeVio.Content.QuoteMenu
                     Contacts = contactModels,
                     Customer = customer,
                     Quote = quote,
-                    Mode = CustomerScreenMode.ShowQuote,
+                    Mode = CustomerScreenMode.Quote,
                 });
         }
 
@@ -294,7 +294,7 @@ namespace NorbeVio.Content.QuoteMenu
         {
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.QuoteMenu_ContextTakePicture:
+                case MenuItemModelId.QuoteContextTakePicture:
 
                     PictureData photo = await _takePictureService.TakePhoto();
                     // A null result, such as a cancelled capture, ends the action without opening
@@ -304,20 +304,20 @@ namespace NorbeVio.Content.QuoteMenu
                         return;
                     }
                     // The photo is passed as a visual document tied to this quote.
-                    DocumentDetailsParameters parameters = SingleDocumentDetailsParameters.CreateParameters(0, DocumentType.visual, photo.Image, 0, null, QuoteId, true);
+                    DocumentDetailsParameters parameters = SingleDocumentDetailsParameters.CreateParameters(0, DocumentType.Picture, photo.Image, 0, null, QuoteId, true);
 
                     await this.Navigation.NavigateToAsync<DocumentDetailsViewModel, DocumentDetailsParameters>(parameters);
                     break;
-                case MenuItemModelId.QuoteMenu_ContextReport:
+                case MenuItemModelId.QuoteContextAccept:
                     // The report is opened in its second mode (true), and the later flag is set
                     // while the amount-limit approval is not yet Completed.
-                    await QuoteSharedUI.OpenReportScreenAsync(this.QuoteId, true, this._quoteOrderManager, this._syncManager, this, this._dialogService, this._settingsManager, this.quoteModel.AmountLimitExceededStatus != QuoteOrderAmountLimitExceededStatus.Completed, _quoteSummaryReportViewModel);
+                    await QuoteSharedUI.OpenReportScreenAsync(this.QuoteId, true, this._quoteOrderManager, this._syncManager, this, this._dialogService, this._settingsManager, this.quoteModel.AmountLimitExceededStatus != QuoteOrderAmountLimitExceededStatus.Accepted, _quoteSummaryReportViewModel);
                     break;
-                case MenuItemModelId.QuoteMenu_ContextReject:
+                case MenuItemModelId.QuoteContextReject:
                     await this.Navigation.NavigateToAsync<RejectOrderViewModel, RejectOrderViewModel.NavigationData>(
                         new RejectOrderViewModel.NavigationData(quoteModel.QuoteOrderId, OrderDetails.GeneralModeType.QuoteMode));
                     break;
-                case MenuItemModelId.QuoteMenu_ContextPreview:
+                case MenuItemModelId.QuoteContextReport:
                     // Preview opens the report in the other mode (false), and the later flag is
                     // always false here.
                     await QuoteSharedUI.OpenReportScreenAsync(this.QuoteId, false, this._quoteOrderManager, this._syncManager, this, this._dialogService, this._settingsManager, false, _quoteSummaryReportViewModel);

@@ -76,9 +76,9 @@ namespace NorbeVio.Content.QuoteSummaryReport
             // SaveAsync and OnInitializeAsync rely on.
             DocumentDetailsItems = new List<ListItemPickerViewModelBase>
             {
-                new ListItemPickerViewModelBase((int)QuoteOrderDocumentDetails.Price, string.Empty, SharedStrings.QuoteInfo_DescriptionTotal),
-                new ListItemPickerViewModelBase((int)QuoteOrderDocumentDetails.QuantityPrice, string.Empty, SharedStrings.QuoteInfo_DescriptionHoursMaterialsTotal),
-                new ListItemPickerViewModelBase((int)QuoteOrderDocumentDetails.OrderFullDetails, string.Empty, SharedStrings.QuoteInfo_AllDetails)
+                new ListItemPickerViewModelBase((int)QuoteOrderDocumentDetails.GrandTotal, string.Empty, SharedStrings.QuoteInfo_DescriptionTotal),
+                new ListItemPickerViewModelBase((int)QuoteOrderDocumentDetails.TotalsAndGrandTotal, string.Empty, SharedStrings.QuoteInfo_DescriptionHoursMaterialsTotal),
+                new ListItemPickerViewModelBase((int)QuoteOrderDocumentDetails.AllDetailsAndTotalsAndGrandTotal, string.Empty, SharedStrings.QuoteInfo_AllDetails)
             };
         }
 

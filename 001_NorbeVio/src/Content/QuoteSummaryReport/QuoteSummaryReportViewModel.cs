@@ -141,7 +141,7 @@ namespace NorbeVio.Content.QuoteSummaryReport
                 // to report a signed result. Otherwise the quote is accepted straight away.
                 if (_settingsManager.GetSettings().MobileQuoteCustomerSignatureRequired)
                 {
-                    var parameters = new SingleSignatureParameters(SignatureType.Customer, Context.QuoteId, 0, null, true);
+                    var parameters = new SingleSignatureParameters(SignatureType.Quote_Customer, Context.QuoteId, 0, null, true);
                     await Navigation.NavigateToAsync<SignatureViewModel, SignatureParametersBase>(parameters);
                 }
                 else

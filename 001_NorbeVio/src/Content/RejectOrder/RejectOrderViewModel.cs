@@ -219,7 +219,7 @@ namespace NorbeVio.Content.RejectOrder
             _myTaskManager.UpdateOrderAppointmentsWhenReject(orderModel.Id);
 
             // Resets navigation to the sync screen so the rejection is uploaded right away.
-            await Navigation.NavigateToRootAsync<SyncViewModel, SyncViewModel.SyncParameters>(new SyncViewModel.SyncParameters(Sync.Enums.SyncType.AfterOrderReject, string.Empty, 0, 0));
+            await Navigation.NavigateToRootAsync<SyncViewModel, SyncViewModel.SyncParameters>(new SyncViewModel.SyncParameters(NorbeVio.Sync.Enums.SyncType.AfterOrderReject, string.Empty, 0, 0));
         }
 
         public async Task ReactivateAsync(NextActionViewModel.ScreenResult result)

@@ -93,7 +93,7 @@ namespace NorbeVio.Content.ServiceReport
                 provider = new LocalServiceOrderReportDataProvider(_orderRepository, _reportRepository, _categoryManager, Context.OrderId, _serviceRepository);
             }
 
-            var manager = new ServiceReportManager(_orderManager, _dateTimeService, _fileRepository, _dateFormatter, _categoryRepository, provider);
+            var manager = new ServiceReportManager(_orderManager, _settingsManager, _fileRepository, _sharedPreferences, _categoryRepository, provider);
 
             // The manager has to be registered before base.OnInitializeAsync runs, since the base
             // builds the report through it.

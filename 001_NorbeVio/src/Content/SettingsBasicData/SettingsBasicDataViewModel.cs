@@ -6,7 +6,7 @@ using NorbeVio.Content.Shared;
 using NorbeVio.Core.Navigation;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Dal.Models;
-using Resource = NorbeVio.Resource.LocalizedStrings;
+using NorbeVio.Resource.LocalizedStrings;
 using NorbeVio.Dal.Enums;
 
 
@@ -87,7 +87,7 @@ namespace NorbeVio.Content.SettingsBasicData
             IPriceUpdateManager priceUpdateManager,
             ISettingsManager settingsManager) : base(menuController)
         {
-            NavigationBarVM.Title = Resource.SharedStrings.Settings_BasicData_Title;
+            NavigationBarVM.Title = SharedStrings.Settings_BasicData_Title;
             _dialogService = dialogService;
             _customerManager = customerManager;
             _pricelistManager = pricelistManager;
@@ -106,7 +106,7 @@ namespace NorbeVio.Content.SettingsBasicData
 
         private async Task DeleteSuppliers()
         {
-            var result = await _dialogService.ShowMessage(Resource.SharedStrings.BasicData_DeleteSuppliersCatalogueQuestion_Label, Resource.SharedStrings.BasicData_DeleteSuppliersCatalogueQuestion_Title, Resource.SharedStrings.Yes, Resource.SharedStrings.Common_Cancel);
+            var result = await _dialogService.ShowMessage(SharedStrings.BasicData_DeleteSuppliersCatalogueQuestion_Label, SharedStrings.BasicData_DeleteSuppliersCatalogueQuestion_Title, SharedStrings.Yes, SharedStrings.Common_Cancel);
             if (result)
             {
                 IsBusy = true;
@@ -130,7 +130,7 @@ namespace NorbeVio.Content.SettingsBasicData
 
         private async Task DeleteCustomerList()
         {
-            var result = await _dialogService.ShowMessage(Resource.SharedStrings.BasicData_DeleteCustomerListQuestion_Label, Resource.SharedStrings.BasicData_DeleteCustomerListQuestion_Title, Resource.SharedStrings.Yes, Resource.SharedStrings.Common_Cancel);
+            var result = await _dialogService.ShowMessage(SharedStrings.BasicData_DeleteCustomerListQuestion_Label, SharedStrings.BasicData_DeleteCustomerListQuestion_Title, SharedStrings.Yes, SharedStrings.Common_Cancel);
             if (result)
             {
                 IsBusy = true;

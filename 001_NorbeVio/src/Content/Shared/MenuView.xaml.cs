@@ -30,7 +30,7 @@ namespace NorbeVio.Content.Shared
 		public MenuView() : base(ListViewCachingStrategy.RecycleElement)
 		{
 			InitializeComponent();
-			_rooItemModel = new MenuItemViewModel(Bll.Enums.MenuItemModelId.None, null);
+			_rooItemModel = new MenuItemViewModel(Bll.Enums.MenuItemModelId.None);
 			VisibleItems = new ObservableRangeCollection<MenuItemViewModel>();
 		}
 

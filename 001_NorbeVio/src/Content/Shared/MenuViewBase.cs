@@ -83,7 +83,7 @@ namespace NorbeVio.Content.Shared
         /// </summary>
         public MenuViewBase()
         {
-            _rooItemModel = new MenuItemViewModel(Bll.Enums.MenuItemModelId.None, null);
+            _rooItemModel = new MenuItemViewModel(Bll.Enums.MenuItemModelId.None);
             VisibleItems = new ObservableRangeCollection<MenuItemViewModel>();
             SelectionBackgroundColor = Color.Transparent;
             AutoFitMode = AutoFitMode.Height;

@@ -28,7 +28,7 @@ namespace NorbeVio.Content.Shared
             string grouping1, string grouping2, string grouping3,
             IInstallationManager installationManager, IOrderManager orderManager)
         {
-            var orderInstallations = installationManager.GetInstallationLinkedToOrder(orderModel.IdOrdre);
+            var orderInstallations = installationManager.GetInstallationLinkedToOrder(orderModel.IdOrdre, 0);
             // With zero or one linked installation the installation check is skipped, so any
             // installationId passes.
             if (orderInstallations.Count > 1)

@@ -23,6 +23,9 @@ namespace NorbeVio.Content.SignLaterItems
         public string TypeIcon { get; }
         public int OrderId { get; }
         public int CheckListId { get; }
+        public bool RushOrder { get; }
+        public int SortOrderNumber => OrderId;
+        public string SortOrderName => ItemName;
 
         private bool _isCheckedToSign;
         public bool IsCheckedToSign

@@ -26,6 +26,7 @@ using NorbeVio.Content.SetRealStartDate;
 using NorbeVio.Content.SharedListItems;
 using System.Collections.ObjectModel;
 using TimerType = NorbeVio.Bll.Interfaces.TimerType;
+using TmsSettings = NorbeVio.Dal.Enums.TmsSettings;
 using Graphics = NorbeVio.Resource.Graphics;
 
 namespace NorbeVio.Content.SimpleTimers
@@ -572,7 +573,7 @@ namespace NorbeVio.Content.SimpleTimers
 
             SetupMileageSalaryCodes();
             MileageAmount = _hcTimerModel?.MileageRecord?.Amount ?? 0;
-            MileageAmountTitle = _settingsManager.GetSettings().MileageUnit == MileageUnit.Kilometres ?
+            MileageAmountTitle = _settingsManager.GetSettings().MileageUnit == 0 ?
                 SharedStrings.Common_Kilometres :
                 SharedStrings.Common_Miles;
 
@@ -643,7 +644,7 @@ namespace NorbeVio.Content.SimpleTimers
         private async Task SelectOrderCommandHandler()
         {
             // The picker hides the empty option, so a choice from it always names an order.
-            OrderListViewModel.NavigationData navigationData = OrderListViewModel.NavigationData.PickerMode(SetOrderFromPicker, showNullOption: false, showOrdersOnlyFromMobileDocuments: false /*only for system orders*/);
+            OrderListViewModel.NavigationData navigationData = OrderListViewModel.NavigationData.PickerMode(SetOrderFromPicker, showNone: false, showOnlyFromCalendar: false);
             await Dialog.ShowPopupAsync<OrderListViewModel, OrderListViewModel.NavigationData>(navigationData, PopupStyles.FullModal());
         }
 
@@ -683,7 +684,7 @@ namespace NorbeVio.Content.SimpleTimers
             try
             {
                 var confirm = await Dialog.ShowMessage(SharedStrings.DiscardTimer_Confirmation,
-                    okButtonText: SharedStrings.Common_OK, cancelButtonText: SharedStrings.Common_Cancel);
+                    null, SharedStrings.Common_OK, SharedStrings.Common_Cancel);
 
                 if (confirm)
                 {
@@ -840,7 +841,7 @@ namespace NorbeVio.Content.SimpleTimers
             }
             else
             {
-                newModel.SetDefaultValue(includeTimerData: true);
+                newModel.SetDefaultValue(automaticallyFilled: true);
             }
 
             // Mobile won't let user pick any other value before selecting an order
@@ -931,8 +932,8 @@ namespace NorbeVio.Content.SimpleTimers
             // The date editor needs both the full timer log setting and the registration flag,
             // while the time editors need only one of them. With no salary code, the flag counts
             // as set.
-            DateEditorIsEnabled = Context.Mode != ViewMode.View && _settingsManager.GetSettings().TmsSettingsEnum.HasFlag(TmsSettingsEnum.FullTimerLog) && (_selectedSalaryCode?.Model.Settings.HasFlag(SalaryCodeSettings.CostElementUseRegistration) ?? true);
-            TimeEditorsAreEnabled = Context.Mode != ViewMode.View && (_settingsManager.GetSettings().TmsSettingsEnum.HasFlag(TmsSettingsEnum.FullTimerLog) || (_selectedSalaryCode?.Model.Settings.HasFlag(SalaryCodeSettings.CostElementUseRegistration) ?? true));
+            DateEditorIsEnabled = Context.Mode != ViewMode.View && _settingsManager.GetSettings().TmsSettingsEnum.HasFlag(TmsSettings.AllowManualAdjustments) && (_selectedSalaryCode?.Model.Settings.HasFlag(SalaryCodeSettings.CostElementUseRegistration) ?? true);
+            TimeEditorsAreEnabled = Context.Mode != ViewMode.View && (_settingsManager.GetSettings().TmsSettingsEnum.HasFlag(TmsSettings.AllowManualAdjustments) || (_selectedSalaryCode?.Model.Settings.HasFlag(SalaryCodeSettings.CostElementUseRegistration) ?? true));
 
             // When the times cannot be edited, they are reset to the record, the running timer or
             // the current time, so stale edited values are not saved.

@@ -169,7 +169,7 @@ namespace NorbeVio.Content.SimpleTimers
         {
             // Picker shows all users' orders and disables timer navigation, so choosing an order
             // only calls back SetOrderFromPicker.
-            var navigationData = OrderListViewModel.NavigationData.PickerMode(SetOrderFromPicker, onlyCurrentUserOrders: false, enableTimerNavigation: false);
+            var navigationData = OrderListViewModel.NavigationData.PickerMode(SetOrderFromPicker, showNone: false, showOnlyFromCalendar: false);
             await Dialog.ShowPopupAsync<OrderListViewModel, OrderListViewModel.NavigationData>(navigationData, PopupStyles.FullModal());
 
         }

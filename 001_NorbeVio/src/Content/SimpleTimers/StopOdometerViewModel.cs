@@ -99,7 +99,7 @@ namespace NorbeVio.Content.SimpleTimers
             SalaryCodeFieldDescriptors = new List<FieldDescriptor>()
             {
                 new FieldDescriptor("BackofficeId", SharedStrings.HoursAndCost_CostElementId),
-                new FieldDescriptor(nameof(DynamicItem.Name), SharedStrings.HoursAndCost_CostElementName)
+                new FieldDescriptor("Name", SharedStrings.HoursAndCost_CostElementName)
             };
         }
 
@@ -160,7 +160,7 @@ namespace NorbeVio.Content.SimpleTimers
             // order; otherwise Order stays null and the salary code list is empty.
             if(TimersSummaryInfo.OdometerTimerInfo?.OrderId != null)
             {
-                Order = OrderManager.GetOrderModel(TimersSummaryInfo.OdometerTimerInfo.OrderId.Value);
+                Order = OrderManager.GetOrderModel(TimersSummaryInfo.OdometerTimerInfo.OrderId);
                 OnPropertyChanged(nameof(OrderName));
 
                 PreselectedSalaryCodeId = TimersSummaryInfo.OdometerTimerInfo.SalaryCodeId;
@@ -188,7 +188,7 @@ namespace NorbeVio.Content.SimpleTimers
         private async Task ExecuteDiscardCommand()
         {
             // The timer is stopped without saving a cost line, and only after the user confirms.
-            if (await Dialog.ShowMessage(SharedStrings.DiscardOdometer_Confirmation, okText: SharedStrings.Common_OK, cancelText: SharedStrings.Common_Cancel) == true)
+            if (await Dialog.ShowMessage(SharedStrings.DiscardOdometer_Confirmation, null, SharedStrings.Common_OK, SharedStrings.Common_Cancel) == true)
             {
                 await SimpleTimersManager.StopOdometer();
                 await Navigation.NavigateBackAsync(new ScreenResult(requestsUpdate: true));

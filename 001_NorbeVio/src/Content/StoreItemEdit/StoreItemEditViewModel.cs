@@ -361,7 +361,7 @@ namespace NorbeVio.Content.StoreItemEdit
                 MaximumStockAmount = 0;
                 IsStockControlled = false;
 
-                if (_settingsManager.GetSettings().RettigheterFlags.IXTEVIKBestillingGros)
+                if (_settingsManager.GetSettings().RettigheterFlags.HPCBestillingGros)
                 {
                     FromLocationTopItems.Add(StoreItemModel.FromWholesaler);
                 }
@@ -476,7 +476,7 @@ namespace NorbeVio.Content.StoreItemEdit
             {
                 ItemNumber = result.Text;
 
-                var material = _materialHelperManager.FindMaterialInMultipleSources(ItemNumber);
+                var material = _materialHelperManager.FindMaterialInMultipleSources(ItemNumber, 0, true, false);
                 if (material != null)
                 {
                     Description = material.Description;

@@ -17,6 +17,7 @@ namespace NorbeVio.Content.Timer
     using System.Threading.Tasks;
     using System.Windows.Input;
     using Graphics = NorbeVio.Resource.Graphics;
+    using TmsSettings = NorbeVio.Dal.Enums.TmsSettings;
 
     public class StartEndDayViewModel : NavigationContentViewModel<StartEndDayViewModel.NavigationData>,
         IAcceptsResult<StartTimerViewModel.ScreenResult>, IAcceptsResult<OdometerValueViewModel.ScreenResult>,
@@ -179,17 +180,17 @@ namespace NorbeVio.Content.Timer
             {
                 _orderId = _settingsManager.GetSettings().TMSDefaultOrderChecklistStartDay;
                 _checklistTypeId = _settingsManager.GetSettings().TMSDefaultChecklistTypeStartDay;
-                OdometerIsVisible = _settingsManager.GetSettings().TmsSettingsEnum.HasFlag(Entities.HL700TmsSettingsEnum.SetOdometerOnDayStart);
-                PositionIsVisible = _settingsManager.GetSettings().TmsSettingsEnum.HasFlag(Entities.HL700TmsSettingsEnum.SetGpsTrackOnDayStart);
-                AllowToUseLastPosition = _settingsManager.GetSettings().TmsSettingsEnum.HasFlag(Entities.HL700TmsSettingsEnum.UseLastGpsPositionOnDayStart);
+                OdometerIsVisible = _settingsManager.GetSettings().TmsSettingsEnum.HasFlag(TmsSettings.StartDayOdometer);
+                PositionIsVisible = _settingsManager.GetSettings().TmsSettingsEnum.HasFlag(TmsSettings.StartDayGps);
+                AllowToUseLastPosition = _settingsManager.GetSettings().TmsSettingsEnum.HasFlag(TmsSettings.StartDayGpsUseLastPosition);
             }
             else
             {
                 _orderId = _settingsManager.GetSettings().TMSDefaultOrderChecklistEndDay;
                 _checklistTypeId = _settingsManager.GetSettings().TMSDefaultChecklistTypeEndDay;
-                OdometerIsVisible = _settingsManager.GetSettings().TmsSettingsEnum.HasFlag(Entities.HL700TmsSettingsEnum.SetOdometerOnDayEnd);
-                PositionIsVisible = _settingsManager.GetSettings().TmsSettingsEnum.HasFlag(Entities.HL700TmsSettingsEnum.SetGpsTrackOnDayEnd);
-                AllowToUseLastPosition = _settingsManager.GetSettings().TmsSettingsEnum.HasFlag(Entities.HL700TmsSettingsEnum.UseLastGpsPositionOnDayEnd);
+                OdometerIsVisible = _settingsManager.GetSettings().TmsSettingsEnum.HasFlag(TmsSettings.EndDayOdometer);
+                PositionIsVisible = _settingsManager.GetSettings().TmsSettingsEnum.HasFlag(TmsSettings.EndDayGps);
+                AllowToUseLastPosition = _settingsManager.GetSettings().TmsSettingsEnum.HasFlag(TmsSettings.EndDayGpsUseLastPosition);
             }
 
             await ThreadHelper.BeginInvokeOnMainThread(async () =>
@@ -224,7 +225,7 @@ namespace NorbeVio.Content.Timer
             OpenGpsCommand.RaiseCanExecuteChanged();
 
             //datetime
-            StartStopDateTimeIsVisible = _settingsManager.GetSettings().TmsSettingsEnum.HasFlag(Entities.HL700TmsSettingsEnum.LetUserSetDayStartEndDateTime);
+            StartStopDateTimeIsVisible = _settingsManager.GetSettings().TmsSettingsEnum.HasFlag(TmsSettings.AllowManualAdjustments);
             OnPropertyChanged(nameof(StartStopDateTimeIsVisible));
             // The lower bound comes from the timer manager and differs between start and end of
             // day.

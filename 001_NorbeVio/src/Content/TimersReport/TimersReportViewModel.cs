@@ -83,7 +83,7 @@ namespace NorbeVio.Content.TimersReport
       OnPropertyChanged(nameof(DateRange));
     }
 
-    protected override int TypeIdForTemplates => (int) ReportType.Timers;
+    protected override int TypeIdForTemplates => 0;
 
     protected override TimersReportParameters GetReportParameters()
     {
@@ -152,7 +152,7 @@ namespace NorbeVio.Content.TimersReport
       await base.InitReportAsync();
       // The info bar is refreshed from the report data that the base call just loaded, so this
       // must come after the await.
-      TimersInfoBarViewModel.Invalidate(_reportData.InfoModel);
+      TimersInfoBarViewModel.Invalidate(((TimersReportData)_reportData).InfoModel);
     }
 
     public TimersInfoBarViewModel TimersInfoBarViewModel { get; }

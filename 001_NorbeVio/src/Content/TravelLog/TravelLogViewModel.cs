@@ -186,7 +186,7 @@ namespace NorbeVio.Content.TravelLog
                                        .Select(tripItem => tripItem.TripModel)
                                        .ToList();
 
-            var navigationData = new HoursAndCostDetailsParams(ViewMode.New, orderId: pickedOrderId, travelLogTrips: selectedTrips);
+            var navigationData = new HoursAndCostDetailsParams(ViewMode.GpsTravelLog, orderId: pickedOrderId, travelLogTrips: selectedTrips);
 
             await Navigation.NavigateToAsync<HoursAndCostDetailsViewModel, HoursAndCostDetailsParams>(navigationData);
         }

@@ -104,7 +104,7 @@ namespace NorbeVio.Controls.Common
         /// property is not already present. Example: groups on Status and sortings on Date and
         /// Status give Status, Date.
         /// </summary>
-        public static void UpdateSorting(this SfListView listView, IEnumerable<FieldDescriptor> sortings, bool forceUpdate)
+        public static void UpdateSorting(this SfListView listView, IEnumerable<FieldDescriptor> sortings, bool forceUpdate = false)
         {
             // Null, empty or all-null input is treated as no extra sorting, leaving only the group
             // sorts.

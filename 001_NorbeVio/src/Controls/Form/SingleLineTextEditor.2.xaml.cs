@@ -124,7 +124,7 @@ namespace NorbeVio.Controls.Form {
             Grid.SetRow(TitleLabel, 0);
             Grid.SetColumn(TitleLabel, 1);
             Grid.SetColumnSpan(TitleLabel, 2);
-            TitleLabel.SetBinding(Label.TextProperty, new Binding("Label", source: this));
+            TitleLabel.SetBinding(Xamarin.Forms.Label.TextProperty, new Binding("Label", source: this));
             TitleLabel.TextColor = Resource<Color>("GrayTextColor");
             TitleLabel.Style = Resource<Style>("ValueEditorTitleStyle");
             TitleLabel.FontSize = Resource<double>("SmallFontSize");

@@ -268,7 +268,7 @@ namespace NorbeVio.Controls.Form
                 // contexts. This lets a developer find which page and view model left MaxLength
                 // unset.
                 var p = this.RetrieveDialog();
-                p.ShowMessage(messa+Environment.NewLine+Environment.NewLine+message, "Missing "+GetType().Name+" MaxLength", onComplete: null);
+                p.ShowMessage(messa+Environment.NewLine+Environment.NewLine+message, "Missing "+GetType().Name+" MaxLength", "OK");
             }
         }
 
@@ -290,7 +290,7 @@ namespace NorbeVio.Controls.Form
         {
             // The current text and MaxLength are passed along so the chosen phrase can be built on
             // top of the existing text and kept within the limit.
-            string selected=await DictionarySupport.BuildText(DictionaryType,Text,maxlength:MaxLength);
+            string selected=await DictionarySupport.BuildText(DictionaryType,Text,maxLength:MaxLength);
             // A null result is treated as a cancelled pick, and the current text is left as it is.
             // Any other string, including an empty one, replaces Text.
             if (selected != null)

@@ -8,6 +8,7 @@ using NorbeVio.Bll.Models;
 using NorbeVio.Controls;
 using NorbeVio.Extensions;
 using NorbeVio.Resource;
+using LocalizedStrings = NorbeVio.Resource.LocalizedStrings;
 using NorbeVio.Resource.Graphics;
 using System.Windows.Input;
 using Xamarin.Forms.Xaml;

@@ -55,7 +55,7 @@ namespace NorbeVio.Services.EventNotification
                 return;
             }
 
-            var eventNotificationModel = new EventNotificationModel(eventId, dateTime, isOverdue);
+            var eventNotificationModel = new EventNotificationModel(eventId, dateTime, isOverdue, NotificationState.Waiting, TimeSpan.Zero);
             int notificationId = _notificationManager.AddLocalNotification(eventNotificationModel);
             if (dateTime <= DateTime.Now)
             {

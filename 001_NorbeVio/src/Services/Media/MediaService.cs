@@ -35,7 +35,7 @@ namespace NorbeVio.Services.Media
         {
             _preferences = preferences;
             _imageService = DependencyService.Get<IDevice>();
-            _locationRetriever = new LocationRetriever();
+            _locationRetriever = new LocationRetriever(null, null);
 
             ThreadHelper.BeginInvokeOnMainThread(() => CrossMedia.Current.Initialize());
         }

@@ -86,7 +86,7 @@ namespace NorbeVio.Services.PhoneMessaging
             var mailsFromContacts = contacts.Where(x => !string.IsNullOrEmpty(x.Email)).Select(x => x.Email);
             mailList.AddRange(mailsFromContacts);
 
-            await SendEmail(dialog, new EmailMessage(mailList.Distinct().Select(item => new EmailRecipient(item)).ToList()));
+            await SendEmail(dialog, new EmailMessage(mailList.Distinct().Select(item => new EmailRecipient(item, null)).ToList()));
         }
 
         public async Task SendEmail(IDialogService dialog, EmailMessage email)
@@ -231,7 +231,7 @@ namespace NorbeVio.Services.PhoneMessaging
             var itemsCount = items.Count();
             var itemPickerParams = new ItemPickerParams(SelectOption.ValueProperty.PropertyName, null, title, null, 
                                                         isMultiselect, itemsCount, items, isMultiselect ? selectedItems : null, null, 
-                                                        onSelectAction);
+                                                        onSelectAction, null);
             await dialog.ShowPopupAsync<ItemPickerPopupViewModel, ItemPickerParams>(itemPickerParams, PopupStyles.Auto());
         }
 

@@ -89,8 +89,8 @@ namespace NorbeVio.Shared.Equipment
 
 		protected override Task OnInitializeAsync()
 		{
-			EmployeeList = new ObservableCollection<EmployeeViewModel>(_employeeManager.GetEmployees().Select(item => new EmployeeViewModel(item, includeId: true))) { new EmployeeViewModel(new Employee { Id = 0, Name = SharedStrings.General_None }) };
-			EmployeeList2 = new ObservableCollection<EmployeeViewModel>(_employeeManager.GetEmployees().Select(item => new EmployeeViewModel(item, includeId: true))) { new EmployeeViewModel(new Employee { Id = 0, Name = SharedStrings.General_None }) };
+			EmployeeList = new ObservableCollection<EmployeeViewModel>(_employeeManager.GetEmployees().Select(item => new EmployeeViewModel(item, showEmployeeId: true, machineOwnerDepartment: null))) { new EmployeeViewModel(new Employee { Id = 0, Name = SharedStrings.General_None }, false, null) };
+			EmployeeList2 = new ObservableCollection<EmployeeViewModel>(_employeeManager.GetEmployees().Select(item => new EmployeeViewModel(item, showEmployeeId: true, machineOwnerDepartment: null))) { new EmployeeViewModel(new Employee { Id = 0, Name = SharedStrings.General_None }, false, null) };
 			SelectedTechnician = EmployeeList.FirstOrDefault(item => item.Id == Context.Model.PreferredTechnician?.Id);
 			SelectedTechnician2 = EmployeeList2.FirstOrDefault(item => item.Id == Context.Model.PreferredTechnician2?.Id);
 			OnPropertyChanged(nameof(IsInEditMode));

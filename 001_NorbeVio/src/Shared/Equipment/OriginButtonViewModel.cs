@@ -1,5 +1,6 @@
 using NorbeVio.Controls;
 using NorbeVio.Resource;
+using Graphics = NorbeVio.Resource.Graphics;
 
 namespace NorbeVio.Shared.Equipment
 {

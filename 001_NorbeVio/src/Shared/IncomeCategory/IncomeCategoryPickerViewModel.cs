@@ -8,6 +8,7 @@ using NorbeVio.Content.SharedListItems;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Dal.Models;
 using NorbeVio.Resource;
+using LocalizedStrings = NorbeVio.Resource.LocalizedStrings;
 using Newtonsoft.Json;
 
 namespace NorbeVio.Shared.IncomeCategory

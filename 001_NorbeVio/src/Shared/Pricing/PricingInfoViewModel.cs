@@ -7,6 +7,7 @@ using NorbeVio.Core.ViewModels;
 using NorbeVio.Core.Validation;
 using NorbeVio.Dal.Enums;
 using NorbeVio.Resource;
+using LocalizedStrings = NorbeVio.Resource.LocalizedStrings;
 using Newtonsoft.Json;
 
 namespace NorbeVio.Shared.Pricing

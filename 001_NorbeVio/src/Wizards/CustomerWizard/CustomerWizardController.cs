@@ -62,7 +62,7 @@ namespace NorbeVio.Wizards.CustomerWizard
         }
 
 
-        public async Task RunWizardEditCustomerFlow(Customer wizardCustomerModel, bool isSecondaryCustomer)
+        public async Task RunWizardEditCustomerFlow(Customer wizardCustomerModel, bool isSecondaryCustomer = false)
         {
             WizardContext = new CustomerWizardContext();
             WizardContext.IsEditMode = true;

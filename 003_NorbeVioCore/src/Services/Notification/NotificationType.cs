@@ -8,6 +8,7 @@ namespace NorbeVio.Core.Services.Notification
 		Unknown = -1,
 		Event = 0,
 		TimeInputReminder = 1,
-		EventNotification = Event
+		EventNotification = Event,
+		Information = Event
 	}
 }

@@ -86,13 +86,13 @@ namespace NorbeVio.Content.Contacts.ContactList
 
 			switch (menuItem.MenuId)
 			{
-				case MenuItemModelId.Call:
+				case MenuItemModelId.ContactListItemCall:
 					_phoneMessaging.MakePhoneCall(Dialog, model.Model.Telephone, model.Model.Mobile);
 					break;
-				case MenuItemModelId.Sms:
+				case MenuItemModelId.ContactListItemSendSms:
 					_phoneMessaging.SendSms(Dialog, model.Model.Telephone, model.Model.Mobile);
 					break;
-				case MenuItemModelId.Email:
+				case MenuItemModelId.ContactListItemSendEmail:
 					// Without an address the user gets a toast and no mail composer opens.
 					if (string.IsNullOrEmpty(model.Model.Email))
 					{
@@ -116,7 +116,7 @@ namespace NorbeVio.Content.Contacts.ContactList
 			bool callsEnabled = hasPhoneNumber && _phoneMessaging.CanMakePhoneCall;
 			bool smsEnabled = hasPhoneNumber && _phoneMessaging.CanSendSms;
 
-			return new ContactListItemMenuParameters(MenuId.ContactItemSmall, contactModel,
+			return new ContactListItemMenuParameters(MenuId.ContactListItemContextMenu, contactModel,
 				callsEnabled, smsEnabled, _phoneMessaging.CanSendEmail);
 		}
 

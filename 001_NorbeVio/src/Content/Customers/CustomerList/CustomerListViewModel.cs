@@ -143,7 +143,7 @@ namespace NorbeVio.Content.Customers.CustomerList
     }
 
     protected override MenuParameters GetContextMenuParameters()
-        => new MenuParameters(MenuId.MySiteCustomers_CustomerListContextMenu);
+        => new MenuParameters(MenuId.CustomerListContextMenu);
 
     protected override async Task ProcessItemTappedAsync(CustomerListItemTemplateViewModel obj)
     {
@@ -161,7 +161,7 @@ namespace NorbeVio.Content.Customers.CustomerList
 
       switch (menuItem.MenuId)
       {
-        case MenuItemModelId.CustomerListItem_NewEquipment:
+        case MenuItemModelId.CustomerListItemAddEquipment:
           // A new controller is built on every menu tap; this view model is passed as the owner of
           // the wizard.
           var addEquipmentWizardCtrl = new EquipmentWizardController(Navigation, _installationManager, _categoryManager,
@@ -170,28 +170,28 @@ namespace NorbeVio.Content.Customers.CustomerList
 
           await addEquipmentWizardCtrl.RunCreateNewFlow(null, CustomerManager.GetCustomer(model.Model.CustomerId));
           break;
-        case MenuItemModelId.CustomerListItem_NewLocation:
+        case MenuItemModelId.CustomerListItemAddSite:
           var addSiteWizardCtrl = new SiteWizardController(Navigation, _installationManager, _fileManager, this);
           await addSiteWizardCtrl.RunCreateNewFlow(null, CustomerManager.GetCustomer(model.Model.CustomerId));
 
           break;
-        case MenuItemModelId.CustomerListItem_NewOrder:
+        case MenuItemModelId.CustomerListItemAddOrder:
           // Only the id is passed here, whereas the equipment and site wizards get a customer
           // loaded from the manager.
           await _orderWizardLauncher.RunWizardNewOrderFlow(new OrderWizardLauncherParameters { PredefinedCustomerId = model.CustomerId }, this);
           break;
-        case MenuItemModelId.CustomerListItem_Telephone:
+        case MenuItemModelId.CustomerListItemCall:
           _phoneMessaging.MakePhoneCall(Dialog, model.Model.Telephone1, model.Model.Telephone2);
           break;
-        case MenuItemModelId.CustomerListItem_Address:
+        case MenuItemModelId.CustomerListItemShowAddress:
             // Uses the addresses cached on the row by GetListItemMenuParameters, which therefore
             // has to run before this menu action.
             await ShowAddress(model.Model, model.AddressesWithLocation);
           break;
-        case MenuItemModelId.CustomerListItem_Email:
+        case MenuItemModelId.CustomerListItemSendEmail:
           await _phoneMessaging.SendEmail(Dialog, model.Model.EmailAddress, model.Model.Contacts);
           break;
-        case MenuItemModelId.CustomerListItem_SMS:
+        case MenuItemModelId.CustomerListItemSendSms:
           _phoneMessaging.SendSms(Dialog, model.Model.Telephone1, model.Model.Telephone2);
           break;
       }
@@ -210,7 +210,7 @@ namespace NorbeVio.Content.Customers.CustomerList
       var hasAddressLocations = itemViewModel.AddressesWithLocation != null && itemViewModel.AddressesWithLocation.Any();
 
 
-      return new CustomerListItemMenuParameters(MenuId.MySiteCustomers_CustomerListItemMenu,
+      return new CustomerListItemMenuParameters(MenuId.CustomerListItemContextMenu,
           customerModel, _phoneMessaging.CanMakePhoneCall, _phoneMessaging.CanSendSms, _phoneMessaging.CanSendEmail, hasAddressLocations);
     }
 

@@ -25,9 +25,9 @@ namespace NorbeVio.Content.FinishOrder.ValidationRules
         protected FinishOrderModel Model { get; set; }
 
         protected bool IsHoursAndCostsLicense => Settings.LicenseHoursAndCostsClientWithOrWithoutChecklist;
-        protected bool HoursAndCostsMenuVisible => !MenuItemVisibilityProvider.IsMenuItemHidden(MenuItemModelId.HoursAndCosts, Order);
-        protected bool MaterialMenuVisible => !MenuItemVisibilityProvider.IsMenuItemHidden(MenuItemModelId.MaterialUsed, Order);
-        protected bool ChecklistMenuVisible => !MenuItemVisibilityProvider.IsMenuItemHidden(MenuItemModelId.Checklist, Order);
+        protected bool HoursAndCostsMenuVisible => !MenuItemVisibilityProvider.IsMenuItemHidden(MenuItemModelId.OrderMenuHoursAndCosts, Order);
+        protected bool MaterialMenuVisible => !MenuItemVisibilityProvider.IsMenuItemHidden(MenuItemModelId.OrderMenuMaterial, Order);
+        protected bool ChecklistMenuVisible => !MenuItemVisibilityProvider.IsMenuItemHidden(MenuItemModelId.OrderMenuCheckLists, Order);
 
         protected OrderBaseValidationRuleViewModel(INavigationService navigation, IDialogService dialog, ISettingsManager settingsManager, IFinishOrderManager finishOrderManager, IOrderMenuItemVisibilityProvider menuItemVisibilityProvider)
         {

@@ -227,7 +227,7 @@ namespace NorbeVio.Content.MaterialSearch.Base
 
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.MaterialSearchListOption_WebAndFavoriteStar:
+                case MenuItemModelId.MaterialSearchListAddToFavorites:
                     // When the item is added to favourites, the lambda passed here searches
                     // several sources for the material. It also searches by supplier only when
                     // FrSupplier is non-zero.
@@ -238,16 +238,16 @@ namespace NorbeVio.Content.MaterialSearch.Base
                     Messenger.Send(new MaterialSearchFavouriteChangedMessage(model, ModelChangeType.Add), this);
                     break;
 
-                case MenuItemModelId.MaterialSearchListOption_RemoveWebAndFavoriteStar:
+                case MenuItemModelId.MaterialSearchListRemoveFromFavorites:
                     _favoriteManager.RemoveItemFromFavorite(model.ArticleNumber, model.FrSupplier);
                     Messenger.Send(new MaterialSearchFavouriteChangedMessage(model, ModelChangeType.Removed), this);
                     break;
 
-                case MenuItemModelId.Common_Request:
+                case MenuItemModelId.MaterialSearchListItemRequest:
                     await Navigation.NavigateToAsync<ArticleRequestDetailsViewModel, ArticleRequestDetailsViewModel.NavigationData>(new ArticleRequestDetailsViewModel.NavigationData { Article = model });
                     break;
 
-                case MenuItemModelId.Common_ShowDetails:
+                case MenuItemModelId.MaterialSearchListMaterialInfo:
                     await Navigation.NavigateToAsync<ArticleRequestDetailsViewModel, ArticleRequestDetailsViewModel.NavigationData>(new ArticleRequestDetailsViewModel.NavigationData { Article = model, IsReadOnly = true });
                     break;
             }
@@ -293,7 +293,7 @@ namespace NorbeVio.Content.MaterialSearch.Base
             }
             else
             {
-                var prms = new ItemPickerParams(AddOption.LabelProperty.PropertyName, null, SharedStrings.MaterialSearch_AddTitle, null, false, _addOptions.Length, _addOptions, null, null, AddNewSelectionChanged);
+                var prms = new ItemPickerParams(AddOption.LabelProperty.PropertyName, null, SharedStrings.MaterialSearch_AddTitle, null, false, _addOptions.Length, _addOptions, null, null, AddNewSelectionChanged, null);
                 await Dialog.ShowPopupAsync<ItemPickerPopupViewModel, ItemPickerParams>(prms, PopupStyles.Auto());
             }
         }
@@ -353,7 +353,7 @@ namespace NorbeVio.Content.MaterialSearch.Base
         private async Task AddArticleWithNumberToOrder()
         {
             await Navigation.NavigateToAsync<MaterialDetailsViewModel, MaterialDetailsViewModel.NavigationData>(
-                MaterialDetailsViewModel.NavigationData.AddWithNumber(ContextData.OrderId, ContextData.InstallationId)
+                MaterialDetailsViewModel.NavigationData.AddWithNumber(ContextData.OrderId, ContextData.InstallationId, null)
             );
         }
 
@@ -402,9 +402,9 @@ namespace NorbeVio.Content.MaterialSearch.Base
             // first use.
             return SortingFieldList ?? (SortingFieldList = new List<SortingField>
             {
-                new SortingField(SortingFieldId.MaterialSearch_Article, SharedStrings.MaterialList_ArticleNo),
-                new SortingField(SortingFieldId.MaterialSearch_FullArticleNumber, SharedStrings.MaterialSearch_Article2),
-                new SortingField(SortingFieldId.MaterialSearch_Descr, SharedStrings.Description_Text)
+                new SortingField(SortingFieldId.MaterialSearchList_ArticleNo, SharedStrings.MaterialList_ArticleNo),
+                new SortingField(SortingFieldId.MaterialSearchList_ArticleNo2, SharedStrings.MaterialSearch_Article2),
+                new SortingField(SortingFieldId.MaterialSearchList_Description, SharedStrings.Description_Text)
             });
         }
 
@@ -423,7 +423,7 @@ namespace NorbeVio.Content.MaterialSearch.Base
             // null, which compares false.
             bool isNotEditable = (itemViewModel as PackageItemViewModel)?.IsItemEditable == false;
 
-            return new MaterialSearchListItemMenuParameters(MenuId.MaterialSearch, favorite, isItemPackage, isAddedOrderMaterial, true, isInternalArticle, isNotEditable);
+            return new MaterialSearchListItemMenuParameters(MenuId.MaterialSearchListItemContextMenu, favorite, isItemPackage, isAddedOrderMaterial, true, isInternalArticle, isNotEditable);
         }
 
         protected override async Task OnListOptionsChangedAsync(PickerItem pickerItem)
@@ -441,16 +441,16 @@ namespace NorbeVio.Content.MaterialSearch.Base
         {
             var list = new List<PickerItem>
             {
-                new PickerItem(MaterialSearchListOption.Descr, SharedStrings.MaterialSearch_Article2),
+                new PickerItem(MaterialSearchListOption.Article2, SharedStrings.MaterialSearch_Article2),
                 new PickerItem(MaterialSearchListOption.Unit, SharedStrings.MaterialSearch_Unit),
-                new PickerItem(MaterialSearchListOption.Supplier, SharedStrings.MaterialSearch_Wholesaler)
+                new PickerItem(MaterialSearchListOption.Wholesaler, SharedStrings.MaterialSearch_Wholesaler)
             };
 
             // The price and category columns are offered only when allowed or when data exists. A
             // stored option may therefore name a column that is no longer listed.
             if (SettingsManager.IsCustomerPriceVisible())
             {
-                list.Add(new PickerItem(MaterialSearchListOption.SalesPrice, SharedStrings.MaterialSearch_Price));
+                list.Add(new PickerItem(MaterialSearchListOption.Price, SharedStrings.MaterialSearch_Price));
             }
 
             if (_materialManager.HasMaterialCategories())
@@ -472,16 +472,16 @@ namespace NorbeVio.Content.MaterialSearch.Base
         {
             switch (listOption)
             {
-                case MaterialSearchListOption.Descr:
+                case MaterialSearchListOption.Article2:
                     return entity.VareNummer2;
 
                 case MaterialSearchListOption.Unit:
                     return entity.Enhet;
 
-                case MaterialSearchListOption.Supplier:
+                case MaterialSearchListOption.Wholesaler:
                     return entity.Navn;
 
-                case MaterialSearchListOption.SalesPrice:
+                case MaterialSearchListOption.Price:
                     // Formatted with the current culture's default number format.
                     return entity.Pris.ToString();
 

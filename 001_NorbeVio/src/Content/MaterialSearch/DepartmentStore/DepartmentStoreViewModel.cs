@@ -71,7 +71,7 @@ namespace NorbeVio.Content.MaterialSearch.DepartmentStore
             // -1.
             long? supplierId = SearchPanelVM.SelectedItem?.Id;
             List<DepartmentStoreItemModel> materials = _materialManager.GetDeparmentStoreMaterials(
-                MaterialSearchListOption.DepartmentStore,
+                SharedPreferences.GetMaterialSearchListOption(),
                 new MaterialSearchParameters
                 {
                     SearchText = SearchPanelVM.SearchText,

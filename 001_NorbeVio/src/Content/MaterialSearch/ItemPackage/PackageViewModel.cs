@@ -167,7 +167,7 @@ namespace NorbeVio.Content.MaterialSearch.ItemPackage
         {
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.Act_Edit:
+                case MenuItemModelId.MaterialSearchListPlusMinus:
                     await OpenAmountPicker(model);
                     break;
                 default:
@@ -213,7 +213,7 @@ namespace NorbeVio.Content.MaterialSearch.ItemPackage
                 {
                     MaterialAdditionalInfoViewModel.NavigationData data =
                         new MaterialAdditionalInfoViewModel.NavigationData(
-                            MaterialSearchSource.Packages,
+                            MaterialSearchSource.ItemPackages,
                             ContextData.Mode,
                             SearchPanelVM.SelectedItem.Text,
                             ContextData.OrderId,

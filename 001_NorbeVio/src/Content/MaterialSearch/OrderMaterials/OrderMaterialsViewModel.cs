@@ -174,11 +174,19 @@ namespace NorbeVio.Content.MaterialSearch.OrderMaterials
             // Reference and supplier ids are zero here because each line carries its own supplier.
             var creationModel = new MaterialsCreationModel(
                 orderId: _orderId,
-                refernceId: 0,
+                installationId: 0,
                 purchaseOrderId: _purchaseOrderId,
+                quoteId: null,
+                quantityMultiplier: 1,
+                storeId: 0,
                 supplierId: 0,
-                createSupplierOrder: createSupplierOrder,
-                materialAdditionalInfoItems: selectedItems.Select(model => new MaterialAdditionalInfoItem
+                date: DateTime.Now,
+                reference: null,
+                kb1: null,
+                kb2: null,
+                phase: null,
+                itemAlreadyOnOrder: createSupplierOrder,
+                infoItems: selectedItems.Select(model => new MaterialAdditionalInfoItem
                 {
                     ArticleNumber = model.ArticleNumber,
                     SupplierId = model.FrSupplier,
@@ -190,7 +198,7 @@ namespace NorbeVio.Content.MaterialSearch.OrderMaterials
                     Description = model.Description,
                     VATRate = model.Inner.Entity.MVASats,
                     PurchaseOrderUnit = model.Inner.Entity.BestillingsEnhet,
-                    ItemGroup = model.Inner.Entity.VareGruppe,
+                    ItemGroup = model.Inner.Entity.CategoryName,
                     URL = model.Inner.Entity.URL
                 }).ToList());
 
@@ -203,7 +211,7 @@ namespace NorbeVio.Content.MaterialSearch.OrderMaterials
 
         public override async Task ProcessListItemMenuAsync(MenuItemViewModel menuItem, OrderMaterialItemViewModel model)
         {
-            if (menuItem.MenuId == MenuItemModelId.SelectAnotherAmount)
+            if (menuItem.MenuId == MenuItemModelId.MaterialSearchListPlusMinus)
             {
                 await OpenAmountPicker(model);
             }

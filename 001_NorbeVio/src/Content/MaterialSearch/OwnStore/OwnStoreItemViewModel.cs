@@ -16,7 +16,7 @@ namespace NorbeVio.Content.MaterialSearch.OwnStore
         {
             // Renders the quantity followed by the localized unit label, e.g. "5" plus the label
             // for the item's units.
-            get { return $"{Inner.Quantity} {TextFormatters.GetMaterialUnitForUI(Inner.Units)}"; }
+            get { return $"{((OwnStoreItemModel)Inner).Quantity} {TextFormatters.GetMaterialUnitForUI(((OwnStoreItemModel)Inner).Units, false)}"; }
         }
 
         /// <summary>

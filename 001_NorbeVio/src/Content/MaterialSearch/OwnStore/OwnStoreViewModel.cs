@@ -67,7 +67,7 @@ namespace NorbeVio.Content.MaterialSearch.OwnStore
             // With nothing selected the supplier filter is null; selecting the first picker entry
             // passes -1 instead.
             var selectedSupplierId = SearchPanelVM.SelectedItem?.Id;
-            var items = _materialManager.GetOwnStoreMaterials(MaterialSearchListOption.DetailsStandard,
+            var items = _materialManager.GetOwnStoreMaterials(SharedPreferences.GetMaterialSearchListOption(),
                 new MaterialSearchParameters
                 {
                     SearchText = SearchPanelVM.SearchText, 
@@ -103,7 +103,7 @@ namespace NorbeVio.Content.MaterialSearch.OwnStore
             {
                 new PickerItemModel(
                     id: -1,
-                    name: SharedStrings.MaterialSearch_Search_Wholesalers)
+                    text: SharedStrings.MaterialSearch_Search_Wholesalers)
             };
 
 			var suppliers = _materialManager.GetOwnStoreSuppliers(isUsedForQuotes)

@@ -69,7 +69,7 @@ namespace NorbeVio.Content.MaterialSearch.Picklist
 
         public override async Task ProcessListItemMenuAsync(MenuItemViewModel menuItem, PicklistsItemViewModel model)
         {
-            if (menuItem.MenuId == MenuItemModelId.MaterialSearch_Material_AddToQuote_AddAmount)
+            if (menuItem.MenuId == MenuItemModelId.MaterialSearchListPlusMinus)
             {
                 await OpenAmountPicker(model);
             }
@@ -81,7 +81,7 @@ namespace NorbeVio.Content.MaterialSearch.Picklist
 
         protected override async Task ProcessContextMenuItemAsync(MenuItemViewModel menuItem)
         {
-            if (menuItem.MenuId == MenuItemModelId.MaterialSearch_PicklistPicker_Delete)
+            if (menuItem.MenuId == MenuItemModelId.MaterialSearchDeletePicklist)
             {
                 // The id comes from the currently selected picker entry, so a list must be
                 // selected when delete is chosen.
@@ -112,7 +112,7 @@ namespace NorbeVio.Content.MaterialSearch.Picklist
                 if (result)
                 {
                     var navigationData = new MaterialAdditionalInfoViewModel.NavigationData(
-                            MaterialSearchSource.Picklist,
+                            MaterialSearchSource.Picklists,
                             ContextData.Mode,
                             SearchPanelVM.SelectedItem.Text,
                             ContextData.OrderId,
@@ -165,7 +165,7 @@ namespace NorbeVio.Content.MaterialSearch.Picklist
                 // The new selection is set before the old entry is removed, so the picker is never
                 // left pointing at a removed item.
                 SearchPanelVM.SelectedItem = newSelectedItem;
-                SearchPanelVM.PickerItems.Remove(oldSelectedItem);
+                SearchPanelVM.PickerItems = SearchPanelVM.PickerItems.Where(item => item != oldSelectedItem).ToList();
             }
             else if (_selectFirstSourceAndHidePicklistAction != null)
             {

@@ -83,7 +83,7 @@ namespace NorbeVio.Content.MaterialSearch.SuppliersCatalogue
                     ExactItemNrMatch = _handlingScanResult,
                 }, 
                 GetSortingInfo(),
-                filterInfo: null,
+                null,
                 ContextData.Mode == MaterialSearchViewModel.ViewMode.AddToPurchaseOrder);
 
             var listOption = SharedPreferences.GetMaterialSearchListOption();
@@ -127,7 +127,7 @@ namespace NorbeVio.Content.MaterialSearch.SuppliersCatalogue
 
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.PackagesCatalogue_Package_SelectPackage:
+                case MenuItemModelId.MaterialSearchListShowPackageContent:
                     // Hands the tapped article to the owner so it can switch to packages and
                     // select the matching package.
                     _switchToPackagesAndSelectPackage.Invoke(model);

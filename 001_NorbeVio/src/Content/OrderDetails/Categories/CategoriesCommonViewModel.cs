@@ -179,7 +179,7 @@ namespace NorbeVio.Content.OrderDetails.Categories
 
             switch (allowPDAToEditOrderCategory)
             {
-                case AllowPDAToEditCategoryEnum.Everyone:
+                case AllowPDAToEditCategoryEnum.AllParticipants:
                     return true;
                 case AllowPDAToEditCategoryEnum.MainParticipant:
                     return categoriesModel.IsMainParticipant;

@@ -193,7 +193,7 @@ namespace NorbeVio.Content.PurchaseOrders.Reception
 			IsMessageVisible = _destinationType == DestinationTypeEnum.PurchasedToOrder;
 
 			// Create need list checkbox only displayed for Own store or Department store and only if flere packseddler.
-			IsCreateNeedListVisible = Context.ReceiveType != PurchaseOrderReceiveType.Packseddel &&
+			IsCreateNeedListVisible = Context.ReceiveType != PurchaseOrderReceiveType.Pakkseddel &&
 									  (_destinationType == DestinationTypeEnum.PurchasedToOwnStore ||
 									   _destinationType == DestinationTypeEnum.PurchasedToDepartmentStore);
 
@@ -310,7 +310,7 @@ namespace NorbeVio.Content.PurchaseOrders.Reception
 
 				if (completeReceiption)
 				{
-					if (Context.ReceiveType == PurchaseOrderReceiveType.Packseddel)
+					if (Context.ReceiveType == PurchaseOrderReceiveType.Pakkseddel)
 					{
 						deletePurchaseOrder = true;
 					}
@@ -327,7 +327,7 @@ namespace NorbeVio.Content.PurchaseOrders.Reception
 			{
 				completeReceiption = true;
 
-				if (Context.ReceiveType == PurchaseOrderReceiveType.Packseddel)
+				if (Context.ReceiveType == PurchaseOrderReceiveType.Pakkseddel)
 				{
 					deletePurchaseOrder = true;
 				}
@@ -434,7 +434,7 @@ namespace NorbeVio.Content.PurchaseOrders.Reception
 
 			// An incomplete receipt marks the order as partly received, so it can be opened again
 			// for the rest.
-			MottattInfo allReceived = completeReceiption ? MottattInfo.Mottatt : MottattInfo.IkkeMottattDelvis;
+			MottattInfo allReceived = completeReceiption ? MottattInfo.Mottatt : MottattInfo.DelvisMottatt;
 			purchaseOrder.AlleMottatt = allReceived;
 			_purchaseOrderManager.UpdateAllReceivedFlag(purchaseOrder.IdBestilling, Context.ReceiveType, allReceived);
 			// This runs after the item update so the sync step sees the new Mottatt and RestAntall
@@ -462,7 +462,7 @@ namespace NorbeVio.Content.PurchaseOrders.Reception
 			if (Context.PurchaseOrderItems == null)
 			{
 				// Set AntallBruks to full Antall - this will cause the full amount to be Confirmed on DB.
-				_receptionPurchaseOrderManager.PurchaseOrderItemsAntallBrukSetFull(Context.PurchaseOrderId, Context.ReceiveType == PurchaseOrderReceiveType.Packseddel);
+				_receptionPurchaseOrderManager.PurchaseOrderItemsAntallBrukSetFull(Context.PurchaseOrderId, Context.ReceiveType == PurchaseOrderReceiveType.Pakkseddel);
 			}
 			else
 			{
@@ -471,7 +471,7 @@ namespace NorbeVio.Content.PurchaseOrders.Reception
 					_receptionPurchaseOrderManager.UpdatePurchaseOrderItemAntallBruk(
 					purchaseOrderItem.Model.PurchaseOrderItemId,
 					purchaseOrderItem.AdjustedQuantity,
-					Context.ReceiveType == PurchaseOrderReceiveType.Packseddel);
+					Context.ReceiveType == PurchaseOrderReceiveType.Pakkseddel);
 				}
 			}
 		}

@@ -178,7 +178,7 @@ namespace NorbeVio.Content.PurchaseOrders.Reception
 			}
 			else
 			{
-				if (ReceiveType == PurchaseOrderReceiveType.Packseddel)
+				if (ReceiveType == PurchaseOrderReceiveType.Pakkseddel)
 				{
 					// The amount shown as cleared is measured against the packing-slip quantity.
 					// For example, AntallPakkseddel 5 and RestAntall 2 show "3/5".

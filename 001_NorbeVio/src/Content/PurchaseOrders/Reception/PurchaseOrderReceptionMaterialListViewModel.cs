@@ -141,8 +141,8 @@ namespace NorbeVio.Content.PurchaseOrders.Reception
             // instance.
             return SortingFieldList ?? (SortingFieldList = new List<SortingField>()
             {
-                new SortingField(SortingFieldId.PurchaseOrderMaterialListItemNumber, SharedStrings.PurchaseOrderListItemList_ItemNumber),
-                new SortingField(SortingFieldId.PurchaseOrderMaterialListDescription, SharedStrings.Description),
+                new SortingField(SortingFieldId.PurchaseOrderListItemList_ItemNumber, SharedStrings.PurchaseOrderListItemList_ItemNumber),
+                new SortingField(SortingFieldId.PurchaseOrderListItemList_Description, SharedStrings.Description),
             });
         }
 
@@ -152,12 +152,12 @@ namespace NorbeVio.Content.PurchaseOrders.Reception
 
             switch (sortingId)
             {
-                case SortingFieldId.PurchaseOrderMaterialListItemNumber:
+                case SortingFieldId.PurchaseOrderListItemList_ItemNumber:
                     // The strings must match property names on the item template, since
                     // descriptors bind by name; a mismatch silently sorts by nothing.
                     descriptors.Add(new Controls.FieldDescriptor("ItemNumber", direction));
                     break;
-                case SortingFieldId.PurchaseOrderMaterialListDescription:
+                case SortingFieldId.PurchaseOrderListItemList_Description:
                     descriptors.Add(new Controls.FieldDescriptor("Description", direction));
                     break;
             }
@@ -184,7 +184,7 @@ namespace NorbeVio.Content.PurchaseOrders.Reception
             // Accept is always offered; only the info button depends on the context menu's hidden
             // items for this order's status.
             CanAccept = true;
-            CanShowInfo = !hiddenItems.Contains(MenuItemModelId.btnPurchaseOrderListItemReceiveAction);
+            CanShowInfo = !hiddenItems.Contains(MenuItemModelId.PurchaseOrderListItemAccept);
         }
 
         protected override Task UpdateItemsImplAsync()

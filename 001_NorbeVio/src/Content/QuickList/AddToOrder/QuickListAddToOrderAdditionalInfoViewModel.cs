@@ -298,7 +298,7 @@ namespace NorbeVio.Content.QuickList.AddToOrder
             // type.
             IsDriverLogPrivateFieldsVisible =
                 Context.ItemsForSave.Any(x =>
-                    x.SalaryCode.TravelLogCarType != TravelLogCarType.Unknown);
+                    x.SalaryCode.TravelLogCarType != (int)TravelLogCarType.Unknown);
 
             IsRateVisible = Context.IsRateVisible;
 
@@ -374,9 +374,9 @@ namespace NorbeVio.Content.QuickList.AddToOrder
             {
                 result.Grouping1Rule = GroupingRule.Mandatory;
             }
-            else if (usedSalaryCodes.All(x => x.Grouping1Rule.Equals(GroupingRule.Hide)))
+            else if (usedSalaryCodes.All(x => x.Grouping1Rule.Equals(GroupingRule.Hidden)))
             {
-                result.Grouping1Rule = GroupingRule.Hide;
+                result.Grouping1Rule = GroupingRule.Hidden;
             }
             else if (usedSalaryCodes.All(x => x.Grouping1Rule.Equals(GroupingRule.Hidden)))
             {
@@ -387,9 +387,9 @@ namespace NorbeVio.Content.QuickList.AddToOrder
             {
                 result.Grouping2Rule = GroupingRule.Mandatory;
             }
-            else if (usedSalaryCodes.All(x => x.Grouping2Rule.Equals(GroupingRule.Hide)))
+            else if (usedSalaryCodes.All(x => x.Grouping2Rule.Equals(GroupingRule.Hidden)))
             {
-                result.Grouping2Rule = GroupingRule.Hide;
+                result.Grouping2Rule = GroupingRule.Hidden;
             }
             else if (usedSalaryCodes.All(x => x.Grouping2Rule.Equals(GroupingRule.Hidden)))
             {
@@ -400,9 +400,9 @@ namespace NorbeVio.Content.QuickList.AddToOrder
             {
                 result.Grouping3Rule = GroupingRule.Mandatory;
             }
-            else if (usedSalaryCodes.All(x => x.Grouping3Rule.Equals(GroupingRule.Hide)))
+            else if (usedSalaryCodes.All(x => x.Grouping3Rule.Equals(GroupingRule.Hidden)))
             {
-                result.Grouping3Rule = GroupingRule.Hide;
+                result.Grouping3Rule = GroupingRule.Hidden;
             }
             else if (usedSalaryCodes.All(x => x.Grouping3Rule.Equals(GroupingRule.Hidden)))
             {

@@ -121,9 +121,9 @@ namespace NorbeVio.Content.QuickList.AddToOrder
       NavigationBarVM.Title = SharedStrings.QuickListAddToOrder_Title;
       NavigationBarVM.CustomButtons = new List<CustomButtonInfo>
                                       {
-                                        new CustomButtonInfo(Controls.CheckGreen,
+                                        new CustomButtonInfo(Resource.Graphics.Controls.CheckGreen,
                                                              ConfirmCommand,
-                                                             Controls.CheckGrey)
+                                                             Resource.Graphics.Controls.CheckGrey)
                                       };
     }
 
@@ -188,7 +188,7 @@ namespace NorbeVio.Content.QuickList.AddToOrder
     {
       var result = true;
 
-      var calculator = new AmountRestrictionsBasedOnSalaryCode(_hoursAndCostsManager, _settingsManager, Dialog);
+      var calculator = new AmountRestrictionsBasedOnSalaryCode(_hoursAndCostsManager, _settingsManager, Dialog, null);
 
       var itemsToUpdate = new List<QuickListAddToOrderListItemViewModel>();
 
@@ -224,7 +224,7 @@ namespace NorbeVio.Content.QuickList.AddToOrder
 
           if (valid && _incomeCategoriesExist)
           {
-            var receivables = (item.Model.Unit == (int)SalaryCodeAmountUnit.Hours) && (item.Model.HoursType < (int)HoursType.Regie);
+            var receivables = (item.Model.Unit == (int)LonnsArtUnit.Hours) && (item.Model.HoursType < (int)HoursType.Regie);
 
             if ((receivables && (item.Model.FrIncomeCategory == 0)) ||
                 (!receivables && (item.Model.FrIncomeCategory != 0)))
@@ -343,7 +343,7 @@ namespace NorbeVio.Content.QuickList.AddToOrder
                              ResultCallback = async result => await HandleQuantityPickerResult(item, result)
                            };
       
-      await Dialog.ShowPopupAsync<ValuePickerViewModel, ValuePickerViewModel.NavigationData>(navigationData, PopupStyles.AutoModal(), animate: true);
+      await Dialog.ShowPopupAsync<ValuePickerViewModel, ValuePickerViewModel.NavigationData>(navigationData, PopupStyles.AutoModal());
     }
 
     protected Task HandleQuantityPickerResult(QuickListAddToOrderListItemViewModel model, ValuePickerResult result)
@@ -408,8 +408,8 @@ namespace NorbeVio.Content.QuickList.AddToOrder
                                                                                          Date = Date,
                                                                                          Amount = item.Quantity,
 
-                                                                                         StartTime = item.Model.StartTime != null ? Date.Date.Add(item.Model.StartTime.Value.TimeOfDay) : (DateTime?)null,
-                                                                                         StopTime = item.Model.StopTime != null ? Date.Date.Add(item.Model.StopTime.Value.TimeOfDay) : (DateTime?)null,
+                                                                                         StartTime = item.Model.StartTime != null ? Date.Date.Add(item.Model.StartTime.Value.TimeOfDay) : default(DateTime),
+                                                                                         StopTime = item.Model.StopTime != null ? Date.Date.Add(item.Model.StopTime.Value.TimeOfDay) : default(DateTime),
 
                                                                                          Info = item.Model.Info,
 
@@ -445,7 +445,7 @@ namespace NorbeVio.Content.QuickList.AddToOrder
 
                                                                 var groupingsVisible = _order.Grouping1Enabled && itemsForSave.Any(x => x.SalaryCode.Grouping1Rule != GroupingRule.Hidden) ||
                                                                                        _order.Grouping2Enabled && itemsForSave.Any(x => x.SalaryCode.Grouping2Rule != GroupingRule.Hidden) ||
-                                                                                       _order.Grouping3Enabled && itemsForSave.Any(x => x.SalaryCode.Grouping3Rule != GroupingRule.Hidden);
+                                                                                       _order.Grouping3Enabled != 0 && itemsForSave.Any(x => x.SalaryCode.Grouping3Rule != GroupingRule.Hidden);
 
                                                                 var equpimentVisible = (_order.InstallationID != 0) && (_installationManager.GetEquipmentCountForOrder(_order.Id) > 1); 
                                                                   

@@ -151,7 +151,7 @@ namespace NorbeVio.Content.QuickList.QuickListItem
 
         protected override MenuParameters GetListItemMenuParameters(QuicklistitemListViewItemViewModel itemViewModel)
         {
-            return new MenuParameters(MenuId.QuickListItem_EditContext, true);
+            return new MenuParameters(MenuId.QuickListItemContextMenu, true);
         }
 
         public override async Task ProcessListItemMenuAsync(MenuItemViewModel menuItem, QuicklistitemListViewItemViewModel model)
@@ -160,11 +160,11 @@ namespace NorbeVio.Content.QuickList.QuickListItem
 
             switch (menuItem.MenuId)
             {
-                case MenuItemModelId.Copy:
+                case MenuItemModelId.QuickListItemCopy:
                     await Navigation.NavigateToAsync<QuickListItemEditViewModel, QuickListItemEditViewModel.NavigationData>(
                         new QuickListItemEditViewModel.NavigationData(QuickListItemEditViewModel.NavigationData.ViewMode.Copy, model.Model.QuickListItemId, Context.QuicklistId));
                     break;
-                case MenuItemModelId.Delete:
+                case MenuItemModelId.QuickListItemDelete:
                     if (await Dialog.ShowMessage(Resource.LocalizedStrings.SharedStrings.Message_DeleteEntry, null, Resource.LocalizedStrings.SharedStrings.Common_OK, Resource.LocalizedStrings.SharedStrings.Common_Cancel))
                     {
                         _quicklistManager.DeleteQuickListItem(model.Model.QuickListItemId);

@@ -175,10 +175,10 @@ namespace NorbeVio.Content.SimpleTimers.Base
 
             GroupingsSettingsBuilder groupingsSettingsBuilder = new GroupingsSettingsBuilder(
                 _settingsManager, 
-                isHours: false,
+                isAlwaysOptional: false,
                 _terminologyManager, 
                 SharedPreferences);
-            GroupingsSettingsModel model = groupingsSettingsBuilder.BuildGroupingsSetting(Order, showHeading: true, SelectedSalaryCode?.Model);
+            GroupingsSettingsModel model = groupingsSettingsBuilder.BuildGroupingsSetting(Order, isAddMode: true, SelectedSalaryCode?.Model);
             // Groupings cannot be edited until an order is chosen.
             model.ForceDisableGroupings = Order == null;
 

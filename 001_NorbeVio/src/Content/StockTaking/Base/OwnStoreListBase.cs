@@ -109,22 +109,22 @@ namespace NorbeVio.Content.StockTaking.Base
             {
                 case SortingFieldId.ArticleNumber:
                     descriptors.Add(new FieldDescriptor(
-                        nameof(BaseListItemViewModel.AricleNumber),
+                        nameof(StoreItemList.StoreItemViewModel.AricleNumber),
                         direction));
                     break;
                 case SortingFieldId.Description:
                     descriptors.Add(new FieldDescriptor(
-                        nameof(BaseListItemViewModel.Description),
+                        nameof(StoreItemList.StoreItemViewModel.Description),
                         direction));
                     break;
                 case SortingFieldId.Amount:
                     descriptors.Add(new FieldDescriptor(
-                        nameof(BaseListItemViewModel.Amount),
+                        nameof(StoreItemList.StoreItemViewModel.Amount),
                         direction));
                     break;
                 case SortingFieldId.WholesalerName:
                     descriptors.Add(new FieldDescriptor(
-                        nameof(BaseListItemViewModel.WholesalerName),
+                        nameof(StoreItemList.StoreItemViewModel.WholesalerName),
                         direction));
                     break;
                 default:

@@ -49,7 +49,7 @@ namespace NorbeVio.Controls.Form.ItemPicker
 		}
 
 		public ItemPickerParams(string itemDisplayProperty, string itemDetailsProperty, string label, IList<FieldDescriptor> fieldDescriptors, bool isMultiSelect,
-			int itemsCount, object itemsSource, ObservableCollection<object> selectedItems, object selectedItem, Action<object> selectedItemCallback, ItemPickerParamsExtension prefilter)
+			int itemsCount, object itemsSource, ObservableCollection<object> selectedItems, object selectedItem, Action<object> selectedItemCallback, ItemPickerParamsExtension prefilter = null)
 		{
 			ItemDisplayProperty = itemDisplayProperty;
 			ItemDetailsProperty = itemDetailsProperty;

@@ -210,7 +210,7 @@ namespace NorbeVio.Controls.Form.ItemPicker
                 }
                 else
                 {
-                    Sorting.Direction = _sharedPreferences.GetSortingOrderPicker(Context?.PickerName);
+                    Sorting.Direction = _sharedPreferences.GetSortingOrderPicker(Context?.PickerName, SortingOrder.Ascending);
                 }
             }
 

@@ -2,6 +2,7 @@ using System;
 using NorbeVio.Content.Templates;
 using NorbeVio.Converters;
 using NorbeVio.Controls.Form;
+using static NorbeVio.Content.OrderList.OrderListView;
 using NorbeVio.Content.SharedListItems;
 using NorbeVio.Core.Composition;
 using NorbeVio.Core.Helpers;

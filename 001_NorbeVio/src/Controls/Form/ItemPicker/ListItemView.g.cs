@@ -109,7 +109,7 @@ namespace NorbeVio.Controls.Form.ItemPicker {
         {
             if (!string.IsNullOrEmpty(propertyName))
             {
-                IconField.SetBinding(FFImageLoading.Forms.CachedImage.SourceProperty, propertyName, Xamarin.Forms.BindingMode.Default, new NorbeVio.Converters.CustomSvgConverter());
+                IconField.SetBinding(FFImageLoading.Forms.CachedImage.SourceProperty, new Xamarin.Forms.Binding(propertyName, Xamarin.Forms.BindingMode.Default, new NorbeVio.Converters.CustomSvgConverter()));
             }
 
             return propertyName;

@@ -36,7 +36,7 @@ namespace NorbeVio.Wizards.OrderWizard.Steps
         {
             await base.OnInitializeAsync();
 
-            OrderGeneralUc.OrderGeneralMode = Context.WizardContext.Mode == WizardMode.New ? GeneralModeType.New : GeneralModeType.Edit;
+            OrderGeneralUc.OrderGeneralMode = Context.WizardContext.Mode == OrderWizardMode.Order ? GeneralModeType.OrderWizardMode : GeneralModeType.QuoteWizardMode;
 
             // Categories are written onto the order before the child is initialized, so the child
             // reads the filled values.

@@ -326,9 +326,9 @@ namespace NorbeVio.Wizards.OrderWizard.Steps
         /// </summary>
         public override async Task<bool> PreSave()
         {
-            ExternalNumberServiceTypeEnum externalNumberServiceType = _settingsManager.GetSettings().ExternalOrderNumberServiceType;
+            int externalNumberServiceType = _settingsManager.GetSettings().ExternalOrderNumberServiceType;
 
-            if (externalNumberServiceType == ExternalNumberServiceTypeEnum.Undefined)
+            if (externalNumberServiceType == 0)
             {
                 return true;
             }

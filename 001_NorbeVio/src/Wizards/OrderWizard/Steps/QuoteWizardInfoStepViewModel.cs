@@ -5,6 +5,7 @@ using NorbeVio.Bll.Models;
 using NorbeVio.Content.QuoteInfo;
 using NorbeVio.Core.Navigation;
 using NorbeVio.Core.ViewModels;
+using NorbeVio.Core.Validation;
 using NorbeVio.Sync;
 using Microsoft.AppCenter.Crashes;
 

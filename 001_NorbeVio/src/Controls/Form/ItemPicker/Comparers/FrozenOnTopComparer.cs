@@ -45,7 +45,7 @@ namespace NorbeVio.Controls.Form.ItemPicker.Comparers
             {
                 // Two pinned items keep their order in _topItems; with a descending sort the
                 // result is negated, so the list's reversal restores it.
-                var compareResult = new Comparer(CultureInfo.CurrentCulture).Compare(_topItems.IndexOf(x), _topItems.IndexOf(y));
+                var compareResult = new System.Collections.Comparer(CultureInfo.CurrentCulture).Compare(_topItems.IndexOf(x), _topItems.IndexOf(y));
                 return SortDirection == ListSortDirection.Descending ? compareResult * -1 : compareResult;
             }
             // A pinned item sorts before an unpinned one in both directions; the sign flips when
@@ -57,7 +57,7 @@ namespace NorbeVio.Controls.Form.ItemPicker.Comparers
             if (_baseComparer is not null)
                 return _baseComparer.Compare(x, y);
 
-            return new Comparer(CultureInfo.CurrentCulture).Compare(
+            return new System.Collections.Comparer(CultureInfo.CurrentCulture).Compare(
                 x.GetProperty(_propertyName),
                 y.GetProperty(_propertyName)
                 );

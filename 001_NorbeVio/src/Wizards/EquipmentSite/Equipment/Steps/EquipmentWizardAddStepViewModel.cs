@@ -9,6 +9,7 @@ using NorbeVio.Dal.Enums;
 using Newtonsoft.Json;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Core.Validation;
+using NorbeVio.Resource.LocalizedStrings;
 using NorbeVio.Wizards.EquipmentSite.Equipment;
 
 namespace NorbeVio.Wizards.EquipmentSite.Equipment.Steps
@@ -138,19 +139,18 @@ namespace NorbeVio.Wizards.EquipmentSite.Equipment.Steps
             // InstallationTypes stays null.
             if (TypePickerIsVisible)
             {
-                InstallationTypes = await _installationManager.GetInstallationTypesAsync();
-                TopInstallationTypes = await _installationManager.GetTopInstallationTypesAsync();
+                InstallationTypes = _installationManager.GetInstallationTypes();
+                TopInstallationTypes = new List<EquipmentTypeModel>();
             }
             // Own is preselected for a new entry and Store for a restored one, before
             // TryRestoreSession picks the stored origin.
             Origins = new ReadOnlyCollection<OriginButtonViewModel>(new OriginButtonViewModel[]
             {
-                new OriginButtonViewModel { Tag = (int) InstallationOriginType.Own, IsSelected = Context.WizardContext.InstallationModel == null },
-                new OriginButtonViewModel { Tag = (int) InstallationOriginType.Store, IsSelected = Context.WizardContext.InstallationModel != null }
+                new OriginButtonViewModel(SharedStrings.EquipmentWizard_OwnEquipment, (int) InstallationOriginType.Own) { Checked = Context.WizardContext.InstallationModel == null },
+                new OriginButtonViewModel(SharedStrings.EquipmentWizard_Preinstalled, (int) InstallationOriginType.Store) { Checked = Context.WizardContext.InstallationModel != null }
             });
-            // Settings texts serve as defaults and are overwritten by the restored values below.
-            Placed = _settingsManager.GetSettings().PlacedText;
-            Serves = _settingsManager.GetSettings().ServesText;
+            Placed = string.Empty;
+            Serves = string.Empty;
             TryRestoreSession();
         }
         /// <summary>

@@ -78,7 +78,7 @@ namespace NorbeVio.Wizards.EquipmentSite.Site.Steps
 
             ParentInstallationEditorViewModel =
                 new EquipmentParentEditorViewModel(
-                    installationManager, presetFromPreferences: false, isFirstStep: true);
+                    installationManager, isMandatory: false, siteCreationMode: true);
 
             PreferredTechniciansCommand = new CustomCommand(OnPreferredTechniciansEdit);
             TakePhotoCommand = new CustomCommand(ExecuteTakePhotoCommand);
@@ -130,7 +130,7 @@ namespace NorbeVio.Wizards.EquipmentSite.Site.Steps
                 EquipmentPreferredTechnicianEditorViewModel.NavigationData>(
                 new EquipmentPreferredTechnicianEditorViewModel.NavigationData(
                     Context.WizardContext.InstallationModel,
-                    useSavedInstallation: true));
+                    isInEditMode: true));
         }
 
         private async Task ExecuteTakePhotoCommand()
