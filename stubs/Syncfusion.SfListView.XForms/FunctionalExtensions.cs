@@ -18,5 +18,13 @@ namespace Syncfusion.DataSource.Extensions
         public static List<T> ToList<T>(this IEnumerable source) => source.Cast<T>().ToList();
 
         public static ObservableCollection<T> ToObservableCollection<T>(this IEnumerable<T> source) => new ObservableCollection<T>(source);
+
+        public static void MoveTo<T>(this IList<T> source, int oldIndex, int newIndex)
+        {
+            var item = source[oldIndex];
+            source.RemoveAt(oldIndex);
+            source.Insert(newIndex, item);
+        }
+
     }
 }

@@ -224,7 +224,7 @@ namespace NorbeVio.Content
         private string CreateReportFile(string fileName)
         {
             return DependencyService.Get<IFileSystemService>().CreateOrTruncateFile(
-                directoryName: BaseReportManager.ReportTemporaryDirectory,
+                directory: BaseReportManager.ReportTemporaryDirectory,
                 fileName);
         }
 

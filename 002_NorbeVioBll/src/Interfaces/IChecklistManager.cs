@@ -59,7 +59,7 @@ namespace NorbeVio.Bll.Interfaces
         /// <summary>
         /// Returns the id of the new copy.
         /// </summary>
-        int CopyChecklist(int checklistId, string name, int? installationId, string grouping1 = null, string grouping2 = null,
+        int CopyChecklist(int checklistId, string name, int? installationId = null, string grouping1 = null, string grouping2 = null,
             string grouping3 = null);
 
         string GenerateTimestampName();

@@ -30,9 +30,10 @@ namespace NorbeVio.Dal.Enums
         CorrectDateForOrderOperationStatus = 0x40000,
         App = 0x80000,
         Ordre = 0x100000,
+        ShowAddEquipmentButtonOnEquipmentListInSelectionModeInDetails = 0x200000,
         CheckLogIn = AutoSyncIsForcefullyLoggedOutCheck,
-        InnskrevetStartDato = 0x20000,
-        NoShowAllInstallationForCustomer = 0x40000,
-        SyncOrderOnSignature = 0x80000
+        InnskrevetStartDato = 0x400000,
+        NoShowAllInstallationForCustomer = 0x800000,
+        SyncOrderOnSignature = 0x1000000
     }
 }

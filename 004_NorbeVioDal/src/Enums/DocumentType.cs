@@ -37,6 +37,7 @@ namespace NorbeVio.Dal.Enums
         Quote = 16,
         Order = 17,
         InvoiceProperty = 18,
-        QuickCompanyInvoice = 19
+        QuickCompanyInvoice = 19,
+        Template = 20
     }
 }

@@ -18,7 +18,6 @@ using NorbeVio.Dal;
 using AndroidX.Core.Content;
 using Android.Widget;
 using NorbeVio.Core.Helpers;
-using NorbeVio.Bll.Helpers;
 using NorbeVio.Bll.Dependency;
 
 [assembly: Xamarin.Forms.Dependency(typeof(NorbeVio.Droid.Dependency.FileSystemService))]

@@ -207,10 +207,10 @@ namespace NorbeVio.Content.AbsenceDetails
 
             WeekendOptions = new List<PickerItemModel>
             {
-                new PickerItemModel(0, SharedStrings.No, NorbeVio.Bll.Enums.WeekendOptions.None),
+                new PickerItemModel(0, SharedStrings.No, NorbeVio.Bll.Enums.WeekendOptions.No),
                 new PickerItemModel(1, SharedStrings.Absence_WeekendOptionSaturdays, NorbeVio.Bll.Enums.WeekendOptions.Saturdays),
                 new PickerItemModel(2, SharedStrings.Absence_WeekendOptionSundays, NorbeVio.Bll.Enums.WeekendOptions.Sundays),
-                new PickerItemModel(3, SharedStrings.Yes, NorbeVio.Bll.Enums.WeekendOptions.Both)
+                new PickerItemModel(3, SharedStrings.Yes, NorbeVio.Bll.Enums.WeekendOptions.FullWeekend)
             };
 
             // Setting this runs EvaluateIsValid before any order, employee or dates exist, so the
@@ -248,9 +248,9 @@ namespace NorbeVio.Content.AbsenceDetails
                 // The employee list is rebuilt for the newly picked order after LoadOrder has set
                 // _selectedOrderId.
                 EmployeePickerViewModel.SetupEmployee(null, orderId);
-            }, forceSelectOrder: false, includeInvoiceOrders: false);
+            });
             pickerModeVm.PreselectedFilterType = OrdersListFilterType.All;
-            await Dialog.ShowPopupAsync<OrderListViewModel, OrderListViewModel.NavigationData>(pickerModeVm, PopupStyles.FullModal(), ignorePresentingFirstViewController: true);
+            await Dialog.ShowPopupAsync<OrderListViewModel, OrderListViewModel.NavigationData>(pickerModeVm, PopupStyles.FullModal());
             _sharedPreferences.OrderListLastUsedOrderId = lastUsedOrderId;
         }
 
@@ -370,19 +370,19 @@ namespace NorbeVio.Content.AbsenceDetails
             SalaryCodePickerViewModel = new SalaryCodePickerViewModel(_salaryCodeManager,
                 _settingsManager,
                 _sharedPreferences,
-                initialyEnabled: IsEditable,
-                onSalaryCodeSelected: null,
-                onSalaryCodeChanged: EvaluateIsValid);
+                isSCEnabled: IsEditable,
+                selectedSalaryCodeChanged: null,
+                evaluateIsValid: EvaluateIsValid);
 
             EmployeePickerViewModel = new EmployeePickerViewModel(_hoursAndCostsManager,
                 _salaryCodeManager,
                 _settingsManager,
                 _orderManager,
                 _sharedPreferences,
-                initialyEnabled: IsEditable,
-                needsSalaryCodeSetup: Context?.Mode == ViewMode.Edit || Context?.Mode == ViewMode.Copy,
-                onSelectedEmployeeChanged: SelectedEmployeeChanged,
-                onSelectedEmployeeChanging: EvaluateIsValid,
+                isEnabled: IsEditable,
+                isCopyOrEditMode: Context?.Mode == ViewMode.Edit || Context?.Mode == ViewMode.Copy,
+                selectedEmployeeChanged: SelectedEmployeeChanged,
+                evaluateIsValid: EvaluateIsValid,
                 true);
 
             SetupTitle();
@@ -403,14 +403,14 @@ namespace NorbeVio.Content.AbsenceDetails
 
         private void SetupGroupings()
         {
-            var groupingsSettingsBuilder = new GroupingsSettingsBuilder(_settingsManager, isMultipleMode: false, _terminologyManager, _sharedPreferences);
+            var groupingsSettingsBuilder = new GroupingsSettingsBuilder(_settingsManager, isAlwaysOptional: false, _terminologyManager, _sharedPreferences);
             var groupingsModel = new GroupingsEditorPropertyModel();
             // Grouping defaults are applied only in the two add modes; copy and edit start without
             // them.
             groupingsModel.GroupingsSettings = groupingsSettingsBuilder.BuildGroupingsSetting(
                 _orderManager.GetOrderModel(_selectedOrderId),
                 Context.Mode.Equals(ViewMode.Add) || Context.Mode.Equals(ViewMode.AddWithMultipleEmployee),
-                salaryCodeGroupingsSettings: null);
+                salaryCode: null);
 
             // Groupings always start empty here, whatever the built settings hold.
             groupingsModel.Level1Value = string.Empty;

@@ -137,9 +137,9 @@ namespace NorbeVio.Content.AbsenceList
             {
                 SortingFieldList = new List<SortingField>
                 {
-                    new SortingField(SortingFieldId.Date, SharedStrings.HoursAndCost_Date),
-                    new SortingField(SortingFieldId.CostElement, SharedStrings.HoursAndCost_CostElementName),
-                    new SortingField(SortingFieldId.Employee, SharedStrings.HoursAndCost_EmployeeName),
+                    new SortingField(SortingFieldId.AbsenceList_Date, SharedStrings.HoursAndCost_Date),
+                    new SortingField(SortingFieldId.AbsenceList_CostElementName, SharedStrings.HoursAndCost_CostElementName),
+                    new SortingField(SortingFieldId.AbsenceList_EmployeeName, SharedStrings.HoursAndCost_EmployeeName),
                 };
             }
 
@@ -156,13 +156,13 @@ namespace NorbeVio.Content.AbsenceList
 
             switch (sortingId)
             {
-                case SortingFieldId.Date:
+                case SortingFieldId.AbsenceList_Date:
                     returnDescriptors.Add(new FieldDescriptor("Date", direction));
                     break;
-                case SortingFieldId.CostElement:
+                case SortingFieldId.AbsenceList_CostElementName:
                     returnDescriptors.Add(new FieldDescriptor("CostElementName", direction));
                     break;
-                case SortingFieldId.Employee:
+                case SortingFieldId.AbsenceList_EmployeeName:
                     returnDescriptors.Add(new FieldDescriptor("EmployeeName", direction));
                     break;
             }

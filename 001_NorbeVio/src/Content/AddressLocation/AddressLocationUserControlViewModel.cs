@@ -96,7 +96,7 @@ namespace NorbeVio.Content.AddressLocation
             set => SetField(ref _address, value);
         }
 
-        public bool MultipleAdressLinesAreVisible => _settingsManager.GetSettings().Rettigheter.HasFlag(SettingsRights.AdressradFlerhet);
+        public bool MultipleAdressLinesAreVisible => _settingsManager.GetSettings().Rettigheter.HasFlag(SettingsRights.MultipleAdressLines);
 
 
         #endregion

@@ -50,7 +50,7 @@ namespace NorbeVio.Content.Addresses
             var items = Context.Addresses.Select(address => new AddressListItemTemplateViewModel(this, address)
             {
                 AddressName = address.Name,
-                Address = TextFormatters.FormatAddress(address.Name, address.Address, address.Street, address.Address2, address.Address3, address.Postcode, address.Town, address.Address4, skipName: true),
+                Address = TextFormatters.FormatAddress(address.Name, address.Address, address.Street, address.Address2, address.Address3, address.Postcode, address.Town, address.Address4, displayName: false),
                 ShowContextMenu = !IsPicker,
             });
 

@@ -1,5 +1,6 @@
 using System;
 using NorbeVio.Bll.Models;
+using NorbeVio.Bll.Services.StoreList;
 using NorbeVio.Resource.Graphics;
 using NorbeVio.Resource.LocalizedStrings;
 

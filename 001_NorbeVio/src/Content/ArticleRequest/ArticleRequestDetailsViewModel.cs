@@ -42,7 +42,7 @@ namespace NorbeVio.Content.ArticleRequest
         public double Price { get; set; }
         public bool IsPriceVisible => _settingsManager.IsCustomerPriceVisible();
         public double CostPrice { get; set; }
-        public bool IsCostPriceVisible => _settingsManager.GetSettings().MobilePriceShowingRules == MobilePriceShowingRulesEnum.IncludingPurchasingPrice;
+        public bool IsCostPriceVisible => _settingsManager.GetSettings().MobilePriceShowingRules == MobilePriceShowingRulesEnum.ShowAllPricesWithCost;
         public double PurchaseOrderUnit { get; set; }
         public string Location1 { get; set; }
         public string Location2 { get; set; }

@@ -70,7 +70,7 @@ namespace NorbeVio.Content.ChecklistItemDetails
         /// <summary>
         /// True only for radio items whose selected state value is 2.
         /// </summary>
-        protected bool IsDiscrepancyOptionSelected => Context.CommonItemContent.Type == ChecklistItemType.Radio && _stateViewModel is RadioChecklistItemStateViewModel radioVm && radioVm.SelectedStateModel?.State == 2;
+        protected bool IsDiscrepancyOptionSelected => Context.CommonItemContent.Type == ChecklistItemType.OkDiscrepancy && _stateViewModel is RadioChecklistItemStateViewModel radioVm && radioVm.SelectedStateModel?.State == 2;
 
         public bool HasPicture => Context?.CommonItemContent?.Model?.ServiceTaskHasPicture == true;
         public virtual bool ServiceTaskPictureVisible => false;
@@ -148,8 +148,8 @@ namespace NorbeVio.Content.ChecklistItemDetails
 
             ChecklistItemDetailsTabs = new List<RadioButtonModel>()
             {
-                new RadioButtonModel(SharedStrings.Details_Tabs_Current){Tag = DetailsTabs.None},
-                new RadioButtonModel(SharedStrings.Details_Tabs_Historical){Tag = DetailsTabs.History},
+                new RadioButtonModel(SharedStrings.Details_Tabs_Current){Tag = DetailsTabs.Current},
+                new RadioButtonModel(SharedStrings.Details_Tabs_Historical){Tag = DetailsTabs.Historical},
             };
             CurrentTabVm = ChecklistItemDetailsTabs.First();
         }
@@ -261,7 +261,7 @@ namespace NorbeVio.Content.ChecklistItemDetails
             {
                 if (SetField(ref _currentTabVm, value))
                 {
-                    IsHistoryTab = (DetailsTabs)CurrentTabVm.Tag == DetailsTabs.History;
+                    IsHistoryTab = (DetailsTabs)CurrentTabVm.Tag == DetailsTabs.Historical;
                 }
             }
         }

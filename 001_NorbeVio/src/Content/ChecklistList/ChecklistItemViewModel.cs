@@ -2,6 +2,7 @@ using System;
 using NorbeVio.Bll.Models;
 using NorbeVio.Content.Shared;
 using NorbeVio.Resource;
+using Graphics = NorbeVio.Resource.Graphics;
 
 namespace NorbeVio.Content.ChecklistList
 {

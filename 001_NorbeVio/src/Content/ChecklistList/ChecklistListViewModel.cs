@@ -263,7 +263,7 @@ namespace NorbeVio.Content.ChecklistList
             // in updatedItemIds is taken as the created one. If it is not found, the view model is
             // null and OnEditItemCommand does nothing outside history mode.
             if (mode == ChecklistNameViewModel.NavigationMode.Copy ||
-                mode == ChecklistNameViewModel.NavigationMode.Insert)
+                mode == ChecklistNameViewModel.NavigationMode.Add)
             {
                 var createdChecklistId = updatedItemIds.FirstOrDefault();
                 var viewModel = Items.FirstOrDefault(model => model.Id == createdChecklistId);
@@ -335,14 +335,14 @@ namespace NorbeVio.Content.ChecklistList
                     if (data == null)
                         return;
 
-                    var parameters = SingleDocumentDetailsParameters.CreateParameters(_orderId, DocumentType.Photo,
+                    var parameters = SingleDocumentDetailsParameters.CreateParameters(_orderId, DocumentType.Picture,
                         data.Image, itemViewModel.Id);
                     await Navigation.NavigateToAsync<DocumentDetailsViewModel, DocumentDetailsParameters>(parameters);
                     break;
 
                 case MenuItemModelId.ChecklistListItemSignature:
                     var signatureMenuModels =
-                        MenuController.GetMenuItems(new SignatureMenuParameters(MenuId.SignatureMenu, _orderId));
+                        MenuController.GetMenuItems(new SignatureMenuParameters(MenuId.SignatureMenu, _orderId, true));
                     // The popup height is sized from the number of signature menu entries.
                     var menuItemCount = signatureMenuModels.Length;
 
@@ -380,7 +380,7 @@ namespace NorbeVio.Content.ChecklistList
                         await Navigation.NavigateToAsync<ChecklistReportViewModel,
                             ChecklistReportViewModel.NavigationData>(
                             new ChecklistReportViewModel.NavigationData(_orderId, itemViewModel.Id,
-                                itemViewModel.Title, viewMode: true));
+                                itemViewModel.Title));
                     }
 
                     break;
@@ -416,8 +416,8 @@ namespace NorbeVio.Content.ChecklistList
             var model = Items.First(x => x.Id == modelId);
             // Any selection other than the owner entry is treated as a customer signature.
             var signatureType = selectedModelId == MenuItemModelId.UserSignature
-                ? SignatureType.Owner
-                : SignatureType.Customer;
+                ? SignatureType.Checklist_User
+                : SignatureType.Checklist_Customer;
 
             var navData = new SingleSignatureParameters(signatureType, model.Id, model.OrderId, model.ChecklistName);
             await Navigation.NavigateToAsync<SignatureViewModel, SignatureParametersBase>(navData);
@@ -443,12 +443,12 @@ namespace NorbeVio.Content.ChecklistList
         {
             // A signature counts only if it matches the type requested and the screen reports it
             // as signed.
-            var signatureByUser = signatureType == SignatureType.Owner && result.IsSigned;
+            var signatureByUser = signatureType == SignatureType.Checklist_User && result.IsSigned;
 
             var checklistContentModel =
                 _checklistItemManager.GetChecklistById(checklistId, _checklistRepository);
 
-            var signatureByCustomer = signatureType == SignatureType.Customer && result.IsSigned;
+            var signatureByCustomer = signatureType == SignatureType.Checklist_Customer && result.IsSigned;
 
             // User signature is required by a permission flag in settings, while customer
             // signature is required per checklist.
@@ -607,14 +607,14 @@ namespace NorbeVio.Content.ChecklistList
             {
                 SortingFieldList = new List<SortingField>
                 {
-                    new SortingField(SortingFieldId.Name, SharedStrings.ChecklistList_Name)
+                    new SortingField(SortingFieldId.ChecklistList_Name, SharedStrings.ChecklistList_Name)
                 };
 
                 if (!IsHistoryMode)
                 {
-                    SortingFieldList.Add(new SortingField(SortingFieldId.SignatureDate,
+                    SortingFieldList.Add(new SortingField(SortingFieldId.ChecklistList_Date,
                         SharedStrings.ChecklistList_Date));
-                    SortingFieldList.Add(new SortingField(SortingFieldId.EmployeeCode,
+                    SortingFieldList.Add(new SortingField(SortingFieldId.ChecklistList_Employee,
                         SharedStrings.ChecklistList_Employee));
                 }
             }
@@ -629,17 +629,17 @@ namespace NorbeVio.Content.ChecklistList
 
             switch (sortingId)
             {
-                case SortingFieldId.Name:
+                case SortingFieldId.ChecklistList_Name:
                     fieldDescriptors.Add(
                         new FieldDescriptor(nameof(ChecklistItemViewModel.Title), direction));
                     break;
 
-                case SortingFieldId.SignatureDate:
+                case SortingFieldId.ChecklistList_Date:
                     fieldDescriptors.Add(new FieldDescriptor(nameof(ChecklistItemViewModel.SignatureDateAsDateTime),
                         direction));
                     break;
 
-                case SortingFieldId.EmployeeCode:
+                case SortingFieldId.ChecklistList_Employee:
                     fieldDescriptors.Add(
                         new FieldDescriptor(nameof(ChecklistItemViewModel.EmployeeChecklistName), direction));
                     break;

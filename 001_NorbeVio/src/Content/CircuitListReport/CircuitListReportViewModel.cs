@@ -74,7 +74,7 @@ namespace NorbeVio.Content.CircuitListReport
             _model = _documentManager.GetDocument(Context.DocumentId);
             var source = new CircuitListReportModel { OrderId = Context.OrderId };
             var dataProvider = new CircuitListReportDataProvider(source, _orderSummaryRepository, _orderRepository, _categoryManager);
-            var reportManager = new CircuitListReportManager(_orderManager, DocumentPathHelper.GetRootDocumentPath(), _fileRepository, dataProvider);
+            var reportManager = new CircuitListReportManager(_orderManager, _settingsManager, _fileRepository, dataProvider);
             // Must be set before base.OnInitializeAsync runs, since TypeIdForTemplates returns
             // this value and stays zero until then.
             _orderType = dataProvider.GetOrderType();

@@ -141,7 +141,7 @@ namespace NorbeVio.Content.CommonItemContent
             set => Model.State = value;
         }
 
-        public bool IsHeader => Type == ChecklistItemType.HEADER;
+        public bool IsHeader => Type == ChecklistItemType.Header;
 
         public string ChecklistItemTypeIcon => GetChecklistItemTypeIcon();
 
@@ -269,13 +269,13 @@ namespace NorbeVio.Content.CommonItemContent
         {
             switch (Type)
             {
-                case ChecklistItemType.HEADER:
+                case ChecklistItemType.Header:
                     return ListItem.ChecklistTypeHeader;
 
-                case ChecklistItemType.OK:
+                case ChecklistItemType.CarriedoutNotrelevant:
                     return ListItem.ChecklistTypeCarriedoutNotrelevant;
 
-                case ChecklistItemType.YesNo:
+                case ChecklistItemType.YesNoNotrelevant:
                     return ListItem.ChecklistTypeYesNoNotrelevant;
 
                 case ChecklistItemType.OkDiscrepancy:
@@ -287,7 +287,7 @@ namespace NorbeVio.Content.CommonItemContent
                 case ChecklistItemType.List:
                     return ListItem.ChecklistTypeList;
 
-                case ChecklistItemType.Number:
+                case ChecklistItemType.Numeric:
                     return ListItem.ChecklistTypeNumeric;
 
                 case ChecklistItemType.Date:

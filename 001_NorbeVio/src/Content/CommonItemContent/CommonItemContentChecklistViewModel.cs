@@ -118,7 +118,7 @@ namespace NorbeVio.Content.CommonItemContent
                 // A null property name raises change notification for every property.
                 OnPropertyChanged(null);
                 visibilityHelper.SetVisibility(() => CanShowEquipmentHistory = _commonItemModel?.IsLinkedToNotNewEquipment == true, () => CanShowEquipmentHistory = false);
-                visibilityHelper.SetVisibility(() => CanCreateRepairQuote = !IsTimerChecklist && _installationManager.CanCreateRepairQuoteForInstallation(LinkedInstallationModel),
+                visibilityHelper.SetVisibility(() => CanCreateRepairQuote = !IsTimerChecklist && _installationManager.CanCreateRepairQuoteForInstallation(LinkedInstallationModel, null),
                     () => CanCreateRepairQuote = false);
             });
         }
@@ -228,7 +228,7 @@ namespace NorbeVio.Content.CommonItemContent
         {
             if (IsUserSignatureNeeded)
             {
-                var signatureParameters = new SingleSignatureParameters(SignatureType.User, ContextChecklist.ChecklistId, Context.OrderId, _commonItemModel.Name, true)
+                var signatureParameters = new SingleSignatureParameters(SignatureType.Checklist_User, ContextChecklist.ChecklistId, Context.OrderId, _commonItemModel.Name, true)
                 {
                     ChecklistInMemory = ContextChecklist.ChecklistInMemory
                 };
@@ -248,7 +248,7 @@ namespace NorbeVio.Content.CommonItemContent
         {
             if (IsCustomerSignatureNeeded)
             {
-                var signatureParameters = new SingleSignatureParameters(SignatureType.Customer, ContextChecklist.ChecklistId, Context.OrderId, _commonItemModel.Name, true)
+                var signatureParameters = new SingleSignatureParameters(SignatureType.Checklist_Customer, ContextChecklist.ChecklistId, Context.OrderId, _commonItemModel.Name, true)
                 {
                     ChecklistInMemory = ContextChecklist.ChecklistInMemory
                 };
@@ -305,10 +305,10 @@ namespace NorbeVio.Content.CommonItemContent
                 {
                     switch (p.SignatureType)
                     {
-                        case SignatureType.User when signatureResult.IsSigned:
+                        case SignatureType.Checklist_User when signatureResult.IsSigned:
                             await OnUserSignatureChecked();
                             break;
-                        case SignatureType.Customer when signatureResult.IsSigned:
+                        case SignatureType.Checklist_Customer when signatureResult.IsSigned:
                             await OnCustomerSignatureChecked();
                             break;
                     }
@@ -415,7 +415,7 @@ namespace NorbeVio.Content.CommonItemContent
             // nothing here.
             if (IsTimerChecklist)
             {
-                var items = MenuController.GetMenuItems(new SignatureMenuParameters(SignatureMenuController.MENU_ID, Context.OrderId, true));
+                var items = MenuController.GetMenuItems(new SignatureMenuParameters(MenuId.SignatureMenu, Context.OrderId, true));
                 var numberOfItems = items.Length;
                 var model = _checklistItemManager.GetChecklistById(ContextChecklist.ChecklistId, _checklistRepository);
                 var signaturePopupParameters = new SignaturePopupParameters(
@@ -441,7 +441,7 @@ namespace NorbeVio.Content.CommonItemContent
                 return;
             }
 
-            var parameters = SingleDocumentDetailsParameters.CreateParameters(Context.OrderId, DocumentType.Document, result.Image, ContextChecklist.ChecklistId, null, 0, true);
+            var parameters = SingleDocumentDetailsParameters.CreateParameters(Context.OrderId, DocumentType.Other, result.Image, ContextChecklist.ChecklistId, null, 0, true);
             
             await Navigation.NavigateToAsync<DocumentDetailsViewModel, DocumentDetailsParameters>(parameters);
         }
@@ -460,8 +460,8 @@ namespace NorbeVio.Content.CommonItemContent
         {
             await Dialog.ClosePopupAsync();
             var parameters = new SingleSignatureParameters(itemModelId == MenuItemModelId.UserSignature
-                    ? SignatureType.User
-                    : SignatureType.Customer, ContextChecklist.ChecklistId, Context.OrderId,
+                    ? SignatureType.Checklist_User
+                    : SignatureType.Checklist_Customer, ContextChecklist.ChecklistId, Context.OrderId,
                 _commonItemModel?.Name, false)
             {
                 ChecklistInMemory = ContextChecklist.ChecklistInMemory
@@ -480,7 +480,7 @@ namespace NorbeVio.Content.CommonItemContent
             {
                 if (result.ChecklistSigned)
                 {
-                    if (result.SignatureType == SignatureType.Customer)
+                    if (result.SignatureType == SignatureType.Checklist_Customer)
                     {
                         await OnCustomerSignatureChecked();
                     }

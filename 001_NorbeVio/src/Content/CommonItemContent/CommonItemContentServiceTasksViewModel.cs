@@ -175,7 +175,7 @@ namespace NorbeVio.Content.CommonItemContent
                         }
                     }
 
-                    HistorySyncDateTimeText = $"{SharedStrings.Common_StatusLastUpdate} {DateHelper.GetDateStringWithOptionalYear(history.SyncDateTime, descriptive: true, allowHours: true)}";
+                    HistorySyncDateTimeText = $"{SharedStrings.Common_StatusLastUpdate} {DateHelper.GetDateStringWithOptionalYear(history.SyncDateTime, includeTime: true)}";
                     IsHistoryMode = true;
                 }
                 else if (forceReload)
@@ -301,7 +301,7 @@ namespace NorbeVio.Content.CommonItemContent
         {
             // This may ask the user to set the real start date for the order and related jobs. The
             // dialog below opens only if that succeeded.
-            bool isStarted = await _orderManager.TrySetRealStartDateForOrderAsync(Context.OrderId, modifyRelatedJobs: true, syncHelper: _syncHelper, dialog: Dialog);
+            bool isStarted = await _orderManager.TrySetRealStartDateForOrderAsync(Context.OrderId, true, _syncHelper, Dialog);
             // The dialog is skipped while a page navigation is running, so it does not show over a
             // leaving screen.
             var isNavigating = Navigation.Model?.IsNavigating ?? false;

@@ -36,6 +36,7 @@ using NorbeVio.Bll.Managers;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Enums;
 using NorbeVio.Dal.Models;
+using LocalizedStrings = NorbeVio.Resource.LocalizedStrings;
 
 namespace NorbeVio.Content.CommonItemContent
 {
@@ -406,10 +407,10 @@ namespace NorbeVio.Content.CommonItemContent
                 case ChecklistItemType.Numeric:
                   isValueChanged = await ShowItemNumericPickerPopup(item);
                   break;
-                case ChecklistItemType.DateTime:
+                case ChecklistItemType.Date:
                   isValueChanged = await ShowItemDateTimePickerPopup(item);
                   break;
-                case ChecklistItemType.PickerItemList:
+                case ChecklistItemType.List:
                   isValueChanged = await ShowItemPickerPopup(item);
                   break;
               }
@@ -477,8 +478,8 @@ namespace NorbeVio.Content.CommonItemContent
         if (nextIndex != -1)
         {
           SelectedItem = Items[nextIndex];
-          if (SelectedItem.Type == ChecklistItemType.Text || SelectedItem.Type == ChecklistItemType.PickerItemList
-              || SelectedItem.Type == ChecklistItemType.DateTime || SelectedItem.Type == ChecklistItemType.Numeric)
+          if (SelectedItem.Type == ChecklistItemType.Text || SelectedItem.Type == ChecklistItemType.List
+              || SelectedItem.Type == ChecklistItemType.Date || SelectedItem.Type == ChecklistItemType.Numeric)
           {
             SelectedItem?.ChangeStateCommand?.Execute(SelectedItem);
           }
@@ -518,8 +519,8 @@ namespace NorbeVio.Content.CommonItemContent
         existingDateTime = null;
 
       var parameters = new DatePickerPopupViewModelEx.NavigationData(
-          isDateTimePicker: !item.OnlyDate,
-          setDateCallback: async date =>
+          isTimeSupported: !item.OnlyDate,
+          resultCallback: async date =>
           {
             // Only a date that differs from the stored one is written and saved, so picking the
             // same value again causes no save and reports no change.
@@ -536,7 +537,7 @@ namespace NorbeVio.Content.CommonItemContent
           null,
           null,
           1,
-          title: item.CommonItemName);
+          userHeaderText: item.CommonItemName);
       await Dialog.ShowPopupAsync<DatePickerPopupViewModelEx, DatePickerPopupViewModelEx.NavigationData>(parameters, PopupStyles.DatePickerModal());
       // The popup was closed without choosing a date, so the result is completed as unchanged;
       // without this the await below would never finish.
@@ -563,7 +564,7 @@ namespace NorbeVio.Content.CommonItemContent
             Text = item.State,
             Title = item.CommonItemName,
             MaxLength = MaxLength.ChecklistItemState,
-            Type = DictionaryType.Note,
+            Type = DictionaryType.CheckList,
             PickerMode = true,
             SetText = async newValue =>
             {
@@ -606,7 +607,7 @@ namespace NorbeVio.Content.CommonItemContent
       {
         ValuePickerConfig = new ValuePickerConfig
         {
-          Mode = item.StoreAsDouble ? ValuePickerMode.DecimalNumber : ValuePickerMode.Number,
+          Mode = item.StoreAsDouble ? ValuePickerMode.Double : ValuePickerMode.Number,
           Title = item.CommonItemName,
           MinValue = ChecklistSpecial.GetNumericItemMinValue(item),
           IsMinEqualityAllowed = true,
@@ -686,14 +687,13 @@ namespace NorbeVio.Content.CommonItemContent
           nameof(PickerItem.Text),
           null,
           item.CommonItemName,
-          customFilter: null,
-          reversed: false,
+          null,
+          false,
           itemsSource.Count,
           itemsSource,
-          selectionStickyLocation: null,
+          null,
           selectedItem,
-          ItemSelectedCallback,
-          onCancelCallback: null);
+          ItemSelectedCallback);
 
       await Dialog.ShowPopupAsync<ItemPickerPopupViewModel, ItemPickerParams>(parameters, PopupStyles.Auto());
       bool returnValue = await itemPickerPopupCompletionSource.Task;
@@ -730,7 +730,7 @@ namespace NorbeVio.Content.CommonItemContent
       if (CanCreateRepairOrder)
         await _orderWizardLauncher.RunWizardNewOrderFlow(new OrderWizardLauncherParameters
         {
-          PredefinedOrderType = OrderType.MiniOrder,
+          PredefinedOrderType = OrderType.RepairOrder,
           PredefinedCustomerId = _orderManager.GetOrderModel(Context.OrderId).CustomerId,
           PredefinedInstallationId = _commonItemModel.EquipmentId,
         }, this);
@@ -756,7 +756,7 @@ namespace NorbeVio.Content.CommonItemContent
           await Navigation.NavigateToAsync<InstallationDetailsViewModel, InstallationDetailsViewModel.NavigationData>(
               new InstallationDetailsViewModel.NavigationData(Context.InstallationId)
               {
-                PreselectedTab = InstallationDetailsTabs.History
+                PreselectedTab = InstallationDetailsTabs.Comments
               });
           break;
         default:
@@ -780,7 +780,7 @@ namespace NorbeVio.Content.CommonItemContent
     {
       await _orderWizardLauncher.RunWizardNewQuoteFlow(new OrderWizardLauncherParameters
       {
-        PredefinedOrderType = OrderType.MiniOrder,
+        PredefinedOrderType = OrderType.RepairOrder,
         PredefinedCustomerId = _orderManager.GetOrderModel(Context.OrderId).CustomerId,
         PredefinedInstallationId = _commonItemModel.EquipmentId,
       }, this);

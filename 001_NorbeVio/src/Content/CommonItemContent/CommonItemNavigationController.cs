@@ -194,7 +194,7 @@ namespace NorbeVio.Content.CommonItemContent
 
                 var model = _items[newPos];
 
-                if (model.Type == ChecklistItemType.ChecklistHeader)
+                if (model.Type == ChecklistItemType.Header)
                 {
                     continue;
                 }

@@ -17,6 +17,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using LocalizedStrings = NorbeVio.Resource.LocalizedStrings;
 
 namespace NorbeVio.Content.CommonItemDetails
 {
@@ -203,12 +204,12 @@ namespace NorbeVio.Content.CommonItemDetails
 
             // Only radio items carry a discrepancy state; leaving the discrepancy state resets the
             // reason to the default.
-            if (Context.CommonItemContent.Type == ChecklistItemType.Radio &&
+            if (Context.CommonItemContent.Type == ChecklistItemType.OkDiscrepancy &&
                 StateViewModel is RadioChecklistItemStateViewModel radioViewModel)
             {
                 var selectedItem = radioViewModel.SelectedStateModel;
 
-                if (selectedItem?.State != ItemState.Discrepancy)
+                if (selectedItem?.State != (int)Bll.Enums.ServiceTaskState.Discrepancy)
                 {
                     DiscrepancyViewModel.SetDefault();
                     Item.UpdateDiscrepancyText();

@@ -161,9 +161,9 @@ namespace NorbeVio.Content.Contacts
         {
             return new List<SortingField>()
             {
-                new SortingField(SortingFieldId.ContactName, SharedStrings.ContactList_Name),
-                new SortingField(SortingFieldId.ContactPhone, SharedStrings.ContactList_Telephone),
-                new SortingField(SortingFieldId.ContactEmail, SharedStrings.ContactList_Email)
+                new SortingField(SortingFieldId.ContactList_Name, SharedStrings.ContactList_Name),
+                new SortingField(SortingFieldId.ContactList_Telephone, SharedStrings.ContactList_Telephone),
+                new SortingField(SortingFieldId.ContactList_Email, SharedStrings.ContactList_Email)
             };
         }
 
@@ -172,16 +172,14 @@ namespace NorbeVio.Content.Contacts
             var fieldDescriptors = new List<Controls.FieldDescriptor>();
             switch (sortingId)
             {
-                case SortingFieldId.ContactName:
-                    // nameof gives only the property name, so Items is never enumerated here and
-                    // an empty list is fine.
-                    fieldDescriptors.Add(new Controls.FieldDescriptor(nameof(Items.First().ContactName), direction, null));
+                case SortingFieldId.ContactList_Name:
+                    fieldDescriptors.Add(new Controls.FieldDescriptor(nameof(ContactListItemTemplateViewModel.ContactName), direction, null));
                     break;
-                case SortingFieldId.ContactPhone:
-                    fieldDescriptors.Add(new Controls.FieldDescriptor(nameof(Items.First().PhoneNumbers), direction, null));
+                case SortingFieldId.ContactList_Telephone:
+                    fieldDescriptors.Add(new Controls.FieldDescriptor(nameof(ContactListItemTemplateViewModel.PhoneNumbers), direction, null));
                     break;
-                case SortingFieldId.ContactEmail:
-                    fieldDescriptors.Add(new Controls.FieldDescriptor(nameof(Items.First().Email), direction, null));
+                case SortingFieldId.ContactList_Email:
+                    fieldDescriptors.Add(new Controls.FieldDescriptor(nameof(ContactListItemTemplateViewModel.Email), direction, null));
                     break;
             }
             return fieldDescriptors;
@@ -253,20 +251,20 @@ namespace NorbeVio.Content.Contacts
             var ascending = SortingOrder.Ascending.Equals(sortInfo.SortingOrder);
             switch (sortInfo.SortingId)
             {
-                case SortingFieldId.ContactName:
+                case SortingFieldId.ContactList_Name:
                 {
                     // Sorts on Name, while the row may show CustomerName when Name is empty, so
                     // such rows can appear out of place.
                     orderByExpressions.Add(new OrderByExpression<ContactModel>(c => c.Name, ascending));
                     break;
                 }
-                case SortingFieldId.ContactPhone:
+                case SortingFieldId.ContactList_Telephone:
                 {
                     // Sort by Telephone or mobile (in case telephone is empty)
                     orderByExpressions.Add(new OrderByExpression<ContactModel>(c => string.IsNullOrEmpty(c.Telephone) ? c.Mobile : c.Telephone, ascending));
                     break;
                 }
-                case SortingFieldId.ContactEmail:
+                case SortingFieldId.ContactList_Email:
                 {
                     orderByExpressions.Add(new OrderByExpression<ContactModel>(c => c.Email, ascending));
                     break;

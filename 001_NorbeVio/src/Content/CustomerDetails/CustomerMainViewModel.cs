@@ -24,6 +24,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using Graphics = NorbeVio.Resource.Graphics;
+using LocalizedStrings = NorbeVio.Resource.LocalizedStrings;
 
 namespace NorbeVio.Content.CustomerDetails
 {
@@ -290,7 +292,7 @@ namespace NorbeVio.Content.CustomerDetails
                         modified = true;
                     }
                     break;
-                case CustomerScreenMode.Order2:
+                case CustomerScreenMode.OrderInvoice:
                     if (IsBusinessCustomer)
                     {
                         if (Name != Context.Order?.Customer2Name)
@@ -409,7 +411,7 @@ namespace NorbeVio.Content.CustomerDetails
 
         protected override async Task OnInitializeAsync()
         {
-            NavigationBarVM.Title = Context.Mode == CustomerScreenMode.Order2 ? _terminologyManager.GetCustomer2Label() : SharedStrings.Customer_Si;
+            NavigationBarVM.Title = Context.Mode == CustomerScreenMode.OrderInvoice ? _terminologyManager.GetCustomer2Label() : SharedStrings.Customer_Si;
 
             // A customer counts as business if any available source says so: the order flag, the
             // customer flag, or quote CustomerBusiness equal to 1.
@@ -440,7 +442,7 @@ namespace NorbeVio.Content.CustomerDetails
                     }
                     Comment = Context.Customer?.Comment;
                     break;
-                case CustomerScreenMode.Order2:
+                case CustomerScreenMode.OrderInvoice:
                     CustomerNumber = Context.Order?.Customer2BackOfficeId;
                     SecondaryInfo = Context.Order?.Customer2CompanyNumber;
                     Email = Context.Order?.Customer2Email;
@@ -473,7 +475,7 @@ namespace NorbeVio.Content.CustomerDetails
                 SecondaryInfo = Context.Customer?.LastName;
             }
 
-            EmailIsEnabled = (Context.Mode == CustomerScreenMode.Order || Context.Mode == CustomerScreenMode.Order2) && !_orderManager.IsOrderLockedForView(Context.OrderId);
+            EmailIsEnabled = (Context.Mode == CustomerScreenMode.Order || Context.Mode == CustomerScreenMode.OrderInvoice) && !_orderManager.IsOrderLockedForView(Context.OrderId);
             EmailIsVisible = !(Context.Mode == CustomerScreenMode.Quote);
 
             // The name can be edited only in Order or Quote mode. It stays read-only when the
@@ -481,7 +483,7 @@ namespace NorbeVio.Content.CustomerDetails
             // read-only licence is on.
             CustomerNameEditEnabled =
                Context.Mode != CustomerScreenMode.Customer &&
-               Context.Mode != CustomerScreenMode.Order2 &&
+               Context.Mode != CustomerScreenMode.OrderInvoice &&
                !(Context.Mode == CustomerScreenMode.Quote && Context.Quote.CustomerId > 0) &&
                !(Context.Mode == CustomerScreenMode.Order && Context.Order.CustomerId > 0) &&
                !_isInReadOnlyMode;
@@ -581,7 +583,7 @@ namespace NorbeVio.Content.CustomerDetails
         }
         public async Task EditCommandHandler()
         {
-            var request = new CustomerPickerViewModel.NavigationData(secondaryCustomerMode: false, showSecondaryCustomerOptions: true);
+            var request = new CustomerPickerViewModel.NavigationData();
             request.IsSecondaryCustomer = true;
             request.AddNoneOption = true;
             await this.Navigation.NavigateToAsync<CustomerPickerViewModel, CustomerPickerViewModel.NavigationData>(request);
@@ -605,7 +607,7 @@ namespace NorbeVio.Content.CustomerDetails
             var cus = _customerManager.GetCustomer2(order.Customer2Id, Context.Order.Id);
             // Station-origin customers bring their own contacts, which are appended to the order
             // contacts before the combined list is reversed.
-            if (cus.Origin == CustomerOrigin.Station && cus.Contacts.Any())
+            if (cus.Origin == CustomerOrigin.InstallationTable && cus.Contacts.Any())
             {
                 foreach (var item in cus.Contacts)
                 {
@@ -621,7 +623,7 @@ namespace NorbeVio.Content.CustomerDetails
                 Contacts = contacts,
                 Customer = cus,
                 Order = order,
-                Mode = CustomerScreenMode.Order2
+                Mode = CustomerScreenMode.OrderInvoice
             };
             await OnInitializeAsync();
         }

@@ -5,6 +5,7 @@ using NorbeVio.Wizards.CustomerWizard.Models;
 using System.Threading.Tasks;
 
 using NorbeVio.Resource.LocalizedStrings;
+using LocalizedStrings = NorbeVio.Resource.LocalizedStrings;
 
 namespace NorbeVio.Content.CustomerInfo
 {

@@ -64,7 +64,7 @@ namespace NorbeVio.Content.Customers
 		{
 			await base.OnInitializeAsync();
 			// The first load runs here after base setup, with setBusyAfter false.
-			await UpdateItemsAsync(setBusyAfter: false);
+			await UpdateItemsAsync();
 		}
 
 		protected override async Task UpdateItemsImplAsync()
@@ -81,9 +81,9 @@ namespace NorbeVio.Content.Customers
 				SortingFieldList ??=
 				new List<SortingField>
 				{
-					new SortingField(SortingFieldId.CustomerNumber, SharedStrings.CustomerList_CustomerNumber),
-					new SortingField(SortingFieldId.CustomerName, SharedStrings.Customer_Name),
-					new SortingField(SortingFieldId.CustomerAddress, SharedStrings.CustomerList_Address),
+					new SortingField(SortingFieldId.CustomerList_CustomerNumber, SharedStrings.CustomerList_CustomerNumber),
+					new SortingField(SortingFieldId.CustomerList_Name, SharedStrings.Customer_Name),
+					new SortingField(SortingFieldId.CustomerList_Address, SharedStrings.CustomerList_Address),
 				};
 		}
 
@@ -97,13 +97,13 @@ namespace NorbeVio.Content.Customers
 			var sortingFieldDescriptors = new List<FieldDescriptor>();
 			switch (sortingId)
 			{
-				case SortingFieldId.CustomerNumber:
+				case SortingFieldId.CustomerList_CustomerNumber:
 					sortingFieldDescriptors.Add(new FieldDescriptor("OfficeId", direction));
 					break;
-				case SortingFieldId.CustomerName:
+				case SortingFieldId.CustomerList_Name:
 					sortingFieldDescriptors.Add(new FieldDescriptor("CustomerName", direction));
 					break;
-				case SortingFieldId.CustomerAddress:
+				case SortingFieldId.CustomerList_Address:
 					sortingFieldDescriptors.Add(new FieldDescriptor("Address", direction));
 					break;
 			}
@@ -120,7 +120,7 @@ namespace NorbeVio.Content.Customers
 			IsBusy = false;
 			bool isSyncSuccessful = false; //WalkIn went ok and we understood what we got
 			string errorText = string.Empty;
-			if (walkInResult.GetSyncResultCode() == SyncResultEnum.Succeed)
+			if (walkInResult.GetSyncResultCode() == SyncResultEnum.Success)
 			{
 				
 				// The reply must be a list under a root element named "Customers"; any other shape

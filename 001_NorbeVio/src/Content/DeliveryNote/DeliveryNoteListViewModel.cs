@@ -174,7 +174,7 @@ namespace NorbeVio.Content.DeliveryNote
         {
             return new List<SortingField>
             {
-                new SortingField(SortingFieldId.Name, SharedStrings.Common_Title_Name),
+                new SortingField(SortingFieldId.DeliveryNoteList_Name, SharedStrings.Common_Title_Name),
             };
         }
 
@@ -182,7 +182,7 @@ namespace NorbeVio.Content.DeliveryNote
         {
             var list = new List<Controls.FieldDescriptor>();
             // Name is the only sort field. Any other id gives an empty descriptor list.
-            if (sortingId == SortingFieldId.Name)
+            if (sortingId == SortingFieldId.DeliveryNoteList_Name)
             {
                 list.Add(new Controls.FieldDescriptor(nameof(DeliveryNoteListItemViewModel.Name), direction, new StringIgnoreCaseComparer(nameof(DeliveryNoteListItemViewModel.Name))));
             }
@@ -260,7 +260,7 @@ namespace NorbeVio.Content.DeliveryNote
                     return null;
                 }
 
-                result.DeliveryNoteType = DeliveryNoteType.AgainstOrder;
+                result.DeliveryNoteType = DeliveryNoteType.Order;
             }
 
             if (result.HasStoreNumber)
@@ -277,7 +277,7 @@ namespace NorbeVio.Content.DeliveryNote
 
                 // The store type replaces the AgainstOrder type set above, so a note with both an
                 // order number and a store number ends up typed by its store.
-                result.DeliveryNoteType = (store.StoreNumber == settings.Hovedlager) ? DeliveryNoteType.CompanyStore : DeliveryNoteType.EmployeeStore;
+                result.DeliveryNoteType = (store.StoreNumber == settings.Hovedlager) ? DeliveryNoteType.MainStore : DeliveryNoteType.OwnStore;
             }
 
             return result;

@@ -119,7 +119,7 @@ namespace NorbeVio.Content.DeliveryNote
         {
             return new List<SortingField>
                    {
-                       new SortingField(SortingFieldId.GrossistName, SharedStrings.Common_Title_Name)
+                       new SortingField(SortingFieldId.DeliveryNoteSuppliersList_Name, SharedStrings.Common_Title_Name)
                    };
         }
 
@@ -127,7 +127,7 @@ namespace NorbeVio.Content.DeliveryNote
         {
             var retVal = new List<Controls.FieldDescriptor>();
 
-            if (sortingId == SortingFieldId.GrossistName)
+            if (sortingId == SortingFieldId.DeliveryNoteSuppliersList_Name)
             {
                 // Sorting compares names without regard to case, the same way the search matches
                 // them.

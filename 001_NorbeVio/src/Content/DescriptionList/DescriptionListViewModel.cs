@@ -16,6 +16,7 @@ using NorbeVio.Core.Messaging;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Resource.LocalizedStrings;
 using Syncfusion.DataSource.Extensions;
+using LocalizedStrings = NorbeVio.Resource.LocalizedStrings;
 
 namespace NorbeVio.Content.DescriptionList
 {
@@ -221,8 +222,8 @@ namespace NorbeVio.Content.DescriptionList
         {
             SortingFieldList = SortingFieldList ?? new List<SortingField>
             {
-                new SortingField(SortingFieldId.DescriptionDate, LocalizedStrings.SharedStrings.Description_Date),
-                new SortingField(SortingFieldId.DescriptionText, LocalizedStrings.SharedStrings.Description_Text)
+                new SortingField(SortingFieldId.DescriptionList_Date, LocalizedStrings.SharedStrings.Description_Date),
+                new SortingField(SortingFieldId.DescriptionList_Text, LocalizedStrings.SharedStrings.Description_Text)
             };
 
             return SortingFieldList;
@@ -239,11 +240,11 @@ namespace NorbeVio.Content.DescriptionList
 
             switch (sortingId)
             {
-                case SortingFieldId.DescriptionDate:
+                case SortingFieldId.DescriptionList_Date:
                     result.Add(new FieldDescriptor(nameof(DescriptionItemViewModel.DateAsDateTime), direction, null));
                     break;
 
-                case SortingFieldId.DescriptionText:
+                case SortingFieldId.DescriptionList_Text:
                     result.Add(new FieldDescriptor(nameof(DescriptionItemViewModel.Text), direction, null));
                     break;
             }

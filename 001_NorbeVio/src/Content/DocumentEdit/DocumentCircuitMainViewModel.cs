@@ -179,10 +179,8 @@ namespace NorbeVio.Content.DocumentEdit
             // serialized content.
             var documentModel = SaveToDatabase();
             await Navigation.NavigateBackAsync(
-                result: DocumentViewBaseViewModel.ScreenResult.Save(
-                    documentModel: documentModel,
-                    documentContent: documentModel.ContentData,
-                    isLast: true));
+                result: DocumentViewBaseViewModel.ScreenResult.Save(documentModel, documentModel.ContentData, true));
+
         }
         
         /// <summary>

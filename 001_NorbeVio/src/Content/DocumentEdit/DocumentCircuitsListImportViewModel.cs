@@ -105,7 +105,7 @@ namespace NorbeVio.Content.DocumentEdit
 
                 // The document is opened as an EmptyCircuitlist under the order from the
                 // navigation data.
-                var docParams = SingleDocumentDetailsParameters.CreateParameters(Context.OrderId, DocumentType.EmptyCircuitlist, documentByteArray, 0, null, 0, true);
+                var docParams = SingleDocumentDetailsParameters.CreateParameters(Context.OrderId, DocumentType.CircuitList, documentByteArray, 0, null, 0, true);
                 await Navigation.NavigateToAsync<DocumentDetailsViewModel, DocumentDetailsParameters>(docParams);
             }
         }

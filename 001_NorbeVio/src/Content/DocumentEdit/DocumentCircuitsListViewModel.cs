@@ -111,7 +111,7 @@ namespace NorbeVio.Content.DocumentEdit
 
             var parameters = new DocumentCircuitDetailsViewModel.NavigationData(circuit, false)
             {
-                Mode = _originalItemForCopy == null ? DocumentCircuitDetailsViewModel.NavigationData.EditMode.New : DocumentCircuitDetailsViewModel.NavigationData.EditMode.Copy
+                Mode = _originalItemForCopy == null ? DocumentCircuitDetailsViewModel.NavigationData.EditMode.Add : DocumentCircuitDetailsViewModel.NavigationData.EditMode.Copy
             };
 
             await Navigation.NavigateToAsync<DocumentCircuitDetailsViewModel, DocumentCircuitDetailsViewModel.NavigationData>(parameters);

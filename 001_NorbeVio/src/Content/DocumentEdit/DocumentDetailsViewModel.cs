@@ -25,6 +25,7 @@ using NorbeVio.Shared;
 using NorbeVio.Core.Validation;
 using NorbeVio.Services.EventNotification;
 using Newtonsoft.Json;
+using NorbeVio.Content.Documents.Providers;
 
 namespace NorbeVio.Content.DocumentEdit
 {
@@ -100,7 +101,7 @@ namespace NorbeVio.Content.DocumentEdit
         /// Shows the order icon when the Active order entry is chosen, or when nothing is chosen
         /// and the model has no checklist; otherwise the checklist icon.
         /// </summary>
-        public string LinkedItemTypeIcon => ((SelectedLinkedItem?.Id ?? 0) == 0 && (SelectedLinkedItem != null || (_model?.ChecklistId ?? 0) == 0)) ? Menu.Order : Menu.Checklists;
+        public string LinkedItemTypeIcon => ((SelectedLinkedItem?.Id ?? 0) == 0 && (SelectedLinkedItem != null || (_model?.ChecklistId ?? 0) == 0)) ? NorbeVio.Resource.Graphics.Menu.Order : NorbeVio.Resource.Graphics.Menu.Checklists;
 
         public List<ListItemPickerViewModelBase> LinkedChecklistsPickerSource { get; private set; }
         public List<ListItemPickerViewModelBase> LinkedOrderPickerSource { get; private set; }
@@ -205,7 +206,7 @@ namespace NorbeVio.Content.DocumentEdit
         {
             // For a new circuit, cancel still goes back to the circuit list, because the document
             // was already saved during initialization.
-            if (Mode == ViewMode.Add && _model.Type == DocumentType.Circuit)
+            if (Mode == ViewMode.Add && _model.Type == DocumentType.CircuitList)
             {
                 await GoBackWithCircuitList(_model.Id);
             }
@@ -218,7 +219,7 @@ namespace NorbeVio.Content.DocumentEdit
         private async Task ExecuteViewDocumentCommand()
         {
             var docExist = _model.Id != 0;
-            var hasChecklistContent = _model.Type == DocumentType.Pdf || _model.Type == DocumentType.Checklist || _model.IsLocked;
+            var hasChecklistContent = _model.Type == DocumentType.PDF || _model.Type == DocumentType.PDF || _model.IsLocked;
             await DocumentViewBaseViewModel.OpenDocument(Navigation, Dialog, _documentManager, _model, docExist, hasChecklistContent);
         }
 
@@ -254,7 +255,7 @@ namespace NorbeVio.Content.DocumentEdit
                 var fileParameters = (SingleDocumentDetailsParameters)Context;
                 _model = _documentManager.GetDocument(fileParameters.DocumentId);
                 // Locked and linked documents open read-only.
-                Mode = _model.IsLocked || _model.Type == DocumentType.LinkedDocument ? ViewMode.View : ViewMode.Edit;
+                Mode = _model.IsLocked || _model.Type == DocumentType.Masterlink ? ViewMode.View : ViewMode.Edit;
                 // Names still holding the blank placeholder are replaced by a generated name for
                 // the order or quote.
                 if (_model.Name.Contains(BlankDocumentText))
@@ -301,8 +302,8 @@ namespace NorbeVio.Content.DocumentEdit
             DocumentComment = _model.Comment;
             // Quotes never sync files, so the action stays off and hidden whatever the saved
             // preference says.
-            FileActionValue = _model.SyncOperation != DocumentSyncOperation.Ignore && !IsQuoteMode;
-            FileActionVisible = !IsQuoteMode && _model.Type != DocumentType.LinkedDocument;
+            FileActionValue = _model.SyncOperation != DocumentSyncOperation.None && !IsQuoteMode;
+            FileActionVisible = !IsQuoteMode && _model.Type != DocumentType.Masterlink;
 
             var checklistItems = _documentManager.GetChecklistsPickerItemsForOrder(_model.OrderId);
             if (_model.ChecklistId != 0)
@@ -367,12 +368,12 @@ namespace NorbeVio.Content.DocumentEdit
             {
                 // Linking to a checklist is offered only for images, and for a batch only when
                 // every file is an image.
-                ShowLinkedItemPicker = _model.Type == DocumentType.Image && LinkedChecklistsPickerSource?.Count > 0;
+                ShowLinkedItemPicker = _model.Type == DocumentType.Picture && LinkedChecklistsPickerSource?.Count > 0;
             }
             else
             {
                 var multipleFilesParameters = (MultipleDocumentDetailsParameters)Context;
-                ShowLinkedItemPicker = LinkedChecklistsPickerSource?.Count > 0 && multipleFilesParameters.Files.All(x => DocumentManager.GetDocumentTypeByFileExtension(Path.GetExtension(x.Path)) == DocumentType.Image);
+                ShowLinkedItemPicker = LinkedChecklistsPickerSource?.Count > 0 && multipleFilesParameters.Files.All(x => DocumentManager.GetDocumentTypeByFileExtension(Path.GetExtension(x.Path)) == DocumentType.Picture);
             }
 
             OnPropertyChanged(nameof(CanEditDocument));
@@ -404,7 +405,7 @@ namespace NorbeVio.Content.DocumentEdit
 
             // A new circuit document is saved at once so the circuit editor works on a persisted
             // record with an Id, and cancelling later returns to the circuit list with that Id.
-            if (Mode == ViewMode.Add && _model.Type == DocumentType.Circuit)
+            if (Mode == ViewMode.Add && _model.Type == DocumentType.CircuitList)
             {
                 await SaveDocument();
                 var navigationData = new DocumentViewBaseViewModel.NavigationData(_model.ContentData)
@@ -478,7 +479,7 @@ namespace NorbeVio.Content.DocumentEdit
                 var documentId = await SaveDocument();
                 if (documentId != 0)
                 {
-                    if (Mode == ViewMode.Add && _model.Type == DocumentType.Circuit)
+                    if (Mode == ViewMode.Add && _model.Type == DocumentType.CircuitList)
                     {
                         await GoBackWithCircuitList(documentId);
                     }
@@ -512,8 +513,8 @@ namespace NorbeVio.Content.DocumentEdit
             // A checked action means the opposite of the current state: a document that has its
             // file is removed at next sync, and one without a file is fetched.
             _model.SyncOperation = FileActionValue
-                ? (_model.HasFile ? DocumentSyncOperation.Remove : DocumentSyncOperation.Get)
-                : DocumentSyncOperation.Ignore;
+                ? (_model.HasFile ? DocumentSyncOperation.Delete : DocumentSyncOperation.Download)
+                : DocumentSyncOperation.None;
 
             if (EquipmentPickerViewModel.SelectedEquipment.Value != null)
             {
@@ -561,7 +562,7 @@ namespace NorbeVio.Content.DocumentEdit
 
             // Unlike the single-file save, a checked action here always maps to Remove, because
             // the batch files all arrive with content.
-            _model.SyncOperation = FileActionValue ? DocumentSyncOperation.Remove : DocumentSyncOperation.Ignore;
+            _model.SyncOperation = FileActionValue ? DocumentSyncOperation.Delete : DocumentSyncOperation.None;
 
             if (EquipmentPickerViewModel.SelectedEquipment.Value != null)
             {

@@ -147,7 +147,8 @@ namespace NorbeVio.Content.DocumentEdit
             {
                 return;
             }
-            var result = await Dialog.ShowMessage(SharedStrings.Message_DeleteEntry, okText: SharedStrings.Common_OK, cancelText: SharedStrings.Common_Cancel);
+            var result = await Dialog.ShowMessage(SharedStrings.Message_DeleteEntry, null, SharedStrings.Common_OK, SharedStrings.Common_Cancel);
+
             if (result)
             {
                 await Navigation.NavigateBackAsync(ScreenResult.Delete(Context.Tag));

@@ -140,7 +140,7 @@ namespace NorbeVio.Content.DocumentEdit
                 Tag = model
             };
 
-            if (model.Type == DocumentType.Screenshot)
+            if (model.Type == DocumentType.Picture)
             {
                 // On Android, TIFF screenshots open in an outside app instead of the picture
                 // screen.
@@ -200,13 +200,13 @@ namespace NorbeVio.Content.DocumentEdit
             }
 
             // Circuit diagrams open in their own editor.
-            if (model.Type == DocumentType.Circuit)
+            if (model.Type == DocumentType.CircuitList)
             {
                 await navigation.NavigateToAsync<DocumentCircuitMainViewModel, NavigationData>(navigationData);
                 return;
             }
 
-            if (model.Type == DocumentType.Link)
+            if (model.Type == DocumentType.URL)
             {
                 // Link documents hold a shortcut-style text; the URL is taken from it and opened
                 // in the browser.
@@ -307,7 +307,7 @@ namespace NorbeVio.Content.DocumentEdit
         /// </summary>
         public static bool IsOpenedInExternalApplication(DocumentModel model, IDocumentManager documentManager)
         {
-            if (model.Type == DocumentType.Screenshot)
+            if (model.Type == DocumentType.Picture)
             {
                 if ((Device.RuntimePlatform != Device.Android) || (!IsTiffImage(model, documentManager)))
                 {
@@ -315,7 +315,7 @@ namespace NorbeVio.Content.DocumentEdit
                 }
             }
 
-            if (model.Type == DocumentType.Circuit)
+            if (model.Type == DocumentType.CircuitList)
             {
                 return false;
             }

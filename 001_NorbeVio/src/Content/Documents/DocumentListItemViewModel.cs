@@ -6,6 +6,7 @@ using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Models;
 using NorbeVio.Bll.Converters;
 using NorbeVio.Dal.Enums;
+using NorbeVio.Content.Documents.Providers;
 
 namespace NorbeVio.Content.Documents
 {
@@ -83,7 +84,8 @@ namespace NorbeVio.Content.Documents
 
         public DateTime DateAsDateTime => Model.Date;
 
-        public string DateText => Model.Date.GetDateStringWithOptionalYear(useEmptyForToday: false, shortMonthNMae: true, addWeekDay: false);
+        public string DateText => Model.Date.GetDateStringWithOptionalYear(false, true, false);
+
 
         public int FileSize => Model.FileSize;
 
@@ -112,21 +114,21 @@ namespace NorbeVio.Content.Documents
         {
             // csak képeknél kérjük le a background image-t
 
-            if (!IsAvailable || Model.Type != DocumentType.Image)
+            if (!IsAvailable || Model.Type != DocumentType.Picture)
             {
                 return;
             }
 
             ImageSource thumbnail = null;
 
-            if (Model.ItemType == DocumentListItemModelType.ServerDocument && _documentManager != null)
+            if (Model.ItemType == DocumentListItemModelType.OrderDocument && _documentManager != null)
             {
                 var document = _documentManager.GetDocument(Model.Id);
                 // The factory makes a fresh stream over the same bytes each time, so the image
                 // source can be read more than once.
                 thumbnail = ImageSource.FromStream(() => new System.IO.MemoryStream(document.ContentData));
             }
-            else if (Model.ItemType == DocumentListItemModelType.HistroyDocument && _documentManager != null && _parent is DocumentsListViewModelOrder)
+            else if (Model.ItemType == DocumentListItemModelType.HistoricalDocument && _documentManager != null && _parent is DocumentsListViewModelOrder)
             {
                 // Munkalap eszköz dokumentum történet
 
@@ -135,7 +137,7 @@ namespace NorbeVio.Content.Documents
                 var document = _documentManager.GetHistoricalDocument(Model.Id, ordersListViewModel.EquipmentId);
                 thumbnail = ImageSource.FromStream(() => new System.IO.MemoryStream(document.ContentData));
             }
-            else if (Model.ItemType == DocumentListItemModelType.LocalAttachment && Model.Path != null && _fileManager != null)
+            else if (Model.ItemType == DocumentListItemModelType.PersonalDocument && Model.Path != null && _fileManager != null)
             {
                 var localFile = _fileManager.GetFileByPath(Model.Path);
 

@@ -39,6 +39,7 @@ using System.Xml.Serialization;
 using NorbeVio.Shared;
 using Newtonsoft.Json;
 using File = NorbeVio.Dal.Models.File;
+using NorbeVio.Content.Documents.Providers;
 
 namespace NorbeVio.Content.Documents
 {
@@ -212,7 +213,7 @@ namespace NorbeVio.Content.Documents
                 {
                     // A sketch is saved as a photo document with no source file name, so a name is
                     // generated on the details screen.
-                    await CreateDocumentInDetailsView(screenResult.Content, null, DocumentType.Foto);
+                    await CreateDocumentInDetailsView(screenResult.Content, null, DocumentType.Picture);
                 }
             }
             else if (screenResult.Tag is DocumentModel model)
@@ -240,9 +241,9 @@ namespace NorbeVio.Content.Documents
 
         protected override List<SortingField> GetSortingFields() => SortingFieldList ?? (SortingFieldList = new List<SortingField>()
         {
-            new SortingField(SortingFieldId.Date, SharedStrings.DocumentsList_Date),
-            new SortingField(SortingFieldId.Name, SharedStrings.DocumentsList_Name),
-            new SortingField(SortingFieldId.Type, SharedStrings.DocumentsList_Type),
+            new SortingField(SortingFieldId.DocumentList_Date, SharedStrings.DocumentsList_Date),
+            new SortingField(SortingFieldId.DocumentList_Name, SharedStrings.DocumentsList_Name),
+            new SortingField(SortingFieldId.DocumentList_Type, SharedStrings.DocumentsList_Type),
         });
 
         /// <summary>
@@ -255,13 +256,13 @@ namespace NorbeVio.Content.Documents
 
             switch (sortingId)
             {
-                case SortingFieldId.Date:
-                    descriptors.Add(new FieldDescriptor(nameof(DocumentListItemModel.DateAsDateTime), direction, null));
+                case SortingFieldId.DocumentList_Date:
+                    descriptors.Add(new FieldDescriptor(nameof(DocumentListItemViewModel.DateAsDateTime), direction, null));
                     break;
-                case SortingFieldId.Name:
+                case SortingFieldId.DocumentList_Name:
                     descriptors.Add(new FieldDescriptor(nameof(DocumentListItemModel.Name), direction, null));
                     break;
-                case SortingFieldId.Type:
+                case SortingFieldId.DocumentList_Type:
                     descriptors.Add(new FieldDescriptor(nameof(DocumentListItemModel.Type), direction, null));
                     break;
 
@@ -272,7 +273,7 @@ namespace NorbeVio.Content.Documents
 
         protected override SortingFieldId GetDefaultSortingFieldId()
         {
-            return SortingFieldId.Date;
+            return SortingFieldId.DocumentList_Date;
         }
         /// <summary>
         /// Only document types other than photo, circuit list, template and sketch picture can show
@@ -280,12 +281,12 @@ namespace NorbeVio.Content.Documents
         /// </summary>
         protected async Task ShowDocumentContentAsync(DocumentModel documentModel, bool forceReadOnly)
         {
-            bool locked = documentModel.Type != DocumentType.Foto
-                          && documentModel.Type != DocumentType.Circuitlist
+            bool locked = documentModel.Type != DocumentType.Picture
+                          && documentModel.Type != DocumentType.CircuitList
                           && documentModel.Type != DocumentType.Template;
 
             if (locked && documentModel.IsLocked &&
-                !SharedPreferences.IsLockedDocumentEditWarningDisabled && documentModel.Type != DocumentType.SketchPicture)
+                !SharedPreferences.IsLockedDocumentEditWarningDisabled && documentModel.Type != DocumentType.EquipmentSketch)
             {
                 // The document opens only from the OK callback, so closing the popup another way
                 // leaves it unopened. The checkbox state is stored as the new "warning disabled"
@@ -322,8 +323,8 @@ namespace NorbeVio.Content.Documents
             await CloseListDetails();
 
             OpenedDocument = model;
-            bool isReadOnly = forceReadOnly || model.Type == DocumentType.Drawing || model.Type == DocumentType.Binary || model.IsLocked;
-            await DocumentViewBaseViewModel.OpenDocument(Navigation, Dialog, _documentManager, model, defaultResult: true, forcedReadOnly: isReadOnly);
+            bool isReadOnly = forceReadOnly || model.Type == DocumentType.Sketch || model.Type == DocumentType.Other || model.IsLocked;
+            await DocumentViewBaseViewModel.OpenDocument(Navigation, Dialog, _documentManager, model, true, isReadOnly);
         }
 
         protected void SetLayoutMode()
@@ -342,8 +343,8 @@ namespace NorbeVio.Content.Documents
         {
             if (SelectedViewMode.Tag == null) return source;
             if (SelectedViewMode.Tag.ToString() == PictureViewModeTag)
-                return source.Where(model => model.Type == DocumentType.Foto);
-            return source.Where(model => model.Type != DocumentType.Foto);
+                return source.Where(model => model.Type == DocumentType.Picture);
+            return source.Where(model => model.Type != DocumentType.Picture);
         }
 
         /// <summary>
@@ -614,7 +615,7 @@ namespace NorbeVio.Content.Documents
             // A null result means no photo was picked, and nothing is created.
             if (pictureData == null) return;
 
-            await CreateDocumentInDetailsView(pictureData.Image, pictureData.FileName, DocumentType.Foto);
+            await CreateDocumentInDetailsView(pictureData.Image, pictureData.FileName, DocumentType.Picture);
         }
 
         protected async Task CreateDocumentInDetailsView(byte[] documentContent, string sourceFileName, DocumentType docType)
@@ -622,9 +623,9 @@ namespace NorbeVio.Content.Documents
             var parameters = SingleDocumentDetailsParameters.CreateParameters(
                 orderId: OrderId,
                 documentType: docType,
-                newDoc: documentContent,
+                fileData: documentContent,
                 checklistId: Context.ChecklistId,
-                sourceFileName: sourceFileName,
+                selectedFileName: sourceFileName,
                 quoteId: QuoteId);
             await Navigation.NavigateToAsync<DocumentDetailsViewModel, DocumentDetailsParameters>(parameters);
         }
@@ -655,7 +656,7 @@ namespace NorbeVio.Content.Documents
         protected async Task CreateDocumentCircuitlist()
         {
             byte[] circuitListTemplate = _documentManager.CreateNewCircuitlist(Context.OrderId);
-            await CreateDocumentInDetailsView(circuitListTemplate, null, DocumentType.Circuitlist);
+            await CreateDocumentInDetailsView(circuitListTemplate, null, DocumentType.CircuitList);
         }
 
         /// <summary>
@@ -761,13 +762,16 @@ namespace NorbeVio.Content.Documents
                 "Name",
                 default,
                 SharedStrings.DocumentsList_AddFromTemplate,
-                title2: default,
-                allowMultipleSelect: false,
-                totalCount: templates.Count(),
-                collection: templates,
-                okHandler: OnSelectedTemplateCallback);
+                fieldDescriptors: default,
+                isMultiSelect: false,
+                itemsCount: templates.Count(),
+                itemsSource: templates,
+                selectedItems: null,
+                selectedItem: null,
+                selectedItemCallback: OnSelectedTemplateCallback);
 
-            await Dialog.ShowPopupAsync<ItemPickerPopupViewModel, ItemPickerParams>(data: data, PopupStyles.Auto());
+            await Dialog.ShowPopupAsync<ItemPickerPopupViewModel, ItemPickerParams>(data, PopupStyles.Auto());
+
         }
         #endregion
 

@@ -179,10 +179,10 @@ namespace NorbeVio.Content.Documents
                     break;
                 case MenuItemModelId.DocumentListAddWord:
                 case MenuItemModelId.DocumentListAddExcel:
-                    await NavigateToDocumentDetails(DocumentType.Office);
+                    await NavigateToDocumentDetails(DocumentType.Word);
                     break;
                 case MenuItemModelId.DocumentListAddMasterLink:
-                    await NavigateToDocumentDetails(DocumentType.Link);
+                    await NavigateToDocumentDetails(DocumentType.URL);
                     break;
                 case MenuItemModelId.EquipmentHistoryRefresh:
                     // Refresh does something only in history mode, where it reloads the historical
@@ -245,7 +245,7 @@ namespace NorbeVio.Content.Documents
                 return;
             }
 
-            await CreateDocumentInDetailsView(pictureData.Image, null, DocumentType.Image);
+            await CreateDocumentInDetailsView(pictureData.Image, null, DocumentType.Picture);
         }
     }
 }

@@ -53,7 +53,7 @@ namespace NorbeVio.Content.Documents
                 return;
             }
 
-            await CreateDocumentInDetailsView(pictureData.Image, null, DocumentType.Image);
+            await CreateDocumentInDetailsView(pictureData.Image, null, DocumentType.Picture);
         }
 
         protected override Task LoadItems()
@@ -134,10 +134,10 @@ namespace NorbeVio.Content.Documents
                     break;
                 case MenuItemModelId.DocumentListAddWord:
                 case MenuItemModelId.DocumentListAddExcel:
-                    await NavigateToDocumentDetails(DocumentType.Office);
+                    await NavigateToDocumentDetails(DocumentType.Word);
                     break;
                 case MenuItemModelId.DocumentListAddMasterLink:
-                    await NavigateToDocumentDetails(DocumentType.Link);
+                    await NavigateToDocumentDetails(DocumentType.URL);
                     break;
                 case MenuItemModelId.DocumentListSwitchToListView:
                     ListViewLayoutMode = new LinearLayoutMode();

@@ -71,7 +71,7 @@ namespace NorbeVio.Content.Events
 		/// <summary>
 		/// The icon stands in for the date only on recurring events that have no date to show.
 		/// </summary>
-		public bool IconIsVisible => string.IsNullOrEmpty(EventDate) && _model.Type == EventType.RecurringEvent;
+		public bool IconIsVisible => string.IsNullOrEmpty(EventDate) && _model.Type == EventType.DeadlineAfterPrevious;
 		public DateTime? CalculatedEventTime => _model.CalculatedEventTime;
 		/// <summary>
 		/// Items with no usable date get DateTime.MaxValue so they sort after every dated item in
@@ -95,7 +95,7 @@ namespace NorbeVio.Content.Events
 		/// </summary>
 		private DateTime? GetEventDate()
 		{
-			if ((_model.Status != EventStatus.Pending) &&
+			if ((_model.Status != EventStatus.Active) &&
 				(DateHelper.IsValueSet(_model.StatusChangedDate)))
 			{                
 				return _model.StatusChangedDate.Value;
@@ -150,7 +150,7 @@ namespace NorbeVio.Content.Events
 		{
 			switch (model.Status)
 			{
-				case EventStatus.Pending:
+				case EventStatus.Active:
 
 					var now = DateTime.Now;
 
@@ -182,16 +182,16 @@ namespace NorbeVio.Content.Events
 
                     return EventViewState.Upcoming;
 
-				case EventStatus.Processed:
+				case EventStatus.Finished:
 					return EventViewState.Done;
 
 				case EventStatus.Dismissed:
 					return EventViewState.Dismissed;
 
-                case EventStatus.CancelRecurring:
+                case EventStatus.Stopped:
                     return EventViewState.Stopped;
 
-                case EventStatus.Cancel:
+                case EventStatus.Disabled:
 					return EventViewState.Disabled;
 
 				default:

@@ -66,7 +66,8 @@ namespace NorbeVio.Content.Events
 
         private void EventListView_GroupingFieldChanged(object sender, EventArgs<GroupingFieldId> e)
         {
-            var groupingIsSelected = e?.Value ?? _sharedPreferences.GetGroupingField(ScreenId);
+            var groupingIsSelected = e?.Value ?? _sharedPreferences.GetGroupingField(ScreenId, GroupingFieldId.None);
+
 
             // Grouping is applied when a field is selected, or when nothing is grouped yet so the
             // collapse state still gets applied; None with existing groups falls through to clear

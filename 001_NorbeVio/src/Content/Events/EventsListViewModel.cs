@@ -151,12 +151,12 @@ namespace NorbeVio.Content.Events
             // grouping, while a single order's list can go back and groups by template.
             if (Context.OrderId == 0)
             {
-                GroupingFieldList.Add(new PickerItem(GroupingFieldId.Status, SharedStrings.EventsList_Status));
+                GroupingFieldList.Add(new PickerItem(GroupingFieldId.EventList_StateName, SharedStrings.EventsList_Status));
                 NavigationBarVM.CanGoBack = false;
             }
             else
             {
-                GroupingFieldList.Add(new PickerItem(GroupingFieldId.Template, SharedStrings.EventsList_Template));
+                GroupingFieldList.Add(new PickerItem(GroupingFieldId.EventList_Template, SharedStrings.EventsList_Template));
                 NavigationBarVM.CanGoBack = true;
             }
             // These notifications are raised before the base initialization and before items are
@@ -260,14 +260,15 @@ namespace NorbeVio.Content.Events
             // Template grouping orders by TemplateId in the chosen direction and then by Sequence
             // ascending. Every other grouping sorts by CalculatedEventTimeForSorting only, and the
             // direction argument has no effect there.
-            if (GetGroupingFieldId() == GroupingFieldId.Template)
+            if (GetGroupingFieldId() == GroupingFieldId.EventList_Template)
             {
                 fieldDescriptors.Add(new FieldDescriptor(nameof(EventItemViewModel.TemplateId), direction));
-                fieldDescriptors.Add(new FieldDescriptor(nameof(EventItemViewModel.Sequence)));
+                fieldDescriptors.Add(new FieldDescriptor(nameof(EventItemViewModel.Sequence), SortingOrder.Ascending));
             }
             else
             {
-                fieldDescriptors.Add(new FieldDescriptor(nameof(EventItemViewModel.CalculatedEventTimeForSorting)));
+                fieldDescriptors.Add(new FieldDescriptor(nameof(EventItemViewModel.CalculatedEventTimeForSorting), SortingOrder.Ascending));
+
             }
             return fieldDescriptors;
         }
@@ -290,7 +291,7 @@ namespace NorbeVio.Content.Events
             // the collection is built.
             if (!ShowDone)
             {
-                events = events.Where(item => !(item.Status == EventStatus.Done));
+                events = events.Where(item => !(item.Status == EventStatus.Finished));
             }
             if (!ShowDismissed)
             {

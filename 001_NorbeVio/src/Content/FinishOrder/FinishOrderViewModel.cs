@@ -205,7 +205,7 @@ namespace NorbeVio.Content.FinishOrder
             AreFinishDateItemsVisible = _settingsManager.GetSettings().AllowDateCorrection == 1;
 
             var withAutoSyncInnstillinger = (AutoSyncInnstillinger)_settingsManager.GetSettings().AutoSyncInnstillinger;
-            var autoSyncOrderStartSelected = withAutoSyncInnstillinger.HasFlag(AutoSyncInnstillinger.OrderStart);
+            var autoSyncOrderStartSelected = withAutoSyncInnstillinger.HasFlag(AutoSyncInnstillinger.AutoSyncActivateOrder);
             if (AreFinishDateItemsVisible)
             {
                 var hasPlannedTime = order.FinishDate != null;
@@ -263,7 +263,7 @@ namespace NorbeVio.Content.FinishOrder
                 {
                     currentTimeViewModel.Checked = true;
                 }
-                else if (hasPlannedTime && plannedTimeViewModel != null && !_settingsManager.GetSettings().AutoSyncInnstillinger.HasFlag(AutoSyncInnstillinger.OrderStart))
+                else if (hasPlannedTime && plannedTimeViewModel != null && !_settingsManager.GetSettings().AutoSyncInnstillinger.HasFlag(AutoSyncInnstillinger.AutoSyncActivateOrder))
                 {
                     plannedTimeViewModel.Checked = true;
                 }
@@ -284,7 +284,7 @@ namespace NorbeVio.Content.FinishOrder
         private void InitializeRepairCause(List<PickerItemModel> repairCauseCategories, OrderModel order)
         {
             var isMainParticipant = order.IsMainParticipant;
-            var isKsoOrder = order.Type == OrderType.KSO;
+            var isKsoOrder = order.Type == OrderType.Repair;
 
             // The repair cause is asked for only from the main participant of KSO orders when
             // categories exist. Otherwise repairCauseId is sent as 0.
@@ -359,7 +359,7 @@ namespace NorbeVio.Content.FinishOrder
                 // from being finished twice.
                 if (finishOrderModel.IsMainParticipant && IsCustomerSignatureNeeded(finishOrderModel))
                 {
-                    var signatureParameters = new SingleSignatureParameters(SignatureType.SignOrder, orderId, orderId, null, true);
+                    var signatureParameters = new SingleSignatureParameters(SignatureType.Order_Customer, orderId, orderId, null, true);
 
                     await Navigation.NavigateToAsync<SignatureViewModel, SignatureParametersBase>(signatureParameters);
                     return;
@@ -380,7 +380,7 @@ namespace NorbeVio.Content.FinishOrder
                 // Only a completed SignOrder signature requested with HandleResult set continues
                 // the finish. Any other signature result only refreshes the rules.
                 if (result.Context is SingleSignatureParameters signatureParameters 
-                    && signatureParameters.SignatureType == SignatureType.SignOrder
+                    && signatureParameters.SignatureType == SignatureType.Order_Customer
                     && signatureParameters.HandleResult)
                 {
                     int orderId = Context.OrderId;
@@ -413,7 +413,7 @@ namespace NorbeVio.Content.FinishOrder
             if (shouldSegue)
             {
                 await SetRealStartDateHelper.ShowSetRealStartDateDialog(Dialog, Context.OrderId,
-                    onContinue: async () => await FinishOrderImpl(finishOrderModel));
+                    async () => await FinishOrderImpl(finishOrderModel));
             }
             else
             {
@@ -431,7 +431,8 @@ namespace NorbeVio.Content.FinishOrder
                 var activeOrdreId = _timerManager.GetActiveTimerInfo()?.OrderId;
                 if (activeOrdreId == Context.OrderId)
                 {
-                    var ndp = new NextActionViewModel.NavigationData(Context.OrderId);
+                    var ndp = new NextActionViewModel.NavigationData(Context.OrderId, false, null);
+
                     await Navigation.NavigateToAsync<NextActionViewModel, NextActionViewModel.NavigationData>(ndp);
                     return;
                 }
@@ -465,11 +466,11 @@ namespace NorbeVio.Content.FinishOrder
             }
 
             var syncMethod = (AutoSyncInnstillinger) _settingsManager.GetSettings().AutoSyncInnstillinger;
-            var doSync = syncMethod.HasFlag(AutoSyncInnstillinger.OrderClose);
+            var doSync = syncMethod.HasFlag(AutoSyncInnstillinger.AutoSyncOrderFinished);
             // Negative ids are treated as orders created on the device; only non-negative ids have
             // tasks whose status can be sent to the server.
             var isTaskFromServer = finishOrderModel.OrderId >= 0;
-            var doSyncTaskStatus = syncMethod.HasFlag(AutoSyncInnstillinger.TaskClose);
+            var doSyncTaskStatus = syncMethod.HasFlag(AutoSyncInnstillinger.AutoSyncTaskStatusChanged);
 
 
             // A full sync navigates to the root and returns, so task status sync, notification

@@ -174,7 +174,7 @@ namespace NorbeVio.Content.HoursAndCostsDetails
 
             CalculateDistanceOptions = new List<CalculateDistanceOptionViewModel>
             {
-                new CalculateDistanceOptionViewModel(SharedStrings.CalculateDistance_Trip, (int) DistanceCalculationMode.Trip),
+                new CalculateDistanceOptionViewModel(SharedStrings.CalculateDistance_Trip, (int) DistanceCalculationMode.TripDistance),
                 new CalculateDistanceOptionViewModel(SharedStrings.CalculateDistance_RouteFromOffice, (int) DistanceCalculationMode.RouteFromOffice),
                 new CalculateDistanceOptionViewModel(SharedStrings.CalculateDistance_LinearDistanceFromOffice, (int) DistanceCalculationMode.LinearDistanceFromOffice)
             };
@@ -231,7 +231,7 @@ namespace NorbeVio.Content.HoursAndCostsDetails
             IsDurationVisible = Context.IsDurationVisible;
             IsDistanceVisible = Context.IsDistanceVisible;
             // Round trip is offered only for trips recorded automatically.
-            IsCalculateRoundTripVisible = Context.Trip.Source == TripSource.Automatic;
+            IsCalculateRoundTripVisible = Context.Trip.Source == TripSource.GPS;
 
             await SetCalculationFields();
         }
@@ -318,7 +318,7 @@ namespace NorbeVio.Content.HoursAndCostsDetails
 
                 switch (calculationMode)
                 {
-                    case (int) DistanceCalculationMode.Trip:
+                    case (int) DistanceCalculationMode.TripDistance:
                         SetTripCalculation();
                         break;
 
@@ -352,7 +352,7 @@ namespace NorbeVio.Content.HoursAndCostsDetails
 
             // Records the mode that last produced figures. Office-based modes fall back to it on
             // failure.
-            _previousSelection = (int) DistanceCalculationMode.Trip;
+            _previousSelection = (int) DistanceCalculationMode.TripDistance;
         }
 
         private async Task SetRouteFromOfficeCalculation()

@@ -8,6 +8,7 @@ using Newtonsoft.Json;
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
+using Graphics = NorbeVio.Resource.Graphics;
 
 namespace NorbeVio.Content.HoursAndCostsDetails
 {
@@ -127,9 +128,9 @@ namespace NorbeVio.Content.HoursAndCostsDetails
         }
         public string DriversLogBadRoadUnits
         {
-            // Any unit other than Miles, including an unset default, is shown as kilometres. This
+            // A unit of 0, the unset default, is shown as kilometres; any other as miles. This
             // is read from settings each time the binding asks, not cached.
-            get { return this._settingsManager.GetSettings().MileageUnit != MileageUnits.Miles ? SharedStrings.Common_Km : SharedStrings.Common_Miles; }
+            get { return this._settingsManager.GetSettings().MileageUnit == 0 ? SharedStrings.Common_Km : SharedStrings.Common_Miles; }
         }
 
         private string _driversLogComment;

@@ -9,6 +9,7 @@ using NorbeVio.Resource.LocalizedStrings;
 using Plugin.Calendars.Abstractions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Graphics = NorbeVio.Resource.Graphics;
 
 namespace NorbeVio.Content.HoursAndCostsDetails {
 	public partial class HoursAndCostDetailsView: AbsoluteLayout {

@@ -35,7 +35,7 @@ namespace NorbeVio.Content.HoursAndCostsDetails
                 // language change only newly created labels show the new text. The same applies to
                 // the fixed labels and placeholders in the other templates.
                 label.SetValue(SimpleLabel.LabelProperty, SharedStrings.HoursAndCost_TravelTime);
-                label.SetValue(Layout.PaddingProperty, new Thickness(8d, 8d, 0d, 0d));
+                label.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(8d, 8d, 0d, 0d));
                 return label;
             });
         }

@@ -69,7 +69,7 @@ namespace NorbeVio.Content.HoursAndCostsDetails
 		{
 			var label = new SimpleLabel();
 			label.SetValue(SimpleLabel.LabelProperty, SharedStrings.HoursAndCost_Distance);
-			label.SetValue(Layout.PaddingProperty, new Thickness(8d, 8d, 0d, 0d));
+			label.SetValue(Xamarin.Forms.Layout.PaddingProperty, new Thickness(8d, 8d, 0d, 0d));
 			return label;
 		}
 

@@ -32,7 +32,7 @@ namespace NorbeVio.Content.HoursAndCostsDetails
 				editor.SetValue(View.VerticalOptionsProperty, LayoutOptions.Start);
 				editor.SetBinding(VisualElement.IsEnabledProperty, new Binding("IsEnabledGeneral"));
 				editor.SetBinding(MultilineTextEditor.IsInvalidProperty, new Binding("IsInfoTextInvalid"));
-				editor.SetValue(MultilineTextEditor.DictionaryTypeProperty, DictionaryType.HoursAndCost);
+				editor.SetValue(MultilineTextEditor.DictionaryTypeProperty, DictionaryType.HoursAndCosts);
 				editor.SetBinding(MultilineTextEditor.DictionarySupportProperty, new Binding("DictionarySupport"));
 				return editor;
 			});

@@ -21,6 +21,8 @@ using NorbeVio.Dal.Enums;
 using NorbeVio.Dal.Models;
 using NorbeVio.Dal.Models.TravelLog;
 using NorbeVio.Resource.Graphics;
+using NorbeVio.Resource.LocalizedStrings;
+using NorbeVio.Resource.LocalizedStrings;
 using NorbeVio.Services.EventNotification;
 using NorbeVio.Shared;
 using NorbeVio.Shared.Pricing;
@@ -146,8 +148,8 @@ namespace NorbeVio.Content.HoursAndCostsDetails
             _isSalaryCodeTypeTimeForAmount = new Reactive<bool>(() =>
             {
                 AmountNumericButtonSet = _isSalaryCodeTypeTimeForAmount.Value ?
-                    ValuePickerButtonSet.TimeSpanPositive :
-                    ValuePickerButtonSet.NumericPositive;
+                    ValuePickerButtonSet.WorkHoursTime :
+                    ValuePickerButtonSet.WorkHoursAmount;
 
                 SetTravelAmountPickersVisibility();
                 SetAmountPickersVisibility();
@@ -300,7 +302,7 @@ namespace NorbeVio.Content.HoursAndCostsDetails
                     return Task.CompletedTask;
                 };
 
-                var orderNavigationData = OrderListViewModel.NavigationData.PickerMode(callback, display1000Records: false, allowMultiChoose: false);
+                var orderNavigationData = OrderListViewModel.NavigationData.PickerMode(callback);
                 await Dialog.ShowPopupAsync<OrderListViewModel, OrderListViewModel.NavigationData>(orderNavigationData, PopupStyles.FullModal(), true);
                 await tcs.Task;
             }
@@ -464,12 +466,12 @@ namespace NorbeVio.Content.HoursAndCostsDetails
                 PricingModeType.Order)
             {
                 IsReadOnly = !IsEnabledGeneral,
-                IsAgreedPriceChecked = Model != null && Model.PriceOrigin == EPriceOriginCostElement.Avtalepris,
+                IsAgreedPriceChecked = Model != null && Model.PriceOrigin == EPriceOriginCostElement.AgreedCustomerPrice,
                 IsVisible = _settingsManager.IsCustomerPriceVisible(),
                 DefaultCustomerPriceValue = Model.Price,
                 CostPriceValue = Model.Cost,
                 PriceBasis = Model.PriceBasis,
-                PriceDiscount = Model.PriceOrigin == EPriceOriginCostElement.Avtalepris ? 0 : Model.PriceDiscount,
+                PriceDiscount = Model.PriceOrigin == EPriceOriginCostElement.AgreedCustomerPrice ? 0 : Model.PriceDiscount,
                 PriceOrigin = (int)Model.PriceOrigin,
                 CostOrigin = (int)Model.CostOrigin
             };
@@ -541,7 +543,7 @@ namespace NorbeVio.Content.HoursAndCostsDetails
             {
                 PricingInfoSettings.PriceBasis = Model.PriceBasis;
                 
-                if (Model.PriceOrigin != EPriceOriginCostElement.Avtalepris)
+                if (Model.PriceOrigin != EPriceOriginCostElement.AgreedCustomerPrice)
                 {
                     PricingInfoSettings.DefaultCustomerPriceValue = Model.Price;
                 }
@@ -578,7 +580,7 @@ namespace NorbeVio.Content.HoursAndCostsDetails
             }
 
             PricingInfoSettings.DefaultCustomerPriceValue = priceBasis;
-            PricingInfoSettings.PriceOrigin = IsIncomeVisible ? (int)EPriceOriginCostElement.Timekategori : (int)EPriceOriginCostElement.Lonnsart;
+            PricingInfoSettings.PriceOrigin = IsIncomeVisible ? (int)EPriceOriginCostElement.CompanyIncomeCategory : (int)EPriceOriginCostElement.SalaryCode;
 
         }
 
@@ -591,7 +593,7 @@ namespace NorbeVio.Content.HoursAndCostsDetails
 
             var groupingsModel = new GroupingsSettingsBuilder(
                 _settingsManager,
-                vis_kb_Admin: false,
+                false,
                 _terminologyManager,
                 _sharedPreferences
                 ).BuildGroupingsSetting(_orderManager.GetOrderModel(_order.Value.IdOrdre), (Context.Mode.Equals(ViewMode.Add) || Context.Mode.Equals(ViewMode.AddWithMultipleEmployee)), _salaryCodeModel.Value);
@@ -814,7 +816,7 @@ namespace NorbeVio.Content.HoursAndCostsDetails
             }
 
             // Distance codes are always loaded with the mileage filter and no current-record code.
-            var distanceSalaryCodes = _salaryCodeManager.GetSalaryCodes(_order.Value, SalaryCodeFilteringType.MilageSalaryCodes, employeesIds, 0, _machineOwner.Id)
+            var distanceSalaryCodes = _salaryCodeManager.GetSalaryCodes(_order.Value, SalaryCodeFilteringType.Mileage, employeesIds, 0, _machineOwner.Id)
                 .Select(model => new SalaryCodeViewModel(model)).ToList();
             distanceSalaryCodes.Insert(0, SalaryCodeViewModel.None);
 
@@ -858,11 +860,11 @@ namespace NorbeVio.Content.HoursAndCostsDetails
                 // In GPS mode the main list is filtered to overtime codes when no income
                 // categories exist, and to other-cost codes when they do.
                 return !_incomeCategoryManager.IncomeCategoriesExist() ?
-                    SalaryCodeFilteringType.Overtime :
-                    SalaryCodeFilteringType.OtherCosts;
+                    SalaryCodeFilteringType.HoursTravelLog :
+                    SalaryCodeFilteringType.IncomeCategoryHoursTravelLog;
             }
 
-            return SalaryCodeFilteringType.Common;
+            return SalaryCodeFilteringType.All;
         }
 
         private void SetupEmployee()
@@ -1204,7 +1206,7 @@ namespace NorbeVio.Content.HoursAndCostsDetails
 
                 // Once mileage is required, the code's unit is forced to kilometres, which affects
                 // the amount text and formatting later on.
-                _salaryCodeModel.Value.Unit = (int)Unit.Kilometres;
+                _salaryCodeModel.Value.Unit = (int)LonnsArtUnit.Km;
             }
         }
 
@@ -1385,10 +1387,10 @@ namespace NorbeVio.Content.HoursAndCostsDetails
                 // An agreed price takes precedence. Otherwise the origin follows whether income
                 // categories apply.
                 model.PriceOrigin = PricingInfoSettings.IsAgreedPriceChecked
-                    ? EPriceOriginCostElement.Avtalepris
+                    ? EPriceOriginCostElement.AgreedCustomerPrice
                     : IsIncomeVisible
-                        ? EPriceOriginCostElement.Timekategori
-                        : EPriceOriginCostElement.Lonnsart;
+                        ? EPriceOriginCostElement.CompanyIncomeCategory
+                        : EPriceOriginCostElement.SalaryCode;
 
                 model.Price = PricingInfoSettings.CustomerPriceValue;
                 model.PriceBasis = PricingInfoSettings.PriceBasis;
@@ -1709,7 +1711,7 @@ namespace NorbeVio.Content.HoursAndCostsDetails
             {
                 switch (trip.Source)
                 {
-                    case TripSource.DetectedOrManualAdded:
+                    case TripSource.ABAX:
                         trip.UsedChanged = true;
                         trip.UsedTrip = true;
 
@@ -1734,11 +1736,11 @@ namespace NorbeVio.Content.HoursAndCostsDetails
                         // The trip is marked Private when the selected code exposes the private
                         // driver-log fields (TravelLogCarType not 0). Otherwise it is Business.
                         // The private distance is always reset to 0.
-                        trip.TripType = IsDriverLogPrivateFieldsVisible ? TripType.Private : TripType.Business;
+                        trip.TripType = IsDriverLogPrivateFieldsVisible ? TripType.PRIVATE : TripType.WORK;
                         trip.PrivateDistance = 0;
 
                         break;
-                    case TripSource.AutomaticDetected:
+                    case TripSource.GPS:
                         break;
                 }
 
@@ -1803,7 +1805,7 @@ namespace NorbeVio.Content.HoursAndCostsDetails
                 return;
             }
 
-            _parkingSalaryCodes = GetSalaryCodesByFilteringType(SalaryCodeFilteringType.OtherCostsRoadParking, SelectedEmployee.Id);
+            _parkingSalaryCodes = GetSalaryCodesByFilteringType(SalaryCodeFilteringType.Parking, SelectedEmployee.Id);
 
             if (_parkingSalaryCodes.Any())
             {
@@ -1828,7 +1830,7 @@ namespace NorbeVio.Content.HoursAndCostsDetails
                 _selectedParkingSalaryCodeId = SalaryCodeViewModel.None.Id;
             }
 
-            _tollRoadSalaryCodes = GetSalaryCodesByFilteringType(SalaryCodeFilteringType.OtherCostsRoadTollBridge, SelectedEmployee.Id);
+            _tollRoadSalaryCodes = GetSalaryCodesByFilteringType(SalaryCodeFilteringType.TollRoad, SelectedEmployee.Id);
 
             if (_tollRoadSalaryCodes.Any())
             {
@@ -1851,7 +1853,7 @@ namespace NorbeVio.Content.HoursAndCostsDetails
                 _selectedTollRoadSalaryCodeId = SalaryCodeViewModel.None.Id;
             }
 
-            _ferrySalaryCodes = GetSalaryCodesByFilteringType(SalaryCodeFilteringType.OtherCostsRoadFerry, SelectedEmployee.Id);
+            _ferrySalaryCodes = GetSalaryCodesByFilteringType(SalaryCodeFilteringType.Ferry, SelectedEmployee.Id);
 
             if (_ferrySalaryCodes.Any())
             {
@@ -1951,7 +1953,7 @@ namespace NorbeVio.Content.HoursAndCostsDetails
 
         private void DisplayOtherEmployeeWarning()
         {
-            if (IsEnabledGeneral && _settingsManager.GetSettings().Rettigheter.HasFlag(EnumSettingsRights.RegAnsatteTimerAndreAnsatte))
+            if (IsEnabledGeneral && _settingsManager.GetSettings().Rettigheter.HasFlag(EnumSettingsRights.Hours))
             {
                 Dialog.ShowToast(SharedStrings.HoursAndCost_DifferentEmplyeeWarning);
             }
@@ -2295,12 +2297,12 @@ namespace NorbeVio.Content.HoursAndCostsDetails
 
         private bool IsRequiredInfoOnMain => _salaryCodeModel.Value != null &&
                                              _salaryCodeModel.Value.Settings.HasFlag(SalaryCodeSettings
-                                                 .ShowInfoOnMain) ||
+                                                 .TMSInfoShow) ||
                                              SelectedDistanceSalaryCode != null &&
                                              SelectedDistanceSalaryCode.Model.Settings.HasFlag(
-                                                 SalaryCodeSettings.ShowInfoOnMain);
+                                                 SalaryCodeSettings.TMSInfoShow);
 
-        private bool MileageAllowed => _salaryCodeModel.Value?.Settings.HasFlag(SalaryCodeSettings.RequireMileage) ??
+        private bool MileageAllowed => _salaryCodeModel.Value?.Settings.HasFlag(SalaryCodeSettings.MileageAllowed) ??
                                        false;
 
         private bool IsDescriptionValid => InfoText?.Length > 0;

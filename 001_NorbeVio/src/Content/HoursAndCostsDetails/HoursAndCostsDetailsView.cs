@@ -11,6 +11,7 @@ using NorbeVio.Shared;
 using NorbeVio.Shared.Pricing;
 using Xamarin.Forms;
 using Constants = NorbeVio.Bll.Constants;
+using Graphics = NorbeVio.Resource.Graphics;
 
 namespace NorbeVio.Content.HoursAndCostsDetails
 {
@@ -42,8 +43,8 @@ namespace NorbeVio.Content.HoursAndCostsDetails
 		    toolbar.SetBinding(ButtonToolbar.RightButtonTextProperty, nameof(HoursAndCostDetailsViewModel.SubmitCommandText));
 		    toolbar.SetBinding(ButtonToolbar.RightButtonCommandProperty, nameof(HoursAndCostDetailsViewModel.SubmitCommand));
 
-            StatusBar statusBar = new StatusBar();
-		    statusBar.SetBinding(StatusBar.TextProperty, nameof(HoursAndCostDetailsViewModel.StatusText));
+            Controls.Form.StatusBar statusBar = new Controls.Form.StatusBar();
+		    statusBar.SetBinding(Controls.Form.StatusBar.TextProperty, nameof(HoursAndCostDetailsViewModel.StatusText));
 
             View form = Form();
 
@@ -357,7 +358,7 @@ namespace NorbeVio.Content.HoursAndCostsDetails
 			{
 				MaxLength = Bll.Constants.MaxLength.Info,
 				VerticalOptions = LayoutOptions.Start,
-                DictionaryType = Core.Enums.DictionaryType.Voucher
+                DictionaryType = Core.Enums.DictionaryType.HoursAndCosts
             };
 			info.SetBinding(MultilineTextEditor.LabelProperty, nameof(HoursAndCostDetailsViewModel.InfoTextLabel));
 			info.SetBinding(IsVisibleProperty, nameof(HoursAndCostDetailsViewModel.IsInfoVisibleOnMain));

@@ -1,3 +1,4 @@
+using ViewMode = NorbeVio.Content.HoursAndCostsDetails.ViewMode;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -166,7 +167,7 @@ namespace NorbeVio.Content.HoursAndCostsList
                 if (SetField(ref _selectedFilterGroup, value))
                 {
                     IsInQuotesFilterMode = (HoursAndCostsListFilterType) SelectedFilterGroup.Tag ==
-                                           HoursAndCostsListFilterType.QuoteHoursAndCosts;
+                                           HoursAndCostsListFilterType.Quote;
                     UpdateCurrentGroup();
                 }
             }
@@ -461,25 +462,25 @@ namespace NorbeVio.Content.HoursAndCostsList
                 // otherwise the cost element id.
                 var incomeCategoriesExist = _incomeCategoryManager.IncomeCategoriesExist();
                 SortingFieldList.Add(incomeCategoriesExist
-                    ? new SortingField(SortingFieldId.HcListIncomeCategory, SharedStrings.HoursAndCost_IncomeCategory)
-                    : new SortingField(SortingFieldId.HcListCostElementId,SharedStrings.HoursAndCost_CostElementId));
+                    ? new SortingField(SortingFieldId.HoursAndCostsList_IncomeCategory, SharedStrings.HoursAndCost_IncomeCategory)
+                    : new SortingField(SortingFieldId.HoursAndCostsList_CostElementId,SharedStrings.HoursAndCost_CostElementId));
             }
             else
             {
-                SortingFieldList.Add(new SortingField(SortingFieldId.HcListDate,
+                SortingFieldList.Add(new SortingField(SortingFieldId.HoursAndCostsList_Date,
                     SharedStrings.HoursAndCost_Date));
-                SortingFieldList.Add(new SortingField(SortingFieldId.HcListCostElementId,
+                SortingFieldList.Add(new SortingField(SortingFieldId.HoursAndCostsList_CostElementId,
                     SharedStrings.HoursAndCost_CostElementId));
-                SortingFieldList.Add(new SortingField(SortingFieldId.HcListCostElementName,
+                SortingFieldList.Add(new SortingField(SortingFieldId.HoursAndCostsList_CostElementName,
                     SharedStrings.HoursAndCost_CostElementName));
                 // The employee id sort is offered only when SettingsLocal.VisAnsNr is set.
                 if (SettingsLocal.VisAnsNr)
                 {
-                    SortingFieldList.Add(new SortingField(SortingFieldId.HcListEmployeeId,
+                    SortingFieldList.Add(new SortingField(SortingFieldId.HoursAndCostsList_EmployeeId,
                         SharedStrings.HoursAndCost_EmployeeId));
                 }
 
-                SortingFieldList.Add(new SortingField(SortingFieldId.HcListEmployeeName,
+                SortingFieldList.Add(new SortingField(SortingFieldId.HoursAndCostsList_EmployeeName,
                     SharedStrings.HoursAndCost_EmployeeName));
             }
             return SortingFieldList;
@@ -492,30 +493,30 @@ namespace NorbeVio.Content.HoursAndCostsList
 
             switch (sortingId)
             {
-                case SortingFieldId.HcListDate:
-                    descriptors.Add(new FieldDescriptor(nameof(NorbeVio.Bll.Models.HoursAndCost.DateAsDateTime),
+                case SortingFieldId.HoursAndCostsList_Date:
+                    descriptors.Add(new FieldDescriptor(nameof(HoursAndCostsListItemViewModel.DateAsDateTime),
                         direction));
 
                     break;
-                case SortingFieldId.HcListCostElementId:
-                    descriptors.Add(new FieldDescriptor(nameof(NorbeVio.Bll.Models.HoursAndCost.CostElementId),
+                case SortingFieldId.HoursAndCostsList_CostElementId:
+                    descriptors.Add(new FieldDescriptor(nameof(HoursAndCostsListItemViewModel.CostElementId),
                         direction));
 
                     break;
-                case SortingFieldId.HcListCostElementName:
-                    descriptors.Add(new FieldDescriptor(nameof(NorbeVio.Bll.Models.HoursAndCost.CostElementName),
+                case SortingFieldId.HoursAndCostsList_CostElementName:
+                    descriptors.Add(new FieldDescriptor(nameof(HoursAndCostsListItemViewModel.CostElementName),
                         direction));
                     break;
-                case SortingFieldId.HcListEmployeeId:
-                    descriptors.Add(new FieldDescriptor(nameof(NorbeVio.Bll.Models.HoursAndCost.EmployeeId),
+                case SortingFieldId.HoursAndCostsList_EmployeeId:
+                    descriptors.Add(new FieldDescriptor(nameof(HoursAndCostsListItemViewModel.EmployeeId),
                         direction));
                     break;
-                case SortingFieldId.HcListEmployeeName:
-                    descriptors.Add(new FieldDescriptor(nameof(NorbeVio.Bll.Models.HoursAndCost.EmployeeName),
+                case SortingFieldId.HoursAndCostsList_EmployeeName:
+                    descriptors.Add(new FieldDescriptor(nameof(HoursAndCostsListItemViewModel.EmployeeName),
                         direction));
                     break;
-                case SortingFieldId.HcListIncomeCategory:
-                    descriptors.Add(new FieldDescriptor(nameof(NorbeVio.Bll.Models.HoursAndCost.IncomeCategory),
+                case SortingFieldId.HoursAndCostsList_IncomeCategory:
+                    descriptors.Add(new FieldDescriptor(nameof(HoursAndCostsListItemViewModel.IncomeCategory),
                         direction));
                     break;
             }
@@ -609,7 +610,7 @@ namespace NorbeVio.Content.HoursAndCostsList
                 await Navigation.NavigateToAsync<HoursAndCostDetailsViewModel,
                     HoursAndCostDetailsParams>(
                     new HoursAndCostDetailsParams(mode, Context.OrderId,
-                        id: model.Id));
+                        modelId: model.Id));
             }
         }
 
@@ -621,7 +622,7 @@ namespace NorbeVio.Content.HoursAndCostsList
             {
                 case MenuItemModelId.HoursAndCostListItemContextCopy:
                     await Navigation.NavigateToAsync<HoursAndCostDetailsViewModel, HoursAndCostDetailsParams>(
-                        new HoursAndCostDetailsParams(ViewMode.Copy, Context.OrderId, id: model.Id));
+                        new HoursAndCostDetailsParams(ViewMode.Copy, Context.OrderId, modelId: model.Id));
                     break;
                 case MenuItemModelId.HoursAndCostListItemContextDelete:
                     var answer = await Dialog.ShowMessage(SharedStrings.Message_DeleteEntry,
@@ -653,17 +654,17 @@ namespace NorbeVio.Content.HoursAndCostsList
             var filterGroups = new List<RadioButtonModel>()
             {
                 new RadioButtonModel(SharedStrings.HoursAndCostList_Group_Order)
-                    {Tag = HoursAndCostsListFilterType.Unknown}
+                    {Tag = HoursAndCostsListFilterType.Order}
             };
             if (_order.QuoteOrderId > 0)
             {
                 var quoteHoursAndCostItems = _quoteOrderHoursAndCostsManager
-                    .GetQuoteHoursAndCostsByQuoteId(_order.QuoteOrderId, GetSortingInfo());
+                    .GetQuoteHoursAndCostsByQuoteId(_order.QuoteOrderId, GetSortingInfo(), null);
                 
                 if (quoteHoursAndCostItems != null && quoteHoursAndCostItems.Any())
                 {
                     filterGroups.Add(new RadioButtonModel(SharedStrings.HoursAndCostList_Group_Quote)
-                        {Tag = HoursAndCostsListFilterType.QuoteHoursAndCosts});
+                        {Tag = HoursAndCostsListFilterType.Quote});
                 }
             }
 
@@ -832,7 +833,7 @@ namespace NorbeVio.Content.HoursAndCostsList
         {
             await Navigation.NavigateToAsync<HoursAndCostDetailsViewModel, HoursAndCostDetailsParams>(
                 new HoursAndCostDetailsParams(ViewMode.CopyFromQuote, Context.OrderId,
-                    id: modelId));
+                    modelId: modelId));
         }
 
         public Task ReactivateAsync(QuickListListViewModel.ScreenResult result)
@@ -888,7 +889,7 @@ namespace NorbeVio.Content.HoursAndCostsList
             // The salary code must be available for the target order's category and calendar for
             // this employee. If it is not, the move falls back to the details screen.
             var salaryCodeModel = _salaryCodeManager
-                .GetSalaryCodes(orderModel, SalaryCodeFilteringType.OrderCategoryAndOrderCalendarId,
+                .GetSalaryCodes(orderModel, SalaryCodeFilteringType.HoursAndCosts,
                     new List<int> {hoursCostModel.EmployeeId}, 0, Settings.IdAns)
                 .FirstOrDefault(sc => sc.Id == hoursCostModel.SalaryCodeId);
 
@@ -971,7 +972,7 @@ namespace NorbeVio.Content.HoursAndCostsList
 
             // The installation is taken from the target order only when fewer than two
             // installations are linked to it. With two or more, the original installation is kept.
-            if (_installationManager.GetInstallationLinkedToOrder(orderModel.IdOrdre).Count < 2)
+            if (_installationManager.GetInstallationLinkedToOrder(orderModel.IdOrdre, 0).Count < 2)
             {
                 copy.FK_Installation = orderModel.FRInstallation;
             }
@@ -1010,14 +1011,12 @@ namespace NorbeVio.Content.HoursAndCostsList
             await MoveToAnotherOrder_Generic(async (orderModel) =>
             {
                 // When validation fails, the user finishes the move in the details screen.
-                // isAmountNotZero uses the same rule as MoveToAnotherOrder_Save for whether a
-                // negative entry will be needed.
                 if (!MoveToAnotherOrder_Validate(orderModel, hoursCostListModel))
                 {
                     var hoursCostModel = _hoursAndCostsManager.GetHoursAndCostById(hoursCostListModel.Id);
                     await Navigation.NavigateToAsync<HoursAndCostDetailsViewModel, HoursAndCostDetailsParams>(
                         new HoursAndCostDetailsParams(ViewMode.MoveToAnotherOrder, orderModel.IdOrdre,
-                            id: hoursCostListModel.Id, isAmountNotZero: hoursCostModel.Id > 0 && hoursCostModel.Amount != 0));
+                            modelId: hoursCostListModel.Id));
                     
                     return false;
                 }

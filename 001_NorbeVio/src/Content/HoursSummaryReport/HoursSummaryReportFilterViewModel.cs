@@ -77,7 +77,7 @@ namespace NorbeVio.Content.HoursSummaryReport
             }
         }
 
-        public bool IsDatesEditable => SelectedPeriod != null && SelectedPeriod.Id == (int)HoursSummaryReportPeriod.CustomDates;
+        public bool IsDatesEditable => SelectedPeriod != null && SelectedPeriod.Id == (int)HoursSummaryReportPeriod.Selection;
 
         #endregion
 
@@ -106,12 +106,12 @@ namespace NorbeVio.Content.HoursSummaryReport
 
             Periods = new List<ListItemPickerViewModelBase>()
             {
-                new ListItemPickerViewModelBase((int)HoursSummaryReportPeriod.CustomDates, string.Empty, $"<{SharedStrings.Report_Selection}>"),
+                new ListItemPickerViewModelBase((int)HoursSummaryReportPeriod.Selection, string.Empty, $"<{SharedStrings.Report_Selection}>"),
                 new ListItemPickerViewModelBase((int)HoursSummaryReportPeriod.Today, string.Empty, SharedStrings.Report_Today),
                 new ListItemPickerViewModelBase((int)HoursSummaryReportPeriod.ThisWeek, string.Empty, SharedStrings.Report_ThisWeek),
                 new ListItemPickerViewModelBase((int)HoursSummaryReportPeriod.PreviousWeek, string.Empty, SharedStrings.Report_PreviousWeek),
-                new ListItemPickerViewModelBase((int)HoursSummaryReportPeriod.Last2Week, string.Empty, string.Format(SharedStrings.Report_LastWeeks, 2)),
-                new ListItemPickerViewModelBase((int)HoursSummaryReportPeriod.Last4Week, string.Empty, string.Format(SharedStrings.Report_LastWeeks, 4))
+                new ListItemPickerViewModelBase((int)HoursSummaryReportPeriod.LastTwoWeeks, string.Empty, string.Format(SharedStrings.Report_LastWeeks, 2)),
+                new ListItemPickerViewModelBase((int)HoursSummaryReportPeriod.LastFourWeeks, string.Empty, string.Format(SharedStrings.Report_LastWeeks, 4))
             };
         }
 

@@ -70,7 +70,7 @@ namespace NorbeVio.Content.HoursSummaryReport
             // The data provider is bound to the order id from the context when initialization
             // runs, so it is built here rather than in the constructor.
             var orderReportDataProvider = new LocalOrderReportDataProvider(this._orderRepository, this._reportOrderSummaryRepository, this._categoryManager, Context.OrderId);
-            var tmpReport = new HoursSummaryReportManager(this._orderManager, SettingsManager, _fileRepository, _reportHoursSummaryRepository, orderReportDataProvider);
+            var tmpReport = new HoursSummaryReportManager(this._orderManager, _settingsManager, _fileRepository, _reportHoursSummaryRepository, orderReportDataProvider);
             SetReportManager(tmpReport);
             return base.OnInitializeAsync();
         }
@@ -106,7 +106,7 @@ namespace NorbeVio.Content.HoursSummaryReport
             string dateRange = string.Format(DateRangeLabelFormat, _reportParameters.Range.From.ToString("g"), _reportParameters.Range.To.ToString("g"));
             switch (_period)
             {
-                case HoursSummaryReportPeriod.CustomRange:
+                case HoursSummaryReportPeriod.Selection:
                     return dateRange;
                 case HoursSummaryReportPeriod.Today:
                     return SharedStrings.Report_Today + System.Environment.NewLine + dateRange;
@@ -114,11 +114,11 @@ namespace NorbeVio.Content.HoursSummaryReport
                     return SharedStrings.Report_ThisWeek + System.Environment.NewLine + dateRange;
                 case HoursSummaryReportPeriod.PreviousWeek:
                     return SharedStrings.Report_PreviousWeek + System.Environment.NewLine + dateRange;
-                case HoursSummaryReportPeriod.Last2Weeks:
+                case HoursSummaryReportPeriod.LastTwoWeeks:
                     // The same localized format serves both multi-week periods, filled with 2 or
                     // 4.
                     return string.Format(SharedStrings.Report_LastWeeks, 2) + System.Environment.NewLine + dateRange;
-                case HoursSummaryReportPeriod.Last4Weeks:
+                case HoursSummaryReportPeriod.LastFourWeeks:
                     return string.Format(SharedStrings.Report_LastWeeks, 4) + System.Environment.NewLine + dateRange;
                 // Unlisted periods fall back to the bare range with no period name, just like
                 // CustomRange.
@@ -157,7 +157,7 @@ namespace NorbeVio.Content.HoursSummaryReport
             // CustomRange is never stored as the remembered period, because its dates would not be
             // meaningful on a later visit; ThisWeek is saved in its place so the next opening
             // recomputes a fresh range.
-            SharedPreferences.ReportHoursSummaryPeriod = this._period != HoursSummaryReportPeriod.CustomRange ? this._period : HoursSummaryReportPeriod.ThisWeek; 
+            _sharedPreferences.ReportHoursSummaryPeriod = this._period != HoursSummaryReportPeriod.Selection ? this._period : HoursSummaryReportPeriod.ThisWeek; 
             _reportParameters.Range = filter.Range;
             _reportParameters.Employees = filter.Employees;
             return Task.CompletedTask;
@@ -189,12 +189,12 @@ namespace NorbeVio.Content.HoursSummaryReport
             // Starts from the remembered period and derives the date range from it. The custom
             // dates themselves are not persisted, so a reopened screen never begins in
             // CustomRange.
-            this._period = SharedPreferences.ReportHoursSummaryPeriod;
+            this._period = _sharedPreferences.ReportHoursSummaryPeriod;
             _reportParameters = new HoursSummaryReportParameters();
             _reportParameters.Range = HoursSummaryReportManager.GetDateRange(this._period);
             // Assumes the employee for the settings' IdAns exists; a null result would throw on
             // the next line. The filter starts with only the logged-in employee selected.
-            var loggedInEmployee = this.EmployeeManager.GetEmployeeById(this.SettingsManager.GetSettings().IdAns);
+            var loggedInEmployee = this._employeeManager.GetEmployeeById(this._settingsManager.GetSettings().IdAns);
             var list = new List<SelectedEmployee>();
             list.Add(new SelectedEmployee(loggedInEmployee.Id, loggedInEmployee.Name, loggedInEmployee.BackofficeId));
             _reportParameters.Employees = list;

@@ -486,7 +486,7 @@ namespace NorbeVio.Content.InstallationList
                 // button is shown only when there are none.
                 var count=Items?.Count(item => item.CustomerId != orderModel.CustomerId)??0;
                 IsAddNewEquipmentToOrderButtonVisible = !OrderType.ServiceOrder.Equals(orderModel.Type)
-                                                        && (SettingsManager.GetSettings().AutoSyncInnstillinger).HasFlag(AutoSyncInnstillinger.AutoSyncMultipleEquipmentEdit)
+                                                        && (SettingsManager.GetSettings().AutoSyncInnstillinger).HasFlag(AutoSyncInnstillinger.ShowAddEquipmentButtonOnEquipmentListInSelectionModeInDetails)
                                                         && count == 0;
                 OnPropertyChanged(nameof(IsReportButtonVisible));
                 OnPropertyChanged(nameof(IsAddNewEquipmentToOrderButtonVisible));

@@ -59,5 +59,7 @@ namespace NorbeVio.Controls.Form
             get => (int)GetValue(SelectionEndProperty);
             set => SetValue(SelectionEndProperty, value);
         }
+
+        public void InvalidateSize() => InvalidateMeasure();
     }
 }

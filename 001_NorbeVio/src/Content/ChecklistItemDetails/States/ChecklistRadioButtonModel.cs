@@ -101,22 +101,22 @@ namespace NorbeVio.Content.ChecklistItemDetails.States
 		{
 			if (Enabled && Checked)
 			{
-				Icon = Controls.RadioOnEnabled;
+				Icon = Resource.Graphics.Controls.RadioOnEnabled;
 			}
 
 			if (Enabled && !Checked)
 			{
-				Icon = Controls.RadioOffEnabled;
+				Icon = Resource.Graphics.Controls.RadioOffEnabled;
 			}
 
 			if (!Enabled && Checked)
 			{
-				Icon = Controls.RadioOnDisabled;
+				Icon = Resource.Graphics.Controls.RadioOnDisabled;
 			}
 
 			if (!Enabled && !Checked)
 			{
-				Icon = Controls.RadioOffDisabled;
+				Icon = Resource.Graphics.Controls.RadioOffDisabled;
 			}
 		}
 

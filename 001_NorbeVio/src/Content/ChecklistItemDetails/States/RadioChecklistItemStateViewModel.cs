@@ -93,7 +93,7 @@ namespace NorbeVio.Content.ChecklistItemDetails.States
             // below if the list has fewer than two entries.
             _okRadioButtonModel = StateModels.Skip(1).FirstOrDefault();
 
-            if (_type == ChecklistItemType.RadioGroupOkWithDiscrepancies)
+            if (_type == ChecklistItemType.OkDiscrepancy)
             {
                 // Only the OK-with-discrepancies type treats its third entry as the discrepancy
                 // button; for other types it stays null and discrepancy handling is skipped.

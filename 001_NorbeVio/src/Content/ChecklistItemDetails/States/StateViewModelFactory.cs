@@ -18,7 +18,7 @@ namespace NorbeVio.Content.ChecklistItemDetails.States
             new Dictionary<ChecklistItemType, List<ChecklistRadioButtonModel>>
             {
                 {
-                    ChecklistItemType.RadioGroup,
+                    ChecklistItemType.CarriedoutNotrelevant,
                     new List<ChecklistRadioButtonModel>
                     {
                         new ChecklistRadioButtonModel(SharedStrings.ChecklistItemDetails_NotCarriedOut,
@@ -31,7 +31,7 @@ namespace NorbeVio.Content.ChecklistItemDetails.States
                 },
 
                 {
-                    ChecklistItemType.RadioGroupOkNonOakWithDiscrepancies,
+                    ChecklistItemType.YesNoNotrelevant,
                     new List<ChecklistRadioButtonModel>
                     {
                         new ChecklistRadioButtonModel(SharedStrings.ChecklistItemDetails_NotCarriedOut,
@@ -46,7 +46,7 @@ namespace NorbeVio.Content.ChecklistItemDetails.States
                 },
 
                 {
-                    ChecklistItemType.RadioGroupOkWithDiscrepancies,
+                    ChecklistItemType.OkDiscrepancy,
                     new List<ChecklistRadioButtonModel>
                     {
                         new ChecklistRadioButtonModel(SharedStrings.ChecklistItemDetails_NotCarriedOut,
@@ -77,9 +77,9 @@ namespace NorbeVio.Content.ChecklistItemDetails.States
 
             switch (checklistItemType)
             {
-                case ChecklistItemType.RadioGroup:
-                case ChecklistItemType.RadioGroupOkNonOakWithDiscrepancies:
-                case ChecklistItemType.RadioGroupOkWithDiscrepancies:
+                case ChecklistItemType.CarriedoutNotrelevant:
+                case ChecklistItemType.YesNoNotrelevant:
+                case ChecklistItemType.OkDiscrepancy:
 
                     if (_radioItemsLists.TryGetValue(checklistItemType, out var models))
                     {
@@ -99,7 +99,7 @@ namespace NorbeVio.Content.ChecklistItemDetails.States
                     viewModel = new TextChecklistItemStateViewModel(!isReadOnlyMode, handleModelStateChange, parent);
                     break;
 
-                case ChecklistItemType.Picker:
+                case ChecklistItemType.List:
                     viewModel = new PickerChecklistItemStateViewModel(!isReadOnlyMode, handleModelStateChange);
                     break;
 
@@ -107,7 +107,7 @@ namespace NorbeVio.Content.ChecklistItemDetails.States
                     viewModel = new NumericChecklistItemStateViewModel(!isReadOnlyMode, handleModelStateChange);
                     break;
 
-                case ChecklistItemType.DateTimePicker:
+                case ChecklistItemType.Date:
                     viewModel = new DateChecklistItemStateViewModel(!isReadOnlyMode, handleModelStateChange);
                     break;
             }

@@ -14,12 +14,12 @@ namespace NorbeVio.Content.CommonItemContent.StateBehaviors
             // open the editor first. Any type not listed falls back to read-only content behavior.
             switch (model.Type)
             {
-                case ChecklistItemType.RadioGroup3:
+                case ChecklistItemType.MultiSelection3:
                     var radioGroup3Behavior = new ThreeStateRadioGroupBehavior(model, action);
                     baseBehavior = new RequiredValueStateBehavior(model, radioGroup3Behavior, action);
                     break;
-                case ChecklistItemType.RadioGroup4:
-                case ChecklistItemType.MaterialApprove:
+                case ChecklistItemType.MultiSelection4:
+                case ChecklistItemType.SingleSelection:
                     var radioGroup4Behavior = new FourStateRadioGroupBehavior(model, action);
                     baseBehavior = new RequiredValueStateBehavior(model, radioGroup4Behavior, action);
                     break;
@@ -29,7 +29,7 @@ namespace NorbeVio.Content.CommonItemContent.StateBehaviors
                     break;
                 case ChecklistItemType.Date:
                 case ChecklistItemType.Text:
-                case ChecklistItemType.Number:
+                case ChecklistItemType.Numeric:
                     baseBehavior = new TextNumericDateStateBehavior(model, action);
                     break;
                 default:

@@ -1,3 +1,4 @@
+using NorbeVio.Dal.Enums;
 using System;
 using System.Threading.Tasks;
 using NorbeVio.Bll.Models;
@@ -60,7 +61,7 @@ namespace NorbeVio.Content.CommonItemContent.StateBehaviors
                 case CheckboxState.Checked:
                     // A checked RadioGroup4 with discrepancies opens the editor instead of moving
                     // to No. The state stays as it is.
-                    if (Model.Type == ChecklistItemType.RadioGroup4 && Model.HasDiscrepancies)
+                    if (Model.Type == ChecklistItemType.MultiSelection4 && Model.HasDiscrepancies)
                     {
                         var updateResponse = new CommonItemUpdateResponseModel();
                         updateResponse.AddResponseStatus(ChecklistUpdateResponse.OpenEdit);
@@ -72,7 +73,7 @@ namespace NorbeVio.Content.CommonItemContent.StateBehaviors
                     newState = ChecklistItemState.State2;
                     break;
                 case CheckboxState.No:
-                    if (Model.HasDiscrepancies && Model.Type == ChecklistItemType.RadioGroup4)
+                    if (Model.HasDiscrepancies && Model.Type == ChecklistItemType.MultiSelection4)
                     {
                         // Leaving No clears the discrepancy link; only RadioGroup4 with
                         // discrepancies is affected.

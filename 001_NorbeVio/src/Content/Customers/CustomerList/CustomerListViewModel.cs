@@ -276,7 +276,7 @@ namespace NorbeVio.Content.Customers.CustomerList
     private async Task ShowCustomerDetails(CustomerMainViewModel.CustomerTopicType? selectedTopic = null)
       => await Navigation.NavigateToAsync<CustomerMainViewModel, CustomerMainViewModel.NavigationData>(new CustomerMainViewModel.NavigationData
       {
-          Customer = SelectedCustomer, Contacts = SelectedCustomer.Contacts, Mode = CustomerScreenMode.CustomerDetails, SelectedTopic = selectedTopic
+          Customer = SelectedCustomer, Contacts = SelectedCustomer.Contacts, Mode = CustomerScreenMode.Customer, SelectedTopic = selectedTopic
       });
 
     public async Task ShowNoteMessage(string message)

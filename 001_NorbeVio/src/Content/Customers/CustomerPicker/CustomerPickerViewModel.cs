@@ -16,6 +16,7 @@ using NorbeVio.Core.Navigation;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Resource.LocalizedStrings;
 using NorbeVio.Wizards.CustomerWizard;
+using LocalizedStrings = NorbeVio.Resource.LocalizedStrings;
 
 namespace NorbeVio.Content.Customers.CustomerPicker
 {

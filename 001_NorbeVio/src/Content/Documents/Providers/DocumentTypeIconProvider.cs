@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using NorbeVio.Dal.Enums;
 using NorbeVio.Resource;
+using Graphics = NorbeVio.Resource.Graphics;
 
 namespace NorbeVio.Content.Documents.Providers
 {
@@ -12,18 +13,18 @@ namespace NorbeVio.Content.Documents.Providers
         private static readonly Dictionary<DocumentType, string> Dictionary = new Dictionary<DocumentType, string>
         {
             { DocumentType.Other, Graphics.ListItem.ListItemDocumentOther },
-            { DocumentType.Image, Graphics.ListItem.ListItemDocumentPicture },
+            { DocumentType.Picture, Graphics.ListItem.ListItemDocumentPicture },
             { DocumentType.Sound, Graphics.ListItem.ListItemDocumentSound },
-            { DocumentType.Office, Graphics.ListItem.ListItemDocumentWord },
+            { DocumentType.Word, Graphics.ListItem.ListItemDocumentWord },
             { DocumentType.Excel, Graphics.ListItem.ListItemDocumentExcel },
-            { DocumentType.Html, Graphics.ListItem.ListItemDocumentHTML },
-            { DocumentType.Pdf, Graphics.ListItem.ListItemDocumentPDF },
-            { DocumentType.Video, Graphics.ListItem.ListItemDocumentAVI },
+            { DocumentType.HTML, Graphics.ListItem.ListItemDocumentHTML },
+            { DocumentType.PDF, Graphics.ListItem.ListItemDocumentPDF },
+            { DocumentType.AVI, Graphics.ListItem.ListItemDocumentAVI },
             { DocumentType.Folder, Graphics.ListItem.ListItemDocumentFolder },
-            { DocumentType.MasterLink, Graphics.ListItem.ListItemDocumentMasterLink },
+            { DocumentType.Masterlink, Graphics.ListItem.ListItemDocumentMasterLink },
             { DocumentType.CircuitList, Graphics.ListItem.ListItemDocumentCircuitList },
-            { DocumentType.CustomView, Graphics.ListItem.ListItemDocumentPlugin },
-            { DocumentType.Link, Graphics.ListItem.ListItemDocumentURL },
+            { DocumentType.Plugin, Graphics.ListItem.ListItemDocumentPlugin },
+            { DocumentType.URL, Graphics.ListItem.ListItemDocumentURL },
         };
 
         public static string GetIcon(DocumentType documentType)

@@ -137,7 +137,7 @@ namespace NorbeVio.Content.Events.EventNotification
                 // For an event in the default status with a recorded status change date, that date
                 // is shown. Otherwise the overdue date is shown, or an empty string when there is
                 // none.
-                EventDate = _model.Status != EventStatus.Default || _model.StatusChangedDate == null
+                EventDate = _model.Status != EventStatus.Active || _model.StatusChangedDate == null
                     ? (_model.OverdueDateTime == null ? string.Empty : DateHelper.GetDateStringWithOptionalYear(_model.OverdueDateTime.Value, true, true, false))
                     : DateHelper.GetDateStringWithOptionalYear(_model.StatusChangedDate.Value, true, true, false);
                 OrderId = _model.OrderInfo;
@@ -150,7 +150,7 @@ namespace NorbeVio.Content.Events.EventNotification
         {
             // The notification is marked done before the event is synced, so it is already in that
             // state if syncing fails or navigates away.
-            _localNotificationManager.SetState(Context.NotificationModel.Id, NotificationState.Done);
+            _localNotificationManager.SetState(Context.NotificationModel.Id, NotificationState.Dismissed);
             var model = _eventManager.GetEventModelById(Context.NotificationModel.EventId);
 
             // The callback may navigate to the sync page at the root when unsynchronised events
@@ -162,7 +162,7 @@ namespace NorbeVio.Content.Events.EventNotification
 
         private async Task Dismiss()
         {
-            _localNotificationManager.SetState(Context.NotificationModel.Id, NotificationState.Done);
+            _localNotificationManager.SetState(Context.NotificationModel.Id, NotificationState.Dismissed);
             var model = _eventManager.GetEventModelById(Context.NotificationModel.EventId);
 
             // The popup is not closed here. It closes in OnSaveAction, after a reason is picked.
@@ -200,7 +200,7 @@ namespace NorbeVio.Content.Events.EventNotification
 
         private async Task HandleOkCommand()
         {
-            _localNotificationManager.SetState(Context.NotificationModel.Id, NotificationState.Done);
+            _localNotificationManager.SetState(Context.NotificationModel.Id, NotificationState.Dismissed);
 
             await OnCloseAction();
         }
@@ -217,7 +217,8 @@ namespace NorbeVio.Content.Events.EventNotification
         {
             if (needsSync)
             {
-                await Navigation.NavigateToRootAsync<SyncViewModel, SyncViewModel.SyncParameters>(new SyncViewModel.SyncParameters());
+                await Navigation.NavigateToRootAsync<SyncViewModel, SyncViewModel.SyncParameters>(new SyncViewModel.SyncParameters(NorbeVio.Sync.Enums.SyncType.Manual));
+
             }
         }
 

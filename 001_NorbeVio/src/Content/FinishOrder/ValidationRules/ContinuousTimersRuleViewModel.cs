@@ -27,7 +27,8 @@ namespace NorbeVio.Content.FinishOrder.ValidationRules
             bool isDayStarted = _timerManager.IsDayStarted();
             if (isDayStarted)
             {
-                await Navigation.NavigateToAsync<StartTimerViewModel, StartTimerViewModel.NavigationData>(StartTimerViewModel.NavigationData.CreateForOrder(Order.Id, NextAction.Work));
+                await Navigation.NavigateToAsync<StartTimerViewModel, StartTimerViewModel.NavigationData>(StartTimerViewModel.NavigationData.CreateForOrder(Order.Id, NextAction.Work, false));
+
             }
             else
             {
@@ -37,9 +38,9 @@ namespace NorbeVio.Content.FinishOrder.ValidationRules
 
         protected override bool ValidateImpl()
         {
-            var containinousTimersEnabled = Settings.TmsSettingsEnum.HasFlag(TmsSettings.Timer3);
-            var licenseValid = Settings.LisensInfo.HasFlag(LicenseInfo.TimeTrackingTMS);
-            var continuousTimersRules = Settings.TmsSettingsEnum.HasFlag(TmsSettings.Timer18);
+            var containinousTimersEnabled = Settings.TmsSettingsEnum.HasFlag(TmsSettings.TmsAndContinuousTimersInUse);
+            var licenseValid = Settings.LisensInfo.HasFlag(LicenseInfo.LicenseTms);
+            var continuousTimersRules = Settings.TmsSettingsEnum.HasFlag(TmsSettings.OrderWorkTimerRequired);
             return containinousTimersEnabled && licenseValid && continuousTimersRules && !FinishOrderManager.HasWorkTimerRunning(Model.OrderId);
         }
     }

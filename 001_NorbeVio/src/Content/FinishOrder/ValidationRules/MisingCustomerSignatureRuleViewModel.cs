@@ -20,10 +20,10 @@ namespace NorbeVio.Content.FinishOrder.ValidationRules
             await Navigation
                 .NavigateToAsync<SignatureViewModel, SignatureParametersBase>(
                     new SingleSignatureParameters(
-                        SignatureType.Other,
+                        SignatureType.Order_Customer,
                         Model.OrderId,
-                        Model.OrderId,
-                        isMainUserSignature: false));
+                        Model.OrderId));
+
         }
 
         protected override bool ValidateImpl()

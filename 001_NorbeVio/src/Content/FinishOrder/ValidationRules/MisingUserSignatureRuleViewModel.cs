@@ -20,10 +20,10 @@ namespace NorbeVio.Content.FinishOrder.ValidationRules
             await Navigation
                 .NavigateToAsync<SignatureViewModel, SignatureParametersBase>(
                     new SingleSignatureParameters(
-                        SignatureType.Us,
+                        SignatureType.Order_User,
                         Model.OrderId,
-                        Model.OrderId,
-                        isMainUserSignature: true));
+                        Model.OrderId));
+
         }
 
         protected override bool ValidateImpl()

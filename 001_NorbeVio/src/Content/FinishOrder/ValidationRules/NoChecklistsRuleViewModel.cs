@@ -16,7 +16,8 @@ namespace NorbeVio.Content.FinishOrder.ValidationRules
 
         protected override async Task ActionCommandHandler()
         {
-            await Navigation.NavigateToAsync<ChecklistListViewModel, ChecklistListViewModel.NavigationData>(new ChecklistListViewModel.NavigationData(Model.OrderId, ChecklistSourceType.Standard, isReadonly: false));
+            await Navigation.NavigateToAsync<ChecklistListViewModel, ChecklistListViewModel.NavigationData>(new ChecklistListViewModel.NavigationData(Model.OrderId, ChecklistSourceType.Standard, false));
+
         }
 
         protected override bool ValidateImpl()

@@ -35,8 +35,8 @@ namespace NorbeVio.Content.FinishOrder.ValidationRules
 
         protected override bool ValidateImpl()
         {
-            var timerEnabled = (Settings.TMSSettings & (int) TmsSettings.Timer3) != 0;
-            var licenseValid = Settings.LisensInfo.HasFlag(LicenseInfo.TimeTrackingTMS);
+            var timerEnabled = (Settings.TMSSettings & (int) TmsSettings.TmsAndContinuousTimersInUse) != 0;
+            var licenseValid = Settings.LisensInfo.HasFlag(LicenseInfo.LicenseTms);
             return
                 !timerEnabled && licenseValid && FinishOrderManager.HasTimerRunning(Model.OrderId);
         }

@@ -21,8 +21,8 @@ namespace NorbeVio.Content.GroupingsConfig.Adapters
         {
             _storage = quote;
             _quoteOrderManager = quoteOrderManager;
-            // Any amount-limit status other than NoTicked locks the whole configuration.
-            IsLocked = quote.AmountLimitExceededStatus != AmountLimitExceededStatus.NoTicked; 
+            // Any amount-limit status other than NotExceeded locks the whole configuration.
+            IsLocked = quote.AmountLimitExceededStatus != QuoteOrderAmountLimitExceededStatus.NotExceeded; 
         }
 
         public GroupingsConfigSetModel LoadModel()
