@@ -33,5 +33,42 @@ namespace Syncfusion.SfAutoComplete.XForms
             get => (bool)GetValue(ShowSuggestionsOnFocusProperty);
             set => SetValue(ShowSuggestionsOnFocusProperty, value);
         }
+    
+
+        public static readonly BindableProperty TextColorProperty =
+            BindableProperty.Create(nameof(TextColor), typeof(Color), typeof(SfAutoComplete), Color.Default);
+
+        public static readonly BindableProperty DropDownTextColorProperty =
+            BindableProperty.Create(nameof(DropDownTextColor), typeof(Color), typeof(SfAutoComplete), Color.Default);
+
+        public static readonly BindableProperty TextSizeProperty =
+            BindableProperty.Create(nameof(TextSize), typeof(double), typeof(SfAutoComplete), -1d);
+
+        public static readonly BindableProperty DropDownTextSizeProperty =
+            BindableProperty.Create(nameof(DropDownTextSize), typeof(double), typeof(SfAutoComplete), -1d);
+
+        public Color TextColor
+        {
+            get => (Color)GetValue(TextColorProperty);
+            set => SetValue(TextColorProperty, value);
+        }
+
+        public Color DropDownTextColor
+        {
+            get => (Color)GetValue(DropDownTextColorProperty);
+            set => SetValue(DropDownTextColorProperty, value);
+        }
+
+        public double TextSize
+        {
+            get => (double)GetValue(TextSizeProperty);
+            set => SetValue(TextSizeProperty, value);
+        }
+
+        public double DropDownTextSize
+        {
+            get => (double)GetValue(DropDownTextSizeProperty);
+            set => SetValue(DropDownTextSizeProperty, value);
+        }
     }
 }

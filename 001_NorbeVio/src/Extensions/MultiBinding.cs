@@ -18,7 +18,7 @@ namespace NorbeVio.Extensions
         private readonly InternalValue _internalValue = new InternalValue();
         private readonly List<BindableProperty> _properties = new List<BindableProperty>();
 
-        public IList<Binding> Bindings { get; } = new List<Binding>();
+        public IList<BindingBase> Bindings { get; } = new List<BindingBase>();
 
         public IMultiValueConverter Converter { get; set; }
 

@@ -20,6 +20,7 @@ namespace NorbeVio.Bll.Enums
         Checklist = Checklist_Customer,
         Both = Order_Customer,
         Comply = Checklist_Customer,
-        None = -1
+        None = -1,
+        Customer = Quote_Customer
     }
 }

@@ -1,11 +1,12 @@
 using FFImageLoading.Forms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using NorbeVio.Controls;
 using NorbeVio.Converters;
 using NorbeVio.Resource.Graphics;
 using System;
 
-namespace NorbeVio.Controls
+namespace NorbeVio.Content.CommonItemContent
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Checkbox : AbsoluteLayout

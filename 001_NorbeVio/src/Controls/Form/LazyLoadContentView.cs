@@ -7,6 +7,7 @@ namespace NorbeVio.Controls.Form
     /// Content is built from ContentTemplate on first activation and then kept; deactivating only
     /// hides it.
     /// </summary>
+    [ContentProperty(nameof(ContentTemplate))]
     public class LazyLoadContentView : ContentView
     {
         private DataTemplate _contentTemplate;

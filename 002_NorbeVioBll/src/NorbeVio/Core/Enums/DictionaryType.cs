@@ -46,6 +46,17 @@ namespace NorbeVio.Core.Enums
         /// than naming a category.
         /// </summary>
         CustomerDescription = 6,
-        None = Disabled
+        None = Disabled,
+        Info = 7,
+        Memo = 8,
+        DriversLogPurpose = 9,
+        Subject = 10,
+        TimerInfo = 11,
+        Description = 12,
+        ReportedIncident = 13,
+        EquipmentComment = 14,
+        DefectDescription = 15,
+        Absence = 16,
+        Matching = 17
     }
 }
