@@ -148,7 +148,7 @@ namespace AndroidHost
                             var index = 0;
                             foreach (var item in items.Cast<object>().Take(20))
                             {
-                                text.AppendLine("    [" + index++ + "] " + Show(item));
+                                text.AppendLine("    [" + index++ + "] " + ShowItem(item));
                             }
                         }
                     }
@@ -271,6 +271,25 @@ namespace AndroidHost
                 IFormattable f => f.ToString(null, CultureInfo.CurrentCulture),
                 _ => value.ToString(),
             };
+
+        /// <summary>A list item: its own text, else its plain values that are set (no flags, commands or lists).</summary>
+        private static string ShowItem(object item)
+        {
+            if (item == null || HasOwnText(item))
+            {
+                return Show(item);
+            }
+            var values = Properties(item)
+                .Where(p => p.PropertyType != typeof(bool))
+                .Select(p => (p.Name, Value: Read(p, item)))
+                .Where(v => v.Value != null && HasOwnText(v.Value) && !(v.Value is IEnumerable && !(v.Value is string)))
+                .Select(v => (v.Name, Text: Show(v.Value)))
+                .Where(v => v.Text != "\"\"" && v.Text != "0" && v.Text != Show(DateTime.MinValue));
+            return item.GetType().Name + " { " + string.Join(", ", values.Select(v => v.Name + " = " + v.Text)) + " }";
+        }
+
+        private static bool HasOwnText(object value) =>
+            value.GetType().GetMethod("ToString", Type.EmptyTypes)?.DeclaringType is Type declaring && declaring != typeof(object) && declaring != typeof(ValueType);
 
         /// <summary>main (default) | send FILE... | view URL | notification ID [TYPE] | nfc TEXT</summary>
         private static Intent CreateIntent(string[] words)

@@ -54,7 +54,7 @@ namespace NorbeVio.Bll.Managers
             VCustomerList[] rows = useCustomerViewNoEquipments
                 ? _customerListNoEquipmentsViewRepository.Get(predicate == null ? null : Convert<VCustomerListNoEquipments>(predicate), orderBy.Select(o => new OrderByExpression<VCustomerListNoEquipments>(Convert<VCustomerListNoEquipments, object>(o.Expression), o.Ascending)))
                 : _customerListViewRepository.Get(predicate, orderBy);
-            return rows.Select(row => new CustomerListItemModel(row)).ToList();
+            return rows.Select(row => new CustomerListItemModel(row) { Contacts = WithLists(new Customer(), row.ToKunde()).Contacts }).ToList();
         }
 
         public Customer GetCustomer(int customerId, int installationId = 0, int orderId = 0, int quoteId = 0, int getByID = 0)

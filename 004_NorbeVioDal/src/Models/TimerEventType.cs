@@ -24,7 +24,7 @@ namespace NorbeVio.Dal.Models
         StartMileage,
 
         StopMileage,
-        DateSlutt = 11,
-        DateTrav = 12
+        DateSlutt = EndDay,
+        DateTrav = StartDay
     }
 }
