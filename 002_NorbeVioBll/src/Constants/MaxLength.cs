@@ -4,7 +4,7 @@ namespace NorbeVio.Bll.Constants
     {
         public const int NotSet = int.MaxValue;
         public const int MaxValue = int.MaxValue;
-        public const int Disabled = 0;
+        public const int Disabled = int.MaxValue;
 
         public const int Address1 = 40;
         public const int Address2 = 40;

@@ -5,6 +5,6 @@ namespace NorbeVio.Bll.Enums
     /// </summary>
     public enum SearchCategoryStandartModelId
     {
-        All = -1
+        All = 0
     }
 }

@@ -250,13 +250,13 @@ namespace NorbeVio.Bll.Managers
 
         private static Expression<Func<VCustomerList, bool>> BuildWhereExpression(CustomerSearchParameters searchParams)
         {
-            var text = searchParams?.SearchText?.Trim();
+            var text = searchParams?.SearchText?.Trim().ToLower();
             if (string.IsNullOrEmpty(text))
             {
                 return null;
             }
-            return c => c.KundeNavn.Contains(text) || c.IdBaksystem.Contains(text) || c.Adresse1.Contains(text)
-                || c.PostSted.Contains(text) || c.PostNr.Contains(text) || c.Telefon1.Contains(text) || c.Telefon2.Contains(text);
+            return c => c.KundeNavn.ToLower().Contains(text) || c.IdBaksystem.ToLower().Contains(text) || c.Adresse1.ToLower().Contains(text)
+                || c.PostSted.ToLower().Contains(text) || c.PostNr.Contains(text) || c.Telefon1.Contains(text) || c.Telefon2.Contains(text);
         }
 
         private static List<OrderByExpression<VCustomerList>> BuildSortingExpressions(SortingInfo sortingInfo)

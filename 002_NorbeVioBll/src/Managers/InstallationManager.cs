@@ -297,8 +297,8 @@ namespace NorbeVio.Bll.Managers
             // and parent sites still show up.
             if (statuses != null && statuses.Length > 0)
             {
-                // The Select only copies the array into a new one; the values are unchanged.
-                var dbStatuses = statuses.Select(s => s).ToArray();
+                // The Select only copies the array into a list; the values are unchanged.
+                var dbStatuses = statuses.Select(s => s).ToList();
                 predicate = predicate.And((VInstallationList item) => dbStatuses.Contains(item.InstallationStatus) || item.EquipmentType == InstallationType.Site);
             }
 

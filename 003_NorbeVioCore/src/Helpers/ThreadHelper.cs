@@ -15,17 +15,29 @@ namespace NorbeVio.Core.Helpers
 		public static TaskScheduler CurrentSynchronizationContext =>
 			SynchronizationContext.Current != null ? TaskScheduler.FromCurrentSynchronizationContext() : TaskScheduler.Current;
 
-		public static Task BeginInvokeOnMainThread(Action action) => Device.InvokeOnMainThreadAsync(action);
+		public static Task BeginInvokeOnMainThread(Action action) => Device.IsInvokeRequired ? Device.InvokeOnMainThreadAsync(action) : Inline(() => { action(); return true; });
 
-		public static Task BeginInvokeOnMainThread(Func<Task> func) => Device.InvokeOnMainThreadAsync(func);
+		public static Task BeginInvokeOnMainThread(Func<Task> func) => Device.IsInvokeRequired ? Device.InvokeOnMainThreadAsync(func) : Inline(func).Unwrap();
 
-		public static Task<T> BeginInvokeOnMainThread<T>(Func<T> func) => Device.InvokeOnMainThreadAsync<T>(func);
+		public static Task<T> BeginInvokeOnMainThread<T>(Func<T> func) => Device.IsInvokeRequired ? Device.InvokeOnMainThreadAsync<T>(func) : Inline(func);
 
-		public static Task BeginInvokeOnMainThreadAsync(Action action) => Device.InvokeOnMainThreadAsync(action);
+		public static Task BeginInvokeOnMainThreadAsync(Action action) => BeginInvokeOnMainThread(action);
 
-		public static Task BeginInvokeOnMainThreadAsync(Func<Task> func) => Device.InvokeOnMainThreadAsync(func);
+		public static Task BeginInvokeOnMainThreadAsync(Func<Task> func) => BeginInvokeOnMainThread(func);
 
-		public static Task<T> BeginInvokeOnMainThreadAsync<T>(Func<T> func) => Device.InvokeOnMainThreadAsync<T>(func);
+		public static Task<T> BeginInvokeOnMainThreadAsync<T>(Func<T> func) => BeginInvokeOnMainThread(func);
+
+		private static Task<T> Inline<T>(Func<T> func)
+		{
+			try
+			{
+				return Task.FromResult(func());
+			}
+			catch (Exception ex)
+			{
+				return Task.FromException<T>(ex);
+			}
+		}
 
 		public static Task BeginInvokeOnBackgroundThreadAsync(Action action) => Task.Run(action);
 

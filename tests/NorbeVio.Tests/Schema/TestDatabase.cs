@@ -54,7 +54,7 @@ namespace NorbeVio.Tests.Schema
 
         public class TestSqLite : ISqLitePerPlatform
         {
-            private static readonly string Path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "NorbeVio.Tests", "Handyman.sqlite");
+            private static readonly string Path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "NorbeVio.Tests", "Handyman-" + Environment.ProcessId + ".sqlite");
 
             public string GetDbFilePath()
             {
