@@ -1,0 +1,94 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text.RegularExpressions;
+using NorbeVio.Tests.Droid;
+using SQLite;
+
+namespace NorbeVio.Tests.EndToEnd
+{
+    /// <summary>
+    /// A device as a job test finds it: the sync server stand-in running on a copy of example-data.json, a fresh install
+    /// synced against it from the start command (as FirstSyncTests does), and then licensed by the test's own call on the
+    /// app's database. <see cref="Start"/> runs the start command again on that device.
+    /// </summary>
+    public sealed class SyncedDevice : IDisposable
+    {
+        /// <summary>Store, map, service, several employees' hours, circuit list and travel log; no continuous timers.</summary>
+        public const int AllModulesButTimers = 0x1 | 0x4 | 0x20 | 0x40 | 0x80 | 0x100;
+
+        private readonly Process _server;
+
+        public SyncedDevice(int lisensInfo = AllModulesButTimers)
+        {
+            Folder = Path.Combine(Path.GetTempPath(), "norbevio-job-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Folder);
+            ServerData = Path.Combine(Folder, "server.json");
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "example-data.json"), ServerData);
+            _server = Process.Start(new ProcessStartInfo("dotnet")
+            {
+                ArgumentList = { Path.Combine(AppContext.BaseDirectory, "SyncServer.dll"), "--port", "0", "--data", ServerData },
+                RedirectStandardOutput = true,
+                UseShellExecute = false,
+            });
+            Port = int.Parse(Regex.Match(_server.StandardOutput.ReadLine() ?? "", @"127\.0\.0\.1:(\d+)").Groups[1].Value);
+            _ = _server.StandardOutput.ReadToEndAsync();
+
+            Data = Path.Combine(Folder, "device");
+            using (var host = new HostProcess(Data, "view", $"handyman://settings?syncaddress=127.0.0.1&port={Port}"))
+            {
+                host.WaitForPage("UpgradeFinished = True");
+                host.Type("tap RightButtonCommand");
+                host.WaitForPage("[0] Norbe Elektro AS");
+                host.Type("tap OkCommand");
+                host.WaitForPage("[0] Ola Nordmann");
+                host.Type("set Password ola123");
+                host.Type("tap OkCommand");
+                host.WaitForPage("OrderId = 5002");
+                host.Quit();
+            }
+            Sql("UPDATE Settings SET IdKl = ?, LisensInfo = ?", 1, lisensInfo);
+        }
+
+        public string Folder { get; }
+
+        /// <summary>The device's data folder (the start command's --data).</summary>
+        public string Data { get; }
+
+        /// <summary>The sync server stand-in's data file; it is rewritten after each sync.</summary>
+        public string ServerData { get; }
+
+        public int Port { get; }
+
+        public string Database => Path.Combine(Data, "databases", "Handyman.sqlite");
+
+        /// <summary>The start command on this device, with the intent given (main by default).</summary>
+        public HostProcess Start(params string[] intent) => new HostProcess(Data, intent);
+
+        /// <summary>The test's own call on the app's database.</summary>
+        public int Sql(string sql, params object[] args)
+        {
+            using (var database = new SQLiteConnection(Database))
+            {
+                return database.Execute(sql, args);
+            }
+        }
+
+        public T Scalar<T>(string sql, params object[] args)
+        {
+            using (var database = new SQLiteConnection(Database))
+            {
+                return database.ExecuteScalar<T>(sql, args);
+            }
+        }
+
+        public void Dispose()
+        {
+            if (!_server.HasExited)
+            {
+                _server.Kill();
+            }
+            _server.Dispose();
+        }
+    }
+}
