@@ -18,7 +18,7 @@ namespace Xamarin.Forms
 {
     public static class Forms
     {
-        private static bool _subscribed;
+        private static object _subscriber;
 
         [Obsolete("Context is obsolete as of version 2.5. Please use a local context instead.")]
         public static global::Android.Content.Context Context { get; private set; }
@@ -35,10 +35,9 @@ namespace Xamarin.Forms
             Device.SetIdiom(TargetIdiom.Phone);
             Device.SetFlowDirection(FlowDirection.LeftToRight);
             DependencyService.Register<ISystemResourcesProvider, ResourcesProvider>();
-            if (!_subscribed)
+            if (_subscriber == null)
             {
-                _subscribed = true;
-                var subscriber = new object();
+                var subscriber = _subscriber = new object();
                 MessagingCenter.Subscribe<Page, AlertArguments>(subscriber, "Xamarin.SendAlert", (_, a) => Phone.Dialogs.Add(a));
                 MessagingCenter.Subscribe<Page, ActionSheetArguments>(subscriber, "Xamarin.ShowActionSheet", (_, a) => Phone.Dialogs.Add(a));
                 MessagingCenter.Subscribe<Page, PromptArguments>(subscriber, "Xamarin.ShowPrompt", (_, a) => Phone.Dialogs.Add(a));

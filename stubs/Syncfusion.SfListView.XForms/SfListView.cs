@@ -112,11 +112,11 @@ namespace Syncfusion.ListView.XForms
         }
 
         // Found by name through reflection by the UI's SfListView extensions.
-        private void UpdateSelectedItems()
+        internal void UpdateSelectedItems()
         {
         }
 
-        private ListViewItemInfoBase GetItemInfo(object item)
+        internal ListViewItemInfoBase GetItemInfo(object item)
         {
             var index = ListView?.DataSource.DisplayItems.IndexOf(item) ?? -1;
             return index < 0 ? null : new ListViewItemInfoBase(index);

@@ -51,7 +51,7 @@ namespace Xamarin.Forms.GoogleMaps
 
         public static MapSpan FromPositions(IEnumerable<Position> positions)
         {
-            var list = positions.ToList();
+            var list = positions.DefaultIfEmpty().ToList();
             double minLat = list.Min(p => p.Latitude), maxLat = list.Max(p => p.Latitude);
             double minLon = list.Min(p => p.Longitude), maxLon = list.Max(p => p.Longitude);
             return new MapSpan(new Position((minLat + maxLat) / 2, (minLon + maxLon) / 2), maxLat - minLat, maxLon - minLon);

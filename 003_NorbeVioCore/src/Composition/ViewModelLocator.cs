@@ -1,3 +1,4 @@
+using NorbeVio.Core.ViewModels;
 using Xamarin.Forms;
 
 namespace NorbeVio.Core.Composition
@@ -42,7 +43,20 @@ namespace NorbeVio.Core.Composition
 				return;
 			}
 
-			bindable.BindingContext = _container.ResolveViewModelFor(viewType);
+			var viewModel = _container.ResolveViewModelFor(viewType);
+			bindable.BindingContext = viewModel;
+
+			// As navigation does, a model is initialized when it gets its context; a wired one gets none, so only
+			// a model that takes no navigation context is initialized here.
+			for (var type = viewModel.GetType(); type != typeof(ContentViewModel); type = type.BaseType)
+			{
+				if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(ContentViewModel<>))
+				{
+					return;
+				}
+			}
+
+			_ = viewModel.InitializeAsyncInternal();
 		}
 	}
 }
