@@ -12,7 +12,7 @@ using System.Text.Json.Nodes;
 
 namespace SyncServer
 {
-    public class SyncSession
+    public partial class SyncSession
     {
         /// <summary>
         /// The tables the client packs for HandymanCeGetOrdreDatabases, in its order.
@@ -82,9 +82,13 @@ namespace SyncServer
                         _store.Load();
                         company = _store.Companies.First(c => DataStore.Int(c["id"]) == DataStore.Int(company["id"]));
                         employee = DataStore.Objects(company, "employees").First(e => DataStore.Int(e["id"]) == DataStore.Int(employee["id"]));
-                        SendSettings(company, employee);
-                        ExchangeOrderTables(company);
-                        SendCompanyTables(company);
+                        if (!AnswerRequest(company, employee))
+                        {
+                            SendSettings(company, employee);
+                            ExchangeOrderTables(company);
+                            SendCompanyTables(company);
+                            FinishRequest(company, employee);
+                        }
 
                         Wire.Write(_stream, Command.IsEverythingOk, new byte[0]);
                         Expect(Command.IsEverythingOk);

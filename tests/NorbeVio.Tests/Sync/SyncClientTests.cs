@@ -35,7 +35,7 @@ using Xunit;
 namespace NorbeVio.Tests.Sync
 {
     [Collection(TestDatabase.Collection)]
-    public class SyncClientTests : IDisposable
+    public partial class SyncClientTests : IDisposable
     {
         private const string ServerData = @"{ ""companies"": [ {
   ""id"": 1, ""name"": ""Norbe Elektro AS"", ""settings"": { ""FirmaNavn"": ""Norbe Elektro AS"" },
@@ -104,7 +104,7 @@ namespace NorbeVio.Tests.Sync
             _server.Dispose();
         }
 
-        private async Task<SyncResult> SyncAsync(string password)
+        private async Task<SyncResult> SyncAsync(string password, SyncType syncType = SyncType.TwoWay, string request = "", int order = 0, int participant = 0)
         {
             var client = new SyncClient(Container.Resolve<ISharedPreferences>(), Container.Resolve<ISyncManager>(), Container.Resolve<ISettingsManager>(),
                 Container.Resolve<IDocumentManager>(), Container.Resolve<ICalendarService>(), Container.Resolve<IDatabaseValidationManager>(), Container.Resolve<IMessenger>());
@@ -116,7 +116,7 @@ namespace NorbeVio.Tests.Sync
                 _messages.Add(message);
                 Task.Delay(200).ContinueWith(_ => client.Status.MessageBoxResult(1));
             };
-            return await client.Run(SyncType.TwoWay, "", 0, 0, false).WaitAsync(TimeSpan.FromSeconds(60));
+            return await client.Run(syncType, request, order, participant, false).WaitAsync(TimeSpan.FromSeconds(60));
         }
 
         /// <summary>

@@ -1,0 +1,377 @@
+// Stands in for the company sync server's answers to the requests a device makes besides the
+// full sync: the device writes its request into its Settings row (SyncType, SjekkVarenummer,
+// AktiverOrdre, AktiverOrdreDeltager; 007 SyncManager.UpdateSyncSettings) and the server reads it
+// first. Query requests get their answer as the text of a message box, which the client keeps
+// as the sync's result (007 SyncClient.CeMessageBox); requests that change the company's data
+// change it here, computed from the data file, before the full sync sends it back.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using System.Xml.Linq;
+
+namespace SyncServer
+{
+    public partial class SyncSession
+    {
+        /// <summary>
+        /// The request types, as 007's Enums/SyncType.cs numbers them.
+        /// </summary>
+        private enum RequestType
+        {
+            Normal = 0,
+            ActivateParticipant = 1,
+            ActivateOrder = 2,
+            ArticleQueryStores = 4,
+            TaskStatusChanged = 5,
+            TaskTimerStatus = 6,
+            TMSTimerChanged = 7,
+            KnownOrderVerification = 8,
+            KnownOrderAdd = 9,
+            FindCustomer = 10,
+            GetEquipmentHistory = 13,
+            GetPricingInfo = 19,
+            IsForcefullyLoggedOut = 20,
+        }
+
+        private const string LogOutRequest = "LogOut";
+        private const string FreeOrderUnavailableMessage = "4";
+        private const string ForcefullyLoggedOutMessage = "ForcefullyLoggedOut";
+
+        /// <summary>
+        /// Equipment history slices (002 EquipmentHistoryManager.HistoryDataTypes) the server lists.
+        /// </summary>
+        private const int HistoryOrderList = 0;
+        private const int HistoryServiceOrdersList = 2;
+
+        private JsonObject _request;
+        private JsonObject _orderToTake;
+
+        private RequestType Request => (RequestType)DataStore.Int(_request["SyncType"]);
+
+        private string RequestText => DataStore.Text(_request["SjekkVarenummer"]) ?? string.Empty;
+
+        /// <summary>
+        /// Reads the request from the device's Settings row and answers it. Returns false when a
+        /// full sync is to follow (the full sync itself, and requests that change orders first).
+        /// </summary>
+        private bool AnswerRequest(JsonObject company, JsonObject employee)
+        {
+            Wire.Write(_stream, Command.DbGetDatabase, Wire.Concat("ehmSettings", "Settings"));
+            var device = Wire.ReadTable(Expect(Command.DbGetDatabase));
+            _request = device.Records.Count > 0 ? _store.FromRecord("Settings", device.Records[0]) : new JsonObject();
+            Log($"request {Request} \"{RequestText}\" order {DataStore.Int(_request["AktiverOrdre"])}");
+
+            switch (Request)
+            {
+                case RequestType.KnownOrderVerification:
+                    Answer(VerifyOrder(company, RequestText));
+                    return true;
+                case RequestType.FindCustomer:
+                    Answer(FindCustomers(company, RequestText));
+                    return true;
+                case RequestType.GetEquipmentHistory:
+                    Answer(EquipmentHistory(company, RequestText));
+                    return true;
+                case RequestType.ArticleQueryStores:
+                    Answer(ArticleStores(company, RequestText));
+                    return true;
+                case RequestType.ActivateOrder:
+                case RequestType.KnownOrderAdd:
+                    _orderToTake = MayTakeOrder(company, employee, DataStore.Int(_request["AktiverOrdre"]));
+                    return false;
+                case RequestType.ActivateParticipant:
+                    StartParticipant(company, employee, DataStore.Int(_request["AktiverOrdre"]), RequestText);
+                    return true;
+                case RequestType.IsForcefullyLoggedOut:
+                    if (!string.IsNullOrEmpty(DataStore.Text(employee["device"])) && !string.Equals(DataStore.Text(employee["device"]), DataStore.Text(_request["InstallasjonsGUID"]), StringComparison.OrdinalIgnoreCase))
+                    {
+                        Answer(ForcefullyLoggedOutMessage);
+                    }
+                    return true;
+                case RequestType.GetPricingInfo:
+                    SendPrices(company);
+                    return true;
+                case RequestType.TaskStatusChanged:
+                case RequestType.TaskTimerStatus:
+                case RequestType.TMSTimerChanged:
+                    return true;
+                default:
+                    return false;
+            }
+        }
+
+        /// <summary>
+        /// What a full sync does after the tables have been exchanged for its request: a price
+        /// update prices the quote lines that have none; a log out ends the employee's
+        /// registration, and the device's Settings row loses its employee.
+        /// </summary>
+        private void FinishRequest(JsonObject company, JsonObject employee)
+        {
+            if (_orderToTake != null)
+            {
+                TakeOrder(company, employee);
+            }
+            else if (Request == RequestType.Normal && RequestText == LogOutRequest)
+            {
+                employee["guid"] = string.Empty;
+                employee["device"] = string.Empty;
+                Wire.Write(_stream, Command.DbGetDatabase, Wire.Concat("ehmSettings", "Settings"));
+                var device = Wire.ReadTable(Expect(Command.DbGetDatabase));
+                var row = device.Records.Count > 0 ? _store.FromRecord("Settings", device.Records[0]) : new JsonObject();
+                row["IdAns"] = 0;
+                row["AnsattGUID"] = string.Empty;
+                var record = _store.ToRecord("Settings", row);
+                record.Id = 0;
+                var table = new WireTable { Name = "ehmSettings", Rewrite = true };
+                table.Records.Add(record);
+                Wire.Write(_stream, Command.DbPutDatabase, Wire.WriteTable(table));
+                Log("employee logged out");
+            }
+            else if (Request == RequestType.Normal)
+            {
+                employee["device"] = DataStore.Text(_request["InstallasjonsGUID"]);
+            }
+        }
+
+        /// <summary>
+        /// The answer as a message box without buttons: the client keeps its text as the result.
+        /// </summary>
+        private void Answer(object answer)
+        {
+            var text = answer is XElement xml ? xml.ToString(SaveOptions.DisableFormatting) : answer.ToString();
+            using (var ms = new MemoryStream())
+            using (var bw = new BinaryWriter(ms))
+            {
+                bw.Write(12);
+                bw.Write(0);
+                bw.Write(0);
+                bw.Write(Wire.CBytes(text));
+                bw.Flush();
+                Wire.Write(_stream, Command.MessageBox, ms.ToArray());
+            }
+        }
+
+        private static List<JsonObject> Table(JsonObject company, string name)
+        {
+            return (DataStore.Rows(company, name, false) ?? new JsonArray()).OfType<JsonObject>().ToList();
+        }
+
+        private static string Date(JsonNode node)
+        {
+            return DateTime.TryParse(DataStore.Text(node), CultureInfo.InvariantCulture, DateTimeStyles.None, out var date) ? date.ToString("yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture) : string.Empty;
+        }
+
+        /// <summary>
+        /// Whether an order with the office's number exists, and what it is (002 VerificationXmlModel).
+        /// </summary>
+        private XElement VerifyOrder(JsonObject company, string number)
+        {
+            var order = Table(company, "Ordre").FirstOrDefault(o => string.Equals(DataStore.Text(o["Ordrenummer"])?.Trim(), number.Trim(), StringComparison.OrdinalIgnoreCase));
+            if (order == null)
+            {
+                return new XElement("Verfication", new XElement("Result", -1));
+            }
+            var owner = DataStore.Objects(company, "employees").FirstOrDefault(e => DataStore.Int(e["id"]) == DataStore.Int(order["IdAns"]));
+            return new XElement("Verfication",
+                new XElement("Result", 1),
+                new XElement("IdOrdre", DataStore.Int(order["IdOrdre"])),
+                new XElement("Finished", FinishedOrderStates.Contains(DataStore.Int(order["Tilstand"])) ? "true" : "false"),
+                new XElement("InvoiceStatus", DataStore.Int(order["InvoiceStatus"])),
+                new XElement("StartDate", Date(order["StartDato"])),
+                new XElement("FinishDate", Date(order["FerdigDato"])),
+                new XElement("MainParticipant", DataStore.Int(order["Ledig"]) != 0 || owner == null ? string.Empty : DataStore.Text(owner["name"])),
+                new XElement("CustomerNo", DataStore.Text(order["KundeNummer"]) ?? string.Empty),
+                new XElement("CustomerName", DataStore.Text(order["KundeNavn"]) ?? string.Empty),
+                new XElement("Workplace", DataStore.Text(order["Arbeidssted"]) ?? string.Empty),
+                new XElement("Description", DataStore.Text(order["Melding"]) ?? string.Empty));
+        }
+
+        /// <summary>
+        /// A free order, or one nobody has, may become the employee's own; an order another
+        /// employee has taken is refused with the "free order unavailable" message. Decided
+        /// before the device's rows are merged, as the device still sends the order as free.
+        /// </summary>
+        private JsonObject MayTakeOrder(JsonObject company, JsonObject employee, int orderId)
+        {
+            var order = Table(company, "Ordre").FirstOrDefault(o => DataStore.Int(o["IdOrdre"]) == orderId);
+            if (order == null || DataStore.Int(order["IdAns"]) == DataStore.Int(employee["id"]))
+            {
+                return null;
+            }
+            if (DataStore.Int(order["Ledig"]) == 0 && DataStore.Int(order["IdAns"]) != 0)
+            {
+                if (Request == RequestType.ActivateOrder)
+                {
+                    Answer(FreeOrderUnavailableMessage);
+                }
+                return null;
+            }
+            return order;
+        }
+
+        /// <summary>
+        /// The order becomes the employee's (Ledig 0, main participant) and goes to the device so.
+        /// </summary>
+        private void TakeOrder(JsonObject company, JsonObject employee)
+        {
+            var order = Table(company, "Ordre").First(o => DataStore.Int(o["IdOrdre"]) == DataStore.Int(_orderToTake["IdOrdre"]));
+            order["Ledig"] = 0;
+            order["Hovedeier"] = 1;
+            order["IdAns"] = DataStore.Int(employee["id"]);
+            order["NavnHovedansvarlig"] = DataStore.Text(employee["name"]);
+            var table = new WireTable { Name = "ehmOrdre" };
+            table.Records.Add(_store.ToRecord("Ordre", order));
+            Wire.Write(_stream, Command.PutOrdreDatabases, Wire.WritePack(new List<WireTable> { table }));
+            Log($"order {DataStore.Int(order["IdOrdre"])} taken by {DataStore.Text(employee["name"])}");
+        }
+
+        /// <summary>
+        /// The participant's actual start ("yyyy-MM-ddTHH:mm:ss" and a tab, or nothing) on the
+        /// employee's order.
+        /// </summary>
+        private void StartParticipant(JsonObject company, JsonObject employee, int orderId, string text)
+        {
+            var order = Table(company, "Ordre").FirstOrDefault(o => DataStore.Int(o["IdOrdre"]) == orderId && DataStore.Int(o["IdAns"]) == DataStore.Int(employee["id"]));
+            if (order != null && DateTime.TryParse(text.TrimEnd('\t'), CultureInfo.InvariantCulture, DateTimeStyles.None, out var start))
+            {
+                order["ReellStartDatoDeltager"] = start.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+            }
+        }
+
+        /// <summary>
+        /// The company's customers whose name, contact, address, place, phone or number holds the
+        /// text (002 CustomerXmlModel under "Customers").
+        /// </summary>
+        private XElement FindCustomers(JsonObject company, string text)
+        {
+            string[] fields = { "KundeNavn", "Kontakt", "Adresse1", "Poststed", "Postnr", "Telefon1", "Telefon2", "KundeNummer", "IdBaksystem" };
+            var hits = Table(company, "Kunde").Where(k => text.Length > 0 && fields.Any(f => (DataStore.Text(k[f]) ?? string.Empty).IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0));
+            return new XElement("Customers", hits.Select(k => new XElement("Customer",
+                new XElement("CustomerId", DataStore.Int(k["KundeNummer"])),
+                new XElement("CustomerName", DataStore.Text(k["KundeNavn"]) ?? string.Empty),
+                new XElement("ContactName", DataStore.Text(k["Kontakt"]) ?? string.Empty),
+                new XElement("Address1", DataStore.Text(k["Adresse1"]) ?? string.Empty),
+                new XElement("Address2", DataStore.Text(k["Adresse2"]) ?? string.Empty),
+                new XElement("PostalCode", DataStore.Text(k["Postnr"]) ?? string.Empty),
+                new XElement("PostalArea", DataStore.Text(k["Poststed"]) ?? string.Empty),
+                new XElement("Telephone1", DataStore.Text(k["Telefon1"]) ?? string.Empty),
+                new XElement("Telephone2", DataStore.Text(k["Telefon2"]) ?? string.Empty),
+                new XElement("CustomerNo", DataStore.Text(k["IdBaksystem"]) ?? DataStore.Text(k["KundeNummer"])),
+                new XElement("Email", DataStore.Text(k["ePostAdresse"]) ?? string.Empty),
+                new XElement("Company", DataStore.Int(k["Firmakunde"]) != 0 ? "true" : "false"))));
+        }
+
+        /// <summary>
+        /// "installation;dataType;order;checklist;checklistType": the orders done on the
+        /// equipment (002 OrdersListHistoryModel); other slices come back empty.
+        /// </summary>
+        private XElement EquipmentHistory(JsonObject company, string text)
+        {
+            var parts = text.Split(';');
+            int.TryParse(parts[0], out var installation);
+            var dataType = parts.Length > 1 && int.TryParse(parts[1], out var t) ? t : HistoryOrderList;
+            var history = new XElement("EquipmentHistory", new XElement("ID_Installation", installation), new XElement("DataReturnType", dataType));
+            if (dataType == HistoryOrderList || dataType == HistoryServiceOrdersList)
+            {
+                var onEquipment = new HashSet<int>(Table(company, "OrderInstallation").Where(r => DataStore.Int(r["FR_Installation"]) == installation && DataStore.Int(r["Deleted"]) == 0).Select(r => DataStore.Int(r["FR_Order"])));
+                var orders = Table(company, "Ordre").Where(o => DataStore.Int(o["FR_Installation"]) == installation || onEquipment.Contains(DataStore.Int(o["IdOrdre"])));
+                history.Add(new XElement("Orders", orders.Select(o => new XElement("Order",
+                    new XElement("IdOrdre", DataStore.Int(o["IdOrdre"])),
+                    new XElement("Ordrenummer", DataStore.Text(o["Ordrenummer"]) ?? string.Empty),
+                    new XElement("Melding", DataStore.Text(o["Melding"]) ?? string.Empty),
+                    new XElement("KundeNavn", DataStore.Text(o["KundeNavn"]) ?? string.Empty),
+                    new XElement("Arbeidssted", DataStore.Text(o["Arbeidssted"]) ?? string.Empty),
+                    new XElement("Tilstand", DataStore.Int(o["Tilstand"])),
+                    new XElement("Hovedeier", DataStore.Int(o["Hovedeier"])),
+                    new XElement("OrdreDato", Date(o["OrdreDato"])),
+                    new XElement("StartDato", Date(o["StartDato"])),
+                    new XElement("FerdigDato", Date(o["FerdigDato"])),
+                    new XElement("OrderDescriptionLine", DataStore.Text(o["Melding"]) ?? string.Empty)))));
+            }
+            return history;
+        }
+
+        /// <summary>
+        /// "article;quantity": the stores (Lager, with the server's own LagerType and FR_Ansatte
+        /// owner) and employees whose stock (the server's LagerBeholdning rows) holds the article.
+        /// </summary>
+        private XElement ArticleStores(JsonObject company, string text)
+        {
+            var article = text.Split(';')[0].Trim();
+            var stores = Table(company, "Lager");
+            var employees = Table(company, "Ansatte");
+            var list = new XElement("StoreList");
+            foreach (var stock in Table(company, "LagerBeholdning").Where(s => string.Equals(DataStore.Text(s["VareNummer"]), article, StringComparison.OrdinalIgnoreCase)))
+            {
+                var store = stores.FirstOrDefault(l => DataStore.Int(l["LagerNr"]) == DataStore.Int(stock["FR_Lager"]));
+                var owner = employees.FirstOrDefault(a => DataStore.Int(a["IdAns"]) == DataStore.Int(store != null ? store["FR_Ansatte"] : stock["FR_Ansatte"]));
+                if (store == null && owner == null)
+                {
+                    continue;
+                }
+                list.Add(new XElement("Store",
+                    new XElement("StoreType", store != null ? DataStore.Int(store["LagerType"]) : 0),
+                    new XElement("Name", DataStore.Text(store != null ? store["LagerNavn"] : owner["Navn"]) ?? string.Empty),
+                    new XElement("Owner", DataStore.Text(owner?["Navn"]) ?? string.Empty),
+                    new XElement("StockLevel", ((double?)stock["Beholdning"]?.GetValue<double>() ?? 0).ToString(CultureInfo.InvariantCulture).Replace('.', ',')),
+                    new XElement("Phone", DataStore.Text(owner?["Telefonnummer"]) ?? string.Empty)));
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// The device's quote lines without prices (all it sends of them for this request) get
+        /// them: materials from the price list (Prisliste), hours and costs from their salary code
+        /// (LonnsArt). They go back marked PricesSynced, and so do the server's own copies.
+        /// </summary>
+        private void SendPrices(JsonObject company)
+        {
+            var prices = Table(company, "Prisliste");
+            var codes = Table(company, "LonnsArt");
+            Price(company, "QuoteOrderMaterial", line =>
+            {
+                var price = prices.FirstOrDefault(p => string.Equals(DataStore.Text(p["VareNummer"]), DataStore.Text(line["ItemNr"]), StringComparison.OrdinalIgnoreCase));
+                return price == null ? null : new JsonObject { ["Price"] = price["Pris"]?.DeepClone(), ["BasisPrice"] = price["Pris"]?.DeepClone(), ["Cost"] = price["KostPris"]?.DeepClone(), ["VATRate"] = price["MVASats"]?.DeepClone(), ["PricesSynced"] = 1 };
+            });
+            Price(company, "QuoteOrderHoursAndCosts", line =>
+            {
+                var code = codes.FirstOrDefault(c => DataStore.Int(c["IdLonn"]) == DataStore.Int(line["FR_Lonnsart"]));
+                return code == null ? null : new JsonObject { ["Price"] = code["Belop"]?.DeepClone(), ["PriceBasis"] = code["Belop"]?.DeepClone(), ["PricesSynced"] = true };
+            });
+        }
+
+        private void Price(JsonObject company, string name, Func<JsonObject, JsonObject> prices)
+        {
+            Wire.Write(_stream, Command.DbGetDatabase, Wire.Concat("ehm" + name, name));
+            var key = _store.Key(name).Name;
+            var stored = Table(company, name);
+            var table = new WireTable { Name = "ehm" + name };
+            foreach (var record in Wire.ReadTable(Expect(Command.DbGetDatabase)).Records)
+            {
+                var line = _store.FromRecord(name, record);
+                var id = line[key] != null ? DataStore.Int(line[key]) : record.Id == Wire.DefaultCeoidReplacement ? -1 : record.Id;
+                var price = prices(line);
+                if (price == null)
+                {
+                    continue;
+                }
+                foreach (var row in new[] { line }.Concat(stored.Where(r => id > 0 && DataStore.Int(r[key]) == id)))
+                {
+                    foreach (var field in price)
+                    {
+                        row[field.Key] = field.Value?.DeepClone();
+                    }
+                }
+                line[key] = id;
+                var priced = _store.ToRecord(name, line);
+                priced.Id = id == -1 ? Wire.DefaultCeoidReplacement : id;
+                table.Records.Add(priced);
+            }
+            Log($"{name}: {table.Records.Count} lines priced");
+            Wire.Write(_stream, Command.DbPutDatabase, Wire.WriteTable(table));
+        }
+    }
+}

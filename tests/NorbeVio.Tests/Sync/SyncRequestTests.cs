@@ -1,0 +1,166 @@
+using NorbeVio.Bll.Interfaces;
+using NorbeVio.Bll.Models;
+using NorbeVio.Bll.SharedPreferences;
+using NorbeVio.Dal.Core;
+using NorbeVio.Dal.Enums;
+using NorbeVio.Dal.Models;
+using NorbeVio.Sync;
+using NorbeVio.Sync.Enums;
+using NorbeVio.Sync.Interfaces;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using System.Threading.Tasks;
+using System.Xml.Serialization;
+using Xunit;
+using File = System.IO.File;
+
+namespace NorbeVio.Tests.Sync
+{
+    /// <summary>
+    /// The requests the client makes besides the full sync, each as SyncManager (or the sync screen) runs it against the
+    /// server stand-in on example-data.json, after a first full sync.
+    /// </summary>
+    public partial class SyncClientTests
+    {
+        private async Task<ISyncManager> SyncExampleDataAsync()
+        {
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "example-data.json"), _dataFile, true);
+            Assert.Equal(SyncResultEnum.Success, (await SyncAsync("ola123")).GetSyncResultCode());
+            return Container.Resolve<ISyncManager>();
+        }
+
+        private JsonNode ServerTable(string name) => JsonNode.Parse(File.ReadAllText(_dataFile))["companies"][0]["tables"][name];
+
+        private static T Parse<T>(SyncResult result, string root = null)
+        {
+            Assert.Equal(SyncResultEnum.Success, result.GetSyncResultCode());
+            var serializer = root == null ? new XmlSerializer(typeof(T)) : new XmlSerializer(typeof(T), new XmlRootAttribute(root));
+            using (var reader = new StringReader(result.ResultText))
+            {
+                return (T)serializer.Deserialize(reader);
+            }
+        }
+
+        [Fact]
+        public async Task KnownOrderNumberIsVerified()
+        {
+            var syncManager = await SyncExampleDataAsync();
+
+            var found = Parse<VerificationXmlModel>(await syncManager.VerifyOrderNumber("5003"));
+            var unknown = Parse<VerificationXmlModel>(await syncManager.VerifyOrderNumber("9999"));
+
+            Assert.Equal(VerificationResult.Success, found.Result);
+            Assert.Equal(5003, found.OrderId);
+            Assert.Equal("Oslo Kommune Skoler", found.CustomerName);
+            Assert.Equal("Lysarmatur i gymsalen", found.Description);
+            Assert.Equal(VerificationResult.Failure, unknown.Result);
+        }
+
+        [Fact]
+        public async Task ActivatedFreeOrderBecomesTheEmployees()
+        {
+            await SyncExampleDataAsync();
+
+            var result = await SyncAsync("ola123", SyncType.Up, "", 5003, -5003);
+
+            Assert.Equal(SyncResultEnum.Success, result.GetSyncResultCode());
+            using (var controller = new Controller())
+            {
+                var order = controller.Context.Table<Ordre>().First(o => o.IdOrdre == 5003);
+                Assert.False(order.Ledig);
+                Assert.Equal(101, order.IdAns);
+            }
+            var stored = ServerTable("Ordre").AsArray().First(o => (int)o["IdOrdre"] == 5003);
+            Assert.Equal(101, (int)stored["IdAns"]);
+        }
+
+        [Fact]
+        public async Task OfficeSearchListsMatchingCustomers()
+        {
+            var syncManager = await SyncExampleDataAsync();
+
+            var customers = Parse<List<CustomerXmlModel>>(await syncManager.FindCustomerAsync("olsen"), "Customers");
+
+            Assert.Equal(new[] { "Per Olsen", "Olsen Rør AS" }, customers.Select(c => c.CustomerName));
+            Assert.Equal("Asker", customers[1].PostalPlace);
+        }
+
+        [Fact]
+        public async Task EquipmentHistoryListsItsOrders()
+        {
+            await SyncExampleDataAsync();
+
+            var history = await Container.Resolve<IEquipmentHistoryManager>().GetOrdersHistory(7001, false, true);
+
+            var order = Assert.Single(history.Items);
+            Assert.Equal(4901, order.Id);
+            Assert.Equal("Hansen Bygg AS", order.CustomerName);
+        }
+
+        [Fact]
+        public async Task ArticleRequestListsTheStoresHoldingIt()
+        {
+            var syncManager = await SyncExampleDataAsync();
+
+            var result = await syncManager.StartSyncArticleRequest("1012010", 2);
+            var stores = Container.Resolve<IArticleRequestManager>().GetArticleLocationsFromResponse(result.ResultText);
+
+            Assert.Equal(new[] { "Hovedlager Oslo", "Servicebil 2" }, stores.Select(s => s.Name));
+            Assert.Equal(new[] { 40.0, 6.0 }, stores.Select(s => s.StockLevel));
+            Assert.Equal("Kari Berg", stores[1].Owner);
+        }
+
+        [Fact]
+        public async Task PriceUpdateFillsTheQuotesPrices()
+        {
+            var syncManager = await SyncExampleDataAsync();
+            Assert.True(Container.Resolve<IQuoteOrderManager>().HasEntriesWithoutPrice(8001));
+            var data = JsonNode.Parse(File.ReadAllText(_dataFile));
+            data["companies"][0]["tables"]["Prisliste"] = JsonNode.Parse(@"[ { ""VareNummer"": ""1012010"", ""Pris"": 129.0, ""MVASats"": 25.0 } ]");
+            File.WriteAllText(_dataFile, data.ToJsonString());
+
+            Assert.Equal(SyncResultEnum.Success, (await syncManager.UpdatePrices()).GetSyncResultCode());
+
+            Assert.False(Container.Resolve<IQuoteOrderManager>().HasEntriesWithoutPrice(8001));
+            using (var controller = new Controller())
+            {
+                Assert.Equal(129.0, controller.Context.Table<QuoteOrderMaterial>().First(m => m.FR_QuoteOrder == 8001).Price);
+                Assert.Equal(650.0, controller.Context.Table<QuoteOrderHoursAndCosts>().First(h => h.FR_QuoteOrder == 8001).Price);
+            }
+            Assert.Equal(129.0, (double)ServerTable("QuoteOrderMaterial")[0]["Price"]);
+        }
+
+        [Fact]
+        public async Task LogOutEndsTheRegistration()
+        {
+            await SyncExampleDataAsync();
+
+            var result = await SyncAsync("ola123", SyncType.Full, SyncManager.LogOutParameter);
+
+            Assert.Equal(SyncResultEnum.Success, result.GetSyncResultCode());
+            using (var controller = new Controller())
+            {
+                var settings = controller.Context.Table<Settings>().Single();
+                Assert.Equal(0, settings.IdAns);
+                Assert.True(string.IsNullOrEmpty(settings.AnsattGUID));
+            }
+            Assert.Equal("", (string)JsonNode.Parse(File.ReadAllText(_dataFile))["companies"][0]["employees"][0]["guid"]);
+        }
+
+        [Fact]
+        public async Task DeviceReplacedByAnotherIsForcefullyLoggedOut()
+        {
+            var syncManager = await SyncExampleDataAsync();
+            var data = JsonNode.Parse(File.ReadAllText(_dataFile));
+            data["companies"][0]["employees"][0]["device"] = Guid.NewGuid().ToString();
+            File.WriteAllText(_dataFile, data.ToJsonString());
+
+            await syncManager.IsForcefullyLoggedOut();
+
+            Assert.True(Container.Resolve<ISharedPreferences>().IsForcefullyLoggedOut);
+        }
+    }
+}
