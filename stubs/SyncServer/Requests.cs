@@ -32,6 +32,7 @@ namespace SyncServer
             KnownOrderAdd = 9,
             FindCustomer = 10,
             GetEquipmentHistory = 13,
+            GetErpOrderNumber = 14,
             GetPricingInfo = 19,
             IsForcefullyLoggedOut = 20,
         }
@@ -94,7 +95,12 @@ namespace SyncServer
                 case RequestType.GetPricingInfo:
                     SendPrices(company);
                     return true;
+                case RequestType.GetErpOrderNumber:
+                    Answer(NextOrderNumber(company));
+                    return true;
                 case RequestType.TaskStatusChanged:
+                    ChangeTasks(company, RequestText);
+                    return true;
                 case RequestType.TaskTimerStatus:
                 case RequestType.TMSTimerChanged:
                     return true;
@@ -372,6 +378,41 @@ namespace SyncServer
             }
             Log($"{name}: {table.Records.Count} lines priced");
             Wire.Write(_stream, Command.DbPutDatabase, Wire.WriteTable(table));
+        }
+
+        /// <summary>
+        /// The back office's next order number for a new order ("department;category;customer;
+        /// owner"): one above the highest numeric order number and the last one handed out
+        /// (the company's `erpOrderNumber`), which it becomes.
+        /// </summary>
+        private XElement NextOrderNumber(JsonObject company)
+        {
+            var next = Table(company, "Ordre").Select(o => int.TryParse(DataStore.Text(o["Ordrenummer"]), out var n) ? n : 0)
+                .Append(DataStore.Int(company["erpOrderNumber"])).Max() + 1;
+            company["erpOrderNumber"] = next;
+            return new XElement("GetErpOrderNumber", new XElement("OrderNumber", next));
+        }
+
+        /// <summary>
+        /// Task records of ten tab-ended fields (order, task, status, start, finish, subject,
+        /// location, description, actual start, actual end): the server's task takes the status
+        /// and actual dates.
+        /// </summary>
+        private void ChangeTasks(JsonObject company, string text)
+        {
+            var fields = text.Split('\t');
+            var tasks = Table(company, "Appointment");
+            for (var i = 0; i + 9 < fields.Length; i += 10)
+            {
+                var task = tasks.FirstOrDefault(a => int.TryParse(fields[i + 1], out var id) && id != 0 && DataStore.Int(a["ID_Appointment"]) == id);
+                if (task != null && int.TryParse(fields[i + 2], out var status))
+                {
+                    task["TaskStatus"] = status;
+                    task["ActualStartDate"] = fields[i + 8];
+                    task["ActualEndDate"] = fields[i + 9];
+                    Log($"task {fields[i + 1]} status {status}");
+                }
+            }
         }
     }
 }

@@ -162,5 +162,31 @@ namespace NorbeVio.Tests.Sync
 
             Assert.True(Container.Resolve<ISharedPreferences>().IsForcefullyLoggedOut);
         }
+
+        [Fact]
+        public async Task NewOrderGetsTheNextBackOfficeNumber()
+        {
+            var syncManager = await SyncExampleDataAsync();
+
+            var first = Parse<GetErpOrderNumberResultXML>(await syncManager.GetOrderIdBackoffice(0, "1001"), "GetErpOrderNumber");
+            var second = Parse<GetErpOrderNumberResultXML>(await syncManager.GetOrderIdBackoffice(0, "1001"), "GetErpOrderNumber");
+
+            Assert.Equal(new[] { "5004", "5005" }, new[] { first.OrderNumber, second.OrderNumber });
+        }
+
+        [Fact]
+        public async Task TaskStatusChangeReachesTheServersTask()
+        {
+            var syncManager = await SyncExampleDataAsync();
+            var data = JsonNode.Parse(File.ReadAllText(_dataFile));
+            data["companies"][0]["tables"]["Appointment"] = JsonNode.Parse(@"[ { ""ID_Appointment"": 9001, ""FR_Ordre"": 5001, ""TaskStatus"": 1 } ]");
+            File.WriteAllText(_dataFile, data.ToJsonString());
+
+            await syncManager.StartSyncChangeTaskStatus("5001\t9001\t3\t\t\tMontering\t\t\t2024-05-06T08:00:00\t2024-05-06T12:00:00\t");
+
+            var task = ServerTable("Appointment")[0];
+            Assert.Equal(3, (int)task["TaskStatus"]);
+            Assert.Equal("2024-05-06T12:00:00", (string)task["ActualEndDate"]);
+        }
     }
 }
