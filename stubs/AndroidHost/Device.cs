@@ -12,6 +12,7 @@ using System.Windows.Input;
 using Android.Content;
 using Android.Host;
 using Android.Runtime;
+using NorbeVio.Content.Shared;
 using NorbeVio.Core.ViewModels;
 using NorbeVio.Droid;
 using Xamarin.Forms;
@@ -96,7 +97,7 @@ namespace AndroidHost
             }
         }
 
-        /// <summary>The page on top: a modal page, else the current page of the main page's navigation.</summary>
+        /// <summary>The page on top: a modal page, else the side menu while it is presented, else the current page of the main page's navigation.</summary>
         public Page TopPage
         {
             get
@@ -106,19 +107,24 @@ namespace AndroidHost
                 while (true)
                 {
                     if (page is NavigationPage navigation) page = navigation.CurrentPage;
-                    else if (page is FlyoutPage flyout) page = flyout.Detail;
+                    else if (page is FlyoutPage flyout) page = flyout.IsPresented ? flyout.Flyout : flyout.Detail;
                     else if (page is TabbedPage tabbed) page = tabbed.CurrentPage;
                     else return page;
                 }
             }
         }
 
-        /// <summary>The view model the finger works on: an open dialog's, else the current content's, else the page's.</summary>
+        /// <summary>The view model the finger works on: the side menu's, else an open dialog's, else the current content's, else the page's.</summary>
         public object ViewModel
         {
             get
             {
-                var context = TopPage?.BindingContext;
+                var page = TopPage;
+                if (page?.Parent is FlyoutPage flyout && flyout.Flyout == page)
+                {
+                    return (page as ContentPage)?.Content?.BindingContext;
+                }
+                var context = page?.BindingContext;
                 return context is ILayoutViewModel layout ? (object)layout.CurrentDialogModel ?? (object)layout.CurrentModel ?? layout : context;
             }
         }
@@ -132,28 +138,7 @@ namespace AndroidHost
             if (model != null)
             {
                 text.AppendLine("view model: " + model.GetType().Name);
-                var commands = new List<string>();
-                foreach (var property in Properties(model))
-                {
-                    var value = Read(property, model);
-                    if (value is ICommand command)
-                    {
-                        commands.Add(property.Name + (command.CanExecute(null) ? "" : " (disabled)"));
-                    }
-                    else if (!typeof(ICommand).IsAssignableFrom(property.PropertyType))
-                    {
-                        text.AppendLine("  " + property.Name + " = " + Show(value));
-                        if (value is IEnumerable items && !(value is string))
-                        {
-                            var index = 0;
-                            foreach (var item in items.Cast<object>().Take(20))
-                            {
-                                text.AppendLine("    [" + index++ + "] " + ShowItem(item));
-                            }
-                        }
-                    }
-                }
-                text.AppendLine("commands: " + string.Join(", ", commands));
+                text.AppendLine("commands: " + string.Join(", ", Describe(text, model, "", "  ")));
             }
             foreach (var dialog in Phone.Dialogs)
             {
@@ -168,14 +153,62 @@ namespace AndroidHost
             return text.ToString();
         }
 
+        /// <summary>
+        /// Writes a view model's values (list items, with the sub-items of an unfolded menu item; nested view models such as
+        /// user controls one level down, their names dotted) and returns its commands.
+        /// </summary>
+        private static List<string> Describe(StringBuilder text, object model, string prefix, string indent)
+        {
+            var commands = new List<string>();
+            foreach (var property in Properties(model))
+            {
+                var value = Read(property, model);
+                if (value is ICommand command)
+                {
+                    commands.Add(prefix + property.Name + (command.CanExecute(null) ? "" : " (disabled)"));
+                }
+                else if (!typeof(ICommand).IsAssignableFrom(property.PropertyType))
+                {
+                    text.AppendLine(indent + prefix + property.Name + " = " + Show(value));
+                    if (value is IEnumerable items && !(value is string))
+                    {
+                        DescribeItems(text, items, indent + "  ");
+                    }
+                    else if (value is ViewModelBase nested && prefix == "" && property.Name != nameof(ContentViewModel.Parent) && property.Name != nameof(ContentViewModel.RootParent))
+                    {
+                        var nestedCommands = Describe(text, nested, property.Name + ".", indent + "  ");
+                        if (nestedCommands.Count > 0)
+                        {
+                            text.AppendLine(indent + "  commands: " + string.Join(", ", nestedCommands));
+                        }
+                    }
+                }
+            }
+            return commands;
+        }
+
+        private static void DescribeItems(StringBuilder text, IEnumerable items, string indent, string prefix = "")
+        {
+            var index = 0;
+            foreach (var item in items.Cast<object>().Take(20))
+            {
+                text.AppendLine(indent + "[" + prefix + index++ + "] " + ShowItem(item));
+                if (item is MenuItemViewModel menuItem && menuItem.IsExpanded)
+                {
+                    DescribeItems(text, menuItem.NestedItems, indent + "  ", prefix + (index - 1) + "].NestedItems[");
+                }
+            }
+        }
+
         private void Tap(string rest)
         {
             var parts = rest.Split(' ', 2);
             var model = ViewModel ?? throw new InvalidOperationException("no view model on the page");
-            var property = Find(model, parts[0]) ?? Find(model, parts[0] + "Command")
+            var (owner, name) = Owner(model, parts[0]);
+            var property = Find(owner, name) ?? Find(owner, name + "Command")
                 ?? throw new InvalidOperationException("no command " + parts[0]);
-            var command = (ICommand)property.GetValue(model);
-            var argument = parts.Length > 1 ? Resolve(model, parts[1]) : null;
+            var command = (ICommand)property.GetValue(owner);
+            var argument = parts.Length > 1 ? Resolve(model, parts[1]) : AnchorFor(command);
             if (!command.CanExecute(argument))
             {
                 _out.WriteLine(property.Name + " cannot execute now");
@@ -184,11 +217,41 @@ namespace AndroidHost
             command.Execute(argument);
         }
 
+        /// <summary>
+        /// A command whose parameter is a view (a popup's anchor, as the page menu and a list item's menu take it) gets a
+        /// plain view standing where the finger tapped; other commands get no argument.
+        /// </summary>
+        private static object AnchorFor(ICommand command)
+        {
+            for (var type = command.GetType(); type != null; type = type.BaseType)
+            {
+                if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(CustomCommand<>))
+                {
+                    var parameter = type.GetGenericArguments()[0];
+                    return typeof(VisualElement).IsAssignableFrom(parameter) && parameter.IsAssignableFrom(typeof(ContentView)) ? new ContentView() : null;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>The object that holds the last step of a dotted path (NavigationBarVM.HamburgerCommand), and that step's name.</summary>
+        private static (object Owner, string Name) Owner(object model, string path)
+        {
+            var dot = path.LastIndexOf('.');
+            if (dot < 0)
+            {
+                return (model, path);
+            }
+            var owner = Walk(model, path.Substring(0, dot), out var found);
+            return found && owner != null ? (owner, path.Substring(dot + 1)) : throw new InvalidOperationException("no value " + path.Substring(0, dot));
+        }
+
         private void Set(string rest)
         {
             var parts = rest.Split(' ', 2);
             var model = ViewModel ?? throw new InvalidOperationException("no view model on the page");
-            var property = Find(model, parts[0]) ?? throw new InvalidOperationException("no property " + parts[0]);
+            var (owner, name) = Owner(model, parts[0]);
+            var property = Find(owner, name) ?? throw new InvalidOperationException("no property " + parts[0]);
             var text = parts.Length > 1 ? parts[1] : string.Empty;
             var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
             var resolved = Resolve(model, text);
@@ -198,7 +261,7 @@ namespace AndroidHost
                 : type == typeof(DateTime) ? DateTime.Parse(text, CultureInfo.CurrentCulture)
                 : type == typeof(TimeSpan) ? TimeSpan.Parse(text, CultureInfo.CurrentCulture)
                 : Convert.ChangeType(text, type, CultureInfo.CurrentCulture);
-            property.SetValue(model, value);
+            property.SetValue(owner, value);
         }
 
         private void Answer(string button)
@@ -226,14 +289,22 @@ namespace AndroidHost
         /// <summary>A view-model value such as Items[2] or SelectedOrder.Id when the text names one, else the text itself.</summary>
         private static object Resolve(object model, string text)
         {
+            var value = Walk(model, text, out var found);
+            return found ? value : text;
+        }
+
+        /// <summary>Follows a dotted path of properties, each with an optional [index], from the view model.</summary>
+        private static object Walk(object model, string path, out bool found)
+        {
             object current = model;
-            foreach (var segment in text.Split('.'))
+            found = false;
+            foreach (var segment in path.Split('.'))
             {
                 var match = Regex.Match(segment, @"^(\w+)(?:\[(\d+)\])?$");
                 var property = match.Success && current != null ? Find(current, match.Groups[1].Value) : null;
                 if (property == null)
                 {
-                    return text;
+                    return null;
                 }
                 current = property.GetValue(current);
                 if (match.Groups[2].Success)
@@ -241,6 +312,7 @@ namespace AndroidHost
                     current = ((IEnumerable)current).Cast<object>().ElementAt(int.Parse(match.Groups[2].Value));
                 }
             }
+            found = true;
             return current;
         }
 
