@@ -44,6 +44,7 @@ namespace AndroidHost
 
         public void Launch(params string[] intent)
         {
+            Ticker.SetDefault(new AnimationsOff());
             new MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer).OnCreate();
             _activity = new MainActivity { Intent = CreateIntent(intent) };
             _activity.PerformCreate(null);
@@ -362,6 +363,19 @@ namespace AndroidHost
 
         private static bool HasOwnText(object value) =>
             value.GetType().GetMethod("ToString", Type.EmptyTypes)?.DeclaringType is Type declaring && declaring != typeof(object) && declaring != typeof(ValueType);
+
+        /// <summary>
+        /// The device has animations switched off (nothing is drawn here), so an animation ends at once, as on a phone
+        /// whose animations are off; a back press that waits for a popup's fade-out then does not wait for a frame.
+        /// </summary>
+        private sealed class AnimationsOff : Ticker
+        {
+            public override bool SystemEnabled => false;
+
+            protected override void EnableTimer() { }
+
+            protected override void DisableTimer() { }
+        }
 
         /// <summary>main (default) | send FILE... | view URL | notification ID [TYPE] | nfc TEXT</summary>
         private static Intent CreateIntent(string[] words)
