@@ -88,7 +88,7 @@ namespace AndroidHost
                     case "quit":
                         break;
                     default:
-                        _out.WriteLine("commands: page | tap <command> [argument] | set <property> <value> | answer <button> | back | sleep | resume | intent <main|send FILE...|view URL|notification ID [TYPE]|nfc TEXT> | quit");
+                        _out.WriteLine("commands: page | tap <path.command> [argument] | set <path.property> <value> | answer <button> | back | sleep | resume | intent <main|send FILE...|view URL|notification ID [TYPE]|nfc TEXT> | quit");
                         break;
                 }
             }
