@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Threading.Tasks;
 using NorbeVio.Core.Helpers;
 
@@ -20,18 +23,45 @@ namespace NorbeVio.Core.Services.DocumentConverter
 	}
 
 	/// <summary>
-	/// No HTML renderer stands on this machine, so a conversion reports that PDF output is not
-	/// available.
+	/// Renders the report's HTML into a PDF at PdfFilePath with wkhtmltopdf (a WebKit renderer, as a phone's web view
+	/// would draw it). The images the HTML names by file name are put beside it in BaseDirectory first.
 	/// </summary>
 	public class DocumentConverterService : IDocumentConverterService
 	{
-		public Task<DocumentConverterResult> ConvertHtmlToPdfAsync(HtmlToPdfInfo htmlToPdfInfo)
+		public async Task<DocumentConverterResult> ConvertHtmlToPdfAsync(HtmlToPdfInfo htmlToPdfInfo)
 		{
-			return Task.FromResult(new DocumentConverterResult
+			try
 			{
-				IsSuccessFul = false,
-				ErrorMessage = "PDF conversion is not available."
-			});
+				foreach (var image in htmlToPdfInfo.ImageAttachments)
+				{
+					var besideHtml = Path.Combine(htmlToPdfInfo.BaseDirectory, image.Name);
+					if (Path.GetFullPath(image.Path) != Path.GetFullPath(besideHtml))
+					{
+						File.Copy(image.Path, besideHtml, true);
+					}
+				}
+
+				var start = new ProcessStartInfo("wkhtmltopdf")
+				{
+					ArgumentList = { "--quiet", "--encoding", "utf-8", "--enable-local-file-access", htmlToPdfInfo.HtmlFilePath, htmlToPdfInfo.PdfFilePath },
+					WorkingDirectory = htmlToPdfInfo.BaseDirectory,
+					RedirectStandardError = true,
+					UseShellExecute = false
+				};
+				start.Environment["QT_QPA_PLATFORM"] = "offscreen";
+				using (var process = Process.Start(start))
+				{
+					var error = await process.StandardError.ReadToEndAsync();
+					await process.WaitForExitAsync();
+					return process.ExitCode == 0
+						? new DocumentConverterResult { IsSuccessFul = true, Path = htmlToPdfInfo.PdfFilePath }
+						: new DocumentConverterResult { IsSuccessFul = false, ErrorMessage = $"wkhtmltopdf exited with {process.ExitCode}: {error}" };
+				}
+			}
+			catch (Exception e)
+			{
+				return new DocumentConverterResult { IsSuccessFul = false, ErrorMessage = e.Message };
+			}
 		}
 	}
 }
