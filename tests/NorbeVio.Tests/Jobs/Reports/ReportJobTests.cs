@@ -21,7 +21,7 @@ namespace NorbeVio.Tests.Jobs.Reports
 {
     /// <summary>
     /// Jobs 50 to 52: the order summary and hours summary reports and sending them. The XML the
-    /// report managers build is checked; turning it into a PDF needs a renderer this machine lacks.
+    /// report managers build is checked.
     /// </summary>
     [Collection(TestDatabase.Collection)]
     public class ReportJobTests : IDisposable
@@ -48,9 +48,8 @@ namespace NorbeVio.Tests.Jobs.Reports
         public void Dispose() => _app.Dispose();
 
         /// <summary>
-        /// The app's built-in stylesheets are Android assets this repository does not hold; a
-        /// company's own report templates come from the office into the File table, and the
-        /// report managers take those first.
+        /// A company's own report templates come from the office into the File table, and the
+        /// report managers take those before the app's built-in assets.
         /// </summary>
         private static void CompanyTemplates(string report)
         {
@@ -118,8 +117,7 @@ namespace NorbeVio.Tests.Jobs.Reports
         }
     
         /// <summary>
-        /// Email goes to the order's contacts that have an address; the PDF it attaches needs a
-        /// renderer, so here the screen reports the failed conversion and sends nothing.
+        /// Email goes to the order's contacts that have an address, with the report as a PDF.
         /// </summary>
         [Fact]
         public async Task Job52_ReportEmailIsForTheOrdersContactsAndNeedsThePdf()
@@ -137,7 +135,7 @@ namespace NorbeVio.Tests.Jobs.Reports
             Assert.Equal("kari@hansenbygg.no", recipient.EmailAddress);
 
             await ((CustomCommand)report.EmailCommand).ExecuteAwaitable(null);
-            Assert.Contains(dialogs.Shown, d => d.Method == "ShowErrorMessage");
+            Assert.DoesNotContain(dialogs.Shown, d => d.Method == "ShowErrorMessage");
         }
     }
 }
