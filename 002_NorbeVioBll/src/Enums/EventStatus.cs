@@ -10,12 +10,13 @@ namespace NorbeVio.Bll.Enums
         Dismissed,
         Stopped,
         Disabled,
-        NotFinished = 5,
-        Task = 6,
+        // Other names the code gives these states; 5 and 6 are OrderEventStatus.Hidden and Deleted.
+        NotFinished = Active,
+        Task = Active,
         Planned = Active,
         Completed = Finished,
         Canceled = Dismissed,
         NotAchievable = Stopped,
-        Missed = NotFinished
+        Missed = Disabled
     }
 }

@@ -434,8 +434,8 @@ namespace NorbeVio.Bll.Managers
             List<VOrderList> availableOrders = new List<VOrderList>();
             foreach (var order in query)
             {
-                if (!order.Ledig && !order.SmsOrder && order.Tilstand != OrderStatus.Finished && order.Tilstand != OrderStatus.Rejected && order.Tilstand != OrderStatus.FinishedNotSigned
-                    && order.Tilstand != OrderStatus.DoneNotSigned && !order.FinishedNotSigned)
+                if (!order.Ledig && !order.SmsOrder && !(order.Tilstand is OrderStatus.OrderStatusNewNoNumberFinished or OrderStatus.OrderStatusNewNumberFinished or OrderStatus.OrderStatusFinishedTA or OrderStatus.OrderStatusFinishedEM) && order.Tilstand != OrderStatus.Rejected
+                    && !order.FinishedNotSigned)
                 {
                     var lockInfo = allOrderLocks.FirstOrDefault(l => l.IdOrdre == order.IdOrdre);
                     // An order with no lock row counts as unlocked.
@@ -953,8 +953,8 @@ namespace NorbeVio.Bll.Managers
         {
             Ordre orderModel = _orderRepository.GetOrder(orderId);
 
-            return orderModel.Tilstand == OrderStatus.Finished || orderModel.Tilstand == OrderStatus.Rejected || orderModel.Tilstand == OrderStatus.FinishedNotSigned
-                   || orderModel.Tilstand == OrderStatus.DoneNotSigned || orderModel.FinishedNotSigned;
+            return orderModel.Tilstand is OrderStatus.OrderStatusNewNoNumberFinished or OrderStatus.OrderStatusNewNumberFinished or OrderStatus.OrderStatusFinishedTA or OrderStatus.OrderStatusFinishedEM || orderModel.Tilstand == OrderStatus.Rejected
+                   || orderModel.FinishedNotSigned;
         }
 
         /// <summary>
@@ -1727,8 +1727,7 @@ namespace NorbeVio.Bll.Managers
 
         public bool IsOrderValidForPurchase(OrderModel order)
         {
-            return order != null && !string.IsNullOrEmpty(order.OrderNumber) && order.State != OrderStatus.CreditNote && order.State != OrderStatus.Finished && order.State != OrderStatus.Rejected && order.State != OrderStatus.Invoiced && order.State != OrderStatus.FinishedNotSigned &&
-                   order.State != OrderStatus.DoneNotSigned && !order.IsFree;
+            return order != null && !string.IsNullOrEmpty(order.OrderNumber) && order.State != OrderStatus.CreditNote && !order.IsFinished && order.State != OrderStatus.Rejected && !order.IsFree;
         }
 
         /// <summary>

@@ -21,7 +21,7 @@ namespace NorbeVio.Bll.Menu
         private readonly IMaterialManager _materialManager;
 
         private readonly OrderStatus[] _finishedOrderStatuses = new OrderStatus[]
-            {OrderStatus.Completed, OrderStatus.Inspection, OrderStatus.Invoice};
+            {OrderStatus.OrderStatusNewNoNumberFinished, OrderStatus.OrderStatusNewNumberFinished, OrderStatus.OrderStatusFinishedTA, OrderStatus.OrderStatusFinishedEM};
 
         public MaterialListMenuManager(ISettingsManager settingsManager, IOrderManager orderManager, IChecklistManager checklistManager,
             IQuoteOrderMaterialManager quoteOrderMaterialManager, IMaterialManager materialManager) : base(settingsManager)

@@ -47,17 +47,14 @@ namespace NorbeVio.Bll.Models
         public string WorkLocationAddress4 { get; set; }
         public bool FinishedNotSigned { get; set; }
         /// <summary>
-        /// True for Finished, Signed, ErpCompleted and Invoiced; all other states count as
-        /// unfinished.
+        /// True for the four finished states OrderRepository.MarkOrderAsFinished stores; all other
+        /// states count as unfinished.
         /// </summary>
         public bool IsStatusFinished
         {
             get
             {
-                return State == OrderStatus.Finished ||
-                        State == OrderStatus.Signed ||
-                        State == OrderStatus.ErpCompleted ||
-                        State == OrderStatus.Invoiced;
+                return State is OrderStatus.OrderStatusNewNoNumberFinished or OrderStatus.OrderStatusNewNumberFinished or OrderStatus.OrderStatusFinishedTA or OrderStatus.OrderStatusFinishedEM;
 
             }
         }

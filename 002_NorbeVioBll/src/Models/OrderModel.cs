@@ -120,12 +120,11 @@ namespace NorbeVio.Bll.Models
         public int Extra2Category { get; set; }
 
         /// <summary>
-        /// Finished means FinishedNotSigned is set or State is one of these four statuses. Any
-        /// other status counts as unfinished unless FinishedNotSigned is set.
+        /// Finished means FinishedNotSigned is set or State is one of the four finished statuses
+        /// that OrderRepository.MarkOrderAsFinished stores.
         /// </summary>
         public bool IsFinished =>
-            FinishedNotSigned || State == OrderStatus.Ferdig || State == OrderStatus.Fakturert ||
-            State == OrderStatus.Avsluttet || State == OrderStatus.Oppgjort;
+            FinishedNotSigned || State is OrderStatus.OrderStatusNewNoNumberFinished or OrderStatus.OrderStatusNewNumberFinished or OrderStatus.OrderStatusFinishedTA or OrderStatus.OrderStatusFinishedEM;
 
         public bool PlannedAtOffice { get; set; }
 

@@ -237,9 +237,7 @@ namespace NorbeVio.Content.OrderList
 			OrderStatusIcon = GetOrderStatusIcon();
 			IsOrderStatusVisible = !string.IsNullOrEmpty(OrderStatusIcon);
 			IsOrderNumberBlue = string.IsNullOrEmpty(OrderListView.OrderNumber)
-				|| OrderListView.State == OrderStatus.Signed
-				|| OrderListView.State == OrderStatus.Signed
-				|| OrderListView.State == OrderStatus.Signed;
+				|| OrderListView.IsStatusFinished;
 			EquipmentIcon = GetEquipmentIconIcon();
 			EquipmentName = new HighlightingString(CalcEquipmentName(OrderListView, true), RestrictFilterTo(_searchInfo, ListSearchFilterBarSelectedButton.Button4), true);
 			EquipmentNameForGrouping = CalcEquipmentName(OrderListView, false);

@@ -14,12 +14,12 @@ namespace NorbeVio.Content.CommonItemContent.StateBehaviors
             // open the editor first. Any type not listed falls back to read-only content behavior.
             switch (model.Type)
             {
-                case ChecklistItemType.MultiSelection3:
+                case ChecklistItemType.SingleSelection:
                     var radioGroup3Behavior = new ThreeStateRadioGroupBehavior(model, action);
                     baseBehavior = new RequiredValueStateBehavior(model, radioGroup3Behavior, action);
                     break;
                 case ChecklistItemType.MultiSelection4:
-                case ChecklistItemType.SingleSelection:
+                case ChecklistItemType.MultiSelection3:
                     var radioGroup4Behavior = new FourStateRadioGroupBehavior(model, action);
                     baseBehavior = new RequiredValueStateBehavior(model, radioGroup4Behavior, action);
                     break;
