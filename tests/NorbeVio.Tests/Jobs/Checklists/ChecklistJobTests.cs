@@ -35,7 +35,7 @@ namespace NorbeVio.Tests.Jobs.Checklists
                 controller.Context.Insert(new Ansatte { IdAns = 101, Navn = "Ola Nordmann", Innstillinger = 64 | 2 });
                 controller.Context.Insert(new Ordre { IdOrdre = 5001, Ordrenummer = "P-5001", Tilstand = OrderStatus.OrderStatusUnchangedTA, KundeNavn = "Hansen Bygg AS", Hovedeier = true, IdAns = 101 });
                 controller.Context.Insert(new SluttkontrollType { ID_SluttkontrollType = 1, Navn = "Earth fault check" });
-                controller.Context.Insert(new Sluttkontroll { id = 1, FR_SluttkontrollType = 1, Pos = 1, Datatype = ChecklistItemType.MultiSelection3, Tekst = "Earth electrode connected" });
+                controller.Context.Insert(new Sluttkontroll { id = 1, FR_SluttkontrollType = 1, Pos = 1, Datatype = ChecklistItemType.CarriedoutNotrelevant, Tekst = "Earth electrode connected" });
             }
         }
 

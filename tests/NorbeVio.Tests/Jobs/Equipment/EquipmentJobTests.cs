@@ -139,7 +139,7 @@ namespace NorbeVio.Tests.Jobs.Equipment
         {
             using (var controller = new Controller())
             {
-                controller.Context.Insert(new OrderTask { ID_OrderTask = 1, FrOrdre = 5001, FrInstallation = 1, Position = 1, TaskName = "Clean filter", TaskListName = "Yearly service", DataType = ChecklistItemType.MultiSelection3 });
+                controller.Context.Insert(new OrderTask { ID_OrderTask = 1, FrOrdre = 5001, FrInstallation = 1, Position = 1, TaskName = "Clean filter", TaskListName = "Yearly service", DataType = ChecklistItemType.CarriedoutNotrelevant });
             }
             var tasks = await _app.InitializeAsync<CommonItemContentServiceTasksViewModel, CommonItemContentViewModel.NavigationData>(
                 new CommonItemContentServiceTasksViewModel.NavigationDataServiceTasks { OrderId = 5001, InstallationId = 1 });
