@@ -70,6 +70,8 @@ namespace SyncServer
             return Columns(table)?.FirstOrDefault(c => c.IsKey);
         }
 
+        public IEnumerable<string> TableNames => _tables.Keys;
+
         public string TableName(string table)
         {
             return _tables.Keys.FirstOrDefault(k => string.Equals(k, table, StringComparison.OrdinalIgnoreCase));
@@ -171,6 +173,20 @@ namespace SyncServer
                 row[name] = Node(prop.Value);
             }
             return row;
+        }
+
+        public static double Number(JsonNode node)
+        {
+            return node is JsonValue value && double.TryParse(value.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out var d) ? d : 0;
+        }
+
+        /// <summary>
+        /// A cleared value of the type: 0, false or "" (dates and blobs: none).
+        /// </summary>
+        public static JsonNode Zero(short type)
+        {
+            var value = Empty(type, null);
+            return value == null ? null : Node(value);
         }
 
         public static JsonNode Node(object value)

@@ -1,7 +1,9 @@
 // Stands in for the company sync server's handling of one device connection, the server side of
 // the session that 007_NorbeVioSync/src/SyncClient.cs answers: registration (company, employee,
-// password), the Settings row, the order tables both ways with server keys for new rows, the
-// company's other tables, and the final message. It grants no licence: the Settings row it sends
+// password), the Settings row and the requests its flags carry, the tables the device sends up
+// (quicklists, tasks, equipment, and the queues of purchase orders, receipts, store movements and
+// stocktaking), the order tables both ways with server keys for new rows, the company's other
+// tables, and the final message. It grants no licence: the Settings row it sends
 // keeps the device's own IdKl and LisensInfo.
 using System;
 using System.Collections.Generic;
@@ -26,6 +28,45 @@ namespace SyncServer
 
         private static readonly string[] LicenceFields = { "IdKl", "LisensInfo" };
 
+        /// <summary>
+        /// The other tables the device answers for when asked, with the Settings flag (if any) that
+        /// tells it has rows to send. Appointment, Installation and EquipmentComment rows are sent
+        /// only when changed or new (DatabaseHelper.GetFields); the quicklists whole.
+        /// </summary>
+        private static readonly (string Table, string Flag)[] DeviceTables =
+        {
+            ("QuickList", "QuicklistChanged"), ("QuickListItem", "QuicklistChanged"), ("Appointment", null), ("Installation", null), ("EquipmentComment", null),
+            ("SyncBestilling", "FinnesBestillinger"), ("SyncBestillingVare", "FinnesBestillinger"), ("SyncMottak", "FinnesMottak"), ("SyncMottakVare", "FinnesMottak"),
+            ("SyncLagerEndring", null), ("SyncLagerStatus", null),
+        };
+
+        /// <summary>
+        /// Tables the device fills only to send them (purchase orders to send, receipts, store
+        /// movements, the stocktaking count): the server keeps what it gets, empties them on the
+        /// device and never sends them down.
+        /// </summary>
+        private static readonly string[] SendQueues = { "SyncBestilling", "SyncBestillingVare", "SyncMottak", "SyncMottakVare", "SyncLagerEndring", "SyncLagerStatus" };
+
+        /// <summary>
+        /// Tables the device keeps whole: the server's rows become the device's.
+        /// </summary>
+        private static readonly string[] DeviceOwned = { "QuickList", "QuickListItem" };
+
+        /// <summary>
+        /// Columns of existing rows only the office writes (the office's message on an order).
+        /// </summary>
+        private static readonly Dictionary<string, string[]> OfficeColumns = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase) { ["Ordre"] = new[] { "Melding" } };
+
+        /// <summary>
+        /// Settings flags a device raises to ask for something; the answer clears them.
+        /// </summary>
+        private static readonly string[] RequestFlags = { "OppdatEgetLager", "ErstattPris", "TabellerRAS", "QuicklistChanged" };
+
+        /// <summary>
+        /// The value of ChangeFlag (Appointment, EquipmentComment) on a row deleted on the device.
+        /// </summary>
+        private static readonly int[] DeletedFlags = { 2, 4 };
+
         private const string CompanyListMarker = "--T-";
         private const string InvalidPasswordMessage = "3";
 
@@ -33,6 +74,12 @@ namespace SyncServer
         private readonly DataStore _store;
         private readonly string _name;
         private NetworkStream _stream;
+        private JsonObject _device;
+        private bool _sendStore;
+        private int _storeNumber;
+        private readonly Dictionary<string, Dictionary<int, int>> _newKeys = new Dictionary<string, Dictionary<int, int>>(StringComparer.OrdinalIgnoreCase);
+        private readonly List<(string Table, JsonObject Row)> _touched = new List<(string Table, JsonObject Row)>();
+        private readonly List<string> _received = new List<string>();
 
         public SyncSession(TcpClient client, DataStore store)
         {
@@ -85,6 +132,7 @@ namespace SyncServer
                         if (!AnswerRequest(company, employee))
                         {
                             SendSettings(company, employee);
+                            CollectDeviceTables(company);
                             ExchangeOrderTables(company);
                             SendCompanyTables(company);
                             FinishRequest(company, employee);
@@ -95,7 +143,7 @@ namespace SyncServer
                         _store.Save();
                     }
 
-                    Wire.Write(_stream, Command.FinalMessage, BitConverter.GetBytes(1));
+                    Wire.Write(_stream, Command.FinalMessage, BitConverter.GetBytes(_sendStore ? 3 : 1));
                     Log("sync finished");
                 }
                 catch (ClientErrorException ex)
@@ -217,6 +265,16 @@ namespace SyncServer
             Wire.Write(_stream, Command.DbGetDatabase, Wire.Concat("ehmSettings", "Settings"));
             var device = Wire.ReadTable(Expect(Command.DbGetDatabase));
             var row = device.Records.Count > 0 ? _store.FromRecord("Settings", device.Records[0]) : new JsonObject();
+            _device = (JsonObject)row.DeepClone();
+            _sendStore = DataStore.Int(_device["OppdatEgetLager"]) != 0 || string.IsNullOrEmpty(DataStore.Text(_device["EgetLagerOppdatert"]));
+            foreach (var flag in RequestFlags)
+            {
+                row.Remove(flag);
+            }
+            if (_sendStore)
+            {
+                row["EgetLagerOppdatert"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+            }
 
             if (company["settings"] is JsonObject settings)
             {
@@ -236,11 +294,156 @@ namespace SyncServer
                 row["InstallasjonsGUID"] = Guid.NewGuid().ToString();
             }
 
+            _storeNumber = DataStore.Int(row["LagerNr"]);
             var record = _store.ToRecord("Settings", row);
             record.Id = 0;
             var table = new WireTable { Name = "ehmSettings", Rewrite = true };
             table.Records.Add(record);
             Wire.Write(_stream, Command.DbPutDatabase, Wire.WriteTable(table));
+        }
+
+        /// <summary>
+        /// Asks the device for its other tables and keeps what it sends: see DeviceTables.
+        /// </summary>
+        private void CollectDeviceTables(JsonObject company)
+        {
+            foreach (var (name, flag) in DeviceTables)
+            {
+                if (flag != null && DataStore.Int(_device[flag]) == 0)
+                {
+                    continue;
+                }
+                Wire.Write(_stream, Command.DbGetDatabase, Wire.Concat("ehm" + name, name));
+                var table = Wire.ReadTable(Expect(Command.DbGetDatabase));
+                if (DeviceOwned.Contains(name))
+                {
+                    DataStore.Rows(company, name, true).Clear();
+                }
+                else if (table.Records.Count == 0)
+                {
+                    continue;
+                }
+                Merge(company, name, table.Records);
+                _received.Add(name);
+                if (name == "SyncLagerEndring" || name == "SyncLagerStatus")
+                {
+                    UpdateStore(company, name, table.Records.Select(r => _store.FromRecord(name, r)));
+                }
+            }
+        }
+
+        /// <summary>
+        /// The server's own store follows the device's store movements (Beholdning is the change,
+        /// FR_Lager the store it touches) and its stocktaking status (the whole store as counted).
+        /// </summary>
+        private void UpdateStore(JsonObject company, string table, IEnumerable<JsonObject> rows)
+        {
+            var store = DataStore.Rows(company, "EgetLager", true);
+            foreach (var row in rows)
+            {
+                var movement = table == "SyncLagerEndring";
+                if (movement && DataStore.Int(row["FR_Lager"]) != _storeNumber)
+                {
+                    continue;
+                }
+                var item = store.OfType<JsonObject>().FirstOrDefault(r => DataStore.Text(r["VareNummer"]) == DataStore.Text(row["VareNummer"]) && DataStore.Int(r["FR_Grossist"]) == DataStore.Int(row["FR_Grossist"]));
+                if (item == null)
+                {
+                    item = new JsonObject { ["ID_EgetLager"] = store.OfType<JsonObject>().Select(r => DataStore.Int(r["ID_EgetLager"])).DefaultIfEmpty(0).Max() + 1 };
+                    foreach (var column in _store.Columns("EgetLager").Where(c => !c.IsKey && row[c.Name] != null))
+                    {
+                        item[column.Name] = row[column.Name].DeepClone();
+                    }
+                    item["Beholdning"] = 0.0;
+                    store.Add(item);
+                }
+                var quantity = DataStore.Number(row["Beholdning"]);
+                item["Beholdning"] = movement ? DataStore.Number(item["Beholdning"]) + quantity : quantity;
+            }
+        }
+
+        /// <summary>
+        /// Stores rows the device sent. A row with a negative key is new: it gets the next server
+        /// key, and rows referring to it are pointed at it once all tables are in. A known row
+        /// sent whole takes the device's values, cleared ones included (the device leaves zero and
+        /// empty values out), but not the columns only the office writes; a row sent in part
+        /// takes the values sent. A row whose ChangeFlag tells it was deleted is removed.
+        /// </summary>
+        private void Merge(JsonObject company, string name, List<WireRecord> records)
+        {
+            var key = _store.Key(name);
+            var rows = DataStore.Rows(company, name, true);
+            foreach (var record in records)
+            {
+                var row = _store.FromRecord(name, record);
+                var id = key == null ? 0 : row[key.Name] != null ? DataStore.Int(row[key.Name]) : key.Ordinal == 0 && record.Id == Wire.DefaultCeoidReplacement ? -1 : key.Ordinal == 0 ? record.Id : 0;
+                var stored = id > 0 ? rows.OfType<JsonObject>().FirstOrDefault(r => DataStore.Int(r[key.Name]) == id) : null;
+                if (DeletedFlags.Contains(DataStore.Int(row["ChangeFlag"])) && _store.Columns(name).Any(c => c.Name == "ChangeFlag"))
+                {
+                    rows.Remove(stored);
+                    continue;
+                }
+                if (id != 0)
+                {
+                    row[key.Name] = id;
+                }
+                if (id < 0)
+                {
+                    var serverKey = rows.OfType<JsonObject>().Select(r => DataStore.Int(r[key.Name])).DefaultIfEmpty(0).Max() + 1;
+                    if (!_newKeys.ContainsKey(name))
+                    {
+                        _newKeys[name] = new Dictionary<int, int>();
+                    }
+                    _newKeys[name][id] = serverKey;
+                    row[key.Name] = serverKey;
+                    if (name == "Ordre" && string.IsNullOrEmpty(DataStore.Text(row["Ordrenummer"])))
+                    {
+                        row["Ordrenummer"] = serverKey.ToString();
+                    }
+                }
+                else if (id > 0 && stored != null)
+                {
+                    var full = SentWhole(name, row);
+                    var office = OfficeColumns.TryGetValue(name, out var columns) ? columns : new string[0];
+                    foreach (var column in _store.Columns(name).Where(c => !office.Contains(c.Name) && (row[c.Name] != null || full)))
+                    {
+                        stored[column.Name] = row[column.Name]?.DeepClone() ?? DataStore.Zero(column.Type);
+                    }
+                    _touched.Add((name, stored));
+                    continue;
+                }
+                else if (key != null && id == 0)
+                {
+                    continue;
+                }
+                rows.Add(row);
+                _touched.Add((name, row));
+            }
+        }
+
+        /// <summary>
+        /// Whether the device sent the row with all its values, by the rules it sends rows by
+        /// (DatabaseHelper.GetFields): unchanged checklists, locked material and hours lines,
+        /// unchanged appointments and quotes and cancelled orders go as a few columns only.
+        /// </summary>
+        private static bool SentWhole(string table, JsonObject row)
+        {
+            switch (table)
+            {
+                case "Ordre":
+                    return DataStore.Int(row["Tilstand"]) != 31 && DataStore.Int(row["Tilstand"]) != 32;
+                case "SluttReg":
+                    return DataStore.Int(row["Endret"]) != 0;
+                case "Materiell":
+                case "TidAnnet":
+                    return DataStore.Int(row["Locked"]) == 0;
+                case "Appointment":
+                    return DataStore.Int(row["ChangeFlag"]) > 0;
+                case "QuoteOrder":
+                    return DataStore.Int(row["Changed"]) != 0;
+                default:
+                    return true;
+            }
         }
 
         /// <summary>
@@ -253,84 +456,41 @@ namespace SyncServer
             Wire.Write(_stream, Command.GetOrdreDatabases, new byte[0]);
             var tables = Wire.ReadPack(Expect(Command.GetOrdreDatabases));
 
-            var newKeys = new Dictionary<string, Dictionary<int, int>>(StringComparer.OrdinalIgnoreCase);
-            var touched = new List<(string Table, JsonObject Row)>();
             foreach (var table in tables)
             {
                 var name = _store.TableName(table.Name.StartsWith("ehm") ? table.Name.Substring(3) : table.Name);
-                var key = name == null ? null : _store.Key(name);
-                if (key == null || table.Records.Count == 0)
+                if (name != null && _store.Key(name) != null && table.Records.Count > 0)
                 {
-                    continue;
-                }
-                var rows = DataStore.Rows(company, name, true);
-                foreach (var record in table.Records)
-                {
-                    var row = _store.FromRecord(name, record);
-                    var id = row[key.Name] != null ? DataStore.Int(row[key.Name]) : key.Ordinal == 0 && record.Id == Wire.DefaultCeoidReplacement ? -1 : key.Ordinal == 0 ? record.Id : 0;
-                    if (id < 0)
-                    {
-                        var serverKey = rows.OfType<JsonObject>().Select(r => DataStore.Int(r[key.Name])).DefaultIfEmpty(0).Max() + 1;
-                        if (!newKeys.ContainsKey(name))
-                        {
-                            newKeys[name] = new Dictionary<int, int>();
-                        }
-                        newKeys[name][id] = serverKey;
-                        row[key.Name] = serverKey;
-                        if (name == "Ordre" && string.IsNullOrEmpty(DataStore.Text(row["Ordrenummer"])))
-                        {
-                            row["Ordrenummer"] = serverKey.ToString();
-                        }
-                        rows.Add(row);
-                        touched.Add((name, row));
-                    }
-                    else if (id > 0)
-                    {
-                        var stored = rows.OfType<JsonObject>().FirstOrDefault(r => DataStore.Int(r[key.Name]) == id);
-                        if (stored == null)
-                        {
-                            row[key.Name] = id;
-                            rows.Add(row);
-                            stored = row;
-                        }
-                        else
-                        {
-                            foreach (var field in row.ToList())
-                            {
-                                stored[field.Key] = field.Value?.DeepClone();
-                            }
-                        }
-                        touched.Add((name, stored));
-                    }
+                    Merge(company, name, table.Records);
                 }
             }
 
-            foreach (var (table, row) in touched)
+            foreach (var (table, row) in _touched)
             {
                 foreach (var column in _store.Columns(table).Where(c => !c.IsKey && c.Type == FieldTypes.Int))
                 {
                     var parent = ReferencedTable(table, column.Name);
                     var value = DataStore.Int(row[column.Name]);
-                    if (parent != null && value < 0 && newKeys.TryGetValue(parent, out var keys) && keys.TryGetValue(value, out var serverKey))
+                    if (parent != null && value < 0 && _newKeys.TryGetValue(parent, out var keys) && keys.TryGetValue(value, out var serverKey))
                     {
                         row[column.Name] = serverKey;
                     }
                 }
             }
-            foreach (var pair in newKeys)
+            foreach (var pair in _newKeys)
             {
                 Log($"{pair.Key}: new keys {string.Join(", ", pair.Value.Select(k => k.Key + " -> " + k.Value))}");
             }
 
             Wire.Write(_stream, Command.OrdreDatabasesReceived, new byte[0]);
 
-            if (newKeys.Keys.Any(n => _store.Key(n).Ordinal == 0))
+            if (OrderTables.Any(n => _newKeys.ContainsKey(n) && _store.Key(n).Ordinal == 0))
             {
                 var keyTables = new List<WireTable>();
-                foreach (var name in OrderTables.Where(n => newKeys.ContainsKey(n) && _store.Key(n).Ordinal == 0))
+                foreach (var name in OrderTables.Where(n => _newKeys.ContainsKey(n) && _store.Key(n).Ordinal == 0))
                 {
                     var table = new WireTable { Name = "ehm" + name };
-                    foreach (var pair in newKeys[name])
+                    foreach (var pair in _newKeys[name])
                     {
                         var special = new WireRecord();
                         special.Props.Add(new WireProp { Type = FieldTypes.Int, FieldId = 0, Value = pair.Key });
@@ -371,10 +531,18 @@ namespace SyncServer
             {
                 return;
             }
+            foreach (var name in _received.Where(SendQueues.Contains))
+            {
+                Wire.Write(_stream, Command.DeleteDatabase, Wire.Concat("ehm" + name, name));
+            }
+            if (_sendStore && DataStore.Rows(company, "EgetLager", false) == null)
+            {
+                DataStore.Rows(company, "EgetLager", true);
+            }
             foreach (var pair in tables)
             {
                 var name = _store.TableName(pair.Key);
-                if (name == null || name == "Settings" || OrderTables.Contains(name, StringComparer.OrdinalIgnoreCase) || !(pair.Value is JsonArray rows))
+                if (name == null || name == "Settings" || OrderTables.Contains(name, StringComparer.OrdinalIgnoreCase) || SendQueues.Contains(name) || (name == "EgetLager" && !_sendStore) || !(pair.Value is JsonArray rows))
                 {
                     if (name == null)
                     {
@@ -412,6 +580,11 @@ namespace SyncServer
                 && (column.Equals("Ordrenummer", StringComparison.OrdinalIgnoreCase) || column.Equals("IdOrdre", StringComparison.OrdinalIgnoreCase) || column.Equals("FR_Order", StringComparison.OrdinalIgnoreCase)))
             {
                 return "Ordre";
+            }
+            var head = _store.TableNames.FirstOrDefault(t => t.Length < table.Length && table.StartsWith(t, StringComparison.OrdinalIgnoreCase) && string.Equals(_store.Key(t)?.Name, column, StringComparison.OrdinalIgnoreCase));
+            if (head != null)
+            {
+                return head;
             }
             if (column.StartsWith("FR_", StringComparison.OrdinalIgnoreCase))
             {
