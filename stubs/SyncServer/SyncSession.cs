@@ -143,7 +143,7 @@ namespace SyncServer
                         _store.Save();
                     }
 
-                    Wire.Write(_stream, Command.FinalMessage, BitConverter.GetBytes(_sendStore ? 3 : 1));
+                    Wire.Write(_stream, Command.FinalMessage, BitConverter.GetBytes(1));
                     Log("sync finished");
                 }
                 catch (ClientErrorException ex)
