@@ -40,6 +40,15 @@ namespace SyncServer
         private const string LogOutRequest = "LogOut";
         private const string FreeOrderUnavailableMessage = "4";
         private const string ForcefullyLoggedOutMessage = "ForcefullyLoggedOut";
+        private const string OtherDeviceLoggedOnMessage = "%OTHER_USER_LOGGED_ON%";
+        private const string LoggedOffByOtherDeviceMessage = "%FORCEFULLY_LOGGED_OFF%";
+
+        /// <summary>
+        /// Settings.Multidevice (004 MultideviceEnum): one device at a time per employee, and a
+        /// device logged out.
+        /// </summary>
+        private const int MultipleDevices = 1;
+        private const int DeviceLoggedOut = 2;
 
         /// <summary>
         /// Equipment history slices (002 EquipmentHistoryManager.HistoryDataTypes) the server lists.
@@ -54,6 +63,12 @@ namespace SyncServer
 
         private string RequestText => DataStore.Text(_request["SjekkVarenummer"]) ?? string.Empty;
 
+        private string DeviceGuid => DataStore.Text(_request["InstallasjonsGUID"]) ?? string.Empty;
+
+        private bool FullSync => Request == RequestType.Normal || Request == RequestType.ActivateOrder || Request == RequestType.KnownOrderAdd;
+
+        private bool LogOut => Request == RequestType.Normal && RequestText == LogOutRequest;
+
         /// <summary>
         /// Reads the request from the device's Settings row and answers it. Returns false when a
         /// full sync is to follow (the full sync itself, and requests that change orders first).
@@ -64,6 +79,10 @@ namespace SyncServer
             var device = Wire.ReadTable(Expect(Command.DbGetDatabase));
             _request = device.Records.Count > 0 ? _store.FromRecord("Settings", device.Records[0]) : new JsonObject();
             Log($"request {Request} \"{RequestText}\" order {DataStore.Int(_request["AktiverOrdre"])}");
+            if (FullSync && !LogOut)
+            {
+                LogOn(company, employee);
+            }
 
             switch (Request)
             {
@@ -87,7 +106,7 @@ namespace SyncServer
                     StartParticipant(company, employee, DataStore.Int(_request["AktiverOrdre"]), RequestText);
                     return true;
                 case RequestType.IsForcefullyLoggedOut:
-                    if (!string.IsNullOrEmpty(DataStore.Text(employee["device"])) && !string.Equals(DataStore.Text(employee["device"]), DataStore.Text(_request["InstallasjonsGUID"]), StringComparison.OrdinalIgnoreCase))
+                    if (LoggedOff(employee).Contains(DeviceGuid, StringComparer.OrdinalIgnoreCase))
                     {
                         Answer(ForcefullyLoggedOutMessage);
                     }
@@ -110,9 +129,9 @@ namespace SyncServer
         }
 
         /// <summary>
-        /// What a full sync does after the tables have been exchanged for its request: a price
-        /// update prices the quote lines that have none; a log out ends the employee's
-        /// registration, and the device's Settings row loses its employee.
+        /// What a full sync does after the tables have been exchanged for its request: a free
+        /// order becomes the employee's; the device becomes the employee's logged-on device, or,
+        /// on log out, the employee has none and the device's Settings row says it is logged out.
         /// </summary>
         private void FinishRequest(JsonObject company, JsonObject employee)
         {
@@ -120,15 +139,17 @@ namespace SyncServer
             {
                 TakeOrder(company, employee);
             }
-            else if (Request == RequestType.Normal && RequestText == LogOutRequest)
+            if (!FullSync)
             {
-                employee["guid"] = string.Empty;
-                employee["device"] = string.Empty;
-                Wire.Write(_stream, Command.DbGetDatabase, Wire.Concat("ehmSettings", "Settings"));
-                var device = Wire.ReadTable(Expect(Command.DbGetDatabase));
-                var row = device.Records.Count > 0 ? _store.FromRecord("Settings", device.Records[0]) : new JsonObject();
-                row["IdAns"] = 0;
-                row["AnsattGUID"] = string.Empty;
+                return;
+            }
+            Wire.Write(_stream, Command.DbGetDatabase, Wire.Concat("ehmSettings", "Settings"));
+            var device = Wire.ReadTable(Expect(Command.DbGetDatabase));
+            var row = device.Records.Count > 0 ? _store.FromRecord("Settings", device.Records[0]) : new JsonObject();
+            employee["device"] = LogOut ? string.Empty : DataStore.Text(row["InstallasjonsGUID"]);
+            if (LogOut)
+            {
+                row["Multidevice"] = DeviceLoggedOut;
                 var record = _store.ToRecord("Settings", row);
                 record.Id = 0;
                 var table = new WireTable { Name = "ehmSettings", Rewrite = true };
@@ -136,10 +157,56 @@ namespace SyncServer
                 Wire.Write(_stream, Command.DbPutDatabase, Wire.WriteTable(table));
                 Log("employee logged out");
             }
-            else if (Request == RequestType.Normal)
+        }
+
+        private static List<string> LoggedOff(JsonObject employee)
+        {
+            return (employee["loggedOff"] as JsonArray)?.Select(DataStore.Text).ToList() ?? new List<string>();
+        }
+
+        /// <summary>
+        /// Where the company lets an employee work on one device at a time, a device other than
+        /// the employee's logged-on one asks first: a device the employee used before and another
+        /// took over shows what it has not sent (the multiple-devices report), any other is told
+        /// who is logged on. OK takes over, and the other device is forcefully logged out; Cancel
+        /// ends the session (final message 0, which the client counts as a closed sync).
+        /// </summary>
+        private void LogOn(JsonObject company, JsonObject employee)
+        {
+            var active = DataStore.Text(employee["device"]);
+            if (DataStore.Int(company["settings"]?["Multidevice"]) != MultipleDevices || string.IsNullOrEmpty(active) || string.Equals(active, DeviceGuid, StringComparison.OrdinalIgnoreCase))
             {
-                employee["device"] = DataStore.Text(_request["InstallasjonsGUID"]);
+                return;
             }
+            var loggedOff = LoggedOff(employee);
+            var takenOver = DeviceGuid.Length > 0 && loggedOff.Contains(DeviceGuid, StringComparer.OrdinalIgnoreCase);
+            var message = takenOver ? LoggedOffByOtherDeviceMessage : OtherDeviceLoggedOnMessage + DataStore.Text(employee["name"]);
+            if (Ask(message) != 1)
+            {
+                Wire.Write(_stream, Command.FinalMessage, BitConverter.GetBytes(0));
+                throw new IOException("the device did not log on over the employee's other device");
+            }
+            loggedOff.RemoveAll(g => string.Equals(g, DeviceGuid, StringComparison.OrdinalIgnoreCase));
+            loggedOff.Add(active);
+            employee["loggedOff"] = new JsonArray(loggedOff.Select(g => JsonValue.Create(g)).ToArray<JsonNode>());
+            Log("logged on over device " + active);
+        }
+
+        private int Ask(string message)
+        {
+            using (var ms = new MemoryStream())
+            using (var bw = new BinaryWriter(ms))
+            {
+                var text = Wire.CBytes(message);
+                bw.Write(12);
+                bw.Write(0);
+                bw.Write(12 + text.Length);
+                bw.Write(text);
+                bw.Write(Wire.Concat("OK", "Cancel"));
+                bw.Flush();
+                Wire.Write(_stream, Command.MessageBox, ms.ToArray());
+            }
+            return BitConverter.ToInt32(Expect(Command.MessageBox), 0);
         }
 
         /// <summary>

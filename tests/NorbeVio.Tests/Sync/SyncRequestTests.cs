@@ -4,6 +4,7 @@ using NorbeVio.Bll.SharedPreferences;
 using NorbeVio.Dal.Core;
 using NorbeVio.Dal.Enums;
 using NorbeVio.Dal.Models;
+using NorbeVio.Resource.LocalizedStrings;
 using NorbeVio.Sync;
 using NorbeVio.Sync.Enums;
 using NorbeVio.Sync.Interfaces;
@@ -133,8 +134,18 @@ namespace NorbeVio.Tests.Sync
             Assert.Equal(129.0, (double)ServerTable("QuoteOrderMaterial")[0]["Price"]);
         }
 
+        private JsonNode Employee(JsonNode data) => data["companies"][0]["employees"][0];
+
+        private string DeviceGuid()
+        {
+            using (var controller = new Controller())
+            {
+                return controller.Context.Table<Settings>().Single().InstallasjonsGUID;
+            }
+        }
+
         [Fact]
-        public async Task LogOutEndsTheRegistration()
+        public async Task LogOutLeavesTheDeviceLoggedOut()
         {
             await SyncExampleDataAsync();
 
@@ -143,19 +154,35 @@ namespace NorbeVio.Tests.Sync
             Assert.Equal(SyncResultEnum.Success, result.GetSyncResultCode());
             using (var controller = new Controller())
             {
-                var settings = controller.Context.Table<Settings>().Single();
-                Assert.Equal(0, settings.IdAns);
-                Assert.True(string.IsNullOrEmpty(settings.AnsattGUID));
+                Assert.Equal(MultideviceEnum.DeviceLoggedOut, controller.Context.Table<Settings>().Single().Multidevice);
             }
-            Assert.Equal("", (string)JsonNode.Parse(File.ReadAllText(_dataFile))["companies"][0]["employees"][0]["guid"]);
+            Assert.Equal("", (string)Employee(JsonNode.Parse(File.ReadAllText(_dataFile)))["device"]);
         }
 
         [Fact]
-        public async Task DeviceReplacedByAnotherIsForcefullyLoggedOut()
+        public async Task LoggingOnOverAnotherDeviceLogsThatOneOut()
+        {
+            await SyncExampleDataAsync();
+            var data = JsonNode.Parse(File.ReadAllText(_dataFile));
+            Employee(data)["device"] = "other-device";
+            File.WriteAllText(_dataFile, data.ToJsonString());
+
+            var result = await SyncAsync("ola123");
+
+            Assert.Equal(SyncResultEnum.Success, result.GetSyncResultCode());
+            Assert.Equal(new[] { string.Format(SharedStrings.Sync_LoggedOnOtherDevice, "Ola Nordmann") }, _messages);
+            var employee = Employee(JsonNode.Parse(File.ReadAllText(_dataFile)));
+            Assert.Equal(DeviceGuid(), (string)employee["device"]);
+            Assert.Equal("other-device", (string)employee["loggedOff"][0]);
+        }
+
+        [Fact]
+        public async Task DeviceTakenOverIsForcefullyLoggedOut()
         {
             var syncManager = await SyncExampleDataAsync();
             var data = JsonNode.Parse(File.ReadAllText(_dataFile));
-            data["companies"][0]["employees"][0]["device"] = Guid.NewGuid().ToString();
+            Employee(data)["device"] = "other-device";
+            Employee(data)["loggedOff"] = new JsonArray(JsonValue.Create(DeviceGuid()));
             File.WriteAllText(_dataFile, data.ToJsonString());
 
             await syncManager.IsForcefullyLoggedOut();
