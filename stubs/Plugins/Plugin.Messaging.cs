@@ -1,5 +1,5 @@
-// Stand-in for Plugin.Messaging: there is no phone, SMS or mail client here. Each request is
-// printed and reported as not available.
+// Stand-in for Plugin.Messaging: the device is a phone that can call, text and mail; each request is carried out
+// by printing it, as the host prints the intents the app starts.
 using System;
 using System.Collections.Generic;
 
@@ -103,23 +103,23 @@ namespace Plugin.Messaging
 			public ISmsTask SmsMessenger => this;
 			public IEmailTask EmailMessenger => this;
 
-			public bool CanMakePhoneCall => false;
-			public bool CanSendSms => false;
-			public bool CanSendEmail => false;
+			public bool CanMakePhoneCall => true;
+			public bool CanSendSms => true;
+			public bool CanSendEmail => true;
 
 			public void MakePhoneCall(string number, string name = null)
 			{
-				Console.WriteLine($"[Phone] call {number}: not available");
+				Console.WriteLine($"[Phone] call {number}");
 			}
 
 			public void SendSms(string recipient = null, string message = null)
 			{
-				Console.WriteLine($"[SMS] to {recipient}: not available");
+				Console.WriteLine($"[SMS] to {recipient}: {message}");
 			}
 
 			public void SendEmail(IEmailMessage email)
 			{
-				Console.WriteLine($"[Mail] to {string.Join(";", email.Recipients)} \"{email.Subject}\": not available");
+				Console.WriteLine($"[Mail] to {string.Join(";", email.Recipients)} \"{email.Subject}\"");
 			}
 		}
 	}
