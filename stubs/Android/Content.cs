@@ -241,7 +241,8 @@ namespace Android.Content.PM
         public IList<ApplicationInfo> GetInstalledApplications(PackageInfoFlags flags) =>
             new List<ApplicationInfo> { new ApplicationInfo { PackageName = Phone.PackageName } };
 
-        public bool HasSystemFeature(string name) => false;
+        /// <summary>The camera is there when the host names its photo (NORBEVIO_PHOTO), as Plugin.Media's stand-in takes it.</summary>
+        public bool HasSystemFeature(string name) => name == FeatureCamera && File.Exists(Environment.GetEnvironmentVariable("NORBEVIO_PHOTO"));
 
         public class NameNotFoundException : Exception
         {

@@ -114,7 +114,7 @@ namespace Plugin.Messaging
 
 			public void SendSms(string recipient = null, string message = null)
 			{
-				Console.WriteLine($"[SMS] to {recipient}: {message}");
+				Console.WriteLine($"[SMS] to {recipient} \"{message}\"");
 			}
 
 			public void SendEmail(IEmailMessage email)
