@@ -1,0 +1,64 @@
+using Xunit;
+
+namespace NorbeVio.Tests.EndToEnd
+{
+    /// <summary>
+    /// Screens the stand-ins and the start once stopped, run from the start command on a synced, licensed device: the side
+    /// menu after a start without a sync, a confirmation alert, and a list page's presented step.
+    /// </summary>
+    public class StandInScreenTests
+    {
+        [Fact]
+        public void AfterARestartWithoutSyncTheSideMenuListsItsItems()
+        {
+            using (var device = new SyncedDevice())
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5002");
+                host.Type("tap NavigationBarVM.HamburgerCommand");
+                host.WaitForPage("MenuId = Customers");
+                Assert.True(host.Quit(), host.Output);
+            }
+        }
+
+        [Fact]
+        public void Job13_DeleteOnAnOrderAsksAndRemovesItOnOk()
+        {
+            using (var device = new SyncedDevice())
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5002");
+                host.Type("tap Items[1].ContextMenuCommand");
+                host.WaitForPage("[5] MenuItemViewModel { LargeText = \"Delete\"");
+                host.Type("tap MenuItemTappedCommand Items[5]");
+                host.WaitForPage("alert:");
+                host.Type("answer OK");
+                host.WaitForPage("Items = [1 items]");
+                Assert.True(host.Quit(), host.Output);
+                Assert.Equal(0, device.Scalar<int>("SELECT COUNT(*) FROM Ordre WHERE IdOrdre = 5002"));
+                Assert.Equal(1, device.Scalar<int>("SELECT COUNT(*) FROM Ordre WHERE IdOrdre = 5001"));
+            }
+        }
+
+        /// <summary>The supplier's delivery-note server is not running, so the list's load ends in the app's own error.</summary>
+        [Fact]
+        public void Job57_TheDeliveryNoteListLoadsWhenPresented()
+        {
+            using (var device = new SyncedDevice())
+            {
+                device.Sql("INSERT INTO GrossistFTP (IDGrossistFTP, Navn, FR_Grossist, BrukerID, Passord, ServerIP, KatalogPakkseddel, PakkseddelTillatt) VALUES (1, 'Elektro AS', 1, 'u', 'p', '127.0.0.1', '/pakkseddel', 1)");
+                using (var host = device.Start())
+                {
+                    host.WaitForPage("OrderId = 5002");
+                    host.Type("tap NavigationBarVM.HamburgerCommand");
+                    host.WaitForPage("MenuId = Customers");
+                    host.Type("tap Items[4].ItemTappedCommand");
+                    host.WaitForPage("MenuId = MatGetDeliveryNote");
+                    host.Type("tap Items[4].NestedItems[1].ItemTappedCommand");
+                    host.WaitForPage("view model: ErrorDialogViewModel");
+                    Assert.True(host.Quit(), host.Output);
+                }
+            }
+        }
+    }
+}
