@@ -1213,6 +1213,7 @@ namespace NorbeVio.Bll.Managers
             };
 
             _materialsRepository.Create(material);
+            model.MaterialId = material.IdMatr;
 
             // Marks the order as changed so the new line is picked up for sync.
             _orderRepository.MarkOrderAsChanged(model.OrderId);

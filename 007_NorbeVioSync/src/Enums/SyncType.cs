@@ -128,8 +128,12 @@ namespace NorbeVio.Sync.Enums
 		DataAndImages = Normal,
 		AfterOrderReject = Normal,
 		GetWorkConfiguration = Normal,
-		Stocktaking = Normal,
 		Undefined = Normal,
+
+		/// <summary>
+		/// A normal sync started from stocktaking; SyncParameters sends it as Normal with the stocktaking flag.
+		/// </summary>
+		Stocktaking = 22,
 
 		/// <summary>
 		/// Sync after a free order is taken; the order id travels as AktiverOrdre.

@@ -52,10 +52,10 @@ namespace NorbeVio.Content.HoursAndCostsDetails
 
         protected override void OnBindingContextChanged()
         {
-            // The base call lets Xamarin.Forms pass the new binding context on to child elements
-            // declared in markup.
-            base.OnBindingContextChanged();
+            // The picker's wait is attached first, so it sees the bindings the base call passes on
+            // to the child elements declared in markup.
             AttachMultipleEmployeePicker();
+            base.OnBindingContextChanged();
         }
 
         /// <summary>

@@ -239,12 +239,17 @@ namespace NorbeVio.Content.HoursAndCostsDetails
         protected override async Task OnInitializeAsync()
         {
             await Reload();
+        }
+
+        protected override Task OnInitializeAsyncPagePresented()
+        {
             // Multi-employee mode opens the employee selection right away when any employees
-            // exist.
+            // exist; the view listens only once it is bound, after initialization.
             if (IsMultipleEmployeeModeVisible && Employees.Any())
             {
                 SelectMultipleEmployees?.Invoke(this, EventArgs.Empty);
             }
+            return Task.FromResult(false);
         }
 
         private async Task Reload()

@@ -200,7 +200,7 @@ namespace NorbeVio.Content.PurchaseOrders
 
         protected override MenuParameters GetContextMenuParameters()
         {
-            return new PurchaseOrderListItemListMenuParameters(MenuId.PurchaseOrderListItemContextMenu, IsReadOnly, Context.Model);
+            return new PurchaseOrderListItemListMenuParameters(MenuId.PurchaseOrderListItemListMenu, IsReadOnly, Context.Model);
         }
 
         protected override async Task OnInitializeAsync()

@@ -197,9 +197,7 @@ namespace NorbeVio.Content.QuoteList
 
             if (Context != null && Context.QuoteOrderToOpenId != 0)
             {
-                // QuoteId is compared as a string, so the integer id is converted before the
-                // match.
-                var quoteListItemViewModel = Items.FirstOrDefault(model => model.QuoteId == Context.QuoteOrderToOpenId.ToString());
+                var quoteListItemViewModel = Items.FirstOrDefault(model => model.Id == Context.QuoteOrderToOpenId);
                 if (quoteListItemViewModel != null)
                 {
                     await ProcessItemTappedAsync(quoteListItemViewModel);
@@ -356,7 +354,7 @@ namespace NorbeVio.Content.QuoteList
 
         protected override MenuParameters GetContextMenuParameters()
         {
-            return new MenuParameters(MenuId.QuoteContextMenu);
+            return new MenuParameters(MenuId.QuoteListContextMenu);
         }
     }
 }

@@ -263,9 +263,9 @@ namespace NorbeVio.Content.Sync
             public int AktiverOrdreDeltager { get; set; }
 
             /// <summary>
-            /// Defaults StartedFromStocktaking to false.
+            /// StartedFromStocktaking is set only for SyncType.Stocktaking, which runs as a normal sync.
             /// </summary>
-            public SyncParameters(SyncType syncType, string sjekkVarenummer = "", int aktiverOrdre = 0, int aktiverOrdreDeltager = 0) : this(syncType, sjekkVarenummer, aktiverOrdre, aktiverOrdreDeltager, false) { }
+            public SyncParameters(SyncType syncType, string sjekkVarenummer = "", int aktiverOrdre = 0, int aktiverOrdreDeltager = 0) : this(syncType == SyncType.Stocktaking ? SyncType.Normal : syncType, sjekkVarenummer, aktiverOrdre, aktiverOrdreDeltager, syncType == SyncType.Stocktaking) { }
 
             public SyncParameters(SyncType syncType, string sjekkVarenummer, int aktiverOrdre, int aktiverOrdreDeltager, bool startedFromStocktaking)
             {

@@ -146,8 +146,8 @@ namespace NorbeVio.Wizards.EquipmentSite.Equipment.Steps
             // TryRestoreSession picks the stored origin.
             Origins = new ReadOnlyCollection<OriginButtonViewModel>(new OriginButtonViewModel[]
             {
-                new OriginButtonViewModel(SharedStrings.EquipmentWizard_OwnEquipment, (int) InstallationOriginType.Own) { Checked = Context.WizardContext.InstallationModel == null },
-                new OriginButtonViewModel(SharedStrings.EquipmentWizard_Preinstalled, (int) InstallationOriginType.Store) { Checked = Context.WizardContext.InstallationModel != null }
+                new OriginButtonViewModel(SharedStrings.EquipmentWizard_OwnEquipment, (int) InstallationOriginType.Own) { Checked = !Context.WizardContext.FirstStepSaved },
+                new OriginButtonViewModel(SharedStrings.EquipmentWizard_Preinstalled, (int) InstallationOriginType.Store) { Checked = Context.WizardContext.FirstStepSaved }
             });
             Placed = string.Empty;
             Serves = string.Empty;
@@ -159,14 +159,13 @@ namespace NorbeVio.Wizards.EquipmentSite.Equipment.Steps
         private void TryRestoreSession()
         {
             var previousModel = Context.WizardContext.InstallationModel;
-            if (previousModel != null)
+            if (previousModel != null && Context.WizardContext.FirstStepSaved)
             {
                 // A missing type on the stored model falls back to id 0. If no loaded type has
                 // that id, the selection becomes null.
                 int selectedInstallationTypeId = Context.WizardContext.InstallationModel.EquipmentTypeModel?.InstallationTypeId ?? 0;
-                // This needs InstallationTypes loaded, which happens only when TypePickerIsVisible
-                // is true.
-                SelectedInstallationType.Value = InstallationTypes.FirstOrDefault(type => type.InstallationTypeId == selectedInstallationTypeId);
+                // InstallationTypes is loaded only when TypePickerIsVisible is true.
+                SelectedInstallationType.Value = InstallationTypes?.FirstOrDefault(type => type.InstallationTypeId == selectedInstallationTypeId);
                 SelectedOrigin = Origins.FirstOrDefault(origin=>origin.Tag == (int)previousModel.InstallationOrigin);
                 BackOfficeId.Value = previousModel.BackSystemId;
                 Placed = previousModel.EquipmentPlaced;
