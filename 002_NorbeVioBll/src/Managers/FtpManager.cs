@@ -12,12 +12,15 @@ namespace NorbeVio.Bll.Managers
 {
     /// <summary>
     /// Uploads one file per call over a fresh FTP connection, then always disconnects.
+    /// NORBEVIO_SUPPORT_FTP (ftp://user:password@host:port), when set, replaces the fixed address and login.
     /// </summary>
     public class FtpManager : IFtpManager
     {
         private const string FtpAddress = "upload.ftphost.example";
         private const string FtpUser = "<ftp-user>";
         private const string FtpPassword = "<ftp-password>";
+        private static readonly Uri SupportFtp = new Uri(Environment.GetEnvironmentVariable("NORBEVIO_SUPPORT_FTP")
+            ?? "ftp://" + Uri.EscapeDataString(FtpUser) + ":" + Uri.EscapeDataString(FtpPassword) + "@" + FtpAddress);
 
         public async Task<Status> UploadFile(string filePath, string remoteDirectory, string remoteFileName, IProgress<double> progress, CancellationToken token)
         {
@@ -25,8 +28,10 @@ namespace NorbeVio.Bll.Managers
             {
                 try
                 {
-                    ftpClient.Host = FtpAddress;
-                    ftpClient.Credentials = new NetworkCredential(FtpUser, FtpPassword);
+                    var login = SupportFtp.UserInfo.Split(':');
+                    ftpClient.Host = SupportFtp.Host;
+                    ftpClient.Port = SupportFtp.Port;
+                    ftpClient.Credentials = new NetworkCredential(Uri.UnescapeDataString(login[0]), Uri.UnescapeDataString(login[1]));
                     await ftpClient.Connect(token);
 
                     // A null or empty directory uploads into the login directory; otherwise the

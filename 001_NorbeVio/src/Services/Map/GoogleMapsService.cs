@@ -14,11 +14,12 @@ namespace NorbeVio.Services.Map
 {
     /// <summary>
     /// Map lookups: the device position from the geolocator, geocoding and route distance from the
-    /// Google Maps web API, and straight-line distance computed here.
+    /// Google Maps web API, and straight-line distance computed here. NORBEVIO_MAPS_URL, when set, replaces
+    /// the web API's base address.
     /// </summary>
     public class GoogleMapsService : IMapService
     {
-        private const string ApiBaseUrl = "https://maps.googleapis.com/maps/api/";
+        private static readonly string ApiBaseUrl = Environment.GetEnvironmentVariable("NORBEVIO_MAPS_URL") ?? "https://maps.googleapis.com/maps/api/";
         private const double EarthRadiusMetres = 6371000d;
 
         private static readonly HttpClient HttpClient = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
