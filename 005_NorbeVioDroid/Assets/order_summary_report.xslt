@@ -1,23 +1,24 @@
 <?xml version="1.0" encoding="utf-8"?>
 <!-- A report in its plainest form: the report's style and logo, then every section of the report XML in the order the
-     report manager wrote it. An element with attributes shows those that hold a value as label and value; a list shows one row a line. -->
+     report manager wrote it. An element shows its attributes that hold a value as label and value, a list one paragraph
+     a line. -->
 <xsl:stylesheet version="1.0" xmlns:xsl="http://www.w3.org/1999/XSL/Transform">
   <xsl:output method="html" encoding="utf-8" indent="yes"/>
-  <xsl:key name="column" match="*/*/@*[normalize-space()]" use="concat(generate-id(../..), '|', name())"/>
   <xsl:variable name="settings" select="(//Settings[@Style])[1]"/>
   <xsl:variable name="labels" select="//Labels/@*"/>
+  <xsl:variable name="title" select="$labels[name() = 'ReportTitle']"/>
 
   <xsl:template match="/">
     <html>
       <head>
-        <title><xsl:value-of select="$labels[name() = 'ReportTitle']"/></title>
+        <title><xsl:value-of select="$title"/></title>
         <style type="text/css"><xsl:value-of select="$settings/@Style"/></style>
       </head>
       <body>
         <xsl:if test="$settings/@Logo">
           <img class="logo" src="{$settings/@Logo}"/>
         </xsl:if>
-        <h1><xsl:value-of select="$labels[name() = 'ReportTitle']"/></h1>
+        <h1><xsl:value-of select="$title"/></h1>
         <xsl:apply-templates select="/*/*"/>
       </body>
     </html>
@@ -25,11 +26,11 @@
 
   <xsl:template match="Settings|Labels|ChecklistSettings|Images"/>
 
-  <!-- A section: its own values as label and value, its lines as a table, then any deeper sections. -->
+  <!-- A section: its own values as label and value, one paragraph a line, then any deeper sections. -->
   <xsl:template match="*">
     <div class="{name()}">
       <h2><xsl:call-template name="label"/></h2>
-      <xsl:if test="@*">
+      <xsl:if test="@*[normalize-space()]">
         <table class="values">
           <xsl:for-each select="@*[normalize-space()]">
             <tr><th><xsl:call-template name="label"/></th><td><xsl:call-template name="value"/></td></tr>
@@ -37,31 +38,25 @@
         </table>
       </xsl:if>
       <xsl:if test="normalize-space(text())"><p><xsl:value-of select="text()"/></p></xsl:if>
-      <xsl:variable name="lines" select="*[@* and not(*)]"/>
-      <xsl:if test="$lines">
-        <xsl:variable name="parent" select="generate-id()"/>
-        <xsl:variable name="columns" select="$lines/@*[normalize-space()][generate-id() = generate-id(key('column', concat($parent, '|', name()))[1])]"/>
-        <table class="lines">
-          <tr><xsl:for-each select="$columns"><th><xsl:call-template name="label"/></th></xsl:for-each></tr>
-          <xsl:for-each select="$lines">
-            <xsl:variable name="line" select="."/>
-            <tr>
-              <xsl:for-each select="$columns">
-                <xsl:variable name="column" select="name()"/>
-                <td><xsl:for-each select="$line/@*[name() = $column]"><xsl:call-template name="value"/></xsl:for-each></td>
-              </xsl:for-each>
-            </tr>
+      <xsl:for-each select="*[@* and not(*)]">
+        <p class="{name()}">
+          <xsl:for-each select="@*[normalize-space()]">
+            <span><b><xsl:call-template name="label"/></b>&#160;<xsl:call-template name="value"/></span>
+            <xsl:if test="position() != last()"> | </xsl:if>
           </xsl:for-each>
-        </table>
-      </xsl:if>
+        </p>
+      </xsl:for-each>
       <xsl:apply-templates select="*[not(@* and not(*))]"/>
     </div>
   </xsl:template>
 
+  <!-- A name's label: Labels/@name, else the name's "_Label" in Labels or Settings, else the name itself. -->
   <xsl:template name="label">
     <xsl:variable name="name" select="name()"/>
+    <xsl:variable name="label" select="$labels[name() = concat($name, '_Label')] | $settings/@*[name() = concat($name, '_Label')]"/>
     <xsl:choose>
       <xsl:when test="$labels[name() = $name]"><xsl:value-of select="$labels[name() = $name]"/></xsl:when>
+      <xsl:when test="$label"><xsl:value-of select="$label"/></xsl:when>
       <xsl:otherwise><xsl:value-of select="$name"/></xsl:otherwise>
     </xsl:choose>
   </xsl:template>

@@ -1,0 +1,91 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Xml.Linq;
+using NorbeVio.Tests.Droid;
+using UglyToad.PdfPig;
+using Xunit;
+
+namespace NorbeVio.Tests.EndToEnd
+{
+    /// <summary>
+    /// Jobs 50 to 52 from the start command: order 5001 (two hours lines, two materials) in the order summary and the
+    /// hours summary, each turned by its built-in xslt into HTML that shows the values of its XML, and Email on a report
+    /// making the PDF of that HTML.
+    /// </summary>
+    public class ReportTests
+    {
+        private static string Reports(SyncedDevice device) =>
+            Path.Combine(device.Data, "sdcard", "Android", "data", "com.norvidex.handyman", "files", "reports");
+
+        /// <summary>Every value the report's XML carries outside its settings and labels stands in its HTML.</summary>
+        private static string HtmlShowingItsXml(SyncedDevice device, string report)
+        {
+            var xml = XDocument.Load(Path.Combine(Reports(device), report + "_report.xml"));
+            var html = WebUtility.HtmlDecode(File.ReadAllText(Path.Combine(Reports(device), report + "_report.html")));
+            foreach (var value in xml.Root.Descendants().Where(e => e.Name != "Settings" && e.Name != "Labels")
+                         .SelectMany(e => e.Attributes()).Select(a => a.Value.Trim()).Where(v => v != ""))
+            {
+                Assert.Contains(value, html);
+            }
+            return html;
+        }
+
+        private static string PdfText(string path)
+        {
+            using (var pdf = PdfDocument.Open(path))
+            {
+                return string.Join(" ", pdf.GetPages().Select(p => string.Join(" ", p.GetWords().Select(w => w.Text))));
+            }
+        }
+
+        [Fact]
+        public void OrderAndHoursSummariesShowTheOrdersLinesAndEmailMakesTheirPdf()
+        {
+            using (var device = new SyncedDevice())
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5001");
+                host.Type("tap ItemTappedCommand Items[0]");
+                host.WaitForPage("IdOrdre = 5001");
+                host.Type("tap OrderSummaryCommand");
+                host.WaitForPage("ReportUrlWebViewSource");
+                var html = HtmlShowingItsXml(device, "order_summary");
+                foreach (var line in new[] { "Demontering", "Montering etter arbeidstid", "Sikringsskap 24 moduler", "Automatsikring C16" })
+                {
+                    Assert.Contains(line, html);
+                }
+
+                host.Type("tap EmailCommand");
+                var pdf = Path.Combine(Reports(device), "Order_summary_5001.pdf");
+                for (var wait = 0; wait < 60 && !(File.Exists(pdf) && File.ReadAllText(pdf).TrimEnd().EndsWith("%%EOF")); wait++)
+                {
+                    System.Threading.Thread.Sleep(500);
+                }
+                var text = PdfText(pdf);
+                Assert.Contains("Sikringsskap 24 moduler", text);
+                Assert.Contains("Montering etter arbeidstid", text);
+
+                host.Type("back");
+                host.WaitForPage("IdOrdre = 5001");
+                host.Type("tap MenuItemTappedCommand Items[0]");
+                host.WaitForPage("HoursReportCommand");
+                host.Type("tap HoursReportCommand");
+                host.WaitForPage("FilterCommand");
+                host.Type("tap FilterCommand");
+                host.WaitForPage("SubmitCommand");
+                host.Type("set SelectedPeriod Periods[0]");
+                host.Type("set FromDate 2024-05-01");
+                host.Type("set ToDate 2024-05-31");
+                host.Type("tap SubmitCommand");
+                host.WaitForPage("FilterCommand");
+                html = HtmlShowingItsXml(device, "hours_summary");
+                Assert.Contains("Period: 01/05/2024 - 31/05/2024", html);
+                Assert.Contains("Demontering", html);
+                Assert.Contains("Montering etter arbeidstid", html);
+                Assert.True(host.Quit());
+            }
+        }
+    }
+}
