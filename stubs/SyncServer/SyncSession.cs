@@ -294,6 +294,11 @@ namespace SyncServer
                 row["InstallasjonsGUID"] = Guid.NewGuid().ToString();
             }
 
+            if (DataStore.Int(row["LagerNr"]) == 0)
+            {
+                // The employee's own store: the store whose FR_Ansatte is the employee.
+                row["LagerNr"] = DataStore.Int(DataStore.Rows(company, "Lager", false)?.OfType<JsonObject>().FirstOrDefault(l => DataStore.Int(l["FR_Ansatte"]) == DataStore.Int(employee["id"]))?["LagerNr"]);
+            }
             _storeNumber = DataStore.Int(row["LagerNr"]);
             var record = _store.ToRecord("Settings", row);
             record.Id = 0;
