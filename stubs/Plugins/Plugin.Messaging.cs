@@ -119,7 +119,7 @@ namespace Plugin.Messaging
 
 			public void SendEmail(IEmailMessage email)
 			{
-				Console.WriteLine($"[Mail] to {string.Join(";", email.Recipients)} \"{email.Subject}\"");
+				Console.WriteLine($"[Mail] to {string.Join(";", email.Recipients)} \"{email.Subject}\"" + (email.Attachments.Count > 0 ? $" attachments {string.Join(";", email.Attachments)}" : ""));
 			}
 		}
 	}

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using NorbeVio.Tests.Droid;
 using UglyToad.PdfPig;
@@ -12,7 +13,7 @@ namespace NorbeVio.Tests.EndToEnd
     /// <summary>
     /// Jobs 50 to 52 from the start command: order 5001 (two hours lines, two materials) in the order summary and the
     /// hours summary, each turned by its built-in xslt into HTML that shows the values of its XML, and Email on a report
-    /// making the PDF of that HTML.
+    /// handing the PDF of that HTML to the mail request.
     /// </summary>
     public class ReportTests
     {
@@ -41,7 +42,7 @@ namespace NorbeVio.Tests.EndToEnd
         }
 
         [Fact]
-        public void OrderAndHoursSummariesShowTheOrdersLinesAndEmailMakesTheirPdf()
+        public void OrderAndHoursSummariesShowTheOrdersLinesAndEmailHandsTheirPdfToTheMail()
         {
             using (var device = new SyncedDevice())
             using (var host = device.Start())
@@ -58,11 +59,13 @@ namespace NorbeVio.Tests.EndToEnd
                 }
 
                 host.Type("tap EmailCommand");
-                var pdf = Path.Combine(Reports(device), "Order_summary_5001.pdf");
-                for (var wait = 0; wait < 60 && !(File.Exists(pdf) && File.ReadAllText(pdf).TrimEnd().EndsWith("%%EOF")); wait++)
+                var mail = new Regex(@"\[Mail\] to .* attachments (\S+\.pdf)");
+                for (var wait = 0; wait < 60 && !mail.IsMatch(host.Output); wait++)
                 {
                     System.Threading.Thread.Sleep(500);
                 }
+                var pdf = mail.Match(host.Output).Groups[1].Value;
+                Assert.Equal("Order_summary_5001.pdf", Path.GetFileName(pdf));
                 var text = PdfText(pdf);
                 Assert.Contains("Sikringsskap 24 moduler", text);
                 Assert.Contains("Montering etter arbeidstid", text);
