@@ -73,6 +73,10 @@ namespace AndroidHost
                     case "back": _activity.OnBackPressed(); break;
                     case "sleep": _activity.PerformPause(); _activity.PerformStop(); break;
                     case "resume": _activity.PerformRestart(); _activity.PerformStart(); _activity.PerformResume(); break;
+                    case "sign": Sign(rest); break;
+                    case "scan": Scan(rest); break;
+                    case "position": Position(rest); break;
+                    case "pick": Pick(rest); break;
                     case "intent":
                         var intent = CreateIntent(rest.Split(' ', StringSplitOptions.RemoveEmptyEntries));
                         _activity.PerformPause();
@@ -88,7 +92,7 @@ namespace AndroidHost
                     case "quit":
                         break;
                     default:
-                        _out.WriteLine("commands: page | tap <path.command> [argument] | set <path.property> <value> | answer <button> | back | sleep | resume | intent <main|send FILE...|view URL|notification ID [TYPE]|nfc TEXT> | quit");
+                        _out.WriteLine("commands: page | tap <path.command> [argument] | set <path.property> <value> | answer <button> | back | sign X,Y X,Y... | scan TEXT [FORMAT] | position LAT LON | pick [FILE] | sleep | resume | intent <main [NAME=VALUE...]|send FILE...|view URL|notification ID [TYPE]|nfc TEXT> | quit");
                         break;
                 }
             }
@@ -139,7 +143,10 @@ namespace AndroidHost
             if (model != null)
             {
                 text.AppendLine("view model: " + model.GetType().Name);
-                text.AppendLine("commands: " + string.Join(", ", Describe(text, model, "", "  ")));
+                var commands = Describe(text, model, "", "  ");
+                var view = ViewOf(model);
+                commands.AddRange(view == null ? Enumerable.Empty<string>() : ViewCommands(view).Select(p => p.Name).Where(n => Find(model, n) == null));
+                text.AppendLine("commands: " + string.Join(", ", commands));
             }
             foreach (var dialog in Phone.Dialogs)
             {
@@ -206,8 +213,16 @@ namespace AndroidHost
             var parts = rest.Split(' ', 2);
             var model = ViewModel ?? throw new InvalidOperationException("no view model on the page");
             var (owner, name) = Owner(model, parts[0]);
-            var property = Find(owner, name) ?? Find(owner, name + "Command")
-                ?? throw new InvalidOperationException("no command " + parts[0]);
+            var property = Find(owner, name) ?? Find(owner, name + "Command");
+            if (property == null && owner == model && ViewOf(model) is View view)
+            {
+                owner = view;
+                property = ViewCommands(view).FirstOrDefault(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase) || string.Equals(p.Name, name + "Command", StringComparison.OrdinalIgnoreCase));
+            }
+            if (property == null)
+            {
+                throw new InvalidOperationException("no command " + parts[0]);
+            }
             var command = (ICommand)property.GetValue(owner);
             var argument = parts.Length > 1 ? Resolve(model, parts[1]) : AnchorFor(command);
             if (!command.CanExecute(argument))
@@ -217,6 +232,17 @@ namespace AndroidHost
             }
             command.Execute(argument);
         }
+
+        /// <summary>The view that shows the view model: the outermost element on the page bound to it.</summary>
+        private View ViewOf(object model) =>
+            TopPage == null ? null : Elements(TopPage).OfType<View>().FirstOrDefault(v => v.BindingContext == model && v.Parent?.BindingContext != model);
+
+        /// <summary>The view's own commands (a toolbar button may be bound to one, as the signature page's OK is).</summary>
+        private static IEnumerable<PropertyInfo> ViewCommands(View view) =>
+            Properties(view).Where(p => typeof(ICommand).IsAssignableFrom(p.PropertyType) && p.DeclaringType.Assembly != typeof(View).Assembly);
+
+        private static IEnumerable<Element> Elements(Element root) =>
+            new[] { root }.Concat(((IElementController)root).LogicalChildren.SelectMany(Elements));
 
         /// <summary>
         /// A command whose parameter is a view (a popup's anchor, as the page menu and a list item's menu take it) gets a
@@ -263,6 +289,43 @@ namespace AndroidHost
                 : type == typeof(TimeSpan) ? TimeSpan.Parse(text, CultureInfo.CurrentCulture)
                 : Convert.ChangeType(text, type, CultureInfo.CurrentCulture);
             property.SetValue(owner, value);
+        }
+
+        /// <summary>One stroke drawn by the finger on the signature pad on the page: points "x,y x,y ...".</summary>
+        private void Sign(string points)
+        {
+            var pad = Elements(TopPage).OfType<SignaturePad.Forms.SignaturePadCanvasView>().FirstOrDefault()
+                ?? throw new InvalidOperationException("no signature pad on the page");
+            pad.AddStroke(points.Split(' ', StringSplitOptions.RemoveEmptyEntries)
+                .Select(p => p.Split(','))
+                .Select(xy => new Point(double.Parse(xy[0], CultureInfo.InvariantCulture), double.Parse(xy[1], CultureInfo.InvariantCulture))));
+        }
+
+        /// <summary>A code held before the open scanner: "TEXT" (a QR code) or "TEXT FORMAT" (a ZXing barcode format such as EAN_13).</summary>
+        private void Scan(string rest)
+        {
+            var scanner = Elements(TopPage).OfType<ZXing.Net.Mobile.Forms.ZXingScannerView>().FirstOrDefault()
+                ?? throw new InvalidOperationException("no scanner on the page");
+            var words = rest.Split(' ');
+            var format = words.Length > 1 && Enum.TryParse<ZXing.BarcodeFormat>(words[^1], true, out var f) ? f : ZXing.BarcodeFormat.QR_CODE;
+            var text = words.Length > 1 && format.ToString().Equals(words[^1], StringComparison.OrdinalIgnoreCase) ? string.Join(" ", words[..^1]) : rest;
+            scanner.RaiseScanResult(new ZXing.Result(text, null, null, format));
+        }
+
+        /// <summary>The GPS position the device reports from now on: "LATITUDE LONGITUDE" (decimal degrees), or "none".</summary>
+        private static void Position(string rest)
+        {
+            var words = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            Plugin.Geolocator.CrossGeolocator.HostPosition = rest == "none" ? null
+                : new Plugin.Geolocator.Abstractions.Position(double.Parse(words[0], CultureInfo.InvariantCulture), double.Parse(words[1], CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>The file the user picks when the app opens the file picker next; no file: the user cancels.</summary>
+        private static void Pick(string file)
+        {
+            var hostFile = Type.GetType("Xamarin.Essentials.FilePicker, Xamarin.Essentials")?.GetProperty("HostFile", BindingFlags.Public | BindingFlags.Static)
+                ?? throw new InvalidOperationException("the file picker takes no file from the host");
+            hostFile.SetValue(null, file == "" ? null : Path.GetFullPath(file));
         }
 
         private void Answer(string button)
@@ -377,13 +440,22 @@ namespace AndroidHost
             protected override void DisableTimer() { }
         }
 
-        /// <summary>main (default) | send FILE... | view URL | notification ID [TYPE] | nfc TEXT</summary>
+        /// <summary>main [NAME=VALUE...] (default) | send FILE... | view URL | notification ID [TYPE] | nfc TEXT</summary>
         private static Intent CreateIntent(string[] words)
         {
             switch (words.FirstOrDefault() ?? "main")
             {
                 case "main":
-                    return new Intent(Intent.ActionMain).AddCategory(Intent.CategoryLauncher);
+                    var main = new Intent(Intent.ActionMain).AddCategory(Intent.CategoryLauncher);
+                    foreach (var extra in words.Skip(1).Select(w => w.Split('=', 2)))
+                    {
+                        // NAME=true|false, NAME=number, NAME=FILE (a file's uri, as a content provider hands it), else NAME=text.
+                        if (bool.TryParse(extra[1], out var flag)) main.PutExtra(extra[0], flag);
+                        else if (int.TryParse(extra[1], out var number)) main.PutExtra(extra[0], number);
+                        else if (File.Exists(extra[1])) main.PutExtra(extra[0], Android.Net.Uri.FromFile(new Java.IO.File(Path.GetFullPath(extra[1]))));
+                        else main.PutExtra(extra[0], extra[1]);
+                    }
+                    return main;
                 case "send":
                     var uris = words.Skip(1).Select(f => Android.Net.Uri.FromFile(new Java.IO.File(Path.GetFullPath(f)))).ToList();
                     var types = words.Skip(1).Select(f => Android.Webkit.MimeTypeMap.Singleton.GetMimeTypeFromExtension(Path.GetExtension(f).TrimStart('.')) ?? "*/*").Distinct().ToList();
