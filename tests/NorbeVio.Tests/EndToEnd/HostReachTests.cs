@@ -1,3 +1,5 @@
+using System.Text.RegularExpressions;
+using NorbeVio.Tests.Droid;
 using Xunit;
 
 namespace NorbeVio.Tests.EndToEnd
@@ -16,27 +18,31 @@ namespace NorbeVio.Tests.EndToEnd
             {
                 host.WaitForPage("OrderId = 5001");
                 host.Type("tap NavigationBarVM.HamburgerCommand");
-                host.WaitForPage("view model: MainMenuViewModel");
-                host.Type("tap Items[7].ItemTappedCommand");
-                host.WaitForPage("[7].NestedItems[0] MenuItemViewModel { LargeText = \"Connections\"");
-                host.Type("tap Items[7].NestedItems[0].ItemTappedCommand");
+                TapMenuItem(host, "Settings");
+                TapMenuItem(host, "Connections");
                 host.WaitForPage("view model: SettingsConnectionsViewModel");
 
                 host.Type("tap NavigationBarVM.HamburgerCommand");
-                host.WaitForPage("view model: MainMenuViewModel");
-                host.Type("tap Items[1].ItemTappedCommand");
+                TapMenuItem(host, "Orders");
                 host.WaitForPage("OrderId = 5001");
                 host.Type("tap Items[0].ContextMenuCommand");
-                host.WaitForPage("LargeText = \"Add to favorites\"");
+                host.WaitForPage("view model: MenuPopupViewModel");
                 host.Type("back");
                 host.WaitForPage("view model: OrderListViewModel");
                 host.Type("tap Items[0].ContextMenuCommand");
-                host.WaitForPage("[7] MenuItemViewModel { LargeText = \"Add to favorites\"");
-                host.Type("tap Items[7].ItemTappedCommand");
+                TapMenuItem(host, "Add to favorites");
                 host.WaitForPage("view model: OrderListViewModel");
                 Assert.True(host.Quit(), host.Output);
             }
             Assert.Equal(1, device.Scalar<int>("SELECT COUNT(*) FROM OrderExtraFolder WHERE FR_Order = 5001"));
+        }
+
+        /// <summary>Taps the menu item (or unfolded sub-item) that `page` shows with this text.</summary>
+        private static void TapMenuItem(HostProcess host, string text)
+        {
+            var label = "MenuItemViewModel { LargeText = \"" + text + "\"";
+            var path = Regex.Match(host.WaitForPage(label), @"(\[\S*) " + Regex.Escape(label)).Groups[1].Value;
+            host.Type("tap Items" + path + ".ItemTappedCommand");
         }
     }
 }
