@@ -1,7 +1,6 @@
 // Stand-in for Plugin.Media (the camera and photo-gallery plug-in): the members the UI (001) calls. There is
 // no camera: the host names a photo file in the environment variable NORBEVIO_PHOTO; taking or picking a photo
-// returns a temporary copy of it (the app deletes the file it gets). Without it the phone's camera (which the
-// barcode scanner uses too) is there, but no photo comes back, as when the user cancels.
+// returns a temporary copy of it (the app deletes the file it gets). Without it the camera is "not available".
 using System;
 using System.IO;
 using System.Threading.Tasks;
@@ -73,7 +72,7 @@ namespace Plugin.Media
         {
             private static string HostPhoto => Environment.GetEnvironmentVariable("NORBEVIO_PHOTO");
 
-            public bool IsCameraAvailable => true;
+            public bool IsCameraAvailable => File.Exists(HostPhoto);
 
             public bool IsTakePhotoSupported => true;
 
