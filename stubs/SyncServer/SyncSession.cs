@@ -67,6 +67,11 @@ namespace SyncServer
         /// </summary>
         private static readonly int[] DeletedFlags = { 2, 4 };
 
+        /// <summary>
+        /// The ErstattPris bit asking for the price list.
+        /// </summary>
+        private const int ReplacePrices = 1;
+
         private const string CompanyListMarker = "--T-";
         private const string InvalidPasswordMessage = "3";
 
@@ -554,6 +559,16 @@ namespace SyncServer
                         Log("unknown table " + pair.Key + " not sent");
                     }
                     continue;
+                }
+                if (name == "Prisliste")
+                {
+                    // The client never rewrites the price list (TableHeader.Read): it is emptied
+                    // first, and sent only when the device has none or asks to replace it.
+                    if (DataStore.Int(_device["FinnesPriser"]) != 0 && (DataStore.Int(_device["ErstattPris"]) & ReplacePrices) == 0 && DataStore.Int(_device["TabellerRAS"]) == 0)
+                    {
+                        continue;
+                    }
+                    Wire.Write(_stream, Command.DeleteDatabase, Wire.Concat("ehm" + name, name));
                 }
                 var table = new WireTable { Name = "ehm" + name, Rewrite = true };
                 foreach (var row in rows.OfType<JsonObject>())

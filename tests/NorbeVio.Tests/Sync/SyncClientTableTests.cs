@@ -178,11 +178,14 @@ namespace NorbeVio.Tests.Sync
             Assert.Equal(2, Device<int>("SELECT COUNT(*) FROM Prisliste"));
             Assert.Equal("AB-77|X1|KABEL", Device<string>("SELECT VarenummerUpper || '|' || Varenummer2Upper || '|' || BeskrivelseUpper FROM Prisliste WHERE VareNummer = 'ab-77'"));
 
-            Device("DELETE FROM Prisliste");
+            Device("UPDATE Prisliste SET Pris = 1");
+            await SyncOkAsync();
+            Assert.Equal(2, Device<int>("SELECT COUNT(*) FROM Prisliste WHERE Pris = 1"));
+
             Device("UPDATE Settings SET ErstattPris = 1, TabellerRAS = 128");
             await SyncOkAsync();
 
-            Assert.Equal(2, Device<int>("SELECT COUNT(*) FROM Prisliste"));
+            Assert.Equal(new[] { 129.0, 12.5 }, Enumerable.Range(0, 2).Select(i => Device<double>("SELECT Pris FROM Prisliste ORDER BY VareNummer LIMIT 1 OFFSET ?", i)).ToArray());
             Assert.Equal(0, Device<int>("SELECT ErstattPris + TabellerRAS FROM Settings"));
         }
 
