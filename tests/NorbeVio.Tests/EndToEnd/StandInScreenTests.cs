@@ -1,3 +1,5 @@
+using System;
+using NorbeVio.Tests.Droid;
 using Xunit;
 
 namespace NorbeVio.Tests.EndToEnd
@@ -21,11 +23,12 @@ namespace NorbeVio.Tests.EndToEnd
             }
         }
 
+        /// <summary>A small first-generation budget makes the host collect often, as a phone does over a day.</summary>
         [Fact]
         public void Job13_DeleteOnAnOrderAsksAndRemovesItOnOk()
         {
             using (var device = new SyncedDevice())
-            using (var host = device.Start())
+            using (var host = StartCollectingOften(device))
             {
                 host.WaitForPage("OrderId = 5002");
                 host.Type("tap Items[1].ContextMenuCommand");
@@ -37,6 +40,19 @@ namespace NorbeVio.Tests.EndToEnd
                 Assert.True(host.Quit(), host.Output);
                 Assert.Equal(0, device.Scalar<int>("SELECT COUNT(*) FROM Ordre WHERE IdOrdre = 5002"));
                 Assert.Equal(1, device.Scalar<int>("SELECT COUNT(*) FROM Ordre WHERE IdOrdre = 5001"));
+            }
+        }
+
+        private static HostProcess StartCollectingOften(SyncedDevice device)
+        {
+            Environment.SetEnvironmentVariable("DOTNET_GCgen0size", "0x10000");
+            try
+            {
+                return device.Start();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("DOTNET_GCgen0size", null);
             }
         }
 
