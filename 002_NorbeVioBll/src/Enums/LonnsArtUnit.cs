@@ -6,6 +6,6 @@ namespace NorbeVio.Bll.Enums
     public enum LonnsArtUnit
     {
         Hours = 0,
-        Km = 1
+        Km = 3
     }
 }

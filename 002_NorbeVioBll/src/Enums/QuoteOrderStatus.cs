@@ -10,6 +10,6 @@ namespace NorbeVio.Bll.Enums
         Accepted,
         Rejected,
         Sent,
-        New = 4
+        New = Quote
     }
 }

@@ -22,7 +22,7 @@ namespace NorbeVio.Bll.Models
             Email = contact.Email;
             // Customer contacts get Id but no OrderId, while order contacts below get OrderId but
             // leave Id at 0.
-            IsMainContact = contact.Type == CustomerContactType.Main;
+            IsMainContact = contact.Type == CustomerContactType.MainContact;
         }
 
         public ContactModel(VOrderContacts orderContact)

@@ -9,7 +9,7 @@ namespace NorbeVio.Dal.Enums
         Changed = 1,
         Deleted = 2,
         New = 3,
-        Delete = 4,
+        Delete = Deleted,
         ExternalId = 5,
         InsertSendToBackOffice = 6
     }

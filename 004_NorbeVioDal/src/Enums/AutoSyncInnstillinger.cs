@@ -19,7 +19,7 @@ namespace NorbeVio.Dal.Enums
         AutoSyncPlannedDates = 128,
         AutoSyncMultipleEquipmentEdit = 256,
         AutoSyncHCLicenseDecidingChecklist = 512,
-        Flag256 = 0x400,
+        Flag256 = AutoSyncMultipleEquipmentEdit,
         OrdreGjelder_Arbeider = 0x800,
         ResetResourcePlannerWorkdayToOriginalWorkday = 0x1000,
         SyncMark = 0x2000,

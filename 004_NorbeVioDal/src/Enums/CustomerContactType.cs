@@ -11,6 +11,5 @@ namespace NorbeVio.Dal.Enums
 
         [System.Xml.Serialization.XmlEnum("1")]
         MainContact = 1,
-        Main = 2
     }
 }

@@ -8,7 +8,7 @@ namespace NorbeVio.Dal.Enums
         NotChanged = 0,
         Changed = 1,
         Deleted = 2,
-        Edit = 3,
-        Remove = 4
+        Edit = Changed,
+        Remove = Deleted
     }
 }

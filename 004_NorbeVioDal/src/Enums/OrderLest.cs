@@ -9,8 +9,8 @@ namespace NorbeVio.Dal.Enums
         Activated = 1,
         Deleted = 2,
         Rejected = 3,
-        Bekreftet = 4,
-        Udefinert = 5,
+        Bekreftet = Activated,
+        Udefinert = NotActivated,
         Ulest = NotActivated
     }
 }
