@@ -16,11 +16,12 @@ namespace NorbeVio.Dal.Enums
         BeskrivelseKreves = 512,
         MaaleverdiKreves = 1024,
         IkkeSkrivIkkeAktuelt = 2048,
-        CommentIsMandatory = 0x1000,
-        CommentIsMandatoryInFinishingTask = 0x2000,
-        ICanBeMandatory = 0x4000,
-        NumericInputIsMandatory = 0x8000,
-        ShowMaterialsAndHoursForDiscrepancyInputWithHandheld = 0x10000,
-        ValueIsMandatory = 0x20000
+        // Other names the code gives these bits.
+        CommentIsMandatory = TilleggMaaFyllesUt,
+        CommentIsMandatoryInFinishingTask = BeskrivelseKreves,
+        ICanBeMandatory = FyllesUtForst,
+        NumericInputIsMandatory = MaaleverdiKreves,
+        ShowMaterialsAndHoursForDiscrepancyInputWithHandheld = SjekkMateriell,
+        ValueIsMandatory = MaaFyllesUt
     }
 }
