@@ -33,11 +33,12 @@ namespace NorbeVio.Dal.Enums
         AssignedByOther = 35,
         ClosedWithWarning = 36,
         ClosedWithoutInvoice = 37,
-        Confirmed = 38,
         Draft = 39,
         DraftApproved = 40,
         Incomplete = 41,
-        PendingApproval = 42,
-        UnforecastedWork = 43
+        UnforecastedWork = 43,
+        // Other names the code gives these states.
+        Confirmed = OrderStatusNewNumber,
+        PendingApproval = OrderStatusNewNoNumber
     }
 }
