@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using NorbeVio.Tests.Droid;
 using SQLite;
@@ -19,12 +20,19 @@ namespace NorbeVio.Tests.EndToEnd
 
         private readonly Process _server;
 
-        public SyncedDevice(int lisensInfo = AllModulesButTimers)
+        /// <param name="tables">Changes the server's tables (company 0 of the copy) before the server starts.</param>
+        public SyncedDevice(int lisensInfo = AllModulesButTimers, Action<JsonObject> tables = null)
         {
             Folder = Path.Combine(Path.GetTempPath(), "norbevio-job-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Folder);
             ServerData = Path.Combine(Folder, "server.json");
             File.Copy(Path.Combine(AppContext.BaseDirectory, "example-data.json"), ServerData);
+            if (tables != null)
+            {
+                var data = JsonNode.Parse(File.ReadAllText(ServerData));
+                tables((JsonObject)data["companies"][0]["tables"]);
+                File.WriteAllText(ServerData, data.ToJsonString());
+            }
             _server = Process.Start(new ProcessStartInfo("dotnet")
             {
                 ArgumentList = { Path.Combine(AppContext.BaseDirectory, "SyncServer.dll"), "--port", "0", "--data", ServerData },
