@@ -36,7 +36,8 @@ namespace Poz1.NFCForms
         {
             var tag = _currentTag ?? throw new IOException("No NFC tag in range.");
             tag.NdefMessage = Write(message);
-            Phone.Log("NFC tag written: " + tag.NdefMessage.Length + " bytes");
+            Phone.Log("NFC tag written: " + string.Join(", ", Enumerable.Range(0, message.Count).Select(r => message[r].Type?.SequenceEqual(new[] { (byte)'U' }) == true
+                ? new NdefUriRecord(message[r]).Uri : message[r].Type?.SequenceEqual(new[] { (byte)'T' }) == true ? new NdefTextRecord(message[r]).Text : message[r].Payload?.Length + " bytes")));
         }
 
         /// <summary>Splits an NDEF message into its records (short or long, with or without an id).</summary>

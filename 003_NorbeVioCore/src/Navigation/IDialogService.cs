@@ -21,6 +21,14 @@ namespace NorbeVio.Core.Navigation
 			where TViewModel : ContentViewModel<TContext>
 			where TContext : class;
 
+		/// <summary>
+		/// Shows the popup with its default settings and returns its view model while it is still open.
+		/// </summary>
+		Task<TViewModel> ShowPopupAsync<TViewModel, TContext>(TContext viewModelContext)
+			where TViewModel : ContentViewModel<TContext>
+			where TContext : class
+			=> ShowPopupAsync<TViewModel, TContext>(viewModelContext, null, false);
+
 		Task ClosePopupAsync();
 
 		Task ShowErrorMessage<TViewModel>(ErrorMessage errorMessage, PopupViewSettings popupViewSettings)

@@ -1,0 +1,89 @@
+using System;
+using System.IO;
+using System.Text.Json.Nodes;
+using Xunit;
+
+namespace NorbeVio.Tests.EndToEnd
+{
+    /// <summary>Jobs that a slip in a menu, a view, a step or a service stopped, each run from the start command.</summary>
+    public class SlipJobTests
+    {
+        /// <summary>The office changes the company's data on the server; the device syncs from its side menu.</summary>
+        private static void Resync(SyncedDevice device, Action<JsonObject> change)
+        {
+            var data = JsonNode.Parse(File.ReadAllText(device.ServerData));
+            change((JsonObject)data["companies"][0]);
+            File.WriteAllText(device.ServerData, data.ToJsonString());
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5002");
+                host.Type("tap NavigationBarVM.HamburgerCommand");
+                host.Type("tap LocalSyncCommand");
+                host.WaitForPage("view model: SyncViewModel");
+                host.WaitForPage("OrderId = 5002");
+                host.Quit();
+            }
+        }
+
+        [Fact]
+        public void Job15_TheQuoteListPageMenuOpens()
+        {
+            using (var device = new SyncedDevice())
+            {
+                Resync(device, company => company["settings"]["QuoteCreateAllowed"] = 1);
+                using (var host = device.Start())
+                {
+                    host.WaitForPage("OrderId = 5002");
+                    host.Type("tap NavigationBarVM.HamburgerCommand");
+                    host.Type("tap Items[5].ItemTappedCommand");
+                    host.WaitForPage("QuoteId = \"8001 - Nytt kjøkken\"");
+                    host.Type("tap NavigationBarVM.ShowPageMenuCommand");
+                    host.WaitForPage("MenuId = QuoteList_QuoteListCustomerPosition");
+                    host.Quit();
+                }
+            }
+        }
+
+        [Fact]
+        public void Job22_AddForSeveralEmployeesOpensTheEmployeePicker()
+        {
+            using (var device = new SyncedDevice())
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5002");
+                host.Type("tap ItemTappedCommand Items[0]");
+                host.WaitForPage("OrderMenuHoursAndCosts");
+                host.Type("tap MenuItemTappedCommand Items[0]");
+                host.WaitForPage("AddToOrderMultipleCommand");
+                host.Type("tap AddToOrderMultipleCommand");
+                var picker = host.WaitForPage("view model: ItemPickerPopupViewModel");
+                Assert.Contains("[0] Ola Nordmann", picker);
+                host.Quit();
+            }
+        }
+
+        [Fact]
+        public void Job40_ATagWrittenFromEquipmentDetailsHoldsTheEquipmentLink()
+        {
+            using (var device = new SyncedDevice())
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5002");
+                host.Type("tap NavigationBarVM.HamburgerCommand");
+                host.Type("tap Items[6].ItemTappedCommand");
+                host.WaitForPage("InstallationId = 7001");
+                host.Type("tap ItemTappedCommand Items[0]");
+                host.WaitForPage("view model: InstallationDetailsViewModel");
+                host.Type("answer OK");
+                host.Type("tap NfcWriteCommand");
+                host.WaitForPage("handyman://equipment?id=VP-7001");
+                host.Type("tap ConfirmCommand");
+                host.WaitForPage("view model: IndeterminateProgressDialogViewModel");
+                host.Type("intent nfc blank");
+                host.WaitForPage("view model: InstallationDetailsViewModel");
+                host.Quit();
+                Assert.Contains("[device] NFC tag written: VP-7001, handyman://equipment?id=VP-7001", host.Output);
+            }
+        }
+    }
+}
