@@ -33,6 +33,7 @@ namespace SyncServer
             FindCustomer = 10,
             GetEquipmentHistory = 13,
             GetErpOrderNumber = 14,
+            EventStatusChange = 15,
             GetPricingInfo = 19,
             IsForcefullyLoggedOut = 20,
         }
@@ -120,6 +121,9 @@ namespace SyncServer
                 case RequestType.TaskStatusChanged:
                     ChangeTasks(company, RequestText);
                     return true;
+                case RequestType.EventStatusChange:
+                    Answer(ChangeEvent(company, RequestText));
+                    return false;
                 case RequestType.TaskTimerStatus:
                 case RequestType.TMSTimerChanged:
                     return true;
@@ -465,6 +469,29 @@ namespace SyncServer
         /// location, description, actual start, actual end): the server's task takes the status
         /// and actual dates.
         /// </summary>
+        /// <summary>
+        /// An event's new state or date ("id;status;reason;date;is date change;order", 002
+        /// EventManager), answered as 002's EventStatusChangeXmlModel; the full sync then sends the
+        /// event back. ErrorCode 1 when the company has no such event.
+        /// </summary>
+        private XElement ChangeEvent(JsonObject company, string text)
+        {
+            var fields = text.Split(';');
+            var orderEvent = Table(company, "OrderEvent").FirstOrDefault(e => fields.Length > 5 && DataStore.Int(e["ID_OrderEvent"]) == int.Parse(fields[0]));
+            if (orderEvent != null && fields[4] == "1")
+            {
+                orderEvent["SpecificEventTime"] = fields[3];
+            }
+            else if (orderEvent != null)
+            {
+                orderEvent["Status"] = int.Parse(fields[1]);
+                orderEvent["FR_ReasonForDismissal"] = int.Parse(fields[2]);
+                orderEvent["StatusChangedDate"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+            }
+            Log($"event {fields[0]} {(orderEvent == null ? "unknown" : "changed")}");
+            return new XElement("EventStatusChange", new XElement("ID_OrderEvent", fields[0]), new XElement("ErrorCode", orderEvent == null ? 1 : 0));
+        }
+
         private void ChangeTasks(JsonObject company, string text)
         {
             var fields = text.Split('\t');

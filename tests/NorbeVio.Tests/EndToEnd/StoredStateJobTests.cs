@@ -58,7 +58,7 @@ namespace NorbeVio.Tests.EndToEnd
         }
 
         [Fact]
-        public void Job77_APastEventIsListedOverdueWithItsDateAndOffersDoneDismissAndNewDate()
+        public void Job77_APastEventIsListedOverdueWithItsDateAndDoneFinishesIt()
         {
             using (var device = new SyncedDevice(tables: tables => tables["OrderEvent"] = JsonNode.Parse(
                 "[{ \"ID_OrderEvent\": 1, \"FR_Order\": 5001, \"EventType\": 1, \"SpecificEventTime\": \"2024-05-01 10:00:00\", \"EventName\": \"Kontroll\", \"EventMayFinishByMainParticipant\": 1, \"DatesMayBeChangedByMainParticipant\": 1 }," +
@@ -78,7 +78,10 @@ namespace NorbeVio.Tests.EndToEnd
                 Assert.Contains("MenuId = EventItemDone", itemMenu);
                 Assert.Contains("MenuId = EventItemDismiss", itemMenu);
                 Assert.Contains("MenuId = EventItemEditDate", itemMenu);
+                host.Type("tap MenuItemTappedCommand Items[0]");
+                host.WaitForPage("[0] EventItemViewModel { State = Done");
                 Assert.True(host.Quit(), host.Output);
+                Assert.Equal(1, device.Scalar<int>("SELECT Status FROM OrderEvent WHERE ID_OrderEvent = 1"));
             }
         }
     }
