@@ -1,5 +1,5 @@
-// Stand-in for Mono.Android's Android.Graphics and Android.Graphics.Drawables. Bitmaps hold pixels in memory; decoding
-// reads only the size of PNG and JPEG data and encoding is not available; drawing does nothing.
+// Stand-in for Mono.Android's Android.Graphics and Android.Graphics.Drawables. Bitmaps hold pixels in memory; they are
+// decoded from and encoded to PNG and JPEG with SkiaSharp; drawing does nothing.
 using System;
 using System.IO;
 
@@ -101,13 +101,32 @@ namespace Android.Graphics
             return result;
         }
 
-        public bool Compress(CompressFormat format, int quality, Stream stream) =>
-            throw new NotSupportedException("Image encoding is not available on this machine.");
+        internal static Bitmap FromSkia(SkiaSharp.SKBitmap source)
+        {
+            var bitmap = new Bitmap(source.Width, source.Height);
+            for (var y = 0; y < source.Height; y++)
+                for (var x = 0; x < source.Width; x++)
+                    bitmap.SetPixel(x, y, (int)(uint)source.GetPixel(x, y));
+            return bitmap;
+        }
+
+        public bool Compress(CompressFormat format, int quality, Stream stream)
+        {
+            using var image = new SkiaSharp.SKBitmap(Width, Height, SkiaSharp.SKColorType.Rgba8888, SkiaSharp.SKAlphaType.Unpremul);
+            for (var y = 0; y < Height; y++)
+                for (var x = 0; x < Width; x++)
+                    image.SetPixel(x, y, new SkiaSharp.SKColor((uint)GetPixel(x, y)));
+            using var data = image.Encode(format.Format, quality);
+            data.SaveTo(stream);
+            return true;
+        }
 
         public sealed class CompressFormat : Java.Lang.Object
         {
-            public static CompressFormat Png { get; } = new CompressFormat();
-            public static CompressFormat Jpeg { get; } = new CompressFormat();
+            private CompressFormat(SkiaSharp.SKEncodedImageFormat format) { Format = format; }
+            internal SkiaSharp.SKEncodedImageFormat Format { get; }
+            public static CompressFormat Png { get; } = new CompressFormat(SkiaSharp.SKEncodedImageFormat.Png);
+            public static CompressFormat Jpeg { get; } = new CompressFormat(SkiaSharp.SKEncodedImageFormat.Jpeg);
         }
     }
 
@@ -132,7 +151,12 @@ namespace Android.Graphics
                 opts.OutWidth = width;
                 opts.OutHeight = height;
             }
-            return width < 0 || opts?.InJustDecodeBounds == true ? null : new Bitmap(width, height);
+            if (width < 0 || opts?.InJustDecodeBounds == true)
+            {
+                return null;
+            }
+            using var decoded = SkiaSharp.SKBitmap.Decode(new ReadOnlySpan<byte>(data, offset, length));
+            return decoded == null ? null : Bitmap.FromSkia(decoded);
         }
 
         private static (int, int) ReadSize(byte[] d, int offset, int length)
