@@ -415,7 +415,7 @@ namespace SyncServer
                 {
                     var full = SentWhole(name, row);
                     var office = OfficeColumns.TryGetValue(name, out var columns) ? columns : new string[0];
-                    foreach (var column in _store.Columns(name).Where(c => !office.Contains(c.Name) && (row[c.Name] != null || full)))
+                    foreach (var column in _store.Columns(name).Where(c => !office.Contains(c.Name) && (row[c.Name] != null || full && stored[c.Name] != null)))
                     {
                         stored[column.Name] = row[column.Name]?.DeepClone() ?? DataStore.Zero(column.Type);
                     }
