@@ -1,0 +1,80 @@
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using NorbeVio.Tests.Droid;
+using Xunit;
+
+namespace NorbeVio.Tests.EndToEnd
+{
+    /// <summary>Jobs 67 and 35: a new quicklist and an equipment edit reach the server's data file at the next sync and are
+    /// still on the device after the sync after it.</summary>
+    public class DeviceEditsSyncJobTests
+    {
+        private static void SyncFromTheSideMenu(HostProcess host)
+        {
+            host.Type("tap NavigationBarVM.HamburgerCommand");
+            host.WaitForPage("view model: MainMenuViewModel");
+            host.Type("tap LocalSyncCommand");
+            host.WaitForPage("OrderId = 5002");
+        }
+
+        private static void OpenFromTheSideMenu(HostProcess host, int item, string shows)
+        {
+            host.Type("tap NavigationBarVM.HamburgerCommand");
+            host.WaitForPage("view model: MainMenuViewModel");
+            host.Type($"tap Items[{item}].ItemTappedCommand");
+            host.WaitForPage(shows);
+        }
+
+        [Fact]
+        public void ANewQuicklistAndAnEquipmentEditReachTheServerAndStay()
+        {
+            using (var device = new SyncedDevice())
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5002");
+                OpenFromTheSideMenu(host, 8, "Edit quicklist");
+                host.Type("tap Items[8].NestedItems[3].ItemTappedCommand");
+                host.WaitForPage("view model: QuickListListViewModel");
+                host.Type("tap CreateQuickListCommand");
+                host.WaitForPage("view model: QuickListEditViewModel");
+                host.Type("set QuickListName Service visit");
+                host.Type("tap SubmitCommand");
+                host.WaitForPage("view model: QuickListItemEditViewModel");
+                host.Type("set SalaryCodePickerViewModel.SelectedSalaryCode.Value SalaryCodePickerViewModel.SalaryCodes[0]");
+                host.Type("set Amount 1.5");
+                host.Type("tap SubmitCommand");
+                host.WaitForPage("view model: QuicklistitemListViewModel");
+
+                OpenFromTheSideMenu(host, 6, "InstallationName = \"Varmepumpe kontor\"");
+                host.Type("tap ItemTappedCommand Items[0]");
+                host.WaitForPage("view model: InstallationDetailsViewModel");
+                host.Type("tap EditCommand");
+                if (host.WaitForPage("IsInEditMode = True").Contains("alert:"))
+                {
+                    host.Type("answer OK");
+                }
+                host.Type("set Name Varmepumpe kontor 2.etg");
+                host.Type("tap SaveCommand");
+                host.WaitForPage("InstallationName = \"Varmepumpe kontor 2.etg\"");
+                SyncFromTheSideMenu(host);
+
+                var tables = JsonNode.Parse(File.ReadAllText(device.ServerData))["companies"][0]["tables"];
+                var list = Assert.Single(tables["QuickList"].AsArray());
+                Assert.Equal("Service visit", (string)list["Name"]);
+                var item = Assert.Single(tables["QuickListItem"].AsArray());
+                Assert.Equal(((int)list["ID_QuickList"], 1, 1.5), ((int)item["FR_QuickList"], (int)item["FR_Lonnsart"], (double)item["Quantity"]));
+                Assert.Equal("Varmepumpe kontor 2.etg", (string)tables["Installation"][0]["InstallationName"]);
+
+                OpenFromTheSideMenu(host, 6, "InstallationName = \"Varmepumpe kontor 2.etg\"");
+                SyncFromTheSideMenu(host);
+                host.Quit();
+
+                Assert.Equal("Service visit", device.Scalar<string>("SELECT Name FROM QuickList"));
+                Assert.Equal(1.5, device.Scalar<double>("SELECT Quantity FROM QuickListItem"));
+                Assert.Equal("Varmepumpe kontor 2.etg", device.Scalar<string>("SELECT InstallationName FROM Installation WHERE ID_Installation = 7001"));
+                Assert.Equal(0, device.Scalar<int>("SELECT QuicklistChanged FROM Settings"));
+            }
+        }
+    }
+}
