@@ -20,6 +20,7 @@
         </xsl:if>
         <h1><xsl:value-of select="$title"/></h1>
         <xsl:apply-templates select="/*/*"/>
+        <div class="terms"><xsl:value-of select="$settings/@TermsOfPaymentHtml" disable-output-escaping="yes"/></div>
       </body>
     </html>
   </xsl:template>

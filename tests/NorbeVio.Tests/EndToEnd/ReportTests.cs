@@ -90,5 +90,58 @@ namespace NorbeVio.Tests.EndToEnd
                 Assert.True(host.Quit());
             }
         }
+        private static string Index(string page, string largeText) =>
+            Regex.Match(page, @"\[(\d+)\] MenuItemViewModel \{ LargeText = """ + largeText + "\"").Groups[1].Value;
+
+        /// <summary>
+        /// Job 19: Accept on a quote whose price (hours and material at the prices a sync brings) passes the company's
+        /// limit sends it for approval: the quote report's PDF goes to the server with the quote, marked pending.
+        /// </summary>
+        [Fact]
+        public void QuoteOverThePriceLimitGoesForApprovalWithItsReport()
+        {
+            using (var device = new SyncedDevice())
+            {
+                // The company's quote settings, set on the device by the test's own call as the licence is.
+                device.Sql("UPDATE Settings SET QuoteCreateAllowed = 1, QuotePriceLimit = 1000");
+                using (var host = device.Start())
+                {
+                    host.WaitForPage("OrderId = 5001");
+                    host.Type("tap NavigationBarVM.HamburgerCommand");
+                    host.Type($"tap Items[{Index(host.WaitForPage("LargeText = \"Quotes\""), "Quotes")}].ItemTappedCommand");
+                    host.WaitForPage("Nytt kjøkken");
+                    host.Type("tap Items[0].ContextMenuCommand");
+                    host.Type($"tap MenuItemTappedCommand Items[{Index(host.WaitForPage("LargeText = \"Accept\""), "Accept")}]");
+                    host.WaitForPage("The costs do not match the quote");
+                    host.Type("answer Yes");
+                    host.WaitForPage("Fixed price is 0");
+                    host.Type("answer Yes");
+                    host.WaitForPage("Cost will exceed maximum");
+                    host.Type("answer OK");
+
+                    string report = null;
+                    for (var wait = 0; wait < 120 && report == null; wait++)
+                    {
+                        System.Threading.Thread.Sleep(500);
+                        try
+                        {
+                            var quote = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(device.ServerData))["companies"][0]["tables"]["QuoteOrder"]
+                                .AsArray().Single(q => (int)q["ID_QuoteOrder"] == 8001);
+                            report = (int?)quote["AmountLimitExceededStatus"] == 1 ? (string)quote["QuoteReport"] : null;
+                        }
+                        catch (System.Text.Json.JsonException)
+                        {
+                            // the server is rewriting its data file
+                        }
+                    }
+                    var pdf = Path.Combine(device.Folder, "quote.pdf");
+                    File.WriteAllBytes(pdf, Convert.FromBase64String(report));
+                    var text = PdfText(pdf);
+                    Assert.Contains("Automatsikring C16", text);
+                    Assert.Contains("Montering", text);
+                    Assert.True(host.Quit());
+                }
+            }
+        }
     }
 }
