@@ -69,7 +69,8 @@ namespace WebServices
                     store.Load();
                     var path = request.Url.AbsolutePath;
                     reply = path.StartsWith("/maps/api/") ? Maps.Answer(store, path.Substring("/maps/api/".Length), request.QueryString)
-                        : new Reply(404, "text/plain", "no such service: " + path);
+                        : path.StartsWith("/v1.9/") ? TravelLog.Answer(store, request, body)
+                        : Suppliers.Answer(store, request, body);
                     if (reply.Changed)
                     {
                         store.Save();

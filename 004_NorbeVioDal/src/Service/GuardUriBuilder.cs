@@ -5,13 +5,14 @@ namespace NorbeVio.Dal.Service
 {
     /// <summary>
     /// Builds the Guard API URIs relative to the versioned base; only login values are escaped, and
-    /// all other arguments go into the query as they are formatted.
+    /// all other arguments go into the query as they are formatted. NORBEVIO_TRAVELLOG_URL, when set, replaces
+    /// the API's base address.
     /// </summary>
     public class GuardUriBuilder
     {
 
 		#region Constants
-		public static readonly string ApiBaseUrl = "https://api.guardsystems.com/";
+		public static readonly string ApiBaseUrl = Environment.GetEnvironmentVariable("NORBEVIO_TRAVELLOG_URL") ?? "https://api.guardsystems.com/";
 		private static readonly string GuardVersion = "v1.9/";
 		#endregion
 

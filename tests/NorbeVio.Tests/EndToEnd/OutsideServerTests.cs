@@ -51,5 +51,41 @@ namespace NorbeVio.Tests.EndToEnd
                 }
             }
         }
+
+        [Fact]
+        public void Job63_ATripFromTheTravelLogApiAssignedToOrder5001MakesAnHoursLine()
+        {
+            using (var device = new SyncedDevice())
+            using (var api = OutsideServer.WebServices(device.Folder))
+            {
+                // The data file's trips moved to yesterday, so they fall in the period the travel log asks for.
+                File.WriteAllText(api.Data, File.ReadAllText(api.Data).Replace("2026-12-10", DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd")));
+                api.Point("NORBEVIO_TRAVELLOG_URL", $"http://127.0.0.1:{api.Port}/");
+                using (var host = device.Start())
+                {
+                    host.WaitForPage("OrderId = 5001");
+                    host.Type("tap NavigationBarVM.HamburgerCommand");
+                    host.WaitForPage("LargeText = \"Travel log\"");
+                    host.Type("tap Items[0].ItemTappedCommand");
+                    host.WaitForPage("TravelLogCredentialsViewModel");
+                    host.Type("set UserId ola");
+                    host.Type("set Password ola123");
+                    host.Type("set CustomerId.Value 4711");
+                    host.Type("tap ConfirmCommand");
+                    host.WaitForPage("TravelInfo = \"35 minutes, 29 Kilometres\"");
+                    host.Type("set TravelLogViewModel.Items[0].IsChecked True");
+                    host.Type("tap TravelLogViewModel.UseCommand");
+                    host.WaitForPage("OrderId = 5001");
+                    host.Type("tap ItemTappedCommand Items[0]");
+                    host.WaitForPage("SelectedOrderName = \"5001 - Hansen Bygg AS\"");
+                    host.Type("set SelectedSalaryCode SalaryCodes[1]");
+                    host.Type("tap SubmitCommand");
+                    host.WaitForPage("view model: TravelLogMainViewModel");
+                    host.Quit();
+                }
+                Assert.Equal(1, device.Scalar<int>("SELECT COUNT(*) FROM Timeliste WHERE IdOrdre = 5001 AND IdLonn = 1 AND abs(Antall - 35 / 60.0) < 0.001"));
+                Assert.Contains("used", System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(api.Data))["travelLog"]["trips"][0]["tags"].ToJsonString());
+            }
+        }
     }
 }

@@ -246,7 +246,7 @@ namespace NorbeVio.Content.PurchaseOrders
 
             Items = new System.Collections.ObjectModel.ObservableCollection<PurchaseOrderListItemListTemplate>(
                 from model in items
-                select new PurchaseOrderListItemListTemplate(this, model, Context.Mode, Context.IsReadOnly, Context.CheckSupplierData?.ArticleList.FirstOrDefault()));
+                select new PurchaseOrderListItemListTemplate(this, model, Context.Mode, Context.IsReadOnly, Context.CheckSupplierData?.ArticleList.FirstOrDefault(a => a.ArticleNumber == model.ItemNumber)));
 
             // The list is rebuilt synchronously, so a completed task is returned.
             return Task.FromResult(false);
@@ -281,7 +281,7 @@ namespace NorbeVio.Content.PurchaseOrders
                         // of another order, is skipped.
                         if (model != null)
                         {
-                            var newItem = new PurchaseOrderListItemListTemplate(this, model, Context.Mode, Context.IsReadOnly, Context.CheckSupplierData?.ArticleList.FirstOrDefault());
+                            var newItem = new PurchaseOrderListItemListTemplate(this, model, Context.Mode, Context.IsReadOnly, Context.CheckSupplierData?.ArticleList.FirstOrDefault(a => a.ArticleNumber == model.ItemNumber));
 
                             if (change.ChangeType == DatabaseChangeType.Insert)
                             {

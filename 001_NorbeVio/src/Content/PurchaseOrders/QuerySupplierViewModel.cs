@@ -37,6 +37,8 @@ namespace NorbeVio.Content.PurchaseOrders
 		[JsonIgnore]
 		private readonly SupplierClientFactory _supplierClientFactory;
 
+		private readonly IPurchaseOrderManager _purchaseOrderManager;
+
 		private ObservableCollection<SupplierItemModel> _wholesalers;
 		private SupplierItemModel _selectedWholesaler;
 
@@ -104,7 +106,8 @@ namespace NorbeVio.Content.PurchaseOrders
 			IGrossistFtpRepository wholesalerFtpRepository,
 			IWholesalerStoreManager wholesalerStoreManager,
 			IGrossistFtpManager wholesalerManager,
-			SupplierClientFactory supplierClientFactory
+			SupplierClientFactory supplierClientFactory,
+			IPurchaseOrderManager purchaseOrderManager
 		)
 		{
 			_sharedPreferences = sharedPreferences;
@@ -112,6 +115,7 @@ namespace NorbeVio.Content.PurchaseOrders
 			_wholesalerStoreManager = wholesalerStoreManager;
 			_wholesalerManager = wholesalerManager;
 			_supplierClientFactory = supplierClientFactory;
+			_purchaseOrderManager = purchaseOrderManager;
 
 			CheckStoreCommand = new CustomCommand(async () => await CheckStoreAsync());
 			CancelCommand = new CustomCommand(async () => await Navigation.NavigateBackAsync());
@@ -194,24 +198,21 @@ namespace NorbeVio.Content.PurchaseOrders
 				// The client is created from the selected supplier's connection info, so
 				// CheckStoreCommand needs a selected supplier.
 				var client = _supplierClientFactory.CreateForCheckSupplierStatus(SelectedWholesaler.ConnectionInfoId);
+				// The purchase order's lines, asked for at the selected store.
 				var request = new CheckSupplierStatusRequest
 				{
 					DeliveryDate = DateTime.Now,
-					WareHouseNr = 22,
-					DeliveryCollected = 56,
-					DeliveryPostalCode = "23525",
-					OrderDate = DateTime.Now.AddDays(-.6),
-					WantedDeliveryDate = DateTime.Now.AddDays(2),
-					ArticleList = new System.Collections.Generic.List<CheckSupplierStatusRequest.Article>
-					{
-						new CheckSupplierStatusRequest.Article
+					WareHouseNr = int.TryParse(SelectedStore?.WholesalerStore?.WholesalerId, out var wareHouseNr) ? wareHouseNr : 0,
+					OrderDate = DateTime.Now,
+					WantedDeliveryDate = DateTime.Now,
+					ArticleList = _purchaseOrderManager.GetPurchaseOrderItemsListItems(Context.Model.Id, false)
+						.Select(item => new CheckSupplierStatusRequest.Article
 						{
 							DeliveryDate = DateTime.Now,
-							ArticleNumber = "1016035",
-							Quantity = 7,
+							ArticleNumber = item.ItemNumber,
+							Quantity = (int)Math.Ceiling(item.Antall),
 							ShouldReturnAlternate = true
-						}
-					}
+						}).ToList()
 				};
 
 				var response = await client.CheckSupplierStatus(request);

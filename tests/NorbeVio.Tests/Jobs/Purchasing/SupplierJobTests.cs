@@ -71,6 +71,11 @@ namespace NorbeVio.Tests.Jobs.Purchasing
                 port = ((IPEndPoint)probe.LocalEndpoint).Port;
             }
             SupplierConnection("127.0.0.1:" + port);
+            using (var controller = new Controller())
+            {
+                controller.Context.Execute("INSERT INTO Bestilling (IdBestilling, Navn) VALUES (-1, 'Stikkontakter')");
+                controller.Context.Execute("INSERT INTO BestillingVare (IdBestillingVare, IdBestilling, VareNummer, FR_Grossist, Antall) VALUES (1, -1, '1016035', 7, 7)");
+            }
             using (var supplier = new HttpListener())
             {
                 supplier.Prefixes.Add($"http://127.0.0.1:{port}/stock/");
