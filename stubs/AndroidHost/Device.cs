@@ -282,6 +282,12 @@ namespace AndroidHost
             var text = parts.Length > 1 ? parts[1] : string.Empty;
             var type = Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType;
             var resolved = Resolve(model, text);
+            if (!property.CanWrite && property.GetValue(owner) is IList selection && !(resolved is string))
+            {
+                // A list's selection bound to a collection: the finger's tap on an item adds it, as the list control does.
+                selection.Add(resolved);
+                return;
+            }
             object value = resolved != null && type.IsInstanceOfType(resolved) && !(resolved is string) ? resolved
                 : text == "null" ? null
                 : type.IsEnum ? Enum.Parse(type, text, true)
