@@ -95,10 +95,11 @@ namespace NorbeVio.Tests.EndToEnd
 
         /// <summary>
         /// Job 19: Accept on a quote whose price (hours and material at the prices a sync brings) passes the company's
-        /// limit sends it for approval: the quote report's PDF goes to the server with the quote, marked pending.
+        /// limit sends it for approval: the quote report's PDF goes to the server with the quote, marked pending. Once the
+        /// office accepts the amount, the customer's signature accepts the quote and the signed quote reaches the server.
         /// </summary>
         [Fact]
-        public void QuoteOverThePriceLimitGoesForApprovalWithItsReport()
+        public void QuoteOverThePriceLimitGoesForApprovalAndTheSignedQuoteUploads()
         {
             using (var device = new SyncedDevice())
             {
@@ -123,24 +124,70 @@ namespace NorbeVio.Tests.EndToEnd
                     for (var wait = 0; wait < 120 && report == null; wait++)
                     {
                         System.Threading.Thread.Sleep(500);
-                        try
-                        {
-                            var quote = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(device.ServerData))["companies"][0]["tables"]["QuoteOrder"]
-                                .AsArray().Single(q => (int)q["ID_QuoteOrder"] == 8001);
-                            report = (int?)quote["AmountLimitExceededStatus"] == 1 ? (string)quote["QuoteReport"] : null;
-                        }
-                        catch (System.Text.Json.JsonException)
-                        {
-                            // the server is rewriting its data file
-                        }
+                        ServerQuote(device, quote => report = (int?)quote["AmountLimitExceededStatus"] == 1 ? (string)quote["QuoteReport"] : null);
                     }
                     var pdf = Path.Combine(device.Folder, "quote.pdf");
                     File.WriteAllBytes(pdf, Convert.FromBase64String(report));
                     var text = PdfText(pdf);
                     Assert.Contains("Automatsikring C16", text);
                     Assert.Contains("Montering", text);
+
+                    // The office accepts the amount; a sync brings that to the device.
+                    ServerQuote(device, quote => quote["AmountLimitExceededStatus"] = 2);
+                    host.Type("tap NavigationBarVM.HamburgerCommand");
+                    host.WaitForPage("LocalSyncCommand");
+                    host.Type("tap LocalSyncCommand");
+                    for (var wait = 0; wait < 120 && device.Scalar<int>("SELECT AmountLimitExceededStatus FROM QuoteOrder WHERE ID_QuoteOrder = 8001") != 2; wait++)
+                    {
+                        System.Threading.Thread.Sleep(500);
+                    }
                     Assert.True(host.Quit());
                 }
+
+                // Job 18: the customer signs the accepted quote, and the signed quote goes to the server.
+                device.Sql("UPDATE Settings SET QuoteCreateAllowed = 1, QuotePriceLimit = 1000, MobileQuoteCustomerSignatureRequired = 1");
+                using (var host = device.Start())
+                {
+                    host.WaitForPage("OrderId = 5001");
+                    host.Type("tap NavigationBarVM.HamburgerCommand");
+                    host.Type($"tap Items[{Index(host.WaitForPage("LargeText = \"Quotes\""), "Quotes")}].ItemTappedCommand");
+                    host.WaitForPage("Nytt kjøkken");
+                    host.Type("tap Items[0].ContextMenuCommand");
+                    host.Type($"tap MenuItemTappedCommand Items[{Index(host.WaitForPage("LargeText = \"Accept\""), "Accept")}]");
+                    host.WaitForPage("AcceptCommand");
+                    host.Type("tap AcceptCommand");
+                    host.WaitForPage("SignatureViewModel");
+                    host.Type("sign 10,10 40,60 80,20 120,70");
+                    host.Type("set EnteredCustomerName Per Olsen");
+                    host.Type("tap OkCommand");
+                    System.Text.Json.Nodes.JsonNode signed = null;
+                    for (var wait = 0; wait < 120 && signed == null; wait++)
+                    {
+                        System.Threading.Thread.Sleep(500);
+                        ServerQuote(device, quote => signed = (int?)quote["Status"] == 1 && (string)quote["CustomerSignature"] != null ? quote : null);
+                    }
+                    Assert.Equal("Per Olsen", (string)signed["CustomerSignatureName"]);
+                    Assert.True(host.Quit());
+                }
+            }
+        }
+
+        /// <summary>Quote 8001 in the server's data file, changed by <paramref name="change"/> and written back when it changed it.</summary>
+        private static void ServerQuote(SyncedDevice device, Action<System.Text.Json.Nodes.JsonNode> change)
+        {
+            try
+            {
+                var data = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(device.ServerData));
+                var before = data.ToJsonString();
+                change(data["companies"][0]["tables"]["QuoteOrder"].AsArray().Single(q => (int)q["ID_QuoteOrder"] == 8001));
+                if (data.ToJsonString() != before)
+                {
+                    File.WriteAllText(device.ServerData, data.ToJsonString());
+                }
+            }
+            catch (System.Text.Json.JsonException)
+            {
+                // the server is rewriting its data file
             }
         }
     }
