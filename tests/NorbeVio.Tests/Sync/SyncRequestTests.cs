@@ -119,9 +119,6 @@ namespace NorbeVio.Tests.Sync
         {
             var syncManager = await SyncExampleDataAsync();
             Assert.True(Container.Resolve<IQuoteOrderManager>().HasEntriesWithoutPrice(8001));
-            var data = JsonNode.Parse(File.ReadAllText(_dataFile));
-            data["companies"][0]["tables"]["Prisliste"] = JsonNode.Parse(@"[ { ""VareNummer"": ""1012010"", ""Pris"": 129.0, ""MVASats"": 25.0 } ]");
-            File.WriteAllText(_dataFile, data.ToJsonString());
 
             Assert.Equal(SyncResultEnum.Success, (await syncManager.UpdatePrices()).GetSyncResultCode());
 

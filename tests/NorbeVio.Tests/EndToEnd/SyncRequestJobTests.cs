@@ -1,0 +1,179 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace NorbeVio.Tests.EndToEnd
+{
+    /// <summary>
+    /// Jobs that wait on the sync server's answer to a request (stubs/SyncServer/Requests.cs), typed into the host on a
+    /// device synced against the stand-in.
+    /// </summary>
+    public class SyncRequestJobTests
+    {
+        /// <summary>Opens the side menu and taps the item with that text; returns the item's path.</summary>
+        private static string OpenSideMenuItem(Droid.HostProcess host, string text)
+        {
+            host.Type("tap NavigationBarVM.HamburgerCommand");
+            var page = host.WaitForPage("view model: MainMenuViewModel");
+            var item = "Items[" + Regex.Match(page, @"\[(\d+)\] MenuItemViewModel \{ LargeText = """ + text + @"""").Groups[1].Value + "]";
+            host.Type($"tap {item}.ItemTappedCommand");
+            return item;
+        }
+
+        /// <summary>Job 4.</summary>
+        [Fact]
+        public void KnownOrderNumberOpensTheOrderOrSaysItIsUnknown()
+        {
+            using (var device = new SyncedDevice())
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5002");
+                host.Type("tap AddWithKnownNumberCommand");
+                host.WaitForPage("KnownOrderNumberViewModel");
+                host.Type("set OrderNumberText.Value 9999");
+                host.Type("tap VerifyCommand");
+                host.WaitForPage("ErrorText = \"The order was not found.\"");
+                host.Type("back");
+                host.WaitForPage("view model: KnownOrderNumberViewModel");
+                host.Type("set OrderNumberText.Value 5003");
+                host.Type("tap VerifyCommand");
+                host.WaitForPage("OrderTitle = \"5003 - Oslo Kommune Skoler\"");
+                host.Type("tap ActionButtonCommand");
+                var page = host.WaitForPage("SelectedItem.OrderId = 5003");
+                Assert.Contains("view model: OrderListViewModel", page);
+                Assert.True(host.Quit(), host.Output);
+                Assert.Equal(101, device.Scalar<int>("SELECT IdAns FROM Ordre WHERE IdOrdre = 5003"));
+            }
+        }
+
+        /// <summary>Job 9.</summary>
+        [Fact]
+        public void ActivatedFreeOrderBecomesTheUsers()
+        {
+            using (var device = new SyncedDevice())
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5002");
+                host.Type("tap OrdersListGroupVMs[1].CheckIt");
+                host.WaitForPage("OrderId = 5003");
+                host.Type("tap Items[0].ContextMenuCommand");
+                host.WaitForPage("[3] MenuItemViewModel { LargeText = \"Activate free order\"");
+                host.Type("tap MenuItemTappedCommand Items[3]");
+                var page = host.WaitForPage("Items = [3 items]");
+                Assert.Contains("SelectedItem.OrderId = 5003", page);
+                Assert.True(host.Quit(), host.Output);
+                Assert.Equal(0, device.Scalar<int>("SELECT Ledig FROM Ordre WHERE IdOrdre = 5003"));
+                Assert.Equal(101, device.Scalar<int>("SELECT IdAns FROM Ordre WHERE IdOrdre = 5003"));
+            }
+        }
+
+        /// <summary>Job 41.</summary>
+        [Fact]
+        public void SearchInTheOfficeListsMatchingCustomers()
+        {
+            using (var device = new SyncedDevice())
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5002");
+                OpenSideMenuItem(host, "Customers");
+                host.WaitForPage("view model: CustomerListViewModel");
+                host.Type("tap SearchActivatedCommand");
+                host.Type("set SearchBarVM.SearchText olsen");
+                host.Type("tap SearchBarVM.SearchInTheOfficeCommand");
+                var page = host.WaitForPage("view model: CustomerPickerViewModel");
+                Assert.Contains("CustomerNumberAndName = \"1002 - Per Olsen\"", page);
+                Assert.Contains("CustomerNumberAndName = \"1004 - Olsen Rør AS\"", page);
+                Assert.Contains("Items = [2 items]", page);
+                Assert.True(host.Quit(), host.Output);
+            }
+        }
+
+        /// <summary>Job 39.</summary>
+        [Fact]
+        public void EquipmentHistoryListsItsOrders()
+        {
+            using (var device = new SyncedDevice())
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5002");
+                OpenSideMenuItem(host, "Equipment");
+                host.WaitForPage("InstallationId = 7001");
+                host.Type("tap Items[0].ContextMenuCommand");
+                host.WaitForPage("LargeText = \"Equipment history\"");
+                host.Type("tap MenuItemTappedCommand Items[2]");
+                host.WaitForPage("MenuId = EquipmentHistoryOrders");
+                host.Type("tap MenuItemTappedCommand Items[0]");
+                var page = host.WaitForPage("IsHistoryMode = True");
+                Assert.Contains("OrderId = 4901, Message = \"Service varmepumpe\"", page);
+                Assert.True(host.Quit(), host.Output);
+            }
+        }
+
+        /// <summary>Job 31.</summary>
+        [Fact]
+        public void ArticleRequestListsTheStoresHoldingIt()
+        {
+            using (var device = new SyncedDevice())
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5002");
+                var materials = OpenSideMenuItem(host, "Material");
+                host.Type($"tap {materials}.NestedItems[0].ItemTappedCommand");
+                host.WaitForPage("view model: MaterialSearchViewModel");
+                host.Type("set SelectedSearchSource.ListContentVM.SearchBarVM.SearchText 1012010");
+                host.Type("tap SelectedSearchSource.ListContentVM.SearchBarVM.SearchCommand");
+                host.Type("tap SelectedSearchSource.ListContentVM.Items[0].ContextMenuCommand");
+                host.WaitForPage("[2] MenuItemViewModel { LargeText = \"Article request\"");
+                host.Type("tap MenuItemTappedCommand Items[2]");
+                host.WaitForPage("view model: ArticleRequestDetailsViewModel");
+                host.Type("tap CheckCommand");
+                var page = host.WaitForPage("view model: ArticleListViewModel");
+                Assert.Contains("StoreName = \"Hovedlager Oslo\", StockLevel = \"Stock: 40\"", page);
+                Assert.Contains("Owner = \"Kari Berg\", StoreName = \"Servicebil 2\", StockLevel = \"Stock: 6\"", page);
+                Assert.True(host.Quit(), host.Output);
+            }
+        }
+
+        /// <summary>Job 18: "Update entries" on a quote without prices, where the company allows quotes.</summary>
+        [Fact]
+        public void UpdateEntriesFillsTheQuotesPrices()
+        {
+            using (var device = new SyncedDevice())
+            {
+                device.Sql("UPDATE Settings SET QuoteCreateAllowed = 1");
+                using (var host = device.Start())
+                {
+                    host.WaitForPage("OrderId = 5002");
+                    OpenSideMenuItem(host, "Quotes");
+                    host.WaitForPage("QuoteId = \"8001 - Nytt kjøkken\"");
+                    host.Type("tap Items[0].ContextMenuCommand");
+                    host.WaitForPage("[2] MenuItemViewModel { LargeText = \"Accept\"");
+                    host.Type("tap MenuItemTappedCommand Items[2]");
+                    host.WaitForPage("alert: \"\" \"The costs do not match the quote. Update anyway?\"");
+                    host.Type("answer Yes");
+                    host.WaitForPage("Fixed price is 0");
+                    Assert.True(host.Quit(), host.Output);
+                }
+                Assert.Equal(129.0, device.Scalar<double>("SELECT Price FROM QuoteOrderMaterial WHERE FR_QuoteOrder = 8001"));
+                Assert.Equal(0, device.Scalar<int>("SELECT COUNT(*) FROM QuoteOrderHoursAndCosts WHERE FR_QuoteOrder = 8001 AND PricesSynced = 0"));
+            }
+        }
+
+        /// <summary>Job 74.</summary>
+        [Fact]
+        public void LogOutLeavesTheDeviceLoggedOut()
+        {
+            using (var device = new SyncedDevice())
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5002");
+                host.Type("tap NavigationBarVM.HamburgerCommand");
+                host.WaitForPage("MultiDevice = DeviceActive");
+                host.Type("tap LocalLogOutCommand");
+                host.WaitForPage("view model: AboutViewModel");
+                host.Type("tap NavigationBarVM.HamburgerCommand");
+                host.WaitForPage("MultiDevice = DeviceLoggedOut");
+                Assert.True(host.Quit(), host.Output);
+            }
+        }
+    }
+}
