@@ -14,9 +14,19 @@ namespace NorbeVio.Tests.EndToEnd
         {
             host.Type("tap NavigationBarVM.HamburgerCommand");
             var page = host.WaitForPage("view model: MainMenuViewModel");
-            var item = "Items[" + Regex.Match(page, @"\[(\d+)\] MenuItemViewModel \{ LargeText = """ + text + @"""").Groups[1].Value + "]";
+            var item = "Items[" + Index(page, text) + "]";
             host.Type($"tap {item}.ItemTappedCommand");
             return item;
+        }
+
+        /// <summary>The index of the item whose text starts so.</summary>
+        private static string Index(string page, string text) => Regex.Match(page, @"\[(\d+)\] MenuItemViewModel \{ LargeText = """ + text).Groups[1].Value;
+
+        /// <summary>Taps the item with that text in the open menu popup.</summary>
+        private static void TapMenuItem(Droid.HostProcess host, string text)
+        {
+            var page = host.WaitForPage("MenuItemViewModel { LargeText = \"" + text + "\"");
+            host.Type($"tap MenuItemTappedCommand Items[{Index(page, text)}]");
         }
 
         /// <summary>Job 4.</summary>
@@ -56,8 +66,7 @@ namespace NorbeVio.Tests.EndToEnd
                 host.Type("tap OrdersListGroupVMs[1].CheckIt");
                 host.WaitForPage("OrderId = 5003");
                 host.Type("tap Items[0].ContextMenuCommand");
-                host.WaitForPage("[3] MenuItemViewModel { LargeText = \"Activate free order\"");
-                host.Type("tap MenuItemTappedCommand Items[3]");
+                TapMenuItem(host, "Activate free order");
                 var page = host.WaitForPage("Items = [3 items]");
                 Assert.Contains("SelectedItem.OrderId = 5003", page);
                 Assert.True(host.Quit(), host.Output);
@@ -98,10 +107,8 @@ namespace NorbeVio.Tests.EndToEnd
                 OpenSideMenuItem(host, "Equipment");
                 host.WaitForPage("InstallationId = 7001");
                 host.Type("tap Items[0].ContextMenuCommand");
-                host.WaitForPage("LargeText = \"Equipment history\"");
-                host.Type("tap MenuItemTappedCommand Items[2]");
-                host.WaitForPage("MenuId = EquipmentHistoryOrders");
-                host.Type("tap MenuItemTappedCommand Items[0]");
+                TapMenuItem(host, "Equipment history");
+                TapMenuItem(host, "Orders");
                 var page = host.WaitForPage("IsHistoryMode = True");
                 Assert.Contains("OrderId = 4901, Message = \"Service varmepumpe\"", page);
                 Assert.True(host.Quit(), host.Output);
@@ -116,17 +123,17 @@ namespace NorbeVio.Tests.EndToEnd
             using (var host = device.Start())
             {
                 host.WaitForPage("OrderId = 5002");
-                var materials = OpenSideMenuItem(host, "Material");
-                host.Type($"tap {materials}.NestedItems[0].ItemTappedCommand");
+                OpenSideMenuItem(host, "Material");
+                var page = host.WaitForPage("LargeText = \"Find article\"");
+                host.Type($"tap Items{Regex.Match(page, @"(\[\d+\]\.NestedItems\[\d+\]) MenuItemViewModel \{ LargeText = ""Find article""").Groups[1].Value}.ItemTappedCommand");
                 host.WaitForPage("view model: MaterialSearchViewModel");
                 host.Type("set SelectedSearchSource.ListContentVM.SearchBarVM.SearchText 1012010");
                 host.Type("tap SelectedSearchSource.ListContentVM.SearchBarVM.SearchCommand");
                 host.Type("tap SelectedSearchSource.ListContentVM.Items[0].ContextMenuCommand");
-                host.WaitForPage("[2] MenuItemViewModel { LargeText = \"Article request\"");
-                host.Type("tap MenuItemTappedCommand Items[2]");
+                TapMenuItem(host, "Article request");
                 host.WaitForPage("view model: ArticleRequestDetailsViewModel");
                 host.Type("tap CheckCommand");
-                var page = host.WaitForPage("view model: ArticleListViewModel");
+                page = host.WaitForPage("view model: ArticleListViewModel");
                 Assert.Contains("StoreName = \"Hovedlager Oslo\", StockLevel = \"Stock: 40\"", page);
                 Assert.Contains("Owner = \"Kari Berg\", StoreName = \"Servicebil 2\", StockLevel = \"Stock: 6\"", page);
                 Assert.True(host.Quit(), host.Output);
@@ -146,8 +153,7 @@ namespace NorbeVio.Tests.EndToEnd
                     OpenSideMenuItem(host, "Quotes");
                     host.WaitForPage("QuoteId = \"8001 - Nytt kjøkken\"");
                     host.Type("tap Items[0].ContextMenuCommand");
-                    host.WaitForPage("[2] MenuItemViewModel { LargeText = \"Accept\"");
-                    host.Type("tap MenuItemTappedCommand Items[2]");
+                    TapMenuItem(host, "Accept");
                     host.WaitForPage("alert: \"\" \"The costs do not match the quote. Update anyway?\"");
                     host.Type("answer Yes");
                     host.WaitForPage("Fixed price is 0");
