@@ -37,7 +37,7 @@ namespace SyncServer
         {
             ("QuickList", "QuicklistChanged"), ("QuickListItem", "QuicklistChanged"), ("Appointment", null), ("Installation", null), ("EquipmentComment", null),
             ("SyncBestilling", "FinnesBestillinger"), ("SyncBestillingVare", "FinnesBestillinger"), ("SyncMottak", "FinnesMottak"), ("SyncMottakVare", "FinnesMottak"),
-            ("SyncLagerEndring", null), ("SyncLagerStatus", null),
+            ("SyncLagerEndring", null), ("SyncLagerStatus", null), ("TimerEvent", null),
         };
 
         /// <summary>
@@ -46,6 +46,12 @@ namespace SyncServer
         /// device and never sends them down.
         /// </summary>
         private static readonly string[] SendQueues = { "SyncBestilling", "SyncBestillingVare", "SyncMottak", "SyncMottakVare", "SyncLagerEndring", "SyncLagerStatus" };
+
+        /// <summary>
+        /// Tables the device keeps and sends up while their rows are unsent (TimerEvent with Status 0,
+        /// DatabaseHelper.GetFields): the server keeps what it gets and sends nothing down.
+        /// </summary>
+        private static readonly string[] DeviceLogs = { "TimerEvent" };
 
         /// <summary>
         /// Tables the device keeps whole: the server's rows become the device's.
@@ -552,7 +558,7 @@ namespace SyncServer
             foreach (var pair in tables)
             {
                 var name = _store.TableName(pair.Key);
-                if (name == null || name == "Settings" || OrderTables.Contains(name, StringComparer.OrdinalIgnoreCase) || SendQueues.Contains(name) || (name == "EgetLager" && !_sendStore) || !(pair.Value is JsonArray rows))
+                if (name == null || name == "Settings" || OrderTables.Contains(name, StringComparer.OrdinalIgnoreCase) || SendQueues.Contains(name) || DeviceLogs.Contains(name) || (name == "EgetLager" && !_sendStore) || !(pair.Value is JsonArray rows))
                 {
                     if (name == null)
                     {

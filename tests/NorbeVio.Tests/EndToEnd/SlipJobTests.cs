@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text.Json.Nodes;
 using Xunit;
 
@@ -9,7 +10,7 @@ namespace NorbeVio.Tests.EndToEnd
     public class SlipJobTests
     {
         /// <summary>The office changes the company's data on the server; the device syncs from its side menu.</summary>
-        private static void Resync(SyncedDevice device, Action<JsonObject> change)
+        private static void Resync(SyncedDevice device, Action<JsonObject> change, string after = "OrderId = 5002")
         {
             var data = JsonNode.Parse(File.ReadAllText(device.ServerData));
             change((JsonObject)data["companies"][0]);
@@ -20,7 +21,7 @@ namespace NorbeVio.Tests.EndToEnd
                 host.Type("tap NavigationBarVM.HamburgerCommand");
                 host.Type("tap LocalSyncCommand");
                 host.WaitForPage("view model: SyncViewModel");
-                host.WaitForPage("OrderId = 5002");
+                host.WaitForPage(after);
                 host.Quit();
             }
         }
@@ -83,6 +84,47 @@ namespace NorbeVio.Tests.EndToEnd
                 host.WaitForPage("view model: InstallationDetailsViewModel");
                 host.Quit();
                 Assert.Contains("[device] NFC tag written: VP-7001, handyman://equipment?id=VP-7001", host.Output);
+            }
+        }
+            [Fact]
+        public void Job60_EndingADayUploadsItsTimerEventsToTheServer()
+        {
+            using (var device = new SyncedDevice(SyncedDevice.AllModulesButTimers | 0x10))
+            {
+                Resync(device, company =>
+                {
+                    company["settings"]["TMSSettings"] = 1;
+                    company["settings"]["TMSDefaultSalCodeWork"] = 1;
+                }, "view model: DayNotStartedViewModel");
+                using (var host = device.Start())
+                {
+                    host.WaitForPage("view model: DayNotStartedViewModel");
+                    host.Type("tap StartDayCommand");
+                    host.WaitForPage("DoActionText = \"Start Day\"");
+                    host.Type("set SelectedNextAction NextActionsList[0]");
+                    host.Type("tap DoActionCommand");
+                    host.WaitForPage("view model: StartTimerViewModel");
+                    host.Type("tap SelectOrderCommand");
+                    host.WaitForPage("IsPickerMode = True");
+                    host.Type("tap ItemTappedCommand Items[0]");
+                    host.WaitForPage("SelectedOrderName = \"5001 - Hansen Bygg AS\"");
+                    host.Type("set SelectedSalaryCode SalaryCodes[0]");
+                    host.Type("tap StartTimerCommand");
+                    host.WaitForPage("view model: TimersViewModel");
+                    host.Type("tap EndDayCommand");
+                    host.WaitForPage("view model: StartEndDayViewModel");
+                    host.Type("tap DoActionCommand");
+                    host.WaitForPage("view model: DayNotStartedViewModel");
+                    host.Type("tap NavigationBarVM.HamburgerCommand");
+                    host.Type("tap LocalSyncCommand");
+                    host.WaitForPage("view model: SyncViewModel");
+                    host.WaitForPage("view model: DayNotStartedViewModel");
+                    host.Quit();
+                }
+
+                var events = JsonNode.Parse(File.ReadAllText(device.ServerData))["companies"][0]["tables"]["TimerEvent"].AsArray();
+                Assert.Equal(device.Scalar<int>("SELECT COUNT(*) FROM TimerEvent"), events.Count);
+                Assert.Equal(2, events.Count(e => (int)e["FR_Order"] == 5001));
             }
         }
     }
