@@ -75,7 +75,6 @@ namespace NorbeVio.Tests.EndToEnd
                 host.WaitForPage("InstallationId = 7001");
                 host.Type("tap ItemTappedCommand Items[0]");
                 host.WaitForPage("view model: InstallationDetailsViewModel");
-                host.Type("answer OK");
                 host.Type("tap NfcWriteCommand");
                 host.WaitForPage("handyman://equipment?id=VP-7001");
                 host.Type("tap ConfirmCommand");
