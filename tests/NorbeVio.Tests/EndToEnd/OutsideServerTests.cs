@@ -87,5 +87,49 @@ namespace NorbeVio.Tests.EndToEnd
                 Assert.Contains("used", System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(api.Data))["travelLog"]["trips"][0]["tags"].ToJsonString());
             }
         }
+
+        [Fact]
+        public void Job65_AReportSentBySmtpArrivesWithItsPdf()
+        {
+            using (var device = new SyncedDevice())
+            using (var smtp = OutsideServer.Smtp(Path.Combine(device.Folder, "mail")))
+            {
+                using (var host = device.Start())
+                {
+                    host.WaitForPage("OrderId = 5001");
+                    host.Type("tap NavigationBarVM.HamburgerCommand");
+                    host.WaitForPage("MenuId = Settings");
+                    host.Type("tap Items[8].ItemTappedCommand");
+                    host.WaitForPage("LargeText = \"Email\"");
+                    host.Type("tap Items[8].NestedItems[1].ItemTappedCommand");
+                    host.WaitForPage("view model: SettingsEmailViewModel");
+                    host.Type("tap SmtpRadioButtonModel.CheckIt");
+                    host.Type("set SmtpAddress 127.0.0.1");
+                    host.Type("set SmtpPort " + smtp.Port);
+                    host.Type("set EmailAddress ola@norbe.example");
+                    host.Type("tap NavigationBarVM.HamburgerCommand");
+                    host.WaitForPage("MenuId = Orders");
+                    host.Type("tap Items[1].ItemTappedCommand");
+                    host.WaitForPage("OrderId = 5001");
+                    host.Type("tap ItemTappedCommand Items[0]");
+                    host.WaitForPage("view model: OrderMenuViewModel");
+                    host.Type("tap OrderSummaryCommand");
+                    host.WaitForPage("view model: OrderSummaryReportViewModel");
+                    host.Type("tap EmailCommand");
+                    while (host.WaitForPage("view model: MailViewModel").Contains("alert: \"Missing"))
+                    {
+                        host.Type("answer OK");
+                    }
+                    host.Type("set ToAddress kari@hansen.example");
+                    host.Type("tap SendCommand");
+                    host.WaitForPage("view model: OrderSummaryReportViewModel");
+                    host.Quit();
+                }
+                var mail = File.ReadAllText(Directory.GetFiles(Path.Combine(device.Folder, "mail", "new")).Single());
+                Assert.Contains("To: kari@hansen.example", mail);
+                Assert.Contains("name=Order_summary_5001.pdf", mail);
+                Assert.Contains("JVBERi0", mail);
+            }
+        }
     }
 }
