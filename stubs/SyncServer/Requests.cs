@@ -31,9 +31,11 @@ namespace SyncServer
             KnownOrderVerification = 8,
             KnownOrderAdd = 9,
             FindCustomer = 10,
+            GetDocument = 12,
             GetEquipmentHistory = 13,
             GetErpOrderNumber = 14,
             EventStatusChange = 15,
+            CircuitList = 17,
             GetPricingInfo = 19,
             IsForcefullyLoggedOut = 20,
         }
@@ -56,6 +58,11 @@ namespace SyncServer
         /// </summary>
         private const int HistoryOrderList = 0;
         private const int HistoryServiceOrdersList = 2;
+
+        /// <summary>
+        /// Document.DocType of a circuit list (004 DocumentType).
+        /// </summary>
+        private const int CircuitListDocument = 10;
 
         private JsonObject _request;
         private JsonObject _orderToTake;
@@ -95,6 +102,12 @@ namespace SyncServer
                     return true;
                 case RequestType.GetEquipmentHistory:
                     Answer(EquipmentHistory(company, RequestText));
+                    return true;
+                case RequestType.GetDocument:
+                    Answer(SendDocument(company, RequestText));
+                    return true;
+                case RequestType.CircuitList:
+                    Answer(CircuitLists(company, RequestText));
                     return true;
                 case RequestType.ArticleQueryStores:
                     Answer(ArticleStores(company, RequestText));
@@ -369,6 +382,100 @@ namespace SyncServer
                     new XElement("OrderDescriptionLine", DataStore.Text(o["Melding"]) ?? string.Empty)))));
             }
             return history;
+        }
+
+        /// <summary>
+        /// The content the server keeps for a path: its File row (FilePath, Content as base64),
+        /// which only a request for it sends.
+        /// </summary>
+        private static byte[] StoredFile(JsonObject company, string path)
+        {
+            var file = string.IsNullOrEmpty(path) ? null : Table(company, "File").FirstOrDefault(f => string.Equals(DataStore.Text(f["FilePath"]), path, StringComparison.OrdinalIgnoreCase));
+            try
+            {
+                return file == null ? null : Convert.FromBase64String(DataStore.Text(file["Content"]) ?? string.Empty);
+            }
+            catch (FormatException)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// "0;order;document" (a document's content) or "installation" (the equipment's picture):
+        /// the stored file goes to the device (CeCreateFile, whole) and its path is the answer; an
+        /// empty answer when the server has no content for it.
+        /// </summary>
+        private string SendDocument(JsonObject company, string text)
+        {
+            var fields = text.Split(';');
+            string path;
+            if (fields.Length > 2)
+            {
+                path = DataStore.Text(Table(company, "Document").FirstOrDefault(d => DataStore.Int(d["IdDocument"]) == int.Parse(fields[2]))?["FilePath"]);
+            }
+            else
+            {
+                path = DataStore.Text(Table(company, "Installation").FirstOrDefault(i => DataStore.Int(i["ID_Installation"]) == int.Parse(fields[0]))?["PictureFilePath"]);
+            }
+            var content = StoredFile(company, path);
+            if (content == null)
+            {
+                Log($"no stored content for \"{text}\"");
+                return string.Empty;
+            }
+            using (var ms = new MemoryStream())
+            using (var bw = new BinaryWriter(ms))
+            {
+                bw.Write(content.Length);
+                bw.Write(0);
+                bw.Write(DateTime.UtcNow.ToFileTimeUtc());
+                bw.Write((short)0);
+                bw.Write((short)0);
+                bw.Write(0);
+                bw.Write(Wire.CBytes(path));
+                bw.Write(content);
+                bw.Flush();
+                Wire.Write(_stream, Command.CreateFile, ms.ToArray());
+            }
+            Log($"sent {path}, {content.Length} bytes");
+            return path;
+        }
+
+        /// <summary>
+        /// The circuit lists (Document rows of DocType 10 with stored content) on the order's
+        /// customer's orders or on its equipment, as 002 GetCircuitListsXmlModel reads them.
+        /// </summary>
+        private XElement CircuitLists(JsonObject company, string text)
+        {
+            int.TryParse(text, out var orderId);
+            var orders = Table(company, "Ordre");
+            var order = orders.FirstOrDefault(o => DataStore.Int(o["IdOrdre"]) == orderId);
+            var lists = new XElement("GetCircuitLists");
+            if (order == null)
+            {
+                return lists;
+            }
+            var equipment = new HashSet<int>(Table(company, "OrderInstallation").Where(r => DataStore.Int(r["FR_Order"]) == orderId && DataStore.Int(r["Deleted"]) == 0).Select(r => DataStore.Int(r["FR_Installation"])).Append(DataStore.Int(order["FR_Installation"])).Where(i => i != 0));
+            foreach (var document in Table(company, "Document").Where(d => DataStore.Int(d["DocType"]) == CircuitListDocument))
+            {
+                var onOrder = orders.FirstOrDefault(o => DataStore.Int(o["IdOrdre"]) == DataStore.Int(document["FR_Ordre"]));
+                var content = StoredFile(company, DataStore.Text(document["FilePath"]));
+                if (content == null || !(equipment.Contains(DataStore.Int(document["FR_Installation"])) || onOrder != null && (DataStore.Int(onOrder["KundeNummer"]) == DataStore.Int(order["KundeNummer"]) || equipment.Contains(DataStore.Int(onOrder["FR_Installation"])))))
+                {
+                    continue;
+                }
+                lists.Add(new XElement("CircuitList",
+                    new XElement("ID_OrdreDokument", DataStore.Int(document["IdDocument"])),
+                    new XElement("OrderID", DataStore.Int(document["FR_Ordre"])),
+                    new XElement("OrderBackofficeID", DataStore.Text(onOrder?["Ordrenummer"]) ?? string.Empty),
+                    new XElement("DocumentContent", System.Text.Encoding.UTF8.GetString(content)),
+                    new XElement("DocumentName", DataStore.Text(document["Name"]) ?? string.Empty),
+                    new XElement("CustomerBackofficeID", DataStore.Int((onOrder ?? order)["KundeNummer"])),
+                    new XElement("CustomerName", DataStore.Text((onOrder ?? order)["KundeNavn"]) ?? string.Empty),
+                    new XElement("DocumentDate", Date(document["DocDate"]))));
+            }
+            return lists;
         }
 
         /// <summary>

@@ -539,7 +539,8 @@ namespace SyncServer
         }
 
         /// <summary>
-        /// The company's other tables replace the device's copy.
+        /// The company's other tables replace the device's copy; the server's files (File) go
+        /// one at a time, when the device asks for one (Requests.cs SendDocument).
         /// </summary>
         private void SendCompanyTables(JsonObject company)
         {
@@ -558,7 +559,7 @@ namespace SyncServer
             foreach (var pair in tables)
             {
                 var name = _store.TableName(pair.Key);
-                if (name == null || name == "Settings" || OrderTables.Contains(name, StringComparer.OrdinalIgnoreCase) || SendQueues.Contains(name) || DeviceLogs.Contains(name) || (name == "EgetLager" && !_sendStore) || !(pair.Value is JsonArray rows))
+                if (name == null || name == "Settings" || name == "File" || OrderTables.Contains(name, StringComparer.OrdinalIgnoreCase) || SendQueues.Contains(name) || DeviceLogs.Contains(name) || (name == "EgetLager" && !_sendStore) || !(pair.Value is JsonArray rows))
                 {
                     if (name == null)
                     {

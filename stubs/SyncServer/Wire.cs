@@ -12,6 +12,7 @@ namespace SyncServer
     {
         InitialMessage = 1,
         SetClientTime = 6,
+        CreateFile = 8,
         DbGetDatabase = 15,
         DbPutDatabase = 16,
         DeleteDatabase = 19,

@@ -115,6 +115,34 @@ namespace NorbeVio.Tests.EndToEnd
             }
         }
 
+        /// <summary>Job 47 "Get" and job 48: order 5001's documents.</summary>
+        [Fact]
+        public void DocumentIsFetchedAndCircuitListImported()
+        {
+            using (var device = new SyncedDevice())
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5002");
+                host.Type("tap ItemTappedCommand Items[0]");
+                TapMenuItem(host, "Documents");
+                host.WaitForPage("Name = \"Bilde sikringsskap\"");
+                host.Type("tap Items[0].ContextMenuCommand");
+                TapMenuItem(host, "Get");
+                host.WaitForPage("view model: DocumentPictureContentViewModel");
+                host.Type("back");
+                host.WaitForPage("FileSizeText = \"74 bytes\"");
+                host.Type("tap NavigationBarVM.ShowPageMenuCommand");
+                TapMenuItem(host, "Import circuit list");
+                host.WaitForPage("DocumentName = \"Kursfortegnelse kontor\", Date = \"2023-10-12 14:00\", OrderName = \"4901 - Hansen Bygg AS\"");
+                host.Type("tap ItemTappedCommand Items[0]");
+                host.WaitForPage("view model: DocumentCircuitMainViewModel");
+                host.Type("tap OpenCircuitsCommand");
+                var page = host.WaitForPage("view model: DocumentCircuitsListViewModel");
+                Assert.Contains("Description = \"Varmepumpe\", ProtectionType = \"Automatsikring\", CableProperties = \"3x1,5 mm2, 10 A\"", page);
+                Assert.True(host.Quit(), host.Output);
+            }
+        }
+
         /// <summary>Job 31.</summary>
         [Fact]
         public void ArticleRequestListsTheStoresHoldingIt()

@@ -131,6 +131,37 @@ namespace NorbeVio.Tests.Sync
             Assert.Equal(129.0, (double)ServerTable("QuoteOrderMaterial")[0]["Price"]);
         }
 
+        [Fact]
+        public async Task DocumentIsFetchedWithItsContent()
+        {
+            var syncManager = await SyncExampleDataAsync();
+
+            var result = await syncManager.StartSyncGetDocument(9001, 5001);
+
+            Assert.Equal(SyncResultEnum.Success, result.GetSyncResultCode());
+            Assert.Equal(@"\Documents\5001\sikringsskap.png", result.ResultText);
+            using (var controller = new Controller())
+            {
+                var file = controller.Context.Table<NorbeVio.Dal.Models.File>().Single(f => f.FilePath == result.ResultText);
+                Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, file.Content.Take(4));
+            }
+            Assert.Equal("", (await syncManager.StartSyncGetDocument(9999, 5001)).ResultText);
+        }
+
+        [Fact]
+        public async Task CircuitListsOfTheOrdersCustomerAreListed()
+        {
+            var syncManager = await SyncExampleDataAsync();
+
+            var lists = Parse<NorbeVio.Bll.Models.CircuitList.GetCircuitListsXmlModel>(await syncManager.GetCircuitList(5001), "GetCircuitLists");
+            var none = Parse<NorbeVio.Bll.Models.CircuitList.GetCircuitListsXmlModel>(await syncManager.GetCircuitList(5002), "GetCircuitLists");
+
+            var list = Assert.Single(lists.CircuitList);
+            Assert.Equal("4901", list.OrderBackofficeID);
+            Assert.Equal(2, Container.Resolve<IDocumentManager>().DeserializeCircuitListDocument(Container.Resolve<IDocumentManager>().CreateNewCircuitlist(list)).CircuitList.Circuit.Count);
+            Assert.Empty(none.CircuitList ?? new List<NorbeVio.Bll.Models.CircuitList.CircuitListModel>());
+        }
+
         private JsonNode Employee(JsonNode data) => data["companies"][0]["employees"][0];
 
         private string DeviceGuid()
