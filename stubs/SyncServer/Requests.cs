@@ -35,9 +35,11 @@ namespace SyncServer
             GetEquipmentHistory = 13,
             GetErpOrderNumber = 14,
             EventStatusChange = 15,
+            EventGetStatus = 16,
             CircuitList = 17,
             GetPricingInfo = 19,
             IsForcefullyLoggedOut = 20,
+            UpdateEquipmentComments = 21,
         }
 
         private const string LogOutRequest = "LogOut";
@@ -137,8 +139,21 @@ namespace SyncServer
                 case RequestType.EventStatusChange:
                     Answer(ChangeEvent(company, RequestText));
                     return false;
+                case RequestType.EventGetStatus:
+                    SendEvents(company, RequestText);
+                    return true;
+                case RequestType.UpdateEquipmentComments:
+                    SendEquipmentComments(company, RequestText);
+                    return true;
                 case RequestType.TaskTimerStatus:
+                    employee["timer"] = new JsonObject { ["order"] = int.TryParse(RequestText, out var timerOrder) ? timerOrder : 0, ["status"] = DataStore.Int(_request["AktiverOrdre"]) };
+                    Log($"timer status {DataStore.Int(_request["AktiverOrdre"])} on order {RequestText}");
+                    return true;
                 case RequestType.TMSTimerChanged:
+                    Wire.Write(_stream, Command.DbGetDatabase, Wire.Concat("ehmTimerEvent", "TimerEvent"));
+                    var timerEvents = Wire.ReadTable(Expect(Command.DbGetDatabase));
+                    Merge(company, "TimerEvent", timerEvents.Records);
+                    Log($"TimerEvent: {timerEvents.Records.Count} events kept");
                     return true;
                 default:
                     return false;
@@ -572,11 +587,6 @@ namespace SyncServer
         }
 
         /// <summary>
-        /// Task records of ten tab-ended fields (order, task, status, start, finish, subject,
-        /// location, description, actual start, actual end): the server's task takes the status
-        /// and actual dates.
-        /// </summary>
-        /// <summary>
         /// An event's new state or date ("id;status;reason;date;is date change;order", 002
         /// EventManager), answered as 002's EventStatusChangeXmlModel; the full sync then sends the
         /// event back. ErrorCode 1 when the company has no such event.
@@ -599,6 +609,51 @@ namespace SyncServer
             return new XElement("EventStatusChange", new XElement("ID_OrderEvent", fields[0]), new XElement("ErrorCode", orderEvent == null ? 1 : 0));
         }
 
+        /// <summary>
+        /// The rows as new or replacing ones on the device (record Id 0: REPLACE INTO).
+        /// </summary>
+        private void PutRows(string name, IEnumerable<JsonObject> rows)
+        {
+            var table = new WireTable { Name = "ehm" + name };
+            foreach (var row in rows)
+            {
+                var record = _store.ToRecord(name, row);
+                record.Id = 0;
+                table.Records.Add(record);
+            }
+            Wire.Write(_stream, Command.DbPutDatabase, Wire.WriteTable(table));
+            Log($"{name}: {table.Records.Count} rows sent");
+        }
+
+        /// <summary>
+        /// The events of one order ("0;order") or of several ("1;order,order,..."), as the server
+        /// holds them now (002 EventManager.CreateCheckItemNumberFromOrderId).
+        /// </summary>
+        private void SendEvents(JsonObject company, string text)
+        {
+            var fields = text.Split(';');
+            var orders = new HashSet<int>((fields.Length > 1 ? fields[1] : string.Empty).Split(',').Select(o => int.TryParse(o, out var id) ? id : 0));
+            PutRows("OrderEvent", Table(company, "OrderEvent").Where(e => orders.Contains(DataStore.Int(e["FR_Order"]))));
+        }
+
+        /// <summary>
+        /// "installation;last fetch" ("yyyy-MM-ddTHH:mm:ss", or empty: all): the equipment's
+        /// comments written since.
+        /// </summary>
+        private void SendEquipmentComments(JsonObject company, string text)
+        {
+            var fields = text.Split(';');
+            int.TryParse(fields[0], out var installation);
+            var since = fields.Length > 1 && DateTime.TryParse(fields[1], CultureInfo.InvariantCulture, DateTimeStyles.None, out var date) ? date : DateTime.MinValue;
+            PutRows("EquipmentComment", Table(company, "EquipmentComment").Where(c => DataStore.Int(c["FR_Installation"]) == installation
+                && (!DateTime.TryParse(DataStore.Text(c["CreationDate"]), CultureInfo.InvariantCulture, DateTimeStyles.None, out var created) || created >= since)));
+        }
+
+        /// <summary>
+        /// Task records of ten tab-ended fields (order, task, status, start, finish, subject,
+        /// location, description, actual start, actual end): the server's task takes the status
+        /// and actual dates.
+        /// </summary>
         private void ChangeTasks(JsonObject company, string text)
         {
             var fields = text.Split('\t');

@@ -1,4 +1,8 @@
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
+using System.Threading;
 using Xunit;
 
 namespace NorbeVio.Tests.EndToEnd
@@ -140,6 +144,101 @@ namespace NorbeVio.Tests.EndToEnd
                 var page = host.WaitForPage("view model: DocumentCircuitsListViewModel");
                 Assert.Contains("Description = \"Varmepumpe\", ProtectionType = \"Automatsikring\", CableProperties = \"3x1,5 mm2, 10 A\"", page);
                 Assert.True(host.Quit(), host.Output);
+            }
+        }
+
+        /// <summary>The office changes the server's data file while the device is not syncing.</summary>
+        private static void Office(SyncedDevice device, System.Action<JsonObject> change)
+        {
+            var data = JsonNode.Parse(File.ReadAllText(device.ServerData));
+            change((JsonObject)data["companies"][0]);
+            File.WriteAllText(device.ServerData, data.ToJsonString());
+        }
+
+        /// <summary>Job 35: the equipment's notes fetch what the office wrote since the last sync.</summary>
+        [Fact]
+        public void EquipmentNotesFetchTheOfficesNewNote()
+        {
+            using (var device = new SyncedDevice(tables: tables =>
+            {
+                tables["Installation"][0]["LastCommentDateServer"] = "2024-05-01 10:00:00";
+                tables["EquipmentComment"] = JsonNode.Parse(@"[ { ""ID_EquipmentComment"": 1, ""FR_Installation"": 7001, ""FR_Ansatte"": 102, ""CommentMessage"": ""Filter byttet"", ""CreationDate"": ""2024-05-01T10:00:00"" } ]");
+            }))
+            {
+                Office(device, company => company["tables"]["EquipmentComment"].AsArray().Add(JsonNode.Parse(@"{ ""ID_EquipmentComment"": 2, ""FR_Installation"": 7001, ""FR_Ansatte"": 102, ""CommentMessage"": ""Lekkasje"", ""CreationDate"": ""2024-06-01T10:00:00"" }")));
+                using (var host = device.Start())
+                {
+                    host.WaitForPage("OrderId = 5002");
+                    OpenSideMenuItem(host, "Equipment");
+                    host.WaitForPage("InstallationId = 7001");
+                    host.Type("tap ItemTappedCommand Items[0]");
+                    host.WaitForPage("view model: InstallationDetailsViewModel");
+                    host.Type("tap InstallationTabs[1].CheckIt");
+                    host.WaitForPage("[1] EquipmentCommentListItemViewModel { Key = 2 }");
+                    Assert.True(host.Quit(), host.Output);
+                }
+                Assert.Equal("Lekkasje", device.Scalar<string>("SELECT CommentMessage FROM EquipmentComment WHERE ID_EquipmentComment = 2"));
+            }
+        }
+
+        /// <summary>Job 77: "Refresh" on the events brings the office's change of an event.</summary>
+        [Fact]
+        public void EventRefreshBringsTheOfficesChange()
+        {
+            using (var device = new SyncedDevice(tables: tables => tables["OrderEvent"] = JsonNode.Parse(
+                @"[ { ""ID_OrderEvent"": 2, ""FR_Order"": 5001, ""EventType"": 1, ""SpecificEventTime"": ""2030-06-01 10:00:00"", ""EventName"": ""Service"" } ]")))
+            {
+                Office(device, company => company["tables"]["OrderEvent"][0]["Status"] = 1);
+                using (var host = device.Start())
+                {
+                    host.WaitForPage("OrderId = 5002");
+                    OpenSideMenuItem(host, "Events");
+                    host.WaitForPage("[0] EventItemViewModel { State = Upcoming");
+                    host.Type("tap RefreshCommand");
+                    host.WaitForPage("[0] EventItemViewModel { State = Done");
+                    Assert.True(host.Quit(), host.Output);
+                }
+            }
+        }
+
+        /// <summary>Job 61: starting a continuous timer sends its event to the server at once (TMSTimerChanged).</summary>
+        [Fact]
+        public void StartedTimerReachesTheServer()
+        {
+            using (var device = new SyncedDevice(SyncedDevice.AllModulesButTimers | 0x10))
+            {
+                Office(device, company =>
+                {
+                    company["settings"]["TMSSettings"] = 1;
+                    company["settings"]["TMSDefaultSalCodeWork"] = 1;
+                });
+                using (var host = device.Start())
+                {
+                    host.WaitForPage("OrderId = 5002");
+                    host.Type("tap NavigationBarVM.HamburgerCommand");
+                    host.Type("tap LocalSyncCommand");
+                    host.WaitForPage("view model: DayNotStartedViewModel");
+                    host.Type("tap StartDayCommand");
+                    host.WaitForPage("DoActionText = \"Start Day\"");
+                    host.Type("set SelectedNextAction NextActionsList[0]");
+                    host.Type("tap DoActionCommand");
+                    host.WaitForPage("view model: StartTimerViewModel");
+                    host.Type("tap SelectOrderCommand");
+                    host.WaitForPage("IsPickerMode = True");
+                    host.Type("tap ItemTappedCommand Items[0]");
+                    host.WaitForPage("SelectedOrderName = \"5001 - Hansen Bygg AS\"");
+                    host.Type("set SelectedSalaryCode SalaryCodes[0]");
+                    host.Type("tap StartTimerCommand");
+                    host.WaitForPage("view model: TimersViewModel");
+                    JsonArray events = null;
+                    for (var i = 0; i < 100 && !(events?.Any(e => (int?)e["FR_Order"] == 5001) ?? false); i++)
+                    {
+                        Thread.Sleep(200);
+                        events = JsonNode.Parse(File.ReadAllText(device.ServerData))["companies"][0]["tables"]["TimerEvent"]?.AsArray();
+                    }
+                    Assert.Contains(events, e => (int?)e["FR_Order"] == 5001);
+                    Assert.True(host.Quit(), host.Output);
+                }
             }
         }
 

@@ -162,6 +162,60 @@ namespace NorbeVio.Tests.Sync
             Assert.Empty(none.CircuitList ?? new List<NorbeVio.Bll.Models.CircuitList.CircuitListModel>());
         }
 
+        private void SetServerTable(string name, string rows)
+        {
+            var data = JsonNode.Parse(File.ReadAllText(_dataFile));
+            data["companies"][0]["tables"][name] = JsonNode.Parse(rows);
+            File.WriteAllText(_dataFile, data.ToJsonString());
+        }
+
+        [Fact]
+        public async Task EventStatusBringsTheServersEvents()
+        {
+            var syncManager = await SyncExampleDataAsync();
+            SetServerTable("OrderEvent", @"[ { ""ID_OrderEvent"": 1, ""FR_Order"": 5001, ""Status"": 1, ""EventName"": ""Kontroll"" }, { ""ID_OrderEvent"": 2, ""FR_Order"": 5002, ""EventName"": ""Service"" } ]");
+
+            await ((SyncManager)syncManager).GetEventStatus("1;5001");
+
+            using (var controller = new Controller())
+            {
+                var orderEvent = Assert.Single(controller.Context.Table<OrderEvent>().ToList());
+                Assert.Equal(1, orderEvent.Status);
+            }
+        }
+
+        [Fact]
+        public async Task EquipmentCommentsSinceTheLastFetchArrive()
+        {
+            var syncManager = await SyncExampleDataAsync();
+            SetServerTable("EquipmentComment", @"[ { ""ID_EquipmentComment"": 1, ""FR_Installation"": 7001, ""CommentMessage"": ""Filter byttet"", ""CreationDate"": ""2024-05-01T10:00:00"" },
+                { ""ID_EquipmentComment"": 2, ""FR_Installation"": 7001, ""CommentMessage"": ""Lekkasje"", ""CreationDate"": ""2024-06-01T10:00:00"" } ]");
+
+            Assert.Equal(SyncResultEnum.Success, (await syncManager.GetEquipmentMessages("7001;2024-05-15T00:00:00")).GetSyncResultCode());
+
+            using (var controller = new Controller())
+            {
+                Assert.Equal(new[] { "Lekkasje" }, controller.Context.Table<EquipmentComment>().Select(c => c.CommentMessage));
+            }
+        }
+
+        [Fact]
+        public async Task TimerChangesReachTheServer()
+        {
+            var syncManager = await SyncExampleDataAsync();
+            using (var controller = new Controller())
+            {
+                controller.Context.Insert(new TimerEvent { FR_Order = 5001, FR_Employee = 101, DateDateTime = new DateTime(2024, 5, 6, 7, 30, 0) });
+            }
+
+            await syncManager.TMSTimerChangedAsync();
+            await syncManager.StartSyncTaskTimerStatus(5001, TaskTimerStatusFlag.WorkTimer);
+
+            Assert.Equal(5001, (int)Assert.Single(ServerTable("TimerEvent").AsArray())["FR_Order"]);
+            var timer = Employee(JsonNode.Parse(File.ReadAllText(_dataFile)))["timer"];
+            Assert.Equal(new[] { 5001, (int)TaskTimerStatusFlag.WorkTimer }, new[] { (int)timer["order"], (int)timer["status"] });
+        }
+
         private JsonNode Employee(JsonNode data) => data["companies"][0]["employees"][0];
 
         private string DeviceGuid()
