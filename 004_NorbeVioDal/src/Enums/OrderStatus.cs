@@ -23,9 +23,6 @@ namespace NorbeVio.Dal.Enums
         OrderStatusKlEm = 12,
         OrderStatusEm = 13,
         CreditNote = 16,
-        Rejected = 27,
-        ToBeChanged = 29,
-        Underway = 30,
         Canceled = 31,
         CallDeleted = 32,
         Active = 33,
@@ -39,6 +36,11 @@ namespace NorbeVio.Dal.Enums
         UnforecastedWork = 43,
         // Other names the code gives these states.
         Confirmed = OrderStatusNewNumber,
-        PendingApproval = OrderStatusNewNoNumber
+        PendingApproval = OrderStatusNewNoNumber,
+        // A rejected order goes to the office and leaves the device as a finished one does.
+        Rejected = OrderStatusFinishedTA,
+        // The range tests split orders made on the device (1-4) from orders the office sent (5 and up).
+        ToBeChanged = OrderStatusNewNumberFinished,
+        Underway = OrderStatusUnchangedTA
     }
 }

@@ -38,7 +38,8 @@ namespace NorbeVio.Tests.EndToEnd
                 host.Type("answer OK");
                 host.WaitForPage("Items = [1 items]");
                 Assert.True(host.Quit(), host.Output);
-                Assert.Equal(0, device.Scalar<int>("SELECT COUNT(*) FROM Ordre WHERE IdOrdre = 5002"));
+                // An order the office sent stays until the next sync, marked deleted (Lest 2) and finished, so the office learns it.
+                Assert.Equal(2, device.Scalar<int>("SELECT Lest FROM Ordre WHERE IdOrdre = 5002 AND Tilstand = 7"));
                 Assert.Equal(1, device.Scalar<int>("SELECT COUNT(*) FROM Ordre WHERE IdOrdre = 5001"));
             }
         }

@@ -135,7 +135,7 @@ namespace NorbeVio.Tests.Jobs.Orders
             _screen.Dialog.Answers.Enqueue(true);
             await list.ProcessListItemMenuAsync(new MenuItemViewModel(MenuItemModelId.OrderListItemContextDelete), list.Items.Single());
 
-            Assert.Null(Order(5002));
+            Assert.Equal((int)OrderLest.Deleted, Order(5002).Lest);
             Assert.Empty(list.Items);
         }
 

@@ -79,6 +79,42 @@ namespace NorbeVio.Tests.Jobs.Orders
             Assert.Contains(MenuItemModelId.OrderContextFinish, Menu(menu));
         }
 
+        [Theory]
+        [InlineData(OrderStatus.OrderStatusNewNoNumber, false)]
+        [InlineData(OrderStatus.OrderStatusNewNumberFinished, false)]
+        [InlineData(OrderStatus.OrderStatusUnchangedTA, true)]
+        [InlineData(OrderStatus.OrderStatusChangedEM, true)]
+        public async Task DeleteRemovesAnOrderMadeOnTheDeviceAndMarksOneFromTheOfficeDeletedAndFinished(OrderStatus state, bool fromTheOffice)
+        {
+            Insert(new Ordre { IdOrdre = 5001, Ordrenummer = "5001", Tilstand = state, Hovedeier = true, IdAns = 101 });
+            var orders = _app.Resolve<IOrderManager>();
+
+            Assert.True(await orders.DeleteOrderAsync(5001, null, false, false));
+
+            using (var controller = new Controller())
+            {
+                var order = controller.Context.Find<Ordre>(5001);
+                Assert.Equal(fromTheOffice, order != null);
+                Assert.True(order == null || (order.Lest == (int)OrderLest.Deleted && orders.IsOrderFinished(5001)));
+            }
+        }
+
+        [Fact]
+        public void ARejectedOrderCountsAsFinishedAndLeavesTheDeviceOnceTheOfficeHasIt()
+        {
+            Insert(new Ordre { IdOrdre = 5001, Ordrenummer = "5001", Tilstand = OrderStatus.Rejected, Lest = (int)OrderLest.Rejected, Hovedeier = true, IdAns = 101 },
+                new Ordre { IdOrdre = 5002, Ordrenummer = "5002", Tilstand = OrderStatus.OrderStatusChangedTA, Hovedeier = true, IdAns = 101 });
+            Assert.True(_app.Resolve<IOrderManager>().IsOrderFinished(5001));
+
+            NorbeVio.Sync.SyncDatabase.OrderTablesReceivedOnServer();
+
+            using (var controller = new Controller())
+            {
+                Assert.Null(controller.Context.Find<Ordre>(5001));
+                Assert.Equal(OrderStatus.OrderStatusUnchangedTA, controller.Context.Find<Ordre>(5002).Tilstand);
+            }
+        }
+
         [Fact]
         public async Task AChecklistIsDoneWhenItsYesNoAndRequiredNumericAndListPointsAreAnswered()
         {
