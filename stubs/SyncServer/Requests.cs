@@ -59,7 +59,9 @@ namespace SyncServer
         /// Equipment history slices (002 EquipmentHistoryManager.HistoryDataTypes) the server lists.
         /// </summary>
         private const int HistoryOrderList = 0;
+        private const int HistoryChecklistList = 1;
         private const int HistoryServiceOrdersList = 2;
+        private const int HistoryDocumentList = 3;
 
         /// <summary>
         /// Document.DocType of a circuit list (004 DocumentType).
@@ -68,6 +70,20 @@ namespace SyncServer
 
         private JsonObject _request;
         private JsonObject _orderToTake;
+
+        /// <summary>
+        /// The user of a device another took over chose "Discard changes" in the multiple-devices
+        /// report: the full sync keeps none of the device's rows and sends the server's.
+        /// </summary>
+        private bool _discardDeviceChanges;
+        private readonly List<(string Table, int Key)> _discarded = new List<(string Table, int Key)>();
+
+        /// <summary>
+        /// Sent rows of a device whose changes are discarded: its new rows (negative keys) are
+        /// deleted on the device at the end of the full sync (special record 10001); its other
+        /// rows are replaced by the server's as the full sync sends them.
+        /// </summary>
+        private const short SpecialRecordDeleteRecord = 10001;
 
         private RequestType Request => (RequestType)DataStore.Int(_request["SyncType"]);
 
@@ -171,6 +187,10 @@ namespace SyncServer
             {
                 TakeOrder(company, employee);
             }
+            if (_discarded.Count > 0)
+            {
+                DeleteDiscardedRows();
+            }
             if (!FullSync)
             {
                 return;
@@ -191,6 +211,42 @@ namespace SyncServer
             }
         }
 
+        private void Discard(string name, List<WireRecord> records)
+        {
+            var key = _store.Key(name);
+            if (key == null || key.Ordinal != 0)
+            {
+                return;
+            }
+            foreach (var record in records)
+            {
+                var row = _store.FromRecord(name, record);
+                var id = row[key.Name] != null ? DataStore.Int(row[key.Name]) : record.Id == Wire.DefaultCeoidReplacement ? -1 : record.Id;
+                if (id < 0)
+                {
+                    _discarded.Add((name, id));
+                }
+            }
+        }
+
+        private void DeleteDiscardedRows()
+        {
+            var pack = new List<WireTable>();
+            foreach (var rows in _discarded.GroupBy(d => d.Table))
+            {
+                var table = new WireTable { Name = "ehm" + rows.Key };
+                foreach (var (_, key) in rows)
+                {
+                    var special = new WireRecord();
+                    special.Props.Add(new WireProp { Type = FieldTypes.Int, FieldId = SpecialRecordDeleteRecord, Value = key });
+                    table.SpecialRecords.Add(special);
+                }
+                pack.Add(table);
+            }
+            Wire.Write(_stream, Command.PutOrdreDatabases, Wire.WritePack(pack));
+            Log($"device's changes discarded, {_discarded.Count} new rows deleted");
+        }
+
         private static List<string> LoggedOff(JsonObject employee)
         {
             return (employee["loggedOff"] as JsonArray)?.Select(DataStore.Text).ToList() ?? new List<string>();
@@ -200,8 +256,9 @@ namespace SyncServer
         /// Where the company lets an employee work on one device at a time, a device other than
         /// the employee's logged-on one asks first: a device the employee used before and another
         /// took over shows what it has not sent (the multiple-devices report), any other is told
-        /// who is logged on. OK takes over, and the other device is forcefully logged out; Cancel
-        /// ends the session (final message 0, which the client counts as a closed sync).
+        /// who is logged on. OK takes over (on the report: discard the device's changes), and the
+        /// other device is forcefully logged out; Cancel (keep them) ends the session (final
+        /// message 0, which the client counts as a closed sync).
         /// </summary>
         private void LogOn(JsonObject company, JsonObject employee)
         {
@@ -218,6 +275,7 @@ namespace SyncServer
                 Wire.Write(_stream, Command.FinalMessage, BitConverter.GetBytes(0));
                 throw new IOException("the device did not log on over the employee's other device");
             }
+            _discardDeviceChanges = takenOver;
             loggedOff.RemoveAll(g => string.Equals(g, DeviceGuid, StringComparison.OrdinalIgnoreCase));
             loggedOff.Add(active);
             employee["loggedOff"] = new JsonArray(loggedOff.Select(g => JsonValue.Create(g)).ToArray<JsonNode>());
@@ -371,7 +429,9 @@ namespace SyncServer
 
         /// <summary>
         /// "installation;dataType;order;checklist;checklistType": the orders done on the
-        /// equipment (002 OrdersListHistoryModel); other slices come back empty.
+        /// equipment (004 OrdersListHistoryModel), the checklists (SluttReg) and documents of the
+        /// equipment or its orders (ChecklistListHistoryModel, DocumentListHistoryModel; a
+        /// document's content comes with its own request, 12); reports come back empty.
         /// </summary>
         private XElement EquipmentHistory(JsonObject company, string text)
         {
@@ -379,10 +439,11 @@ namespace SyncServer
             int.TryParse(parts[0], out var installation);
             var dataType = parts.Length > 1 && int.TryParse(parts[1], out var t) ? t : HistoryOrderList;
             var history = new XElement("EquipmentHistory", new XElement("ID_Installation", installation), new XElement("DataReturnType", dataType));
+            var onEquipment = new HashSet<int>(Table(company, "OrderInstallation").Where(r => DataStore.Int(r["FR_Installation"]) == installation && DataStore.Int(r["Deleted"]) == 0).Select(r => DataStore.Int(r["FR_Order"])));
+            var orders = Table(company, "Ordre").Where(o => DataStore.Int(o["FR_Installation"]) == installation || onEquipment.Contains(DataStore.Int(o["IdOrdre"]))).ToList();
+            var orderIds = new HashSet<int>(orders.Select(o => DataStore.Int(o["IdOrdre"])));
             if (dataType == HistoryOrderList || dataType == HistoryServiceOrdersList)
             {
-                var onEquipment = new HashSet<int>(Table(company, "OrderInstallation").Where(r => DataStore.Int(r["FR_Installation"]) == installation && DataStore.Int(r["Deleted"]) == 0).Select(r => DataStore.Int(r["FR_Order"])));
-                var orders = Table(company, "Ordre").Where(o => DataStore.Int(o["FR_Installation"]) == installation || onEquipment.Contains(DataStore.Int(o["IdOrdre"])));
                 history.Add(new XElement("Orders", orders.Select(o => new XElement("Order",
                     new XElement("IdOrdre", DataStore.Int(o["IdOrdre"])),
                     new XElement("Ordrenummer", DataStore.Text(o["Ordrenummer"]) ?? string.Empty),
@@ -395,6 +456,56 @@ namespace SyncServer
                     new XElement("StartDato", Date(o["StartDato"])),
                     new XElement("FerdigDato", Date(o["FerdigDato"])),
                     new XElement("OrderDescriptionLine", DataStore.Text(o["Melding"]) ?? string.Empty)))));
+            }
+            else if (dataType == HistoryChecklistList)
+            {
+                var types = Table(company, "SluttkontrollType");
+                var employees = Table(company, "Ansatte");
+                history.Add(new XElement("Checklists", Table(company, "SluttReg")
+                    .Where(c => DataStore.Int(c["FR_Installation"]) == installation || orderIds.Contains(DataStore.Int(c["Ordrenummer"])))
+                    .Select(c =>
+                    {
+                        var type = types.FirstOrDefault(k => DataStore.Int(k["ID_SluttkontrollType"]) == DataStore.Int(c["FR_SluttkontrollType"]));
+                        var order = orders.FirstOrDefault(o => DataStore.Int(o["IdOrdre"]) == DataStore.Int(c["Ordrenummer"]));
+                        var employee = employees.FirstOrDefault(a => DataStore.Int(a["IdAns"]) == DataStore.Int(c["FR_Ansatt"]));
+                        return new XElement("Checklist",
+                            new XElement("SluttReg.OrdreNummer", DataStore.Int(c["Ordrenummer"])),
+                            new XElement("SluttReg.ID_Sluttkontrollreg", DataStore.Int(c["ID_Sluttkontrollreg"])),
+                            new XElement("SluttReg.FR_Sluttkontrolltype", DataStore.Int(c["FR_SluttkontrollType"])),
+                            new XElement("SluttReg.KanIkkeSlettes", DataStore.Int(c["KanIkkeSlettes"]) != 0 ? "true" : "false"),
+                            new XElement("SluttReg.KundeSignaturNoneReason", DataStore.Int(c["KundeSignaturNoneReason"])),
+                            new XElement("SluttkontrollTypeNavn", DataStore.Text(type?["Navn"]) ?? string.Empty),
+                            new XElement("SluttkontrollType.Bunntekst", DataStore.Text(type?["Bunntekst"]) ?? string.Empty),
+                            new XElement("Declaration", 0),
+                            new XElement("Versjon", DataStore.Text(type?["Versjon"]) ?? string.Empty),
+                            new XElement("ChecklistDisplayName", DataStore.Text(c["Navn"]) ?? DataStore.Text(type?["Navn"]) ?? string.Empty),
+                            new XElement("OrderBackofficeID", DataStore.Text(order?["Ordrenummer"]) ?? string.Empty),
+                            new XElement("OrderCustomerName", DataStore.Text(order?["KundeNavn"]) ?? string.Empty),
+                            new XElement("ChecklistDate", Date(c["Signaturdato"] ?? order?["FerdigDato"])),
+                            new XElement("SluttReg.Ferdig", DataStore.Int(c["Ferdig"]) != 0 ? "true" : "false"),
+                            new XElement("SluttRegNavn", DataStore.Text(c["Navn"]) ?? string.Empty),
+                            new XElement("Ansatte.IdAns", DataStore.Int(c["FR_Ansatt"])),
+                            new XElement("AnsatteNavn", DataStore.Text(employee?["Navn"]) ?? string.Empty),
+                            new XElement("SluttReg.SignaturDato", Date(c["Signaturdato"])),
+                            new XElement("SluttReg.SignaturDatoKunde", Date(c["SignaturdatoKunde"])));
+                    })));
+            }
+            else if (dataType == HistoryDocumentList)
+            {
+                history.Add(new XElement("Documents", Table(company, "Document")
+                    .Where(d => DataStore.Int(d["FR_Installation"]) == installation || orderIds.Contains(DataStore.Int(d["FR_Ordre"])))
+                    .Select(d =>
+                    {
+                        var name = (DataStore.Text(d["FilePath"]) ?? string.Empty).Split('\\', '/').Last();
+                        return new XElement("Document",
+                            new XElement("DocumentID", DataStore.Int(d["IdDocument"])),
+                            new XElement("Name", DataStore.Text(d["Name"]) ?? string.Empty),
+                            new XElement("Description", DataStore.Text(d["Comment"]) ?? string.Empty),
+                            new XElement("Filename", name),
+                            new XElement("FileExtension", Path.GetExtension(name).TrimStart('.')),
+                            new XElement("FileSize", 0),
+                            new XElement("FilePath", string.Empty));
+                    })));
             }
             return history;
         }

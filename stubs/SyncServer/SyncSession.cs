@@ -354,6 +354,10 @@ namespace SyncServer
         /// </summary>
         private void UpdateStore(JsonObject company, string table, IEnumerable<JsonObject> rows)
         {
+            if (_discardDeviceChanges)
+            {
+                return;
+            }
             var store = DataStore.Rows(company, "EgetLager", true);
             foreach (var row in rows)
             {
@@ -383,10 +387,16 @@ namespace SyncServer
         /// key, and rows referring to it are pointed at it once all tables are in. A known row
         /// sent whole takes the device's values, cleared ones included (the device leaves zero and
         /// empty values out), but not the columns only the office writes; a row sent in part
-        /// takes the values sent. A row whose ChangeFlag tells it was deleted is removed.
+        /// takes the values sent. A row whose ChangeFlag tells it was deleted is removed. None is
+        /// kept when the device's changes are discarded (Requests.cs LogOn).
         /// </summary>
         private void Merge(JsonObject company, string name, List<WireRecord> records)
         {
+            if (_discardDeviceChanges)
+            {
+                Discard(name, records);
+                return;
+            }
             var key = _store.Key(name);
             var rows = DataStore.Rows(company, name, true);
             foreach (var record in records)

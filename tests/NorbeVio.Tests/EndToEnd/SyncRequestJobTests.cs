@@ -100,7 +100,7 @@ namespace NorbeVio.Tests.EndToEnd
             }
         }
 
-        /// <summary>Job 39.</summary>
+        /// <summary>Job 39: the equipment's past orders, checklists and documents (a document's content fetched on tapping it).</summary>
         [Fact]
         public void EquipmentHistoryListsItsOrders()
         {
@@ -115,6 +115,21 @@ namespace NorbeVio.Tests.EndToEnd
                 TapMenuItem(host, "Orders");
                 var page = host.WaitForPage("IsHistoryMode = True");
                 Assert.Contains("OrderId = 4901, Message = \"Service varmepumpe\"", page);
+                host.Type("back");
+                host.WaitForPage("view model: InstallationListViewModel");
+                host.Type("tap Items[0].ContextMenuCommand");
+                TapMenuItem(host, "Equipment history");
+                TapMenuItem(host, "Checklists");
+                page = host.WaitForPage("view model: ChecklistListViewModel");
+                Assert.Contains("Id = 601, TypeId = 301, ChecklistName = \"Kontroll varmepumpe\"", page);
+                host.Type("back");
+                host.WaitForPage("view model: InstallationListViewModel");
+                host.Type("tap Items[0].ContextMenuCommand");
+                TapMenuItem(host, "Equipment history");
+                TapMenuItem(host, "Documents");
+                host.WaitForPage("Id = 9002, Name = \"Kursfortegnelse kontor\", FileSizeText = \"0 bytes\"");
+                host.Type("tap ItemTappedCommand Items[0]");
+                host.WaitForPage("Message = \"The document is locked and can't be changed.\"");
                 Assert.True(host.Quit(), host.Output);
             }
         }
@@ -239,6 +254,49 @@ namespace NorbeVio.Tests.EndToEnd
                     Assert.Contains(events, e => (int?)e["FR_Order"] == 5001);
                     Assert.True(host.Quit(), host.Output);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Jobs 75 and 72: another device took the employee over; the start's check finds the device forcefully logged
+        /// out, the next list says so, and logging on again shows the multiple-devices report, whose "discard changes"
+        /// keeps none of the device's unsent rows.
+        /// </summary>
+        [Fact]
+        public void ForcedLogoutIsToldAndLoggingOnAgainDiscardsTheDevicesChanges()
+        {
+            using (var device = new SyncedDevice(tables: tables => ((JsonObject)tables.Parent)["settings"]["AutoSyncInnstillinger"] = 64))
+            {
+                var guid = device.Scalar<string>("SELECT InstallasjonsGUID FROM Settings");
+                Office(device, company =>
+                {
+                    company["employees"][0]["device"] = "other-device";
+                    company["employees"][0]["loggedOff"] = new JsonArray(JsonValue.Create(guid));
+                });
+                device.Sql("INSERT INTO TidAnnet (IdTid, Ordrenummer, IdAns, IdLonn, Dato, Antall, Info) VALUES (-1, 5001, 101, 1, '2024-05-07 00:00:00', 2, 'Ekstra time')");
+                using (var host = device.Start())
+                {
+                    host.WaitForPage("OrderId = 5002");
+                    var settings = Path.Combine(device.Data, "settings.json");
+                    for (var i = 0; i < 150 && !File.ReadAllText(settings).Contains("\"IsForcefullyLoggedOut\": \"True\""); i++)
+                    {
+                        Thread.Sleep(200);
+                    }
+                    OpenSideMenuItem(host, "Orders");
+                    host.WaitForPage("view model: MultipleDevicesLoggedOutViewModel");
+                    host.Type("tap OKCommand");
+                    host.Type("tap NavigationBarVM.HamburgerCommand");
+                    host.WaitForPage("IsForcefullyLoggedOut = True");
+                    host.Type("tap LocalSyncCommand");
+                    host.WaitForPage("view model: MultipleDevicesReportViewModel");
+                    host.Type("tap YesCommand");
+                    host.WaitForPage("view model: OrderListViewModel");
+                    Assert.True(host.Quit(), host.Output);
+                }
+                Assert.Equal(0, device.Scalar<int>("SELECT COUNT(*) FROM TidAnnet WHERE IdTid < 0"));
+                var company = JsonNode.Parse(File.ReadAllText(device.ServerData))["companies"][0];
+                Assert.DoesNotContain(company["tables"]["TidAnnet"].AsArray(), t => (string)t["Info"] == "Ekstra time");
+                Assert.Equal(guid, (string)company["employees"][0]["device"]);
             }
         }
 

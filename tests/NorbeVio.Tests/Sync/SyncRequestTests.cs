@@ -99,6 +99,8 @@ namespace NorbeVio.Tests.Sync
             var order = Assert.Single(history.Items);
             Assert.Equal(4901, order.Id);
             Assert.Equal("Hansen Bygg AS", order.CustomerName);
+            Assert.Equal(601, Assert.Single((await Container.Resolve<IEquipmentHistoryManager>().GetEquipmentHistoryChecklists(7001, true)).Items).Id);
+            Assert.Equal(9002, Assert.Single((await Container.Resolve<IEquipmentHistoryManager>().GetEquipmentHistoryDocuments(7001, true)).Items).Id);
         }
 
         [Fact]
