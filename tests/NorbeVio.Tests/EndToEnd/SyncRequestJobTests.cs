@@ -325,6 +325,28 @@ namespace NorbeVio.Tests.EndToEnd
             }
         }
 
+        /// <summary>Job 58: "Request" on an own-store item lists the stores that hold it.</summary>
+        [Fact]
+        public void StoreItemRequestListsTheStoresHoldingIt()
+        {
+            using (var device = new SyncedDevice())
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5002");
+                OpenSideMenuItem(host, "Material");
+                var page = host.WaitForPage("LargeText = \"Stock control\"");
+                host.Type($"tap Items{Regex.Match(page, @"(\[\d+\]\.NestedItems\[\d+\]) MenuItemViewModel \{ LargeText = ""Stock control""").Groups[1].Value}.ItemTappedCommand");
+                host.WaitForPage("[0] StoreItemViewModel { AricleNumber = \"1012010\"");
+                host.Type("tap Items[0].ContextMenuCommand");
+                TapMenuItem(host, "Request");
+                host.WaitForPage("view model: StoreItemRequestDetailsViewModel");
+                host.Type("tap CheckCommand");
+                page = host.WaitForPage("view model: StoreItemRequestListViewModel");
+                Assert.Contains("Name = \"Servicebil 2\", Owner = \"Kari Berg\", StocklevelText = \"Stock: 6\"", page);
+                Assert.True(host.Quit(), host.Output);
+            }
+        }
+
         /// <summary>Job 18: "Update entries" on a quote without prices, where the company allows quotes.</summary>
         [Fact]
         public void UpdateEntriesFillsTheQuotesPrices()
