@@ -62,6 +62,7 @@ namespace SyncServer
         private const int HistoryChecklistList = 1;
         private const int HistoryServiceOrdersList = 2;
         private const int HistoryDocumentList = 3;
+        private const int HistoryOrderReport = 10;
 
         /// <summary>
         /// Document.DocType of a circuit list (004 DocumentType).
@@ -431,7 +432,8 @@ namespace SyncServer
         /// "installation;dataType;order;checklist;checklistType": the orders done on the
         /// equipment (004 OrdersListHistoryModel), the checklists (SluttReg) and documents of the
         /// equipment or its orders (ChecklistListHistoryModel, DocumentListHistoryModel; a
-        /// document's content comes with its own request, 12); reports come back empty.
+        /// document's content comes with its own request, 12) and a past order's summary (10);
+        /// the other reports come back empty.
         /// </summary>
         private XElement EquipmentHistory(JsonObject company, string text)
         {
@@ -507,7 +509,95 @@ namespace SyncServer
                             new XElement("FilePath", string.Empty));
                     })));
             }
+            else if (dataType == HistoryOrderReport)
+            {
+                int.TryParse(parts.Length > 2 ? parts[2] : string.Empty, out var orderId);
+                history.Add(OrderReport(company, orders.FirstOrDefault(o => DataStore.Int(o["IdOrdre"]) == orderId)));
+            }
             return history;
+        }
+
+        private static string XmlDate(JsonNode node)
+        {
+            return DateTime.TryParse(DataStore.Text(node), CultureInfo.InvariantCulture, DateTimeStyles.None, out var date) ? date.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture) : null;
+        }
+
+        private static string Number(JsonNode node) => DataStore.Number(node).ToString(CultureInfo.InvariantCulture);
+
+        /// <summary>
+        /// A past order's summary (004 OrderReportHistoryModel): the order with the company's
+        /// details, its hours (TidAnnet, with the salary code), materials and descriptions.
+        /// </summary>
+        private static IEnumerable<XElement> OrderReport(JsonObject company, JsonObject order)
+        {
+            var id = DataStore.Int(order?["IdOrdre"]);
+            yield return new XElement("Report_OrderID", id);
+            if (order == null)
+            {
+                yield break;
+            }
+            var settings = company["settings"] as JsonObject ?? new JsonObject();
+            var employees = Table(company, "Ansatte");
+            var codes = Table(company, "LonnsArt");
+            string Employee(JsonNode employeeId) => DataStore.Text(employees.FirstOrDefault(a => DataStore.Int(a["IdAns"]) == DataStore.Int(employeeId))?["Navn"]) ?? string.Empty;
+            XElement Element(string name, string value) => value == null ? null : new XElement(name, value);
+            yield return new XElement("OrderInfo",
+                new XElement("HandymanNo", id),
+                new XElement("DisplayOrderNumber", DataStore.Text(order["Ordrenummer"]) ?? string.Empty),
+                Element("OrderDate", XmlDate(order["OrdreDato"])),
+                Element("StartDate", XmlDate(order["StartDato"])),
+                Element("FinishDate", XmlDate(order["FerdigDato"])),
+                new XElement("MainParticipant", DataStore.Int(order["IdAns"])),
+                new XElement("MainParticipantName", Employee(order["IdAns"])),
+                new XElement("Message", DataStore.Text(order["Melding"]) ?? string.Empty),
+                new XElement("OtherParticipants", string.Empty),
+                new XElement("NewParticipants", string.Empty),
+                new XElement("CustomerName", DataStore.Text(order["KundeNavn"]) ?? string.Empty),
+                new XElement("CustomerAddress1", DataStore.Text(order["Adresse1"]) ?? string.Empty),
+                new XElement("CustomerPostalCode", DataStore.Text(order["Postnr"]) ?? string.Empty),
+                new XElement("CustomerPostalArea", DataStore.Text(order["Poststed"]) ?? string.Empty),
+                new XElement("CustomerBackofficeID", DataStore.Text(order["KundeNummer"]) ?? string.Empty),
+                new XElement("WorkplaceAddress1", DataStore.Text(order["Arbeidssted"]) ?? string.Empty),
+                new XElement("Contact", DataStore.Text(order["Kontakt"]) ?? string.Empty),
+                new XElement("CompanyName", DataStore.Text(settings["FirmaNavn"]) ?? string.Empty),
+                new XElement("VATNumber", DataStore.Text(settings["OrgNummer"]) ?? string.Empty),
+                new XElement("CompanyAddress1", DataStore.Text(settings["AvdAdresse1"]) ?? string.Empty),
+                new XElement("CompanyPostalCode", DataStore.Text(settings["AvdPostnr"]) ?? string.Empty),
+                new XElement("CompanyPostalArea", DataStore.Text(settings["AvdPoststed"]) ?? string.Empty),
+                new XElement("DefaultVATRate", Number(settings["MVASats"])));
+            yield return new XElement("OrderHours", Table(company, "TidAnnet").Where(t => DataStore.Int(t["Ordrenummer"]) == id).Select(t =>
+            {
+                var code = codes.FirstOrDefault(c => DataStore.Int(c["IdLonn"]) == DataStore.Int(t["IdLonn"]));
+                return new XElement("OrderHour",
+                    new XElement("OrderNumber", id),
+                    Element("Date", XmlDate(t["Dato"])),
+                    new XElement("SalarycodeID", DataStore.Int(t["IdLonn"])),
+                    new XElement("Description", DataStore.Text(code?["Beskrivelse"]) ?? string.Empty),
+                    new XElement("EmployeeID", DataStore.Int(t["IdAns"])),
+                    new XElement("EmployeeName", Employee(t["IdAns"])),
+                    new XElement("Hours", Number(t["Antall"])),
+                    new XElement("Info", DataStore.Text(t["Info"]) ?? string.Empty));
+            }));
+            yield return new XElement("OrderMaterials", Table(company, "Materiell").Where(m => DataStore.Int(m["Ordrenummer"]) == id).Select(m => new XElement("OrderMaterial",
+                new XElement("OrderNumber", id),
+                Element("Date", XmlDate(m["Dato"])),
+                new XElement("ItemNo", DataStore.Text(m["Varenummer"]) ?? string.Empty),
+                new XElement("Description", DataStore.Text(m["Beskrivelse"]) ?? string.Empty),
+                new XElement("Unit", DataStore.Text(m["Enhet"]) ?? string.Empty),
+                new XElement("EmployeeID", DataStore.Int(m["IdAns"])),
+                new XElement("EmployeeName", Employee(m["IdAns"])),
+                new XElement("Amount", Number(m["Antall"])),
+                new XElement("CustomerPrice", Number(m["Pris"])),
+                new XElement("VATRate", Number(m["MVASats"])))));
+            yield return new XElement("OrderDescriptions", Table(company, "Beskrivelse").Where(b => DataStore.Int(b["OrdreNummer"]) == id).Select(b => new XElement("OrderDescription",
+                new XElement("OrderNumber", id),
+                Element("DescriptionDate", XmlDate(b["Dato"])),
+                new XElement("Description", DataStore.Text(b["Tekst"]) ?? string.Empty),
+                new XElement("Internal", DataStore.Int(b["Intern"])),
+                new XElement("EmployeeID", DataStore.Int(b["FR_Ansatt"])),
+                new XElement("EmployeeName", Employee(b["FR_Ansatt"])))));
+            yield return new XElement("OrderInnstallations");
+            yield return new XElement("OrderContacts");
         }
 
         /// <summary>

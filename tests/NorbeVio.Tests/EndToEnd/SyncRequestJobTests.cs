@@ -100,7 +100,7 @@ namespace NorbeVio.Tests.EndToEnd
             }
         }
 
-        /// <summary>Job 39: the equipment's past orders, checklists and documents (a document's content fetched on tapping it).</summary>
+        /// <summary>Job 39: the equipment's past orders (and an order's report), checklists and documents (a document's content fetched on tapping it).</summary>
         [Fact]
         public void EquipmentHistoryListsItsOrders()
         {
@@ -115,6 +115,12 @@ namespace NorbeVio.Tests.EndToEnd
                 TapMenuItem(host, "Orders");
                 var page = host.WaitForPage("IsHistoryMode = True");
                 Assert.Contains("OrderId = 4901, Message = \"Service varmepumpe\"", page);
+                host.Type("tap Items[0].ContextMenuCommand");
+                TapMenuItem(host, "Order report");
+                host.WaitForPage("ReportSource = NorbeVio.Controls.ReportUrlWebViewSource");
+                Assert.Contains("Service og filterbytte", File.ReadAllText(Path.Combine(device.Data, "sdcard/Android/data/com.norvidex.handyman/files/reports/order_summary_report.html")));
+                host.Type("back");
+                host.WaitForPage("IsHistoryMode = True");
                 host.Type("back");
                 host.WaitForPage("view model: InstallationListViewModel");
                 host.Type("tap Items[0].ContextMenuCommand");

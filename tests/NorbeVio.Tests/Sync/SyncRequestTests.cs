@@ -101,6 +101,7 @@ namespace NorbeVio.Tests.Sync
             Assert.Equal("Hansen Bygg AS", order.CustomerName);
             Assert.Equal(601, Assert.Single((await Container.Resolve<IEquipmentHistoryManager>().GetEquipmentHistoryChecklists(7001, true)).Items).Id);
             Assert.Equal(9002, Assert.Single((await Container.Resolve<IEquipmentHistoryManager>().GetEquipmentHistoryDocuments(7001, true)).Items).Id);
+            Assert.Equal("Service og filterbytte", Assert.Single((await Container.Resolve<IEquipmentHistoryManager>().GetOrderSummaryReport(7001, 4901)).Hours).Info);
         }
 
         [Fact]
