@@ -6,7 +6,7 @@
   <xsl:output method="html" encoding="utf-8" indent="yes"/>
   <xsl:variable name="settings" select="(//Settings[@Style])[1]"/>
   <xsl:variable name="labels" select="//Labels/@*"/>
-  <xsl:variable name="title" select="$labels[name() = 'ReportTitle']"/>
+  <xsl:variable name="title" select="($labels[name() = 'ReportTitle'] | $settings/@ReportTitle)[1]"/>
 
   <xsl:template match="/">
     <html>

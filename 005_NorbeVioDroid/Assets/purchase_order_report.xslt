@@ -44,13 +44,15 @@
     </html>
   </xsl:template>
 
-  <!-- A section's other values that hold something, as name and value. -->
+  <!-- A section's other values that hold something, as name and value, then its deeper sections (the store) but the
+       lines, which the lines table shows. -->
   <xsl:template match="*">
     <table class="{local-name()}">
       <xsl:for-each select="*[not(*) and normalize-space()]">
         <tr><th><xsl:value-of select="local-name()"/></th><td><xsl:value-of select="."/></td></tr>
       </xsl:for-each>
     </table>
+    <xsl:apply-templates select="*[* and local-name() != 'Varer']"/>
   </xsl:template>
 
   <xsl:template name="row">

@@ -6,7 +6,7 @@
   <xsl:output method="html" encoding="utf-8" indent="yes"/>
   <xsl:variable name="settings" select="(//Settings[@Style])[1]"/>
   <xsl:variable name="labels" select="//Labels/@*"/>
-  <xsl:variable name="title" select="$labels[name() = 'ReportTitle']"/>
+  <xsl:variable name="title" select="($labels[name() = 'ReportTitle'] | $settings/@ReportTitle)[1]"/>
 
   <xsl:template match="/">
     <html>
@@ -40,6 +40,7 @@
       <xsl:if test="normalize-space(text())"><p><xsl:value-of select="text()"/></p></xsl:if>
       <xsl:for-each select="*[@* and not(*)]">
         <p class="{name()}">
+          <xsl:call-template name="icon"/>
           <xsl:for-each select="@*[normalize-space()]">
             <span><b><xsl:call-template name="label"/></b>&#160;<xsl:call-template name="value"/></span>
             <xsl:if test="position() != last()"> | </xsl:if>
@@ -59,6 +60,23 @@
       <xsl:when test="$label"><xsl:value-of select="$label"/></xsl:when>
       <xsl:otherwise><xsl:value-of select="$name"/></xsl:otherwise>
     </xsl:choose>
+  </xsl:template>
+
+  <!-- A timer line starts with its type's icon, which Settings names. -->
+  <xsl:template name="icon">
+    <xsl:variable name="type" select="@Type"/>
+    <xsl:variable name="name">
+      <xsl:choose>
+        <xsl:when test="$type = 'TRAVEL'">TravelIcon</xsl:when>
+        <xsl:when test="$type = 'WORK'">WorkIcon</xsl:when>
+        <xsl:when test="$type = 'BREAK'">BreakIcon</xsl:when>
+        <xsl:when test="$type = 'HOLIDAY'">HolidayIcon</xsl:when>
+        <xsl:when test="$type = 'SICKNESS'">SicknessIcon</xsl:when>
+        <xsl:when test="$type = 'START_DAY'">DayIcon</xsl:when>
+        <xsl:when test="$type = 'END_DAY'">EndDayIcon</xsl:when>
+      </xsl:choose>
+    </xsl:variable>
+    <xsl:if test="$settings/@*[name() = $name]"><img class="icon" src="{$settings/@*[name() = $name]}"/>&#160;</xsl:if>
   </xsl:template>
 
   <!-- A value that names a picture (a signature, an icon) shows the picture too. -->

@@ -11,7 +11,8 @@ namespace NorbeVio.Bll.Enums
         Email,
         Ftp,
         PurchaseFromStoreAnalysis = 4444,
-        Online,
-        Phone
+        // The send screen's names: online through the supplier's connection, and the printout read out by phone.
+        Online = Ftp,
+        Phone = FaxPrintout
     }
 }

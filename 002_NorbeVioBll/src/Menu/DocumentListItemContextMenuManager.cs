@@ -56,9 +56,9 @@ namespace NorbeVio.Bll.Menu
             }
 
             // A FileSize of 0 means no local file, so printing is hidden; printing is also limited
-            // to pictures.
+            // to circuit lists, the documents the print report reads.
             var hasFile = model.FileSize > 0;
-            if (hasFile == false || model.Type != DocumentType.Picture)
+            if (hasFile == false || model.Type != DocumentType.CircuitList)
             {
                 hiddenMenuItems.Add(MenuItemModelId.DocumentListItemPrint);
             }

@@ -11,9 +11,10 @@ using Xunit;
 namespace NorbeVio.Tests.EndToEnd
 {
     /// <summary>
-    /// Jobs 50 to 52 from the start command: order 5001 (two hours lines, two materials) in the order summary and the
-    /// hours summary, each turned by its built-in xslt into HTML that shows the values of its XML, and Email on a report
-    /// handing the PDF of that HTML to the mail request.
+    /// The reports from the start command, one test a report kind or a few together: each report's XML turned by its
+    /// built-in xslt into HTML that shows the XML's values (order and hours summary, service, checklist, multiple-devices,
+    /// circuit list, timers, purchase order and quote reports), and Email on a report handing the PDF of that HTML to the
+    /// mail request.
     /// </summary>
     public class ReportTests
     {
@@ -26,7 +27,7 @@ namespace NorbeVio.Tests.EndToEnd
             var xml = XDocument.Load(Path.Combine(Reports(device), report + "_report.xml"));
             var html = WebUtility.HtmlDecode(File.ReadAllText(Path.Combine(Reports(device), report + "_report.html")));
             foreach (var value in xml.Root.Descendants().Where(e => e.Name != "Settings" && e.Name != "Labels")
-                         .SelectMany(e => e.Attributes()).Select(a => a.Value.Trim()).Where(v => v != ""))
+                         .SelectMany(e => e.Attributes().Select(a => a.Value).Append(e.HasElements ? "" : e.Value)).Select(v => v.Trim()).Where(v => v != ""))
             {
                 Assert.Contains(value, html);
             }
@@ -92,6 +93,222 @@ namespace NorbeVio.Tests.EndToEnd
         }
         private static string Index(string page, string largeText) =>
             Regex.Match(page, @"\[(\d+)\] MenuItemViewModel \{ LargeText = """ + largeText + "\"").Groups[1].Value;
+
+        /// <summary>Taps the menu item (side menu, page or item menu) that shows <paramref name="largeText"/>.</summary>
+        private static void TapMenu(HostProcess host, string largeText, bool sideMenu = false)
+        {
+            var index = Index(host.WaitForPage("LargeText = \"" + largeText + "\""), largeText);
+            host.Type(sideMenu ? $"tap Items[{index}].ItemTappedCommand" : $"tap MenuItemTappedCommand Items[{index}]");
+        }
+
+        private static void OpenOrder(HostProcess host, int order) =>
+            host.Type("tap ItemTappedCommand Items[" + Regex.Match(host.WaitForPage("OrderId = " + order), @"\[(\d+)\] OrderListItemTemplateViewModel \{[^\n]*OrderId = " + order + ",").Groups[1].Value + "]");
+
+        /// <summary>
+        /// Jobs 38, 50, 32 and 72: order 5002 as the server sends a service order on equipment 7001 with two service tasks.
+        /// Its tasks' "Service report" and the report of an answered checklist show their XML's values. When the employee
+        /// has since logged on from another device, the next sync shows what this device has not sent: that checklist.
+        /// </summary>
+        [Fact]
+        public void ServiceChecklistAndMultipleDevicesReportsShowTheirTasksAndPoints()
+        {
+            using (var device = new SyncedDevice(tables: tables =>
+            {
+                var order = tables["Ordre"].AsArray().Single(o => (int)o["IdOrdre"] == 5002);
+                order["OrdreType"] = 12;
+                order["FR_Installation"] = 7001;
+                tables["OrderTask"] = System.Text.Json.Nodes.JsonNode.Parse(@"[
+                    { ""ID_OrderTask"": 61, ""FR_Ordre"": 5002, ""FR_Installation"": 7001, ""TaskListName"": ""Årlig service"", ""Position"": 1, ""TaskName"": ""Rens filter"",
+                      ""DataType"": 1, ""Result"": ""2"", ""TaskStatus"": 1, ""Comment"": ""Filter byttet"", ""TaskDate"": ""2024-05-06 10:00:00"", ""Print"": 1 },
+                    { ""ID_OrderTask"": 62, ""FR_Ordre"": 5002, ""FR_Installation"": 7001, ""TaskListName"": ""Årlig service"", ""Position"": 2, ""TaskName"": ""Mål trykk"",
+                      ""DataType"": 6, ""MeasuringValue"": 12.5, ""MeasuringUnit"": ""bar"", ""TaskStatus"": 1, ""TaskDate"": ""2024-05-06 10:30:00"", ""Print"": 1 } ]");
+            }))
+            using (var host = device.Start())
+            {
+                OpenOrder(host, 5002);
+                TapMenu(host, "Tasks");
+                host.WaitForPage("Title = \"Mål trykk\"");
+                host.Type("tap ServiceReportCommand");
+                host.WaitForPage("ReportUrlWebViewSource");
+                var html = HtmlShowingItsXml(device, "equipment");
+                Assert.Contains("Varmepumpe kontor", html);
+                Assert.Contains("Carried out", html);
+
+                host.Type("back");
+                host.WaitForPage("view model: CommonItemContentServiceTasksViewModel");
+                host.Type("back");
+                TapMenu(host, "Checklists");
+                host.WaitForPage("view model: ChecklistListViewModel");
+                host.Type("tap AddNewCommand");
+                host.WaitForPage("Name = \"Sluttkontroll elektro\"");
+                host.Type("tap ItemTappedCommand Items[0]");
+                host.WaitForPage("Title = \"Kabeltype\"");
+                host.Type("tap Items[0].ChangeStateCommand");
+                host.WaitForPage("Description = \"Yes\"");
+                host.Type("tap Items[1].ChangeStateCommand");
+                host.WaitForPage("view model: ValuePickerViewModel");
+                host.Type("set ValueString 230");
+                host.Type("tap SetCommand");
+                host.WaitForPage("view model: ItemPickerPopupViewModel");
+                host.Type("back");
+                host.Type("tap ItemTappedCommand Items[2]");
+                host.WaitForPage("StateViewModel.PickerItems = [2 items]");
+                host.Type("set StateViewModel.SelectedItem StateViewModel.PickerItems[0]");
+                host.WaitForPage("TopIcon = \"resource://NorbeVio.Resources.check_green.svg\"");
+                host.Type("tap Items[0].ContextMenuCommand");
+                TapMenu(host, "Report");
+                host.WaitForPage("ReportUrlWebViewSource");
+                html = HtmlShowingItsXml(device, "checklist");
+                foreach (var point in new[] { "Jording kontrollert", "Isolasjonsmotstand", "230", "MOhm", "Kabeltype", "PFSP" })
+                {
+                    Assert.Contains(point, html);
+                }
+
+                // Another device took the employee over; this one was logged out there.
+                var data = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(device.ServerData));
+                var employee = data["companies"][0]["employees"][0];
+                employee["loggedOff"] = new System.Text.Json.Nodes.JsonArray((string)employee["device"]);
+                employee["device"] = "another-device";
+                File.WriteAllText(device.ServerData, data.ToJsonString());
+                host.Type("tap NavigationBarVM.HamburgerCommand");
+                host.WaitForPage("LocalSyncCommand");
+                host.Type("tap LocalSyncCommand");
+                host.WaitForPage("view model: MultipleDevicesReportViewModel");
+                host.WaitForPage("ReportUrlWebViewSource");
+                html = HtmlShowingItsXml(device, "multiple_devices");
+                Assert.Contains("<title>Multiple devices</title>", html);
+                Assert.Contains("Sluttkontroll elektro", html);
+                Assert.True(host.Quit());
+            }
+        }
+
+        /// <summary>Job 48: a circuit list made on order 5001, then "Print" on it, shows its installation and circuit.</summary>
+        [Fact]
+        public void ACircuitListsReportShowsItsInstallationAndCircuits()
+        {
+            using (var device = new SyncedDevice())
+            using (var host = device.Start())
+            {
+                OpenOrder(host, 5001);
+                TapMenu(host, "Documents");
+                host.WaitForPage("view model: DocumentsListViewModelOrder");
+                host.Type("tap NavigationBarVM.ShowPageMenuCommand");
+                TapMenu(host, "Add circuit list");
+                host.WaitForPage("view model: DocumentCircuitMainViewModel");
+                host.Type("set InstallationNo VP-7001");
+                host.Type("set MeterNo 7070");
+                host.Type("tap OpenCircuitsCommand");
+                host.WaitForPage("AddNewCircuitCommand");
+                host.Type("tap AddNewCircuitCommand");
+                host.WaitForPage("view model: DocumentCircuitDetailsViewModel");
+                foreach (var line in new[] { "set Description.Value Stikkontakter kontor", "set PickerSelectedCircuitType CircuitTypeList[0]",
+                             "set PickerSelectedRatedCurrent RatedCurrentList[2]", "set PickerSelectedCrossS CrossSList[2]", "set Length 12",
+                             "set PickerSelectedRefInstMethod RefInstMethodList[0]", "set TerminalStripNo X1", "set DropOutCurrentELB 30", "tap OkCommand" })
+                {
+                    host.Type(line);
+                }
+                host.WaitForPage("Description = \"Stikkontakter kontor\"");
+                host.Type("back");
+                host.WaitForPage("view model: DocumentCircuitMainViewModel");
+                host.Type("tap OkCommand");
+                host.WaitForPage("view model: DocumentDetailsViewModel");
+                host.Type("tap OkCommand");
+                host.WaitForPage("Type = CircuitList");
+                host.Type("tap Items[0].ContextMenuCommand");
+                TapMenu(host, "Print");
+                host.WaitForPage("ReportUrlWebViewSource");
+                var html = HtmlShowingItsXml(device, "circuit_list");
+                foreach (var value in new[] { "Circuit list", "Installation no", "VP-7001", "Stikkontakter kontor", "A - Concealed" })
+                {
+                    Assert.Contains(value, html);
+                }
+                Assert.True(host.Quit());
+            }
+        }
+
+        /// <summary>
+        /// Jobs 62 and 61: a work timer started on order 5001 shows in the timers report with its icon.
+        /// </summary>
+        [Fact]
+        public void ARunningWorkTimerShowsInTheTimersReport()
+        {
+            using (var device = new SyncedDevice())
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5001");
+                host.Type("tap NavigationBarVM.HamburgerCommand");
+                TapMenu(host, "Timers", sideMenu: true);
+                host.WaitForPage("view model: SimpleTimersViewModel");
+                host.Type("tap WorkTimeCommand");
+                host.WaitForPage("view model: SimpleTimersStartStopViewModel");
+                host.Type("tap SelectOrderCommand");
+                host.WaitForPage("IsPickerMode = True");
+                OpenOrder(host, 5001);
+                host.WaitForPage("SelectedOrderName = \"5001 - Hansen Bygg AS\"");
+                host.Type("set SelectedSalaryCode SalaryCodes[0]");
+                host.Type("tap DoActionCommand");
+                host.WaitForPage("IdOrdre = 5001");
+                host.Type("back");
+                host.WaitForPage("view model: SimpleTimersViewModel");
+                host.Type("tap ViewTimeReportCommand");
+                host.WaitForPage("ReportUrlWebViewSource");
+                var html = HtmlShowingItsXml(device, "timers");
+                Assert.Contains("<title>Today</title>", html);
+                Assert.Contains("<img class=\"icon\" src=\"work_icon.png\">", html);
+                Assert.Contains("Normaltid", html);
+                Assert.Contains("Hansen Bygg AS", html);
+
+                Assert.True(host.Quit());
+            }
+        }
+
+        /// <summary>
+        /// Job 54: purchase order 301 (the supplier of example-supplier.sql) sent to the supplier "By phone" opens its
+        /// report, which shows the order, the supplier's store and each line.
+        /// </summary>
+        [Fact]
+        public void APurchaseOrderSentByPhoneShowsItsLinesInItsReport()
+        {
+            using (var device = new SyncedDevice())
+            {
+                foreach (var statement in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "web-services-supplier.sql")).Where(l => !l.StartsWith("--")))
+                {
+                    device.Sql(statement);
+                }
+                using (var host = device.Start())
+                {
+                    host.WaitForPage("OrderId = 5001");
+                    host.Type("tap NavigationBarVM.HamburgerCommand");
+                    TapMenu(host, "Materials and store", sideMenu: true);
+                    host.WaitForPage("LargeText = \"Order\"");
+                    host.Type("tap Items[" + Index(host.WaitForPage("Materials and store"), "Materials and store") + "].NestedItems[1].ItemTappedCommand");
+                    host.WaitForPage("Name = \"Sikringsskap 5001\"");
+                    host.Type("tap Items[0].ContextMenuCommand");
+                    TapMenu(host, "Send");
+                    host.WaitForPage("view model: PurchaseOrderSendGeneralViewModel");
+                    host.Type("set SelectedSendToItem SendToItems[1]");
+                    host.Type("set SelectedSendingMethod SendingMethods[1]");
+                    host.WaitForPage("SelectedSendingMethod.DisplayName = \"By phone\"");
+                    host.Type("tap NextCommand");
+                    host.WaitForPage("view model: PurchaseOrderSendDeliveryViewModel");
+                    host.Type("tap SendCommand");
+                    host.WaitForPage("view model: PurchaseOrderReportViewModel");
+                    host.WaitForPage("ReportUrlWebViewSource");
+                    Assert.True(host.Quit());
+                }
+                var xml = XDocument.Load(Path.Combine(Reports(device), "purchase_order_report.xml"));
+                var html = WebUtility.HtmlDecode(File.ReadAllText(Path.Combine(Reports(device), "purchase_order_report.html")));
+                var order = xml.Descendants().Single(e => e.Name.LocalName == "order");
+                foreach (var value in order.Descendants().Where(e => !e.HasElements && e.Parent.Name.LocalName != "BestillingVare").Select(e => e.Value)
+                             .Concat(order.Descendants().Where(e => e.Name.LocalName == "BestillingVare")
+                                 .SelectMany(line => line.Elements().Where(e => new[] { "VareNummer", "Beskrivelse", "Antall", "Enhet" }.Contains(e.Name.LocalName)).Select(e => e.Value))))
+                {
+                    Assert.Contains(value, html);
+                }
+                Assert.Contains("Oslo sentrum", html);
+                Assert.Contains("Stikkontakt 2-veis jordet", html);
+            }
+        }
 
         /// <summary>
         /// Job 19: Accept on a quote whose price (hours and material at the prices a sync brings) passes the company's
