@@ -213,8 +213,8 @@ namespace NorbeVio.Tests.EndToEnd
                 host.Type("tap OkCommand");
                 host.WaitForPage("view model: DocumentDetailsViewModel");
                 host.Type("tap OkCommand");
-                host.WaitForPage("Type = CircuitList");
-                host.Type("tap Items[0].ContextMenuCommand");
+                var list = host.WaitForPage("Type = CircuitList");
+                host.Type($"tap Items[{Regex.Match(list, @"\[(\d+)\] DocumentListItemViewModel \{[^\n]*Type = CircuitList").Groups[1].Value}].ContextMenuCommand");
                 TapMenu(host, "Print");
                 host.WaitForPage("ReportUrlWebViewSource");
                 var html = HtmlShowingItsXml(device, "circuit_list");
