@@ -1,0 +1,76 @@
+using System.IO;
+using System.Text.Json.Nodes;
+using NorbeVio.Tests.Droid;
+using Xunit;
+
+namespace NorbeVio.Tests.EndToEnd
+{
+    /// <summary>Job 76: a task added in My tasks reaches the server's data file at the next sync under a server key; moved,
+    /// it reaches it again and stays on the device.</summary>
+    public class MyTasksSyncJobTests
+    {
+        private static void Sync(HostProcess host)
+        {
+            host.Type("tap NavigationBarVM.HamburgerCommand");
+            host.WaitForPage("view model: MainMenuViewModel");
+            host.Type("tap LocalSyncCommand");
+            host.WaitForPage("OrderId = 5002");
+        }
+
+        private static void OpenMyTasks(HostProcess host)
+        {
+            host.Type("tap NavigationBarVM.HamburgerCommand");
+            host.WaitForPage("LargeText = \"My tasks\"");
+            host.Type("tap Items[2].ItemTappedCommand");
+            host.WaitForPage("view model: MyTasksListViewModel");
+        }
+
+        private static JsonNode ServerTask(SyncedDevice device) => Assert.Single(JsonNode.Parse(File.ReadAllText(device.ServerData))["companies"][0]["tables"]["Appointment"].AsArray());
+
+        [Fact]
+        public void AnAddedAndAMovedTaskReachTheServerAndStay()
+        {
+            // The office plans order 5001 in the calendar; the resource planner licence by the test's own call.
+            using (var device = new SyncedDevice(tables: t => t["Ordre"][0]["ShowIncalendar"] = 1))
+            {
+                device.Sql("UPDATE Settings SET Rettigheter = Rettigheter | 65536");
+                using (var host = device.Start())
+                {
+                    host.WaitForPage("OrderId = 5002");
+                    OpenMyTasks(host);
+                    host.Type("tap AddItemCommand");
+                    host.WaitForPage("view model: MyTaskFormViewModel");
+                    host.Type("set Subject Befaring Hansen");
+                    host.Type("set StartDate 2026-12-15 08:00");
+                    host.Type("set FinishDate 2026-12-15 10:00");
+                    host.Type("tap SelectOrderCommand");
+                    host.WaitForPage("OrderId = 5001");
+                    host.Type("tap ItemTappedCommand Items[0]");
+                    host.WaitForPage("SelectedOrderName = \"5001 - Hansen Bygg AS\"");
+                    host.Type("tap OkCommand");
+                    host.WaitForPage("SubjectAndLocation = \"Befaring Hansen\"");
+                    Sync(host);
+
+                    var task = ServerTask(device);
+                    Assert.Equal(("Befaring Hansen", 5001, "2026-12-15 08:00:00"), ((string)task["Subject"], (int)task["FR_Ordre"], (string)task["StartDate"]));
+                    var id = (int)task["ID_Appointment"];
+                    Assert.True(id > 0);
+
+                    OpenMyTasks(host);
+                    host.Type("tap ItemTappedCommand Items[0]");
+                    host.WaitForPage("Subject = \"Befaring Hansen\"");
+                    host.Type("set FinishDate 2026-12-16 12:00");
+                    host.Type("set StartDate 2026-12-16 09:00");
+                    host.Type("tap OkCommand");
+                    host.WaitForPage("FormatterDateRange");
+                    Sync(host);
+                    host.Quit();
+
+                    task = ServerTask(device);
+                    Assert.Equal((id, "2026-12-16 09:00:00", "2026-12-16 12:00:00"), ((int)task["ID_Appointment"], (string)task["StartDate"], (string)task["FinishDate"]));
+                    Assert.Equal("2026-12-16 09:00:00|0", device.Scalar<string>("SELECT StartDate || '|' || ChangeFlag FROM Appointment WHERE ID_Appointment = ?", id));
+                }
+            }
+        }
+    }
+}
