@@ -163,7 +163,7 @@ namespace AndroidHost
 
         /// <summary>
         /// Writes a view model's values (list items, with the sub-items of an unfolded menu item; nested view models such as
-        /// user controls one level down, their names dotted) and returns its commands.
+        /// user controls two levels down, their names dotted) and returns its commands.
         /// </summary>
         private static List<string> Describe(StringBuilder text, object model, string prefix, string indent)
         {
@@ -182,9 +182,9 @@ namespace AndroidHost
                     {
                         DescribeItems(text, items, indent + "  ");
                     }
-                    else if (value is ViewModelBase nested && prefix == "" && property.Name != nameof(ContentViewModel.Parent) && property.Name != nameof(ContentViewModel.RootParent))
+                    else if (value is ViewModelBase nested && prefix.Count(c => c == '.') < 2 && property.Name != nameof(ContentViewModel.Parent) && property.Name != nameof(ContentViewModel.RootParent))
                     {
-                        var nestedCommands = Describe(text, nested, property.Name + ".", indent + "  ");
+                        var nestedCommands = Describe(text, nested, prefix + property.Name + ".", indent + "  ");
                         if (nestedCommands.Count > 0)
                         {
                             text.AppendLine(indent + "  commands: " + string.Join(", ", nestedCommands));
