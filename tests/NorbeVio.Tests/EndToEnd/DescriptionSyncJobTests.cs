@@ -1,0 +1,63 @@
+using System.IO;
+using System.Text.Json.Nodes;
+using NorbeVio.Tests.Droid;
+using Xunit;
+
+namespace NorbeVio.Tests.EndToEnd
+{
+    /// <summary>Job 6: an internal description reaches the server's data file; made not internal on the device, the value
+    /// it clears clears in the data file at the next sync.</summary>
+    public class DescriptionSyncJobTests
+    {
+        private static void SyncAndOpenDescriptions(HostProcess host)
+        {
+            host.Type("tap NavigationBarVM.HamburgerCommand");
+            host.WaitForPage("view model: MainMenuViewModel");
+            host.Type("tap LocalSyncCommand");
+            host.WaitForPage("OrderId = 5002");
+            host.Type("tap ItemTappedCommand Items[0]");
+            host.WaitForPage("[3] MenuItemViewModel { LargeText = \"Descriptions\"");
+            host.Type("tap MenuItemTappedCommand Items[3]");
+            host.WaitForPage("view model: DescriptionListViewModel");
+        }
+
+        private static JsonNode ServerDescription(SyncedDevice device) => Assert.Single(JsonNode.Parse(File.ReadAllText(device.ServerData))["companies"][0]["tables"]["Beskrivelse"].AsArray());
+
+        [Fact]
+        public void AClearedInternalFlagClearsOnTheServer()
+        {
+            using (var device = new SyncedDevice())
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5002");
+                host.Type("tap ItemTappedCommand Items[0]");
+                host.WaitForPage("[3] MenuItemViewModel { LargeText = \"Descriptions\"");
+                host.Type("tap MenuItemTappedCommand Items[3]");
+                host.WaitForPage("view model: DescriptionListViewModel");
+                host.Type("tap AddNewCommand");
+                host.WaitForPage("view model: DescriptionDetailsViewModel");
+                host.Type("set Text.Value Byttet jordfeilbryter");
+                host.Type("set Internal True");
+                host.Type("tap SubmitCommand");
+                host.WaitForPage("Internal = False");
+                host.Type("back");
+                host.WaitForPage("Text = \"Byttet jordfeilbryter\"");
+                SyncAndOpenDescriptions(host);
+
+                var description = ServerDescription(device);
+                Assert.Equal(("Byttet jordfeilbryter", 5001, 1), ((string)description["Tekst"], (int)description["OrdreNummer"], (int)description["Intern"]));
+
+                host.Type("tap ItemTappedCommand Items[0]");
+                host.WaitForPage("Internal = True");
+                host.Type("set Internal False");
+                host.Type("tap SubmitCommand");
+                host.WaitForPage("view model: DescriptionListViewModel");
+                SyncAndOpenDescriptions(host);
+                host.Quit();
+
+                Assert.Equal(0, (int)ServerDescription(device)["Intern"]);
+                Assert.Equal(0, device.Scalar<int>("SELECT Intern FROM Beskrivelse WHERE Tekst = 'Byttet jordfeilbryter'"));
+            }
+        }
+    }
+}
