@@ -235,6 +235,9 @@ namespace NorbeVio.Tests.EndToEnd
                     host.Quit();
                 }
                 Assert.Equal((10.0, 0), (device.Scalar<double>("SELECT Beholdning FROM EgetLager WHERE VareNummer = '1012010'"), device.Scalar<int>("SELECT COUNT(*) FROM EgetLager WHERE IsCounted = 1")));
+                var tables = JsonNode.Parse(File.ReadAllText(device.ServerData))["companies"][0]["tables"];
+                Assert.Contains(tables["SyncLagerStatus"].AsArray(), r => (string)r["VareNummer"] == "1012010" && (double)r["Beholdning"] == 10.0);
+                Assert.Equal(10.0, (double)tables["EgetLager"][0]["Beholdning"]);
             }
         }
     }
