@@ -4,7 +4,7 @@
 // (quicklists, tasks, equipment, and the queues of purchase orders, receipts, store movements and
 // stocktaking), the order tables both ways with server keys for new rows, the company's other
 // tables, and the final message. It grants no licence: the Settings row it sends
-// keeps the device's own IdKl and LisensInfo.
+// keeps the device's own IdKl, LisensInfo and the licence bits of Rettigheter.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -27,6 +27,9 @@ namespace SyncServer
         private static readonly int[] FinishedOrderStates = { 2, 4, 7, 10 };
 
         private static readonly string[] LicenceFields = { "IdKl", "LisensInfo" };
+
+        /// <summary>The Rettigheter bits that are licences (HPCTidAnnetLisens, ResourcePlannerLicence): the device's own stay.</summary>
+        private const int LicenceRights = 1024 | 65536;
 
         /// <summary>
         /// The other tables the device answers for when asked, with the Settings flag (if any) that
@@ -293,6 +296,7 @@ namespace SyncServer
                 {
                     row[setting.Key] = setting.Value?.DeepClone();
                 }
+                row["Rettigheter"] = DataStore.Int(row["Rettigheter"]) & ~LicenceRights | DataStore.Int(_device["Rettigheter"]) & LicenceRights;
             }
             if (string.IsNullOrEmpty(DataStore.Text(employee["guid"])))
             {

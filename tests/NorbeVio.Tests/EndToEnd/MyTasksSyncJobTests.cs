@@ -30,8 +30,13 @@ namespace NorbeVio.Tests.EndToEnd
         [Fact]
         public void AnAddedAndAMovedTaskReachTheServerAndStay()
         {
-            // The office plans order 5001 in the calendar; the resource planner licence by the test's own call.
-            using (var device = new SyncedDevice(tables: t => t["Ordre"][0]["ShowIncalendar"] = 1))
+            // The office plans order 5001 in the calendar and gives purchase-order rights; the resource planner licence (a
+            // Rettigheter bit the company's rights leave as the device has it) by the test's own call.
+            using (var device = new SyncedDevice(tables: t =>
+            {
+                t["Ordre"][0]["ShowIncalendar"] = 1;
+                t.Parent["settings"]["Rettigheter"] = 16;
+            }))
             {
                 device.Sql("UPDATE Settings SET Rettigheter = Rettigheter | 65536");
                 using (var host = device.Start())
