@@ -63,6 +63,8 @@ namespace SyncServer
         private const int HistoryServiceOrdersList = 2;
         private const int HistoryDocumentList = 3;
         private const int HistoryOrderReport = 10;
+        private const int HistoryChecklistReport = 11;
+        private const int HistoryServiceReport = 12;
 
         /// <summary>
         /// Document.DocType of a circuit list (004 DocumentType).
@@ -432,8 +434,8 @@ namespace SyncServer
         /// "installation;dataType;order;checklist;checklistType": the orders done on the
         /// equipment (004 OrdersListHistoryModel), the checklists (SluttReg) and documents of the
         /// equipment or its orders (ChecklistListHistoryModel, DocumentListHistoryModel; a
-        /// document's content comes with its own request, 12) and a past order's summary (10);
-        /// the other reports come back empty.
+        /// document's content comes with its own request, 12), and a past order's summary (10),
+        /// checklist report (11) and service report (12).
         /// </summary>
         private XElement EquipmentHistory(JsonObject company, string text)
         {
@@ -514,6 +516,16 @@ namespace SyncServer
                 int.TryParse(parts.Length > 2 ? parts[2] : string.Empty, out var orderId);
                 history.Add(OrderReport(company, orders.FirstOrDefault(o => DataStore.Int(o["IdOrdre"]) == orderId)));
             }
+            else if (dataType == HistoryServiceReport)
+            {
+                int.TryParse(parts.Length > 2 ? parts[2] : string.Empty, out var orderId);
+                history.Add(ServiceReport(company, orders.FirstOrDefault(o => DataStore.Int(o["IdOrdre"]) == orderId)));
+            }
+            else if (dataType == HistoryChecklistReport)
+            {
+                int.TryParse(parts.Length > 3 ? parts[3] : string.Empty, out var checklistId);
+                history.Add(ChecklistReport(company, Table(company, "SluttReg").FirstOrDefault(c => DataStore.Int(c["ID_Sluttkontrollreg"]) == checklistId)));
+            }
             return history;
         }
 
@@ -524,24 +536,22 @@ namespace SyncServer
 
         private static string Number(JsonNode node) => DataStore.Number(node).ToString(CultureInfo.InvariantCulture);
 
-        /// <summary>
-        /// A past order's summary (004 OrderReportHistoryModel): the order with the company's
-        /// details, its hours (TidAnnet, with the salary code), materials and descriptions.
-        /// </summary>
-        private static IEnumerable<XElement> OrderReport(JsonObject company, JsonObject order)
+        private static string EmployeeName(JsonObject company, JsonNode employeeId)
         {
-            var id = DataStore.Int(order?["IdOrdre"]);
-            yield return new XElement("Report_OrderID", id);
-            if (order == null)
-            {
-                yield break;
-            }
+            return DataStore.Text(Table(company, "Ansatte").FirstOrDefault(a => DataStore.Int(a["IdAns"]) == DataStore.Int(employeeId))?["Navn"]) ?? string.Empty;
+        }
+
+        private static XElement Element(string name, string value) => value == null ? null : new XElement(name, value);
+
+        /// <summary>
+        /// The order with the company's details, as 004 OrderInfo reads it.
+        /// </summary>
+        private static XElement OrderInfo(JsonObject company, JsonObject order)
+        {
+            var id = DataStore.Int(order["IdOrdre"]);
             var settings = company["settings"] as JsonObject ?? new JsonObject();
-            var employees = Table(company, "Ansatte");
-            var codes = Table(company, "LonnsArt");
-            string Employee(JsonNode employeeId) => DataStore.Text(employees.FirstOrDefault(a => DataStore.Int(a["IdAns"]) == DataStore.Int(employeeId))?["Navn"]) ?? string.Empty;
-            XElement Element(string name, string value) => value == null ? null : new XElement(name, value);
-            yield return new XElement("OrderInfo",
+            string Employee(JsonNode employeeId) => EmployeeName(company, employeeId);
+            return new XElement("OrderInfo",
                 new XElement("HandymanNo", id),
                 new XElement("DisplayOrderNumber", DataStore.Text(order["Ordrenummer"]) ?? string.Empty),
                 Element("OrderDate", XmlDate(order["OrdreDato"])),
@@ -565,6 +575,117 @@ namespace SyncServer
                 new XElement("CompanyPostalCode", DataStore.Text(settings["AvdPostnr"]) ?? string.Empty),
                 new XElement("CompanyPostalArea", DataStore.Text(settings["AvdPoststed"]) ?? string.Empty),
                 new XElement("DefaultVATRate", Number(settings["MVASats"])));
+        }
+
+        /// <summary>
+        /// A past checklist's report (004 ChecklistReportHistoryModel): its order, its header and
+        /// each point of its template with the answer (Spm) and comment (Komm) at the point's Pos.
+        /// </summary>
+        private static IEnumerable<XElement> ChecklistReport(JsonObject company, JsonObject checklist)
+        {
+            var id = DataStore.Int(checklist?["ID_Sluttkontrollreg"]);
+            var orderId = DataStore.Int(checklist?["Ordrenummer"]);
+            var typeId = DataStore.Int(checklist?["FR_SluttkontrollType"]);
+            yield return new XElement("Report_ChecklistID", id);
+            yield return new XElement("Report_OrderID", orderId);
+            yield return new XElement("Report_ChecklistTypeID", typeId);
+            var order = Table(company, "Ordre").FirstOrDefault(o => DataStore.Int(o["IdOrdre"]) == orderId);
+            if (checklist == null || order == null)
+            {
+                yield break;
+            }
+            var type = Table(company, "SluttkontrollType").FirstOrDefault(k => DataStore.Int(k["ID_SluttkontrollType"]) == typeId);
+            yield return OrderInfo(company, order);
+            yield return new XElement("ChecklistHeader",
+                new XElement("HandymanNo", orderId),
+                new XElement("HSChecklistID", id),
+                new XElement("DisplayChecklistName", DataStore.Text(checklist["Navn"]) ?? DataStore.Text(type?["Navn"]) ?? string.Empty),
+                new XElement("Comment", DataStore.Text(checklist["Sluttkommentar"]) ?? string.Empty),
+                new XElement("Footer", DataStore.Text(type?["Bunntekst"]) ?? string.Empty),
+                new XElement("CustomerSignatureName", DataStore.Text(checklist["SignaturNavnKunde"]) ?? string.Empty),
+                new XElement("NoCustomerSignatureReason", DataStore.Int(checklist["KundeSignaturNoneReason"])),
+                Element("CustomerSignatureDate", XmlDate(checklist["SignaturdatoKunde"])),
+                Element("Customer_Signature", DataStore.Text(checklist["SignaturKunde"])),
+                Element("User_Signature", DataStore.Text(checklist["Signatur"])),
+                Element("UserSignatureDate", XmlDate(checklist["Signaturdato"])));
+            yield return new XElement("Checklist", Table(company, "Sluttkontroll").Where(p => DataStore.Int(p["FR_SluttkontrollType"]) == typeId).OrderBy(p => DataStore.Int(p["Pos"])).Select(p => new XElement("ChecklistItem",
+                new XElement("HSChecklistID", id),
+                new XElement("HandymanNo", orderId),
+                new XElement("Pos", DataStore.Int(p["Pos"])),
+                new XElement("State", DataStore.Text(checklist["Spm" + DataStore.Int(p["Pos"])]) ?? string.Empty),
+                new XElement("Info", DataStore.Text(checklist["Komm" + DataStore.Int(p["Pos"])]) ?? string.Empty),
+                new XElement("Text", DataStore.Text(p["Tekst"]) ?? string.Empty),
+                new XElement("Datatype", DataStore.Int(p["Datatype"])),
+                new XElement("Unit", DataStore.Text(p["Enhet"]) ?? string.Empty),
+                new XElement("Level", DataStore.Int(p["Nivaa"])),
+                new XElement("IntNumber", DataStore.Int(p["NumHeltall"])),
+                new XElement("ShowTime", DataStore.Int(p["DatoKlokkeslett"])),
+                new XElement("ActivateSubitemsValue", DataStore.Int(p["AktiverGruppeRespons"])))));
+        }
+
+        /// <summary>
+        /// A past order's service report (004 ServiceReportHistoryModel): the order and its
+        /// service tasks (OrderTask) with the equipment each was done on.
+        /// </summary>
+        private static IEnumerable<XElement> ServiceReport(JsonObject company, JsonObject order)
+        {
+            var id = DataStore.Int(order?["IdOrdre"]);
+            yield return new XElement("Report_OrderID", id);
+            if (order == null)
+            {
+                yield break;
+            }
+            yield return OrderInfo(company, order);
+            var equipment = Table(company, "Installation");
+            yield return new XElement("OrderTasks", Table(company, "OrderTask").Where(t => DataStore.Int(t["FR_Ordre"]) == id).Select(t =>
+            {
+                var installation = equipment.FirstOrDefault(i => DataStore.Int(i["ID_Installation"]) == DataStore.Int(t["FR_Installation"]));
+                return new XElement("OrderTask",
+                    new XElement("ID_OrderTask", DataStore.Int(t["ID_OrderTask"])),
+                    new XElement("FR_Ordre", id),
+                    new XElement("FR_TaskType", DataStore.Int(t["FR_TaskType"])),
+                    new XElement("FR_Installation", DataStore.Int(t["FR_Installation"])),
+                    new XElement("TaskName", DataStore.Text(t["TaskName"]) ?? string.Empty),
+                    new XElement("Result", DataStore.Text(t["Result"]) ?? string.Empty),
+                    new XElement("TaskStatus", DataStore.Int(t["TaskStatus"])),
+                    new XElement("MeasuringValue", Number(t["MeasuringValue"])),
+                    new XElement("ServiceFormName", DataStore.Text(t["TaskListName"]) ?? string.Empty),
+                    new XElement("EquipmentBackofficeID", DataStore.Text(installation?["IdBaksystem"]) ?? string.Empty),
+                    new XElement("EquipmentName", DataStore.Text(installation?["InstallationName"]) ?? string.Empty),
+                    new XElement("FR_DiscrepancyType", DataStore.Int(t["FR_DiscrepancyType"])),
+                    new XElement("PopupPosition", DataStore.Int(t["Position"])),
+                    new XElement("PictureFile", DataStore.Text(t["PictureFile"]) ?? string.Empty),
+                    new XElement("EquipmentManufacturer", DataStore.Text(installation?["Manufacturer"]) ?? string.Empty),
+                    new XElement("EquipmentModel", DataStore.Text(installation?["Model"]) ?? string.Empty),
+                    new XElement("EquipmentSerialNumber", DataStore.Text(installation?["SerialNumber"]) ?? string.Empty),
+                    Element("TaskDate", XmlDate(t["TaskDate"])),
+                    new XElement("MeasuringUnit", DataStore.Text(t["MeasuringUnit"]) ?? string.Empty),
+                    new XElement("Comment", DataStore.Text(t["Comment"]) ?? string.Empty),
+                    new XElement("DataType", DataStore.Int(t["DataType"])),
+                    new XElement("DontPrintNotRelevant", DataStore.Int(t["DontPrintNotRelevant"])),
+                    new XElement("IsInteger", DataStore.Int(t["IsInteger"])),
+                    new XElement("IncludeTime", DataStore.Int(t["IncludeTime"])),
+                    new XElement("IsSubitem", DataStore.Int(t["Subitem"])),
+                    new XElement("ActivateSubitemValue", DataStore.Int(t["ActivateSubitemValue"])),
+                    new XElement("TOIPosition", DataStore.Int(t["TaskListPosition"])));
+            }));
+        }
+
+        /// <summary>
+        /// A past order's summary (004 OrderReportHistoryModel): the order with the company's
+        /// details, its hours (TidAnnet, with the salary code), materials and descriptions.
+        /// </summary>
+        private static IEnumerable<XElement> OrderReport(JsonObject company, JsonObject order)
+        {
+            var id = DataStore.Int(order?["IdOrdre"]);
+            yield return new XElement("Report_OrderID", id);
+            if (order == null)
+            {
+                yield break;
+            }
+            var codes = Table(company, "LonnsArt");
+            string Employee(JsonNode employeeId) => EmployeeName(company, employeeId);
+            yield return OrderInfo(company, order);
             yield return new XElement("OrderHours", Table(company, "TidAnnet").Where(t => DataStore.Int(t["Ordrenummer"]) == id).Select(t =>
             {
                 var code = codes.FirstOrDefault(c => DataStore.Int(c["IdLonn"]) == DataStore.Int(t["IdLonn"]));

@@ -100,7 +100,7 @@ namespace NorbeVio.Tests.EndToEnd
             }
         }
 
-        /// <summary>Job 39: the equipment's past orders (and an order's report), checklists and documents (a document's content fetched on tapping it).</summary>
+        /// <summary>Job 39: the equipment's past orders and checklists (with their reports) and documents (a document's content fetched on tapping it).</summary>
         [Fact]
         public void EquipmentHistoryListsItsOrders()
         {
@@ -128,6 +128,13 @@ namespace NorbeVio.Tests.EndToEnd
                 TapMenuItem(host, "Checklists");
                 page = host.WaitForPage("view model: ChecklistListViewModel");
                 Assert.Contains("Id = 601, TypeId = 301, ChecklistName = \"Kontroll varmepumpe\"", page);
+                host.Type("tap Items[0].ContextMenuCommand");
+                TapMenuItem(host, "Report");
+                host.WaitForPage("view model: ChecklistReportViewModel");
+                host.WaitForPage("ReportSource = NorbeVio.Controls.ReportUrlWebViewSource");
+                Assert.Matches("(?s)Isolasjonsmotstand.*550", File.ReadAllText(Path.Combine(device.Data, "sdcard/Android/data/com.norvidex.handyman/files/reports/checklist_report.html")));
+                host.Type("back");
+                host.WaitForPage("view model: ChecklistListViewModel");
                 host.Type("back");
                 host.WaitForPage("view model: InstallationListViewModel");
                 host.Type("tap Items[0].ContextMenuCommand");

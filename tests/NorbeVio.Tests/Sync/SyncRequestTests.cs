@@ -102,6 +102,8 @@ namespace NorbeVio.Tests.Sync
             Assert.Equal(601, Assert.Single((await Container.Resolve<IEquipmentHistoryManager>().GetEquipmentHistoryChecklists(7001, true)).Items).Id);
             Assert.Equal(9002, Assert.Single((await Container.Resolve<IEquipmentHistoryManager>().GetEquipmentHistoryDocuments(7001, true)).Items).Id);
             Assert.Equal("Service og filterbytte", Assert.Single((await Container.Resolve<IEquipmentHistoryManager>().GetOrderSummaryReport(7001, 4901)).Hours).Info);
+            Assert.Equal(new[] { "1", "550", "PFSP" }, (await Container.Resolve<IEquipmentHistoryManager>().GetChecklistHistoryReport(7001, 601)).History.Select(i => i.State));
+            Assert.Equal(new[] { "Rengjøre filter", "Måle trykk" }, (await Container.Resolve<IEquipmentHistoryManager>().GetServiceReport(7001, 4901)).OrderTasks.Select(t => t.TaskName));
         }
 
         [Fact]
