@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using NorbeVio.Tests.Droid;
@@ -45,7 +46,7 @@ namespace NorbeVio.Tests.EndToEnd
         [Fact]
         public void OrderAndHoursSummariesShowTheOrdersLinesAndEmailHandsTheirPdfToTheMail()
         {
-            using (var device = new SyncedDevice())
+            using (var device = new SyncedDevice(tables: t => ((JsonArray)t["LonnsArt"]).Add(JsonNode.Parse(@"{ ""IdLonn"": 4, ""Beskrivelse"": ""Kjoring"", ""Enhet"": 3, ""Innstillinger"": 4 }"))))
             using (var host = device.Start())
             {
                 host.WaitForPage("OrderId = 5001");
@@ -75,6 +76,15 @@ namespace NorbeVio.Tests.EndToEnd
                 host.WaitForPage("IdOrdre = 5001");
                 host.Type("tap MenuItemTappedCommand Items[0]");
                 host.WaitForPage("HoursReportCommand");
+                host.Type("tap AddNewCommand");
+                host.WaitForPage("[3] Kjoring");
+                host.Type("set SelectedSalaryCode SalaryCodes[3]");
+                host.Type("set Date 2024-05-07");
+                host.Type("set Amount 42");
+                host.Type("tap SubmitCommand");
+                host.WaitForPage("\n  Amount = 0");
+                host.Type("back");
+                host.WaitForPage("Cost = \"Kjoring\"");
                 host.Type("tap HoursReportCommand");
                 host.WaitForPage("FilterCommand");
                 host.Type("tap FilterCommand");
@@ -88,6 +98,8 @@ namespace NorbeVio.Tests.EndToEnd
                 Assert.Contains("Period: 01/05/2024 - 31/05/2024", html);
                 Assert.Contains("Demontering", html);
                 Assert.Contains("Montering etter arbeidstid", html);
+                var totals = XDocument.Load(Path.Combine(Reports(device), "hours_summary_report.xml")).Descendants("Totals").Single();
+                Assert.Equal(("9", "42", "0"), ((string)totals.Attribute("Hours"), (string)totals.Attribute("Km"), (string)totals.Attribute("Other")));
                 Assert.True(host.Quit());
             }
         }

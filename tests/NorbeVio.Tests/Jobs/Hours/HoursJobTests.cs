@@ -91,7 +91,7 @@ namespace NorbeVio.Tests.Jobs.Hours
         {
             using (var controller = new Controller())
             {
-                controller.Context.Insert(new LonnsArt { IdLonn = 12, Beskrivelse = "Driving", IdBaksystem = "200", Enhet = 1, Kjorebok = 1, Innstillinger = SalaryCodeOptions.Maskineier });
+                controller.Context.Insert(new LonnsArt { IdLonn = 12, Beskrivelse = "Driving", IdBaksystem = "200", Enhet = 3, Kjorebok = 1, Innstillinger = SalaryCodeOptions.Maskineier });
             }
             var details = await OpenDetails(new HoursAndCostDetailsParams(ViewMode.Add, 5001));
             details.SelectedSalaryCode = details.SalaryCodes.Single(c => c.Id == 12);
