@@ -559,7 +559,7 @@ namespace NorbeVio.Core.Navigation
                     if (!tcs.Task.IsCompleted)
                     {
                         var bindingStart = DateTime.Now;
-                        ThreadHelper.BeginInvokeOnMainThread(() => view.BindingContext = _modelStack.Peek());
+                        await ThreadHelper.BeginInvokeOnMainThread(() => view.BindingContext = _modelStack.Peek());
                         var viewBindingTime = Analytics.GetElapsedMilliseconds(bindingStart);
 
                         var presentStart = DateTime.Now;

@@ -131,5 +131,107 @@ namespace NorbeVio.Tests.EndToEnd
                 Assert.Contains("JVBERi0", mail);
             }
         }
+
+        /// <summary>The supplier of example-supplier.sql, by the test's own call, its FTP and web service on the ports given.</summary>
+        private static void Supplier(SyncedDevice device, int ftpPort, int webPort = 0)
+        {
+            foreach (var statement in File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "web-services-supplier.sql")).Where(l => !l.StartsWith("--")))
+            {
+                device.Sql(statement);
+            }
+            device.Sql("UPDATE GrossistFTP SET ServerIP = ?, VSServerIP = ?", "127.0.0.1:" + ftpPort, "127.0.0.1:" + webPort);
+        }
+
+        /// <summary>Side menu "Materials and store" > "Order", then purchase order 301 with its lines.</summary>
+        private static void OpenPurchaseOrder301(HostProcess host)
+        {
+            host.WaitForPage("OrderId = 5001");
+            host.Type("tap NavigationBarVM.HamburgerCommand");
+            host.WaitForPage("LargeText = \"Materials and store\"");
+            host.Type("tap Items[4].ItemTappedCommand");
+            host.WaitForPage("LargeText = \"Order\"");
+            host.Type("tap Items[4].NestedItems[1].ItemTappedCommand");
+            host.WaitForPage("Name = \"Sikringsskap 5001\"");
+            host.Type("tap ItemTappedCommand Items[0]");
+            host.WaitForPage("ItemNumber = \"1016035\"");
+        }
+
+        [Fact]
+        public void Job55_CheckSupplierStatusListsTheStockOfThePurchaseOrdersLines()
+        {
+            using (var device = new SyncedDevice())
+            using (var supplier = OutsideServer.WebServices(device.Folder))
+            {
+                Supplier(device, 0, supplier.Port);
+                using (var host = device.Start())
+                {
+                    OpenPurchaseOrder301(host);
+                    host.Type("tap NavigationBarVM.ShowPageMenuCommand");
+                    host.WaitForPage("MenuId = PurchaseOrderListItemCheckSupplierStatus");
+                    host.Type("tap MenuItemTappedCommand Items[1]");
+                    host.WaitForPage("DisplayName = \"22 - Oslo sentrum\"");
+                    host.Type("tap CheckStoreCommand");
+                    var page = host.WaitForPage("Mode = CheckSupplier, SortItemNumber = \"1016035\"");
+                    host.Quit();
+                    Assert.Equal(2, page.Split("StoreName = \"Grossist Oslo sentrum\"").Length - 1);
+                }
+            }
+        }
+
+        [Fact]
+        public void Job54_APurchaseOrderSentByFtpLeavesItsEfonelfoFileWithItsLines()
+        {
+            using (var device = new SyncedDevice())
+            using (var ftp = OutsideServer.Ftp(Path.Combine(device.Folder, "supplier-ftp"), "norbe", "grossist1"))
+            {
+                Supplier(device, ftp.Port);
+                using (var host = device.Start())
+                {
+                    OpenPurchaseOrder301(host);
+                    host.Type("tap NavigationBarVM.ShowPageMenuCommand");
+                    host.WaitForPage("MenuId = PurchaseOrderListItemSend");
+                    host.Type("tap MenuItemTappedCommand Items[0]");
+                    host.WaitForPage("view model: PurchaseOrderSendGeneralViewModel");
+                    host.Type("set SelectedSendToItem SendToItems[1]");
+                    host.Type("tap NextCommand");
+                    host.WaitForPage("view model: PurchaseOrderSendDeliveryViewModel");
+                    host.Type("tap SendCommand");
+                    host.WaitForPage("view model: PurchaseOrderListViewModel");
+                    host.Quit();
+                }
+                var lines = File.ReadAllLines(Path.Combine(device.Folder, "supplier-ftp", "orders", "B400K-55.10100301"));
+                Assert.StartsWith("BH;EFONELFO;4.0;K-55;", lines[0]);
+                Assert.Equal(new[] { "BL;1;;0;1405520;Sikringsskap 24 moduler;;;100;;1;stk", "BL;2;;0;1016035;Stikkontakt 2-veis jordet;;;1200;;1;stk" }, lines.Skip(1));
+            }
+        }
+
+        [Fact]
+        public void Job57_ADeliveryNoteFetchedByFtpPutsItsArticlesOnOrder5001()
+        {
+            using (var device = new SyncedDevice())
+            using (var ftp = OutsideServer.Ftp(Path.Combine(device.Folder, "supplier-ftp"), "norbe", "grossist1"))
+            {
+                Supplier(device, ftp.Port);
+                var notes = Directory.CreateDirectory(Path.Combine(device.Folder, "supplier-ftp", "deliverynotes")).FullName;
+                File.Copy(Path.Combine(AppContext.BaseDirectory, "web-services-delivery-note.txt"), Path.Combine(notes, "SO-301.txt"));
+                using (var host = device.Start())
+                {
+                    host.WaitForPage("OrderId = 5001");
+                    host.Type("tap NavigationBarVM.HamburgerCommand");
+                    host.WaitForPage("LargeText = \"Materials and store\"");
+                    host.Type("tap Items[4].ItemTappedCommand");
+                    host.WaitForPage("LargeText = \"Get delivery note\"");
+                    host.Type("tap Items[4].NestedItems[2].ItemTappedCommand");
+                    host.WaitForPage("Name = \"SO-301.txt\"");
+                    host.Type("tap ItemTappedCommand Items[0]");
+                    host.WaitForPage("SelectedOrderName = \"5001 - Hansen Bygg AS\"");
+                    host.Type("tap NextCommand");
+                    host.WaitForPage("view model: OrderListViewModel");
+                    host.Quit();
+                }
+                Assert.Equal(12, device.Scalar<double>("SELECT Antall FROM Materiell WHERE OrdreNummer = 5001 AND VareNummer = '1016035'"));
+                Assert.Empty(Directory.GetFiles(notes));
+            }
+        }
     }
 }

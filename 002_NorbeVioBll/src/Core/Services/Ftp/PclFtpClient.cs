@@ -8,6 +8,7 @@ namespace NorbeVio.Core.Services.Ftp
 {
     /// <summary>
     /// Task-based FTP client over one connection, opened by ConnectAsync and closed on Dispose.
+    /// The host may carry a port ("127.0.0.1:2122"); without one the FTP port is used.
     /// </summary>
     public class PclFtpClient : IDisposable
     {
@@ -16,7 +17,8 @@ namespace NorbeVio.Core.Services.Ftp
         public async Task ConnectAsync(string host, string userName, string password)
         {
             _client?.Dispose();
-            _client = new AsyncFtpClient(host, userName, password);
+            var address = host.Split(':');
+            _client = new AsyncFtpClient(address[0], userName, password, address.Length > 1 ? int.Parse(address[1]) : 0);
             await _client.Connect();
         }
 
