@@ -1,5 +1,6 @@
 // Stands in for the supplier web services SupplierClientFactory (002 Services/SupplierRemote) builds clients for:
-// the REST stock query (SupplierQueryRestClient: StockQuery XML posted to VSServerIP + VSKommando with u, p, qn=as).
+// the REST stock query (SupplierQueryRestClient: StockQuery XML posted to VSServerIP + VSKommando with u, p, qn=as);
+// a call with a SOAPAction header goes to SupplierSoap (the wholesaler web service).
 // The data file's "suppliers" section holds the supplier logins (user, password) and the stock of each warehouse
 // (warehouse, warehouseName, article, name, stock, salesPackage, leadTimeDays).
 using System;
@@ -15,6 +16,10 @@ namespace WebServices
     {
         public static Reply Answer(DataStore store, HttpListenerRequest request, string body)
         {
+            if (request.Headers["SOAPAction"] != null)
+            {
+                return SupplierSoap.Answer(store, body);
+            }
             var section = store.Section("suppliers");
             var query = request.QueryString;
             if (query["qn"] == "as")

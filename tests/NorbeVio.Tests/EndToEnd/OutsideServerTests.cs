@@ -156,6 +156,40 @@ namespace NorbeVio.Tests.EndToEnd
             host.WaitForPage("ItemNumber = \"1016035\"");
         }
 
+        /// <summary>Purchase order 301's page menu "Send", to supplier Elektrogrossisten, "Send".</summary>
+        private static void SendPurchaseOrder301ToTheSupplier(SyncedDevice device)
+        {
+            using (var host = device.Start())
+            {
+                OpenPurchaseOrder301(host);
+                host.Type("tap NavigationBarVM.ShowPageMenuCommand");
+                host.WaitForPage("MenuId = PurchaseOrderListItemSend");
+                host.Type("tap MenuItemTappedCommand Items[0]");
+                host.WaitForPage("view model: PurchaseOrderSendGeneralViewModel");
+                host.Type("set SelectedSendToItem SendToItems[1]");
+                host.Type("tap NextCommand");
+                host.WaitForPage("view model: PurchaseOrderSendDeliveryViewModel");
+                host.Type("tap SendCommand");
+                host.WaitForPage("view model: PurchaseOrderListViewModel");
+                host.Quit();
+            }
+        }
+
+        [Fact]
+        public void Job54_APurchaseOrderSentByTheWebServiceReachesTheSuppliersReplacement()
+        {
+            using (var device = new SyncedDevice())
+            using (var supplier = OutsideServer.WebServices(device.Folder))
+            {
+                Supplier(device, 0, supplier.Port);
+                device.Sql("UPDATE GrossistFTP SET FR_Filformat = 19");
+                SendPurchaseOrder301ToTheSupplier(device);
+                var order = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(supplier.Data))["suppliers"]["orders"][0];
+                Assert.Equal(("K-55", "10100301", "22"), ((string)order["customer"], (string)order["uniqueId"], (string)order["warehouse"]));
+                Assert.Equal(new[] { ("1405520", 1.0), ("1016035", 12.0) }, order["lines"].AsArray().Select(l => ((string)l["article"], (double)l["quantity"])));
+            }
+        }
+
         [Fact]
         public void Job55_CheckSupplierStatusListsTheStockOfThePurchaseOrdersLines()
         {
@@ -185,20 +219,7 @@ namespace NorbeVio.Tests.EndToEnd
             using (var ftp = OutsideServer.Ftp(Path.Combine(device.Folder, "supplier-ftp"), "norbe", "grossist1"))
             {
                 Supplier(device, ftp.Port);
-                using (var host = device.Start())
-                {
-                    OpenPurchaseOrder301(host);
-                    host.Type("tap NavigationBarVM.ShowPageMenuCommand");
-                    host.WaitForPage("MenuId = PurchaseOrderListItemSend");
-                    host.Type("tap MenuItemTappedCommand Items[0]");
-                    host.WaitForPage("view model: PurchaseOrderSendGeneralViewModel");
-                    host.Type("set SelectedSendToItem SendToItems[1]");
-                    host.Type("tap NextCommand");
-                    host.WaitForPage("view model: PurchaseOrderSendDeliveryViewModel");
-                    host.Type("tap SendCommand");
-                    host.WaitForPage("view model: PurchaseOrderListViewModel");
-                    host.Quit();
-                }
+                SendPurchaseOrder301ToTheSupplier(device);
                 var lines = File.ReadAllLines(Path.Combine(device.Folder, "supplier-ftp", "orders", "B400K-55.10100301"));
                 Assert.StartsWith("BH;EFONELFO;4.0;K-55;", lines[0]);
                 Assert.Equal(new[] { "BL;1;;0;1405520;Sikringsskap 24 moduler;;;100;;1;stk", "BL;2;;0;1016035;Stikkontakt 2-veis jordet;;;1200;;1;stk" }, lines.Skip(1));
@@ -231,6 +252,102 @@ namespace NorbeVio.Tests.EndToEnd
                 }
                 Assert.Equal(12, device.Scalar<double>("SELECT Antall FROM Materiell WHERE OrdreNummer = 5001 AND VareNummer = '1016035'"));
                 Assert.Empty(Directory.GetFiles(notes));
+            }
+        }
+
+        [Fact]
+        public void Job46_GetPositionFillsTheWorkLocationWithTheNearestAddress()
+        {
+            using (var device = new SyncedDevice())
+            using (var maps = OutsideServer.WebServices(device.Folder))
+            {
+                maps.Point("NORBEVIO_MAPS_URL", $"http://127.0.0.1:{maps.Port}/maps/api/");
+                using (var host = device.Start())
+                {
+                    host.WaitForPage("OrderId = 5001");
+                    host.Type("tap ItemTappedCommand Items[0]");
+                    var menu = host.WaitForPage("LargeText = \"Location\"");
+                    host.Type($"tap MenuItemTappedCommand Items[{System.Text.RegularExpressions.Regex.Match(menu, @"\[(\d+)\] MenuItemViewModel \{ LargeText = ""Location""").Groups[1].Value}]");
+                    host.WaitForPage("view model: OrderWorkLocationViewModel");
+                    host.Type("position 59.7652 10.8390");
+                    host.Type("tap GetPositionCommand");
+                    host.WaitForPage("[1] Industriveien 4, 1405 Langhus");
+                    host.Type("set SelectedItems Items[1]");
+                    host.WaitForPage("Latitude = \"59.765100\"");
+                    host.Quit();
+                }
+                Assert.Equal("Industriveien|4|1405|59765100", device.Scalar<string>("SELECT Arbeidssted || '|' || ArbGateNummer || '|' || ArbPostnr || '|' || ArbLatitude FROM Ordre WHERE IdOrdre = 5001"));
+            }
+        }
+
+        [Fact]
+        public void Job23_ADrivingLineTakesTheRouteDistanceFromTheOffice()
+        {
+            using (var device = new SyncedDevice())
+            using (var api = OutsideServer.WebServices(device.Folder))
+            {
+                File.WriteAllText(api.Data, File.ReadAllText(api.Data).Replace("2026-12-10", DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd")));
+                api.Point("NORBEVIO_TRAVELLOG_URL", $"http://127.0.0.1:{api.Port}/").Point("NORBEVIO_MAPS_URL", $"http://127.0.0.1:{api.Port}/maps/api/");
+                device.Sql("UPDATE Ordre SET ArbLatitude = 59765100, ArbLongitude = 10839300 WHERE IdOrdre = 5001");
+                using (var host = device.Start())
+                {
+                    host.WaitForPage("OrderId = 5001");
+                    host.Type("tap NavigationBarVM.HamburgerCommand");
+                    host.WaitForPage("LargeText = \"Travel log\"");
+                    host.Type("tap Items[0].ItemTappedCommand");
+                    host.WaitForPage("TravelLogCredentialsViewModel");
+                    host.Type("set UserId ola");
+                    host.Type("set Password ola123");
+                    host.Type("set CustomerId.Value 4711");
+                    host.Type("tap ConfirmCommand");
+                    host.WaitForPage("TravelInfo = \"35 minutes, 29 Kilometres\"");
+                    host.Type("set TravelLogViewModel.Items[0].IsChecked True");
+                    host.Type("tap TravelLogViewModel.UseCommand");
+                    host.WaitForPage("OrderId = 5001");
+                    host.Type("tap ItemTappedCommand Items[0]");
+                    host.WaitForPage("DistanceAmount = 29");
+                    host.Type("tap OpenCalculateDistanceScreenCommand");
+                    host.WaitForPage("view model: CalculateDistanceViewModel");
+                    host.Type("tap GetGpsCoordinatesCommand");
+                    host.WaitForPage("LatitudeText = \"Latitude: 59.912700\"");
+                    host.Type("tap CalculateDistanceOptions[1].CheckIt");
+                    host.WaitForPage("CalculatedDistance = 22.3");
+                    host.Type("tap OkCommand");
+                    host.WaitForPage("DistanceAmount = 22.3");
+                    host.Quit();
+                }
+            }
+        }
+
+        [Fact]
+        public void Job71_UploadDatabaseWithATicketNumberPutsTheZipInTheTicketsFolder()
+        {
+            using (var device = new SyncedDevice())
+            using (var ftp = OutsideServer.Ftp(Path.Combine(device.Folder, "support-ftp"), "support", "secret"))
+            {
+                ftp.Point("NORBEVIO_SUPPORT_FTP", $"ftp://support:secret@127.0.0.1:{ftp.Port}");
+                using (var host = device.Start())
+                {
+                    host.WaitForPage("OrderId = 5001");
+                    host.Type("tap NavigationBarVM.HamburgerCommand");
+                    host.WaitForPage("MenuId = Settings");
+                    host.Type("tap Items[8].ItemTappedCommand");
+                    host.WaitForPage("LargeText = \"System tools\"");
+                    host.Type("tap Items[8].NestedItems[11].ItemTappedCommand");
+                    host.WaitForPage("view model: SettingsSystemToolsViewModel");
+                    host.Type("tap UploadDatabaseCommand");
+                    host.WaitForPage("view model: UploadDatabasePopupViewModel");
+                    host.Type("set UseTicketNumber True");
+                    host.Type("set TicketNumber 4711");
+                    host.Type("tap OkCommand");
+                    host.WaitForPage("view model: SettingsSystemToolsViewModel");
+                    Assert.True(System.Threading.SpinWait.SpinUntil(() => host.Output.Contains("toast Data transfer complete"), 60000));
+                    host.Quit();
+                }
+                using (var zip = ZipFile.OpenRead(Directory.GetFiles(Path.Combine(device.Folder, "support-ftp", "EJ4711"), "*.zip").Single()))
+                {
+                    Assert.Contains(zip.Entries, e => e.Name == "Handyman.sqlite");
+                }
             }
         }
     }

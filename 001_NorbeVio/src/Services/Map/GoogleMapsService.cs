@@ -120,13 +120,13 @@ namespace NorbeVio.Services.Map
             string Part(string type) => result.AddressComponents?.FirstOrDefault(c => c.Types?.Contains(type) == true)?.LongName;
             string ShortPart(string type) => result.AddressComponents?.FirstOrDefault(c => c.Types?.Contains(type) == true)?.ShortName;
 
-            var route = Part("route");
+            // Street is the street number, as the work location's WorkLocationStreet (ArbGateNummer) holds it.
             return new GeoPositionAddressInfo
             {
                 Position = new MapPosition(result.Geometry?.Location?.Lat ?? latitude, result.Geometry?.Location?.Lng ?? longitude),
                 FormattedAddress = result.FormattedAddress,
-                Address = Join(" ", route, Part("street_number")),
-                Street = route,
+                Address = Part("route"),
+                Street = Part("street_number"),
                 Postcode = Part("postal_code"),
                 Town = Part("postal_town") ?? Part("locality"),
                 CountryCode = ShortPart("country")
