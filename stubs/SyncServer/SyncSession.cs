@@ -52,7 +52,8 @@ namespace SyncServer
 
         /// <summary>
         /// Tables the device keeps and sends up while their rows are unsent (TimerEvent with Status 0,
-        /// DatabaseHelper.GetFields): the server keeps what it gets and sends nothing down.
+        /// DatabaseHelper.GetFields): the server keeps what it gets and marks the rows it got as sent
+        /// (Status 1) on the device.
         /// </summary>
         private static readonly string[] DeviceLogs = { "TimerEvent" };
 
@@ -94,6 +95,7 @@ namespace SyncServer
         private readonly Dictionary<string, Dictionary<int, int>> _newKeys = new Dictionary<string, Dictionary<int, int>>(StringComparer.OrdinalIgnoreCase);
         private readonly List<(string Table, JsonObject Row)> _touched = new List<(string Table, JsonObject Row)>();
         private readonly List<string> _received = new List<string>();
+        private readonly Dictionary<string, List<int>> _logged = new Dictionary<string, List<int>>();
 
         public SyncSession(TcpClient client, DataStore store)
         {
@@ -343,6 +345,10 @@ namespace SyncServer
                 {
                     continue;
                 }
+                if (DeviceLogs.Contains(name))
+                {
+                    _logged[name] = table.Records.Select(r => _store.FromRecord(name, r)[_store.Key(name).Name] is JsonNode key ? DataStore.Int(key) : r.Id).ToList();
+                }
                 Merge(company, name, table.Records);
                 _received.Add(name);
                 if (name == "SyncLagerEndring" || name == "SyncLagerStatus")
@@ -565,6 +571,13 @@ namespace SyncServer
             foreach (var name in _received.Where(SendQueues.Contains))
             {
                 Wire.Write(_stream, Command.DeleteDatabase, Wire.Concat("ehm" + name, name));
+            }
+            foreach (var pair in _logged)
+            {
+                var status = _store.Columns(pair.Key).First(c => c.Name == "Status");
+                var sent = new WireTable { Name = "ehm" + pair.Key };
+                sent.Records.AddRange(pair.Value.Select(id => new WireRecord { Id = id, Props = { new WireProp { Type = status.Type, FieldId = status.Ordinal, Value = 1 } } }));
+                Wire.Write(_stream, Command.DbPutDatabase, Wire.WriteTable(sent));
             }
             if (_sendStore && DataStore.Rows(company, "EgetLager", false) == null)
             {

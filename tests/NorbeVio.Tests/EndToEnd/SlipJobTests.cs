@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace NorbeVio.Tests.EndToEnd
@@ -46,9 +47,54 @@ namespace NorbeVio.Tests.EndToEnd
         }
 
         [Fact]
-        public void Job22_AddForSeveralEmployeesOpensTheEmployeePicker()
+        public void Job16_ANewNamedQuoteOpensAfterSaving()
         {
-            using (var device = new SyncedDevice())
+            // The company makes work quotes, with one set of terms of payment.
+            using (var device = new SyncedDevice(tables: tables =>
+            {
+                tables.Parent["settings"]["QuoteCreateAllowed"] = 1;
+                tables.Parent["settings"]["Quote_AllowOnWorkOrders"] = 1;
+                tables["QuoteOrderTermsOfPayment"] = new JsonArray(new JsonObject { ["ID_QuoteOrderTermsOfPayment"] = 1, ["Name"] = "30 dager netto" });
+            }))
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5002");
+                host.Type("tap NavigationBarVM.HamburgerCommand");
+                var menu = host.WaitForPage("LargeText = \"Quotes\"");
+                host.Type($"tap Items[{Regex.Match(menu, @"\[(\d+)\] MenuItemViewModel \{ LargeText = ""Quotes""").Groups[1].Value}].ItemTappedCommand");
+                host.WaitForPage("IsAddButtonVisible = True");
+                host.Type("tap AddNewCommand");
+                host.WaitForPage("view model: CustomerPickerViewModel");
+                host.Type("tap ItemTappedCommand Items[1]");
+                host.WaitForPage("SelectedOrderType = Work quote");
+                host.Type("tap NextCommand");
+                host.WaitForPage("view model: OrderWizardWorkLocationStepViewModel");
+                host.Type("set AddressLocationUc.Street Bjerkeveien 12");
+                host.Type("set AddressLocationUc.Postcode.Value 0572");
+                host.Type("set AddressLocationUc.Town Oslo");
+                host.Type("tap NextCommand");
+                host.WaitForPage("view model: OrderWizardGeneralStepViewModel");
+                host.Type("set OrderGeneralUc.OrderName Nytt bad");
+                host.Type("tap NextCommand");
+                host.WaitForPage("QuoteInfoUc.SelectedTermOfPayment = 30 dager netto");
+                host.Type("tap NextCommand");
+                host.WaitForPage("view model: QuoteMenuViewModel");
+                host.Quit();
+                Assert.Equal("Nytt bad", device.Scalar<string>("SELECT Name FROM QuoteOrder WHERE ID_QuoteOrder < 0"));
+            }
+        }
+
+        [Fact]
+        public void Job22_AddForSeveralEmployeesSavesALineForEachOnePicked()
+        {
+            // The office lets Ola register hours for Kari: the Hours right, her time right, and cost element 1 for others too.
+            using (var device = new SyncedDevice(tables: tables =>
+            {
+                tables.Parent["settings"]["Rettigheter"] = 0x400000;
+                tables["Ansatte"][1]["Innstillinger"] = 2;
+                tables["LonnsArt"][0]["Innstillinger"] = 132 | 16;
+                tables["EmployeeSalaryCode"] = new JsonArray(new JsonObject { ["FR_Ansatt"] = 102, ["SalaryCodes"] = "1" });
+            }))
             using (var host = device.Start())
             {
                 host.WaitForPage("OrderId = 5002");
@@ -57,8 +103,45 @@ namespace NorbeVio.Tests.EndToEnd
                 host.Type("tap MenuItemTappedCommand Items[0]");
                 host.WaitForPage("AddToOrderMultipleCommand");
                 host.Type("tap AddToOrderMultipleCommand");
-                var picker = host.WaitForPage("view model: ItemPickerPopupViewModel");
-                Assert.Contains("[0] Ola Nordmann", picker);
+                host.WaitForPage("[1] Kari Berg");
+                host.Type("set SelectedItems Items[0]");
+                host.Type("set SelectedItems Items[1]");
+                host.Type("tap SelectCommand");
+                host.WaitForPage("SalaryCodes = [1 items]");
+                host.Type("set SelectedSalaryCode SalaryCodes[0]");
+                host.Type("set Amount 3");
+                host.Type("tap SubmitCommand");
+                host.WaitForPage("StatusText = \"Added: Normaltid");
+                host.Quit();
+                Assert.Equal("101,102", device.Scalar<string>("SELECT group_concat(IdAns) FROM (SELECT IdAns FROM TidAnnet WHERE Ordrenummer = 5001 AND IdTid < 0 AND Antall = 3 ORDER BY IdAns)"));
+            }
+        }
+
+        [Fact]
+        public void Job12_ADeferredCustomerSignatureListsTheOrderUnderUnsignedItems()
+        {
+            // Order 5002's type asks for the customer's signature; the company lets an order finish without a checklist.
+            using (var device = new SyncedDevice(tables: tables =>
+            {
+                tables.Parent["settings"]["Rettigheter"] = 8192;
+                tables["Kategori"] = new JsonArray(new JsonObject { ["ID_Kategori"] = 11, ["Kategoritype"] = 1, ["Navn"] = "Service", ["KundeSignaturKreves"] = 1 });
+                tables["Ordre"].AsArray().First(order => (int)order["IdOrdre"] == 5002)["OrdreKategori"] = 11;
+            }))
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5002");
+                host.Type("tap ItemTappedCommand Items[1]");
+                host.WaitForPage("IsFinishButtonVisible = True");
+                host.Type("tap FinishOrderCommand");
+                host.WaitForPage("The customer's signature is missing");
+                host.Type("tap OkCommand");
+                host.WaitForPage("[0] NoSignatureReasonModel { Text = \"Later\", Id = 1 }");
+                host.Type("set SelectedNoSignatureReason NoSignatureReasons[0]");
+                host.Type("tap OkCommand");
+                host.WaitForPage("view model: OrderListViewModel");
+                host.Type("tap OpenUnsignedItemsCommand");
+                var unsigned = host.WaitForPage("view model: SignLaterListViewModel");
+                Assert.Contains("[0] SignLaterItemViewModel { ItemName = \"5002\"", unsigned);
                 host.Quit();
             }
         }
@@ -124,9 +207,103 @@ namespace NorbeVio.Tests.EndToEnd
                 var events = JsonNode.Parse(File.ReadAllText(device.ServerData))["companies"][0]["tables"]["TimerEvent"].AsArray();
                 Assert.Equal(device.Scalar<int>("SELECT COUNT(*) FROM TimerEvent"), events.Count);
                 Assert.Equal(2, events.Count(e => (int?)e["FR_Order"] == 5001));
+                // The server marks what it got as sent, so the next sync does not send it again.
+                Assert.Equal(0, device.Scalar<int>("SELECT COUNT(*) FROM TimerEvent WHERE Status = 0"));
             }
         }
     
+
+        [Fact]
+        public void Job30_ARemovalWithWastageLinksTheTwoLines()
+        {
+            // Order 5001 is also on equipment 7001, where ten of 1012010 are installed; their category goes back to van store 3.
+            using (var device = new SyncedDevice(tables: tables =>
+            {
+                tables["Materiell"].AsArray().Add(JsonNode.Parse("{ \"IdMatr\": 4, \"Ordrenummer\": 5001, \"IdAns\": 101, \"Varenummer\": \"1012010\", \"Beskrivelse\": \"Automatsikring C16\", " +
+                    "\"Enhet\": \"STK\", \"Antall\": 10.0, \"Pris\": 129.0, \"Locked\": 1, \"Innstalled\": 1, \"FR_Installation\": 7001 }"));
+                tables["OrderInstallation"] = JsonNode.Parse("[{ \"ID_OrderInstallation\": 1, \"FR_Order\": 5001, \"FR_Installation\": 7001 }]");
+                tables["MateriellInstalled"] = JsonNode.Parse("[{ \"IdMatrInstalled\": 1, \"IdMatr\": 4, \"Varenummer\": \"1012010\", \"Beskrivelse\": \"Automatsikring C16\", \"Enhet\": \"STK\", \"Antall\": 10.0, \"FR_Installation\": 7001 }]");
+                tables["MateriellKategori"] = JsonNode.Parse("[{ \"ID_MateriellKategori\": 1, \"FR_Kategori\": 21, \"VareNr\": \"1012010\" }]");
+                tables["LagerKategori"] = JsonNode.Parse("[{ \"ID_LagerKategori\": 1, \"FR_Kategori\": 21, \"FR_Lager\": 3 }]");
+            }))
+            {
+                using (var host = device.Start())
+                {
+                    host.WaitForPage("OrderId = 5002");
+                    host.Type("tap ItemTappedCommand Items[0]");
+                    host.WaitForPage("MenuId = OrderMenuMaterial");
+                    host.Type("tap MenuItemTappedCommand Items[1]");
+                    host.WaitForPage("view model: MaterialListViewModel");
+                    host.Type("tap MaterialListTypeVMs[1].CheckIt");
+                    host.WaitForPage("SelectedMaterialListTypeViewModel.Tag = Installed");
+                    host.Type("tap Items[0].ContextMenuCommand");
+                    host.WaitForPage("MenuId = MaterialListItemRemoveInstalled");
+                    host.Type("tap MenuItemTappedCommand Items[1]");
+                    host.WaitForPage("Question = \"Remove 1012010 Automatsikring C16?\"");
+                    host.Type("set Quantity 7");
+                    host.WaitForPage("SelectedDestroyOption.Text = \"Enter 3 STK as wastage\"");
+                    host.Type("tap ConfirmCommand");
+                    host.WaitForPage("view model: MaterialListViewModel");
+                    host.Quit();
+                }
+                var removal = device.Scalar<int>("SELECT IdMatr FROM Materiell WHERE Antall = -7 AND LagerNr = 3 AND Wastage = 0");
+                Assert.True(removal < 0);
+                Assert.Equal(removal, device.Scalar<int>("SELECT FR_RelatedMaterial FROM Materiell WHERE Antall = -3 AND Wastage = 1"));
+            }
+        }
+
+        [Fact]
+        public void Job32_AChecklistPointOpensWithoutAnAlert()
+        {
+            using (var device = new SyncedDevice())
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5002");
+                host.Type("tap ItemTappedCommand Items[0]");
+                host.WaitForPage("[2] MenuItemViewModel { LargeText = \"Checklists\"");
+                host.Type("tap MenuItemTappedCommand Items[2]");
+                host.WaitForPage("view model: ChecklistListViewModel");
+                host.Type("tap AddNewCommand");
+                host.WaitForPage("Name = \"Sluttkontroll elektro\"");
+                host.Type("tap ItemTappedCommand Items[0]");
+                host.WaitForPage("view model: CommonItemContentChecklistViewModel");
+                host.Type("tap ItemTappedCommand Items[0]");
+                host.WaitForPage("view model: CommonItemChecklistDetailsViewModel");
+                Assert.DoesNotContain("alert:", host.WaitForPage("InfoMaxLength"));
+                host.Quit();
+            }
+        }
+
+        [Fact]
+        public void Job38_AnsweringAServiceTaskLowersTheRemainingCount()
+        {
+            // Order 5002 becomes a service order on equipment 7001 with two service tasks.
+            using (var device = new SyncedDevice(tables: tables =>
+            {
+                var order = tables["Ordre"].AsArray().First(o => (int)o["IdOrdre"] == 5002);
+                order["OrdreType"] = 12;
+                order["FR_Installation"] = 7001;
+                tables["OrderTask"] = JsonNode.Parse(
+                    "[{ \"ID_OrderTask\": 1, \"FR_Ordre\": 5002, \"FR_Installation\": 7001, \"Position\": 1, \"TaskName\": \"Filter rengjort\", \"DataType\": 2 }," +
+                    " { \"ID_OrderTask\": 2, \"FR_Ordre\": 5002, \"FR_Installation\": 7001, \"Position\": 2, \"TaskName\": \"Trykk\", \"MeasuringUnit\": \"bar\", \"MaxValue\": 10, \"DataType\": 6 }]");
+            }))
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5002");
+                host.Type("tap ItemTappedCommand Items[1]");
+                host.WaitForPage("SmallText = \"2 service tasks, 2 remaining\"");
+                host.Type("tap MenuItemTappedCommand Items[0]");
+                host.WaitForPage("view model: CommonItemContentServiceTasksViewModel");
+                host.Type("tap Items[1].ChangeStateCommand");
+                host.WaitForPage("view model: ValuePickerViewModel");
+                host.Type("set ValueString 2");
+                host.Type("tap SetCommand");
+                host.WaitForPage("Description = \"2\", Units = \"bar\"");
+                host.Type("back");
+                host.WaitForPage("SmallText = \"2 service tasks, 1 remaining\"");
+                host.Quit();
+            }
+        }
 
         [Fact]
         public void Job36_TheNewEquipmentWizardSavesAnEquipment()
