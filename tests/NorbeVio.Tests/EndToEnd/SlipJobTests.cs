@@ -180,19 +180,7 @@ namespace NorbeVio.Tests.EndToEnd
                 }, "view model: DayNotStartedViewModel");
                 using (var host = device.Start())
                 {
-                    host.WaitForPage("view model: DayNotStartedViewModel");
-                    host.Type("tap StartDayCommand");
-                    host.WaitForPage("DoActionText = \"Start Day\"");
-                    host.Type("set SelectedNextAction NextActionsList[0]");
-                    host.Type("tap DoActionCommand");
-                    host.WaitForPage("view model: StartTimerViewModel");
-                    host.Type("tap SelectOrderCommand");
-                    host.WaitForPage("IsPickerMode = True");
-                    host.Type("tap ItemTappedCommand Items[0]");
-                    host.WaitForPage("SelectedOrderName = \"5001 - Hansen Bygg AS\"");
-                    host.Type("set SelectedSalaryCode SalaryCodes[0]");
-                    host.Type("tap StartTimerCommand");
-                    host.WaitForPage("view model: TimersViewModel");
+                    SyncedDevice.StartDayWorkingOn5001(host);
                     host.Type("tap EndDayCommand");
                     host.WaitForPage("view model: StartEndDayViewModel");
                     host.Type("tap DoActionCommand");

@@ -245,19 +245,7 @@ namespace NorbeVio.Tests.EndToEnd
                     host.WaitForPage("OrderId = 5002");
                     host.Type("tap NavigationBarVM.HamburgerCommand");
                     host.Type("tap LocalSyncCommand");
-                    host.WaitForPage("view model: DayNotStartedViewModel");
-                    host.Type("tap StartDayCommand");
-                    host.WaitForPage("DoActionText = \"Start Day\"");
-                    host.Type("set SelectedNextAction NextActionsList[0]");
-                    host.Type("tap DoActionCommand");
-                    host.WaitForPage("view model: StartTimerViewModel");
-                    host.Type("tap SelectOrderCommand");
-                    host.WaitForPage("IsPickerMode = True");
-                    host.Type("tap ItemTappedCommand Items[0]");
-                    host.WaitForPage("SelectedOrderName = \"5001 - Hansen Bygg AS\"");
-                    host.Type("set SelectedSalaryCode SalaryCodes[0]");
-                    host.Type("tap StartTimerCommand");
-                    host.WaitForPage("view model: TimersViewModel");
+                    SyncedDevice.StartDayWorkingOn5001(host);
                     JsonArray events = null;
                     for (var i = 0; i < 100 && !(events?.Any(e => (int?)e["FR_Order"] == 5001) ?? false); i++)
                     {

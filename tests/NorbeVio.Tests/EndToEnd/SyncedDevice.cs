@@ -90,6 +90,24 @@ namespace NorbeVio.Tests.EndToEnd
             }
         }
 
+        /// <summary>On the continuous-timer start page: starts the day, then a work timer on order 5001.</summary>
+        public static void StartDayWorkingOn5001(HostProcess host)
+        {
+            host.WaitForPage("view model: DayNotStartedViewModel");
+            host.Type("tap StartDayCommand");
+            host.WaitForPage("DoActionText = \"Start Day\"");
+            host.Type("set SelectedNextAction NextActionsList[0]");
+            host.Type("tap DoActionCommand");
+            host.WaitForPage("view model: StartTimerViewModel");
+            host.Type("tap SelectOrderCommand");
+            host.WaitForPage("IsPickerMode = True");
+            host.Type("tap ItemTappedCommand Items[0]");
+            host.WaitForPage("SelectedOrderName = \"5001 - Hansen Bygg AS\"");
+            host.Type("set SelectedSalaryCode SalaryCodes[0]");
+            host.Type("tap StartTimerCommand");
+            host.WaitForPage("view model: TimersViewModel");
+        }
+
         public void Dispose()
         {
             if (!_server.HasExited)
