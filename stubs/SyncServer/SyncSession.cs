@@ -625,11 +625,16 @@ namespace SyncServer
         }
 
         /// <summary>
-        /// The table a column points at: FR_&lt;Table&gt;, and the order references Ordrenummer,
-        /// IdOrdre and FR_Order in the order's child tables.
+        /// The table a column points at: FR_&lt;Table&gt;, the order references Ordrenummer,
+        /// IdOrdre and FR_Order in the order's child tables, and a material line's related
+        /// (wastage) and replaced line.
         /// </summary>
         private string ReferencedTable(string table, string column)
         {
+            if (string.Equals(table, "Materiell", StringComparison.OrdinalIgnoreCase) && (column.Equals("FR_RelatedMaterial", StringComparison.OrdinalIgnoreCase) || column.Equals("InnstalledReplaceID", StringComparison.OrdinalIgnoreCase)))
+            {
+                return "Materiell";
+            }
             if (!string.Equals(table, "Ordre", StringComparison.OrdinalIgnoreCase)
                 && (column.Equals("Ordrenummer", StringComparison.OrdinalIgnoreCase) || column.Equals("IdOrdre", StringComparison.OrdinalIgnoreCase) || column.Equals("FR_Order", StringComparison.OrdinalIgnoreCase)))
             {

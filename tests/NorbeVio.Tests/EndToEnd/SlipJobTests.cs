@@ -202,7 +202,7 @@ namespace NorbeVio.Tests.EndToEnd
     
 
         [Fact]
-        public void Job30_ARemovalWithWastageLinksTheTwoLines()
+        public void Job30_ARemovalWithWastageLinksTheTwoLinesBeforeAndAfterTheSync()
         {
             // Order 5001 is also on equipment 7001, where ten of 1012010 are installed; their category goes back to van store 3.
             using (var device = new SyncedDevice(tables: tables =>
@@ -237,6 +237,14 @@ namespace NorbeVio.Tests.EndToEnd
                 var removal = device.Scalar<int>("SELECT IdMatr FROM Materiell WHERE Antall = -7 AND LagerNr = 3 AND Wastage = 0");
                 Assert.True(removal < 0);
                 Assert.Equal(removal, device.Scalar<int>("SELECT FR_RelatedMaterial FROM Materiell WHERE Antall = -3 AND Wastage = 1"));
+
+                // The sync hands out server keys; the link follows the removal's.
+                Resync(device, company => { });
+                removal = device.Scalar<int>("SELECT IdMatr FROM Materiell WHERE Antall = -7 AND Wastage = 0");
+                Assert.True(removal > 0);
+                Assert.Equal(removal, device.Scalar<int>("SELECT FR_RelatedMaterial FROM Materiell WHERE Antall = -3 AND Wastage = 1"));
+                var wastage = JsonNode.Parse(File.ReadAllText(device.ServerData))["companies"][0]["tables"]["Materiell"].AsArray().Single(m => (int?)m["Wastage"] == 1);
+                Assert.Equal(removal, (int)wastage["FR_RelatedMaterial"]);
             }
         }
 
