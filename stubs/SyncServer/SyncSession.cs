@@ -441,10 +441,12 @@ namespace SyncServer
                 {
                     var full = SentWhole(name, row);
                     var office = OfficeColumns.TryGetValue(name, out var columns) ? columns : new string[0];
+                    var taken = Taken(name, stored);
                     foreach (var column in _store.Columns(name).Where(c => !office.Contains(c.Name) && (row[c.Name] != null || full && stored[c.Name] != null)))
                     {
                         stored[column.Name] = row[column.Name]?.DeepClone() ?? DataStore.Zero(column.Type);
                     }
+                    FollowUse(company, name, stored, taken);
                     _touched.Add((name, stored));
                     continue;
                 }
@@ -452,8 +454,32 @@ namespace SyncServer
                 {
                     continue;
                 }
+                FollowUse(company, name, row, 0);
                 rows.Add(row);
                 _touched.Add((name, row));
+            }
+        }
+
+        /// <summary>
+        /// What a material line takes from the device's own store: its quantity, when its store
+        /// (LagerNr) is that store (StoreUpdateManager.GetDeltaQuantity).
+        /// </summary>
+        private double Taken(string table, JsonObject line)
+        {
+            return table == "Materiell" && _storeNumber != 0 && DataStore.Int(line["LagerNr"]) == _storeNumber ? DataStore.Number(line["Antall"]) : 0;
+        }
+
+        /// <summary>
+        /// The server's own store follows the device's use of it as it follows a store movement:
+        /// a new or changed material line lowers it by what the line takes more than before.
+        /// </summary>
+        private void FollowUse(JsonObject company, string table, JsonObject line, double before)
+        {
+            var taken = Taken(table, line) - before;
+            if (taken != 0)
+            {
+                UpdateStore(company, "SyncLagerEndring", new[] { new JsonObject { ["VareNummer"] = DataStore.Text(line["Varenummer"]), ["FR_Grossist"] = DataStore.Int(line["FR_Grossist"]),
+                    ["Beskrivelse"] = DataStore.Text(line["Beskrivelse"]), ["Enhet"] = DataStore.Text(line["Enhet"]), ["FR_Lager"] = _storeNumber, ["Beholdning"] = -taken } });
             }
         }
 

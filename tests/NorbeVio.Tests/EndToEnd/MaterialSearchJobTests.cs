@@ -1,9 +1,13 @@
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
 using Xunit;
 
 namespace NorbeVio.Tests.EndToEnd
 {
     /// <summary>Job 28: the material search of an order finds the own store's and the price list's articles by any part of
-    /// their text, whatever its case, and adds the one tapped to the order.</summary>
+    /// their text, whatever its case, and adds the one tapped to the order; what it takes from the van store leaves the
+    /// server's copy of the store at the sync.</summary>
     public class MaterialSearchJobTests
     {
         [Fact]
@@ -22,7 +26,8 @@ namespace NorbeVio.Tests.EndToEnd
                 host.Type("set SelectedSearchSource.ListContentVM.SearchBarVM.SearchText Automat");
                 host.Type("tap SelectedSearchSource.ListContentVM.SearchBarVM.SearchCommand");
                 Assert.Contains("ArticleNumber = \"1012010\"", host.WaitForPage("view model: MaterialDetailsViewModel"));
-                host.Type("back");
+                host.Type("set ActualQuantity 3");
+                host.Type("tap SubmitCommand");
                 host.WaitForPage("view model: MaterialSearchViewModel");
 
                 host.Type("tap MaterialSearchSources[1].CheckIt");
@@ -38,9 +43,17 @@ namespace NorbeVio.Tests.EndToEnd
                 host.WaitForPage("view model: MaterialSearchViewModel");
                 host.Type("back");
                 host.WaitForPage("ArticleNumber = \"1234567\", DescriptionText = \"Sikringsskap 24 moduler\", QuantityText = \"2 STK\"");
-                host.Quit();
-
                 Assert.Equal(2.0, device.Scalar<double>("SELECT Antall FROM Materiell WHERE IdMatr < 0 AND Ordrenummer = 5001 AND VareNummer = '1234567'"));
+                Assert.Equal(9.0, device.Scalar<double>("SELECT Beholdning FROM EgetLager WHERE VareNummer = '1012010'"));
+
+                // The three taken from the van store leave the server's copy of it too.
+                host.Type("tap NavigationBarVM.HamburgerCommand");
+                host.WaitForPage("view model: MainMenuViewModel");
+                host.Type("tap LocalSyncCommand");
+                host.WaitForPage("OrderId = 5002");
+                host.Quit();
+                var store = JsonNode.Parse(File.ReadAllText(device.ServerData))["companies"][0]["tables"]["EgetLager"].AsArray();
+                Assert.Equal(9.0, (double)store.Single(i => (string)i["VareNummer"] == "1012010")["Beholdning"]);
             }
         }
     }
