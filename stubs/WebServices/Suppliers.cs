@@ -1,6 +1,7 @@
 // Stands in for the supplier web services SupplierClientFactory (002 Services/SupplierRemote) builds clients for:
 // the REST stock query (SupplierQueryRestClient: StockQuery XML posted to VSServerIP + VSKommando with u, p, qn=as);
-// a call with a SOAPAction header goes to SupplierSoap (the wholesaler web service).
+// a call with a SOAPAction header goes to SupplierStockSoap (the Fennorix and Brødrene Dahl stock queries) or to
+// SupplierSoap (the wholesaler web service).
 // The data file's "suppliers" section holds the supplier logins (user, password) and the stock of each warehouse
 // (warehouse, warehouseName, article, name, stock, salesPackage, leadTimeDays).
 using System;
@@ -18,7 +19,7 @@ namespace WebServices
         {
             if (request.Headers["SOAPAction"] != null)
             {
-                return SupplierSoap.Answer(store, body);
+                return SupplierStockSoap.Serves(request.Headers["SOAPAction"]) ? SupplierStockSoap.Answer(store, body) : SupplierSoap.Answer(store, body);
             }
             var section = store.Section("suppliers");
             var query = request.QueryString;
@@ -55,7 +56,7 @@ namespace WebServices
                 }
                 var onHand = (decimal)item["stock"];
                 var leadTime = (int?)item["leadTimeDays"] ?? 0;
-                var delivery = onHand >= quantity ? DateTime.Today : DateTime.Today.AddDays(leadTime);
+                var delivery = Delivery(item, quantity);
                 articles.Add(new XElement("Article",
                     new XElement("WareHouseNr", warehouse),
                     new XElement("WareHouseName", (string)item["warehouseName"]),
@@ -63,13 +64,20 @@ namespace WebServices
                     new XElement("ArticleName", (string)item["name"]),
                     new XElement("CurrentStock", onHand.ToString(CultureInfo.InvariantCulture)),
                     new XElement("QuantityWanted", quantity),
-                    new XElement("QuantityForDelivery", (int)Math.Min(onHand, quantity)),
+                    new XElement("QuantityForDelivery", ForDelivery(item, quantity)),
                     new XElement("SalesPackage", (int?)item["salesPackage"] ?? 1),
                     new XElement("LeadTime", leadTime),
                     new XElement("DeliveryDate", delivery.ToString("yyyy-MM-dd'T'HH:mm:ss", CultureInfo.InvariantCulture))));
             }
             return new XElement("StockQuery", articles);
         }
+
+        /// <summary>What of the quantity the stock row can deliver now.</summary>
+        public static int ForDelivery(JsonObject item, int quantity) => (int)Math.Min((decimal)item["stock"], quantity);
+
+        /// <summary>Today when the stock row covers the quantity, else after the article's lead time.</summary>
+        public static DateTime Delivery(JsonObject item, int quantity) =>
+            (decimal)item["stock"] >= quantity ? DateTime.Today : DateTime.Today.AddDays((int?)item["leadTimeDays"] ?? 0);
 
         private static Reply Xml(XElement root) => new Reply(200, "text/xml", new XDocument(new XDeclaration("1.0", "utf-8", null), root).ToString());
     }

@@ -26,7 +26,9 @@ namespace NorbeVio.Tests.EndToEnd
             _process = Process.Start(start);
             if (port == 0)
             {
-                port = int.Parse(Regex.Match(_process.StandardOutput.ReadLine() ?? "", @"127\.0\.0\.1:(\d+)").Groups[1].Value);
+                var started = _process.StandardOutput.ReadLine() ?? "";
+                port = int.Parse(Regex.Match(started, @"127\.0\.0\.1:(\d+)").Groups[1].Value);
+                TlsPort = int.Parse("0" + Regex.Match(started, @"https on 127\.0\.0\.1:(\d+)").Groups[1].Value);
             }
             _ = _process.StandardOutput.ReadToEndAsync();
             _ = _process.StandardError.ReadToEndAsync();
@@ -39,6 +41,9 @@ namespace NorbeVio.Tests.EndToEnd
 
         public int Port { get; }
 
+        /// <summary>The web-services stand-in's TLS port; its certificate is the data file's name with .pem.</summary>
+        public int TlsPort { get; }
+
         /// <summary>The data file the web-services stand-in reads and rewrites.</summary>
         public string Data { get; private set; }
 
@@ -48,7 +53,7 @@ namespace NorbeVio.Tests.EndToEnd
             File.Copy(Path.Combine(AppContext.BaseDirectory, "web-services-data.json"), data);
             return new OutsideServer(new ProcessStartInfo("dotnet")
             {
-                ArgumentList = { Path.Combine(AppContext.BaseDirectory, "WebServices.dll"), "--port", "0", "--data", data }
+                ArgumentList = { Path.Combine(AppContext.BaseDirectory, "WebServices.dll"), "--port", "0", "--tls-port", "0", "--data", data }
             }, 0) { Data = data };
         }
 

@@ -197,17 +197,24 @@ namespace NorbeVio.Tests.EndToEnd
             using (var supplier = OutsideServer.WebServices(device.Folder))
             {
                 Supplier(device, 0, supplier.Port);
-                using (var host = device.Start())
+                File.WriteAllText(supplier.Data, File.ReadAllText(supplier.Data).Replace("\"stock\": 40", "\"stock\": 5"));
+                supplier.Point("SSL_CERT_FILE", Path.ChangeExtension(supplier.Data, ".pem"));
+                // The REST query (17), then Fennorix (15) and Brødrene Dahl (11) over https.
+                foreach (var (format, port) in new[] { (17, supplier.Port), (15, supplier.TlsPort), (11, supplier.TlsPort) })
                 {
-                    OpenPurchaseOrder301(host);
-                    host.Type("tap NavigationBarVM.ShowPageMenuCommand");
-                    host.WaitForPage("MenuId = PurchaseOrderListItemCheckSupplierStatus");
-                    host.Type("tap MenuItemTappedCommand Items[1]");
-                    host.WaitForPage("DisplayName = \"22 - Oslo sentrum\"");
-                    host.Type("tap CheckStoreCommand");
-                    var page = host.WaitForPage("Mode = CheckSupplier, SortItemNumber = \"1016035\"");
-                    host.Quit();
-                    Assert.Equal(2, page.Split("StoreName = \"Grossist Oslo sentrum\"").Length - 1);
+                    device.Sql("UPDATE GrossistFTP SET FR_Filformat_VS = ?, VSServerIP = ?", format, "127.0.0.1:" + port);
+                    using (var host = device.Start())
+                    {
+                        OpenPurchaseOrder301(host);
+                        host.Type("tap NavigationBarVM.ShowPageMenuCommand");
+                        host.WaitForPage("MenuId = PurchaseOrderListItemCheckSupplierStatus");
+                        host.Type("tap MenuItemTappedCommand Items[1]");
+                        host.WaitForPage("DisplayName = \"22 - Oslo sentrum\"");
+                        host.Type("tap CheckStoreCommand");
+                        var page = host.WaitForPage("Mode = CheckSupplier, SortItemNumber = \"1016035\"");
+                        host.Quit();
+                        Assert.Contains("Amount = \"5/12\"", page);
+                    }
                 }
             }
         }
