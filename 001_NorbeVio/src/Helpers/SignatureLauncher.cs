@@ -22,7 +22,7 @@ namespace NorbeVio.Helpers
                 : SignatureType.Order_User;
 
             await viewModel.Navigation.NavigateToAsync<SignatureViewModel, SignatureParametersBase>(
-                new SingleSignatureParameters(type, modelId, modelId));
+                new SingleSignatureParameters(type, modelId, modelId, mustBeEdited: true));
         }
     }
 }

@@ -24,6 +24,7 @@ namespace NorbeVio.Bll.Interfaces
         /// Overload that narrows the check to one status and can limit it to equipment only.
         /// </summary>
         bool CustomerHasInstallations(int customerId, bool onlyEquipmtent, InstallationStatus status);
+        bool CustomerHasInstallations(int customerId, bool onlyEquipmtent);
         /// <summary>
         /// Null ids widen the query rather than match nothing; forNewOrder and the optional flags
         /// change which rows are returned.
@@ -41,6 +42,11 @@ namespace NorbeVio.Bll.Interfaces
 
         void DeleteInstallation(int installationId);
         List<EquipmentTypeModel> GetInstallationTypes();
+        Task<List<EquipmentTypeModel>> GetInstallationTypesAsync();
+        /// <summary>
+        /// The types at the top of the type tree: those that point to no other type.
+        /// </summary>
+        Task<List<EquipmentTypeModel>> GetTopInstallationTypesAsync();
         bool EquipmentTypesAreAvailable();
         void SaveInstallation(InstallationModel installationModel);
         bool InstallationNameExists(string name);

@@ -204,6 +204,20 @@ namespace NorbeVio.Bll.Managers
                 .ToList();
         }
 
+        public async Task<List<EquipmentTypeModel>> GetInstallationTypesAsync()
+        {
+            return (await _equipmentTypeRepository.GetAsync())
+                .Select(equipment => new EquipmentTypeModel(equipment))
+                .ToList();
+        }
+
+        public async Task<List<EquipmentTypeModel>> GetTopInstallationTypesAsync()
+        {
+            return (await _equipmentTypeRepository.GetAsync(equipment => equipment.FR_EquipmentType == 0))
+                .Select(equipment => new EquipmentTypeModel(equipment))
+                .ToList();
+        }
+
         /// <summary>
         /// Returns picker items for the equipment linked to an order. Links whose equipment is
         /// missing from the local table get a placeholder text: the order's own main equipment gets
@@ -708,6 +722,11 @@ namespace NorbeVio.Bll.Managers
         public bool CustomerHasInstallations(int customerId, bool onlyEquipmtent, InstallationStatus status)
         {
             return _installationRepository.Any(installation => installation.FR_Kunde == customerId && (!onlyEquipmtent || installation.EquipmentType == InstallationType.Equipment) && installation.InstallationStatus == status);
+        }
+
+        public bool CustomerHasInstallations(int customerId, bool onlyEquipmtent)
+        {
+            return _installationRepository.Any(installation => installation.FR_Kunde == customerId && (!onlyEquipmtent || installation.EquipmentType == InstallationType.Equipment));
         }
 
         public bool HasOrderRelatedEntries(int installationId)

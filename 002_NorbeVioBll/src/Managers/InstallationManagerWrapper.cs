@@ -35,6 +35,7 @@ namespace NorbeVio.Bll.Managers
         public bool CustomerHasInstallations(int customerId) => _lazy.Value.CustomerHasInstallations(customerId);
 
         public bool CustomerHasInstallations(int customerId, bool onlyEquipmtent, InstallationStatus status) => _lazy.Value.CustomerHasInstallations(customerId, onlyEquipmtent, status);
+        public bool CustomerHasInstallations(int customerId, bool onlyEquipmtent) => _lazy.Value.CustomerHasInstallations(customerId, onlyEquipmtent);
 
         /// <summary>
         /// Each argument is passed through unchanged, including the defaults; a caller that omits
@@ -49,6 +50,8 @@ namespace NorbeVio.Bll.Managers
         public void DeleteInstallation(int installationId) => _lazy.Value.DeleteInstallation(installationId);
 
         public List<EquipmentTypeModel> GetInstallationTypes() => _lazy.Value.GetInstallationTypes();
+        public Task<List<EquipmentTypeModel>> GetInstallationTypesAsync() => _lazy.Value.GetInstallationTypesAsync();
+        public Task<List<EquipmentTypeModel>> GetTopInstallationTypesAsync() => _lazy.Value.GetTopInstallationTypesAsync();
 
         public bool EquipmentTypesAreAvailable() => _lazy.Value.EquipmentTypesAreAvailable();
 

@@ -342,6 +342,11 @@ namespace NorbeVio.Dal.Models
         public bool StoreAdjustmentsRequiresFromToStore { get; set; }
         public bool ArticleNumberMustBeFromPriceListOrMisc { get; set; }
 		public bool DefaultSecondaryCustomerLocked { get; set; }
+        /// <summary>
+        /// The company's default texts for a new equipment's Placed and Serves.
+        /// </summary>
+        public string PlacedText { get; set; }
+        public string ServesText { get; set; }
 
 
         /// <summary>

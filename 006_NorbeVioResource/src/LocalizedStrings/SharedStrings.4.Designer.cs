@@ -1099,6 +1099,18 @@ namespace NorbeVio.Resource.LocalizedStrings {
             }
         }
         
+        public static string InstallationDetails_EquipmentCommentListItem_ItemNamePlural {
+            get {
+                return ResourceManager.GetString("InstallationDetails_EquipmentCommentListItem_ItemNamePlural", resourceCulture);
+            }
+        }
+        
+        public static string InstallationDetails_EquipmentCommentListItem_ItemNameSingular {
+            get {
+                return ResourceManager.GetString("InstallationDetails_EquipmentCommentListItem_ItemNameSingular", resourceCulture);
+            }
+        }
+        
         public static string InstallationDetails_Title {
             get {
                 return ResourceManager.GetString("InstallationDetails_Title", resourceCulture);

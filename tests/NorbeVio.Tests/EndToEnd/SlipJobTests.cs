@@ -313,9 +313,11 @@ namespace NorbeVio.Tests.EndToEnd
                     host.Type("tap Items[6].ItemTappedCommand");
                     host.WaitForPage("InstallationId = 7001");
                     host.Type("tap StartEquipmentWizardCommand");
-                    host.WaitForPage("view model: EquipmentWizardAddStepViewModel");
+                    // Own equipment is preselected and the company's texts fill Placed and Serves.
+                    var add = host.WaitForPage("view model: EquipmentWizardAddStepViewModel");
+                    Assert.Contains("Placed = \"Teknisk rom\"", add);
+                    Assert.Contains("Serves = \"Hele bygget\"", add);
                     host.Type("set EquipmentNameAndTypeEditorViewModel.EquipmentName.Value Pumpe kjeller");
-                    host.Type("set SelectedOrigin Origins[0]");
                     host.Type("tap NextCommand");
                     host.WaitForPage("view model: EquipmentWizardGeneralStepViewModel");
                     host.Type("tap SelectCustomerCommand");
@@ -330,7 +332,9 @@ namespace NorbeVio.Tests.EndToEnd
                     host.WaitForPage("view model: InstallationDetailsViewModel");
                     host.Quit();
                 }
-                Assert.Equal(7001, device.Scalar<int>("SELECT FR_Installation FROM Installation WHERE InstallationName = ?", "Pumpe kjeller"));
+                Assert.Equal((7001, "Teknisk rom", 0), (device.Scalar<int>("SELECT FR_Installation FROM Installation WHERE InstallationName = ?", "Pumpe kjeller"),
+                    device.Scalar<string>("SELECT EquipmentPlaced FROM Installation WHERE InstallationName = ?", "Pumpe kjeller"),
+                    device.Scalar<int>("SELECT InstallationOrigin FROM Installation WHERE InstallationName = ?", "Pumpe kjeller")));
             }
         }
 

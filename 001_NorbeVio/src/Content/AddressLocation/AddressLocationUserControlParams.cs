@@ -4,10 +4,11 @@ namespace NorbeVio.Content.AddressLocation
 {
     public class AddressLocationUserControlParams
     {
-        public AddressLocationUserControlParams(AddressLocationModel model, bool isEnabled)
+        public AddressLocationUserControlParams(AddressLocationModel model, bool isEnabled = true, bool isMandatoryFields = false)
         {
             Model = model;
             IsEnabled = isEnabled;
+            IsMandatoryFields = isMandatoryFields;
         }
 
         /// <summary>
@@ -22,5 +23,10 @@ namespace NorbeVio.Content.AddressLocation
 
         public AddressLocationModel Model { get; }
         public bool IsEnabled { get; }
+
+        /// <summary>
+        /// Besides the postcode, the address line and the town must be filled in.
+        /// </summary>
+        public bool IsMandatoryFields { get; }
     }
 }

@@ -96,6 +96,12 @@ namespace NorbeVio.Content.AddressLocation
             set => SetField(ref _address, value);
         }
 
+        /// <summary>
+        /// True unless the caller made the fields mandatory and the address line or the town is
+        /// blank.
+        /// </summary>
+        private bool MandatoryFieldsAreFilled => Context?.IsMandatoryFields != true || !string.IsNullOrEmpty(Address) && !string.IsNullOrEmpty(Town);
+
         public bool MultipleAdressLinesAreVisible => _settingsManager.GetSettings().Rettigheter.HasFlag(SettingsRights.MultipleAdressLines);
 
 
@@ -109,13 +115,20 @@ namespace NorbeVio.Content.AddressLocation
             _sharedPreferences = sharedPreferences;
             _settingsManager = settingsManager;
 
-            // Only the postcode is validated; the rule fails on null or empty, so every other
-            // address field may be left blank.
+            // The postcode is always validated; the rule fails on null or empty. The other
+            // address fields may be left blank unless the caller makes them mandatory.
             Postcode = new Validatable<string>().AddRule(new IsNotNullOrEmptyRule<string>());
 
-            // The view model's validity mirrors the postcode alone, updated each time that
-            // validity changes rather than computed on demand.
-            Postcode.SubscribeValidityChange(() => { IsValid = Postcode.IsValid; });
+            // The view model's validity follows the postcode and the mandatory fields, updated
+            // each time one of them changes rather than computed on demand.
+            Postcode.SubscribeValidityChange(() => { IsValid = Postcode.IsValid && MandatoryFieldsAreFilled; });
+            PropertyChanged += (sender, args) =>
+            {
+                if (args.PropertyName == nameof(Address) || args.PropertyName == nameof(Town))
+                {
+                    IsValid = Postcode.IsValid && MandatoryFieldsAreFilled;
+                }
+            };
         }
 
         #endregion
@@ -139,6 +152,7 @@ namespace NorbeVio.Content.AddressLocation
             {
                 SetupFromModel();
             }
+            IsValid = Postcode.IsValid && MandatoryFieldsAreFilled;
 
             // The getter reads the settings on every call and has no backing field, so the view is
             // told to re-read it once settings can be consulted.

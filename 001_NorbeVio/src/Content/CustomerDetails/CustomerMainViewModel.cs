@@ -583,7 +583,7 @@ namespace NorbeVio.Content.CustomerDetails
         }
         public async Task EditCommandHandler()
         {
-            var request = new CustomerPickerViewModel.NavigationData();
+            var request = new CustomerPickerViewModel.NavigationData(secondaryCustomerMode: false, showSecondaryCustomerOptions: true);
             request.IsSecondaryCustomer = true;
             request.AddNoneOption = true;
             await this.Navigation.NavigateToAsync<CustomerPickerViewModel, CustomerPickerViewModel.NavigationData>(request);

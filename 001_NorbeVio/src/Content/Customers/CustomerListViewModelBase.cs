@@ -64,7 +64,7 @@ namespace NorbeVio.Content.Customers
 		{
 			await base.OnInitializeAsync();
 			// The first load runs here after base setup, with setBusyAfter false.
-			await UpdateItemsAsync();
+			await UpdateItemsAsync(setBusyAfter: false);
 		}
 
 		protected override async Task UpdateItemsImplAsync()

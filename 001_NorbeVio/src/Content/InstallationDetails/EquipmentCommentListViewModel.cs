@@ -35,9 +35,9 @@ namespace NorbeVio.Content.InstallationDetails
 		public ICommand AddNoteCommand { get; set; }
 		#region Inherited members
 
-		protected override string ListItemNamePlural => SharedStrings.EquipmentEditor_Comment;
+		protected override string ListItemNamePlural => SharedStrings.InstallationDetails_EquipmentCommentListItem_ItemNamePlural;
 
-		protected override string ListItemNameSingular => SharedStrings.EquipmentEditor_Comment;
+		protected override string ListItemNameSingular => SharedStrings.InstallationDetails_EquipmentCommentListItem_ItemNameSingular;
 
 		public override SearchBarViewModelBase SearchBarVM { get; }
 

@@ -289,9 +289,10 @@ namespace NorbeVio.Content.Shared
         /// <summary>
         /// Reloads the list and recomputes the counts. -1 in _totalItemsCount means the total is
         /// unknown. With invalidateTotalItemsCount set, search mode fetches the total again once,
-        /// so later searches keep the cached value.
+        /// so later searches keep the cached value. With setBusyAfter the list stays marked active
+        /// after the reload, for a caller that clears it itself.
         /// </summary>
-        protected async Task UpdateItemsAsync(bool invalidateTotalItemsCount = false)
+        protected async Task UpdateItemsAsync(bool invalidateTotalItemsCount = false, bool setBusyAfter = false)
         {
             UpdatingItemsInProgress = true;
             if (invalidateTotalItemsCount)
@@ -352,7 +353,7 @@ namespace NorbeVio.Content.Shared
                 SelectedItem = default(TViewModel);
             }
 
-            HasActivity = false;
+            HasActivity = setBusyAfter;
 
             // Subclasses see the updated Items and counts here. UpdatingItemsInProgress stays true
             // until their hook completes.

@@ -45,6 +45,7 @@ namespace NorbeVio.Content.Signature
         private string _enteredCustomerName = string.Empty;
 
         private bool _hasSignature;
+        private bool _isEdited;
 
         private List<NoSignatureReasonModel> _noSignatureReasons;
         private List<NoSignatureReasonModel> _topNoSignatureReasons;
@@ -176,6 +177,12 @@ namespace NorbeVio.Content.Signature
         private bool IsFormValidCheck()
         {
             if (_signatureViewModelDataProvider == null)
+            {
+                return false;
+            }
+
+            // A signature that must be edited is not valid before a stroke is drawn here.
+            if (Context is SingleSignatureParameters parameters && parameters.MustBeEdited && !_isEdited)
             {
                 return false;
             }
@@ -325,6 +332,7 @@ namespace NorbeVio.Content.Signature
             }
 
             _hasSignature = true;
+            _isEdited = true;
             SetCurrentSignatureDate();
             // Drawing and giving a no-signature reason exclude each other, so the reason goes back
             // to "none".

@@ -28,6 +28,7 @@ namespace NorbeVio.Bll.Models.MaterialSearch
         public string Kb2 { get; }
         public string Phase { get; }
         public bool ItemAlreadyOnOrder { get; }
+        public bool CreateSupplierOrder { get; }
 
         public List<MaterialAdditionalInfoItem> MaterialInfoItems { get; }
 
@@ -64,6 +65,21 @@ namespace NorbeVio.Bll.Models.MaterialSearch
             Phase = phase;
             ItemAlreadyOnOrder = itemAlreadyOnOrder;
             MaterialInfoItems = infoItems;
+        }
+
+        /// <summary>
+        /// Purchase order lines: no quote, store or grouping values, quantities as given, dated
+        /// now; the reference id stands in the installation id's place.
+        /// </summary>
+        public MaterialsCreationModel(int orderId,
+            int refernceId,
+            int purchaseOrderId,
+            int supplierId,
+            bool createSupplierOrder,
+            List<MaterialAdditionalInfoItem> materialAdditionalInfoItems)
+            : this(orderId, refernceId, purchaseOrderId, null, 1, 0, supplierId, DateTime.Now, null, null, null, null, false, materialAdditionalInfoItems)
+        {
+            CreateSupplierOrder = createSupplierOrder;
         }
     }
 }

@@ -69,6 +69,16 @@ namespace NorbeVio.Content.Customers.CustomerPicker
                 CanCreateNewItem = canCreateNewItem;
             }
 
+            /// <summary>
+            /// Picks on local data, marking the choice as a secondary customer and offering the
+            /// "none" row as the secondary customer's options ask.
+            /// </summary>
+            public NavigationData(bool secondaryCustomerMode, bool showSecondaryCustomerOptions, bool canCreateNewItem = true) : this(false, canCreateNewItem)
+            {
+                IsSecondaryCustomer = secondaryCustomerMode;
+                AddNoneOption = showSecondaryCustomerOptions;
+            }
+
             #endregion
         }
 

@@ -174,19 +174,11 @@ namespace NorbeVio.Content.MaterialSearch.OrderMaterials
             // Reference and supplier ids are zero here because each line carries its own supplier.
             var creationModel = new MaterialsCreationModel(
                 orderId: _orderId,
-                installationId: 0,
+                refernceId: 0,
                 purchaseOrderId: _purchaseOrderId,
-                quoteId: null,
-                quantityMultiplier: 1,
-                storeId: 0,
                 supplierId: 0,
-                date: DateTime.Now,
-                reference: null,
-                kb1: null,
-                kb2: null,
-                phase: null,
-                itemAlreadyOnOrder: createSupplierOrder,
-                infoItems: selectedItems.Select(model => new MaterialAdditionalInfoItem
+                createSupplierOrder: createSupplierOrder,
+                materialAdditionalInfoItems: selectedItems.Select(model => new MaterialAdditionalInfoItem
                 {
                     ArticleNumber = model.ArticleNumber,
                     SupplierId = model.FrSupplier,

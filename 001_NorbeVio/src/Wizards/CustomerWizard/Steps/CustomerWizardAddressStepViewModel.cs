@@ -50,7 +50,7 @@ namespace NorbeVio.Wizards.CustomerWizard.Steps
             // values. All address fields are mandatory here.
             await InitializeChildAsync(
                 AddressLocationUc,
-                new AddressLocationUserControlParams(Context.WizardContext.Address, isEnabled: true)
+                new AddressLocationUserControlParams(Context.WizardContext.Address, isMandatoryFields: true)
             );
         }
 

@@ -605,7 +605,7 @@ namespace NorbeVio.Wizards.OrderWizard.Steps
 
                 // Installation orders are offered when the customer has any installation at all;
                 // repair orders need an active installation.
-                bool anyInstallationExists = _installationManager.CustomerHasInstallations(Customer.Id);
+                bool anyInstallationExists = _installationManager.CustomerHasInstallations(Customer.Id, isSeparateCreateOrderInstallation);
 
                 if ((_settingsManager.GetSettings().OrderAllowToCreateInstallationOrders && Context.WizardContext.Mode == OrderWizardMode.Order) ||
                     (_settingsManager.GetSettings().QuoteAllowOnInstallationOrders && Context.WizardContext.Mode == OrderWizardMode.Quote))

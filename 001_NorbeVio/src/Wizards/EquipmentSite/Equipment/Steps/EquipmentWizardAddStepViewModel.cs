@@ -139,8 +139,8 @@ namespace NorbeVio.Wizards.EquipmentSite.Equipment.Steps
             // InstallationTypes stays null.
             if (TypePickerIsVisible)
             {
-                InstallationTypes = _installationManager.GetInstallationTypes();
-                TopInstallationTypes = new List<EquipmentTypeModel>();
+                InstallationTypes = await _installationManager.GetInstallationTypesAsync();
+                TopInstallationTypes = await _installationManager.GetTopInstallationTypesAsync();
             }
             // Own is preselected for a new entry and Store for a restored one, before
             // TryRestoreSession picks the stored origin.
@@ -149,8 +149,10 @@ namespace NorbeVio.Wizards.EquipmentSite.Equipment.Steps
                 new OriginButtonViewModel(SharedStrings.EquipmentWizard_OwnEquipment, (int) InstallationOriginType.Own) { Checked = !Context.WizardContext.FirstStepSaved },
                 new OriginButtonViewModel(SharedStrings.EquipmentWizard_Preinstalled, (int) InstallationOriginType.Store) { Checked = Context.WizardContext.FirstStepSaved }
             });
-            Placed = string.Empty;
-            Serves = string.Empty;
+            _selectedOrigin = Origins.FirstOrDefault(origin => origin.Checked);
+            // Settings texts serve as defaults and are overwritten by the restored values below.
+            Placed = _settingsManager.GetSettings().PlacedText;
+            Serves = _settingsManager.GetSettings().ServesText;
             TryRestoreSession();
         }
         /// <summary>
