@@ -147,6 +147,62 @@ namespace NorbeVio.Tests.EndToEnd
         }
 
         [Fact]
+        public void Job12_ASignatureFromTheSignMenuMustBeDrawnBeforeOk()
+        {
+            using (var device = new SyncedDevice())
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5002");
+                host.Type("tap Items[0].ContextMenuCommand");
+                var menu = host.WaitForPage("LargeText = \"Sign order\"", 30);
+                host.Type($"tap MenuItemTappedCommand Items[{Regex.Match(menu, @"\[(\d+)\] MenuItemViewModel \{ LargeText = ""Sign order""").Groups[1].Value}]");
+                host.WaitForPage("MenuId = CustomerSignature");
+                host.Type("tap MenuItemTappedCommand Items[1]");
+                Assert.Contains("IsFormValid = False", host.WaitForPage("view model: SignatureViewModel"));
+                host.Type("set EnteredCustomerName Kari Hansen");
+                Assert.Contains("IsFormValid = False", host.WaitForPage("EnteredCustomerName = \"Kari Hansen\""));
+                host.Type("sign 10,10 40,60 80,20 120,70");
+                host.WaitForPage("IsFormValid = True");
+                host.Type("tap OkCommand");
+                host.WaitForPage("OrderId = 5002");
+                host.Quit();
+                Assert.Equal("Kari Hansen", device.Scalar<string>("SELECT SignaturNavnKunde FROM Ordre WHERE IdOrdre = 5001"));
+            }
+        }
+
+        [Fact]
+        public void Job43_TheNewCustomerWizardWantsAnAddress()
+        {
+            using (var device = new SyncedDevice())
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5002");
+                host.Type("tap AddNewCommand");
+                host.WaitForPage("view model: CustomerPickerViewModel");
+                host.Type("tap AddNewCommand");
+                host.WaitForPage("view model: CustomerWizardMainStepViewModel");
+                host.Type("set CustomerMainUc.IsBusinessCustomer True");
+                host.Type("set CustomerMainUc.Name.Value Ny Kunde AS");
+                host.Type("tap NextCommand");
+                host.WaitForPage("view model: CustomerWizardWorkLocationStepViewModel");
+                host.Type("set AddressLocationUc.Address Storgata 5");
+                host.Type("set AddressLocationUc.Postcode.Value 0155");
+                host.Type("set AddressLocationUc.Town Oslo");
+                host.Type("tap NextCommand");
+                host.WaitForPage("alert:");
+                host.Type("answer No");
+                // A postcode alone is no address: Next waits for the address line and the town.
+                host.WaitForPage("view model: CustomerWizardAddressStepViewModel");
+                host.Type("set AddressLocationUc.Postcode.Value 0155");
+                Assert.Contains("NextCommand (disabled)", host.WaitForPage("AddressLocationUc.Postcode.Value = \"0155\""));
+                host.Type("set AddressLocationUc.Address Postboks 12");
+                host.Type("set AddressLocationUc.Town Oslo");
+                Assert.DoesNotContain("NextCommand (disabled)", host.WaitForPage("AddressLocationUc.Town = \"Oslo\""));
+                host.Quit();
+            }
+        }
+
+        [Fact]
         public void Job40_ATagWrittenFromEquipmentDetailsHoldsTheEquipmentLink()
         {
             using (var device = new SyncedDevice())
