@@ -20,10 +20,13 @@ namespace NorbeVio.Dal.Enums
         Group = Header,
         SingleSelection = CarriedoutNotrelevant,
         SWITCH = CarriedoutNotrelevant,
+        CheckboxFromTo = CarriedoutNotrelevant,
         MultiSelection3 = YesNoNotrelevant,
         RADIO_BUTTONS_YES_NO = YesNoNotrelevant,
+        NumericSingleValue = YesNoNotrelevant,
         MultiSelection4 = OkDiscrepancy,
         RADIO_BUTTONS_OK_DESC = OkDiscrepancy,
+        DropdownFromTo = OkDiscrepancy,
         TEXT = Text,
         MULTILINE_TEXT = Text,
         ListSelection = List,
@@ -31,10 +34,7 @@ namespace NorbeVio.Dal.Enums
         NUMBER = Numeric,
         TimeValue = Date,
         DATE = Date,
-        // Service task and template kinds no template of this app stores.
-        CheckboxFromTo = 9,
-        DropdownFromTo = 11,
+        // Service task and template kind no template of this app stores.
         Label = 14,
-        NumericSingleValue = 20
     }
 }

@@ -305,6 +305,19 @@ namespace NorbeVio.Tests.EndToEnd
         }
 
         [Fact]
+        public void Job1_TheRushOrdersItemTellsNoRawNumber()
+        {
+            using (var device = new SyncedDevice(tables: tables => tables["Ordre"].AsArray().First(o => (int)o["IdOrdre"] == 5001)["RushOrder"] = 1))
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5002");
+                host.Type("tap NavigationBarVM.HamburgerCommand");
+                host.WaitForPage("LargeText = \"Rush orders\", Icon = \"resource://NorbeVio.Resources.ambulance.svg\", SmallText = \"1 order, Received\"");
+                host.Quit();
+            }
+        }
+
+        [Fact]
         public void Job32_AChecklistPointOpensWithoutAnAlert()
         {
             using (var device = new SyncedDevice())
@@ -327,9 +340,9 @@ namespace NorbeVio.Tests.EndToEnd
         }
 
         [Fact]
-        public void Job38_AnsweringAServiceTaskLowersTheRemainingCount()
+        public void Job38_AnsweringServiceTasksLowersTheRemainingCount()
         {
-            // Order 5002 becomes a service order on equipment 7001 with two service tasks.
+            // Order 5002 becomes a service order on equipment 7001 with three service tasks.
             using (var device = new SyncedDevice(tables: tables =>
             {
                 var order = tables["Ordre"].AsArray().First(o => (int)o["IdOrdre"] == 5002);
@@ -337,13 +350,14 @@ namespace NorbeVio.Tests.EndToEnd
                 order["FR_Installation"] = 7001;
                 tables["OrderTask"] = JsonNode.Parse(
                     "[{ \"ID_OrderTask\": 1, \"FR_Ordre\": 5002, \"FR_Installation\": 7001, \"Position\": 1, \"TaskName\": \"Filter rengjort\", \"DataType\": 2 }," +
-                    " { \"ID_OrderTask\": 2, \"FR_Ordre\": 5002, \"FR_Installation\": 7001, \"Position\": 2, \"TaskName\": \"Trykk\", \"MeasuringUnit\": \"bar\", \"MaxValue\": 10, \"DataType\": 6 }]");
+                    " { \"ID_OrderTask\": 2, \"FR_Ordre\": 5002, \"FR_Installation\": 7001, \"Position\": 2, \"TaskName\": \"Trykk\", \"MeasuringUnit\": \"bar\", \"MaxValue\": 10, \"DataType\": 6 }," +
+                    " { \"ID_OrderTask\": 3, \"FR_Ordre\": 5002, \"FR_Installation\": 7001, \"Position\": 3, \"TaskName\": \"Lekkasje sjekket\", \"DataType\": 2 }]");
             }))
             using (var host = device.Start())
             {
                 host.WaitForPage("OrderId = 5002");
                 host.Type("tap ItemTappedCommand Items[1]");
-                host.WaitForPage("SmallText = \"2 service tasks, 2 remaining\"");
+                host.WaitForPage("SmallText = \"3 service tasks, 3 remaining\"");
                 host.Type("tap MenuItemTappedCommand Items[0]");
                 host.WaitForPage("view model: CommonItemContentServiceTasksViewModel");
                 host.Type("tap Items[1].ChangeStateCommand");
@@ -351,8 +365,11 @@ namespace NorbeVio.Tests.EndToEnd
                 host.Type("set ValueString 2");
                 host.Type("tap SetCommand");
                 host.WaitForPage("Description = \"2\", Units = \"bar\"");
+                host.Type("tap Items[0].ChangeStateCommand");
+                host.Type("tap Items[2].ChangeStateCommand");
+                host.WaitForPage("Title = \"Lekkasje sjekket\", Description = \"Yes\"");
                 host.Type("back");
-                host.WaitForPage("SmallText = \"2 service tasks, 1 remaining\"");
+                host.WaitForPage("SmallText = \"3 service tasks, 0 remaining\"");
                 host.Quit();
             }
         }

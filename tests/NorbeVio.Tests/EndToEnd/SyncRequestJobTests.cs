@@ -147,7 +147,7 @@ namespace NorbeVio.Tests.EndToEnd
             }
         }
 
-        /// <summary>Job 47 "Get" and job 48: order 5001's documents.</summary>
+        /// <summary>Job 47 "Get", "Add Excel document" and an edited new Word document, and job 48: order 5001's documents.</summary>
         [Fact]
         public void DocumentIsFetchedAndCircuitListImported()
         {
@@ -163,6 +163,23 @@ namespace NorbeVio.Tests.EndToEnd
                 host.WaitForPage("view model: DocumentPictureContentViewModel");
                 host.Type("back");
                 host.WaitForPage("FileSizeText = \"74 bytes\"");
+                var opened = Path.Combine(device.Data, "sdcard/Android/data/com.norvidex.handyman/files");
+                host.Type("tap NavigationBarVM.ShowPageMenuCommand");
+                TapMenuItem(host, "Add Excel document");
+                host.WaitForPage("Import the edited file?");
+                Assert.True(File.Exists(Path.Combine(opened, "Excel 2.xlsx")));
+                host.Type("answer Cancel");
+                host.Type("tap CancelCommand");
+                host.WaitForPage("view model: DocumentsListViewModelOrder");
+                host.Type("tap NavigationBarVM.ShowPageMenuCommand");
+                TapMenuItem(host, "Add Word document");
+                host.WaitForPage("Import the edited file?");
+                File.WriteAllText(Path.Combine(opened, "Word 2.docx"), "edited");
+                host.Type("answer OK");
+                host.WaitForPage("FileSizeText = \"Size: 0.01 KB\"");
+                host.Type("tap OkCommand");
+                host.WaitForPage("Name = \"Word 2\"");
+                Assert.Equal("edited", device.Scalar<string>("SELECT CAST(Content AS TEXT) FROM File WHERE FilePath LIKE '%Word 2.docx'"));
                 host.Type("tap NavigationBarVM.ShowPageMenuCommand");
                 TapMenuItem(host, "Import circuit list");
                 host.WaitForPage("DocumentName = \"Kursfortegnelse kontor\", Date = \"2023-10-12 14:00\", OrderName = \"4901 - Hansen Bygg AS\"");

@@ -178,8 +178,10 @@ namespace NorbeVio.Content.Documents
                     await SyncCircuitList();
                     break;
                 case MenuItemModelId.DocumentListAddWord:
-                case MenuItemModelId.DocumentListAddExcel:
                     await NavigateToDocumentDetails(DocumentType.Word);
+                    break;
+                case MenuItemModelId.DocumentListAddExcel:
+                    await NavigateToDocumentDetails(DocumentType.Excel);
                     break;
                 case MenuItemModelId.DocumentListAddMasterLink:
                     await NavigateToDocumentDetails(DocumentType.URL);
