@@ -8,6 +8,9 @@
   <xsl:variable name="labels" select="//Labels/@*"/>
   <xsl:variable name="title" select="$labels[name() = 'ReportTitle']"/>
 
+  <!-- What the user chose to leave out of the summary (Settings > Order): prices, line dates, article numbers, salary code numbers. -->
+  <xsl:variable name="hidden" select="//@*[contains(name(), 'Price')][$settings/@ShowPrices = '0'] | (//Material/@Date | //HourCost/@Date)[$settings/@ShowDates = '0'] | //@*[starts-with(name(), 'ItemNo')][$settings/@ShowItemNumber = '0'] | //@SalarycodeID[$settings/@Show_Salary_Code = 'False']"/>
+
   <xsl:template match="/">
     <html>
       <head>
@@ -33,7 +36,7 @@
       <h2><xsl:call-template name="label"/></h2>
       <xsl:if test="@*[normalize-space()]">
         <table class="values">
-          <xsl:for-each select="@*[normalize-space()]">
+          <xsl:for-each select="@*[normalize-space()][count(. | $hidden) != count($hidden)]">
             <tr><th><xsl:call-template name="label"/></th><td><xsl:call-template name="value"/></td></tr>
           </xsl:for-each>
         </table>
@@ -41,7 +44,7 @@
       <xsl:if test="normalize-space(text())"><p><xsl:value-of select="text()"/></p></xsl:if>
       <xsl:for-each select="*[@* and not(*)]">
         <p class="{name()}">
-          <xsl:for-each select="@*[normalize-space()]">
+          <xsl:for-each select="@*[normalize-space()][count(. | $hidden) != count($hidden)]">
             <span><b><xsl:call-template name="label"/></b>&#160;<xsl:call-template name="value"/></span>
             <xsl:if test="position() != last()"> | </xsl:if>
           </xsl:for-each>

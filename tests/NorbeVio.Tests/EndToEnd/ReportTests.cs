@@ -22,13 +22,13 @@ namespace NorbeVio.Tests.EndToEnd
         private static string Reports(SyncedDevice device) =>
             Path.Combine(device.Data, "sdcard", "Android", "data", "com.norvidex.handyman", "files", "reports");
 
-        /// <summary>Every value the report's XML carries outside its settings and labels stands in its HTML.</summary>
-        private static string HtmlShowingItsXml(SyncedDevice device, string report)
+        /// <summary>Every value the report's XML carries outside its settings and labels stands in its HTML, but those the user hid.</summary>
+        private static string HtmlShowingItsXml(SyncedDevice device, string report, Func<string, bool> hidden = null)
         {
             var xml = XDocument.Load(Path.Combine(Reports(device), report + "_report.xml"));
             var html = WebUtility.HtmlDecode(File.ReadAllText(Path.Combine(Reports(device), report + "_report.html")));
             foreach (var value in xml.Root.Descendants().Where(e => e.Name != "Settings" && e.Name != "Labels")
-                         .SelectMany(e => e.Attributes().Select(a => a.Value).Append(e.HasElements ? "" : e.Value)).Select(v => v.Trim()).Where(v => v != ""))
+                         .SelectMany(e => e.Attributes().Where(a => hidden == null || !hidden(a.Name.LocalName)).Select(a => a.Value).Append(e.HasElements ? "" : e.Value)).Select(v => v.Trim()).Where(v => v != ""))
             {
                 Assert.Contains(value, html);
             }
@@ -49,12 +49,29 @@ namespace NorbeVio.Tests.EndToEnd
             using (var device = new SyncedDevice(tables: t => ((JsonArray)t["LonnsArt"]).Add(JsonNode.Parse(@"{ ""IdLonn"": 4, ""Beskrivelse"": ""Kjoring"", ""Enhet"": 3, ""Innstillinger"": 4 }"))))
             using (var host = device.Start())
             {
+                // Settings > Order > "Show in order summary": dates and article numbers on, material price left off.
+                host.WaitForPage("OrderId = 5001");
+                host.Type("tap NavigationBarVM.HamburgerCommand");
+                TapMenu(host, "Settings", sideMenu: true);
+                host.WaitForPage("[8].NestedItems[2] MenuItemViewModel { LargeText = \"Order\"");
+                host.Type("tap Items[8].NestedItems[2].ItemTappedCommand");
+                host.WaitForPage("view model: SettingsOrderViewModel");
+                host.Type("tap OpenShowInOrderSummary");
+                host.WaitForPage("OrderSummaryMaterialPrice = False");
+                host.Type("set OrderSummaryDate True");
+                host.Type("set OrderSummaryArticleNumber True");
+                host.Type("back");
+                host.WaitForPage("view model: SettingsOrderViewModel");
+                host.Type("tap NavigationBarVM.HamburgerCommand");
+                TapMenu(host, "Orders", sideMenu: true);
                 host.WaitForPage("OrderId = 5001");
                 host.Type("tap ItemTappedCommand Items[0]");
                 host.WaitForPage("IdOrdre = 5001");
                 host.Type("tap OrderSummaryCommand");
                 host.WaitForPage("ReportUrlWebViewSource");
-                var html = HtmlShowingItsXml(device, "order_summary");
+                var html = HtmlShowingItsXml(device, "order_summary", name => name.Contains("Price"));
+                Assert.Contains("1234567", html);
+                Assert.DoesNotContain("2450", html);
                 foreach (var line in new[] { "Demontering", "Montering etter arbeidstid", "Sikringsskap 24 moduler", "Automatsikring C16" })
                 {
                     Assert.Contains(line, html);
