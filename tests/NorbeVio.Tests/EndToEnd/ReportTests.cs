@@ -292,6 +292,60 @@ namespace NorbeVio.Tests.EndToEnd
         }
 
         /// <summary>
+        /// Jobs 61 and 62: a continuous-timer day on order 5001 that travelled from three minutes ago, worked from two minutes
+        /// ago and travels again now shows the stopped travel and work timers in the day's totals and in the timers report,
+        /// each with its duration.
+        /// </summary>
+        [Fact]
+        public void StoppedTravelAndWorkTimersShowWithTheirDurations()
+        {
+            using (var device = new SyncedDevice(SyncedDevice.AllModulesButTimers | 0x10,
+                       t => ((JsonArray)t["LonnsArt"]).Add(JsonNode.Parse(@"{ ""IdLonn"": 4, ""Beskrivelse"": ""Reisetid"", ""Enhet"": 0, ""Innstillinger"": 68 }"))))
+            {
+                SlipJobTests.Resync(device, company =>
+                {
+                    company["settings"]["TMSSettings"] = 3;
+                    company["settings"]["TMSDefaultSalCodeWork"] = 1;
+                }, "view model: DayNotStartedViewModel");
+                using (var host = device.Start())
+                {
+                    host.WaitForPage("view model: DayNotStartedViewModel");
+                    host.Type("tap StartDayCommand");
+                    host.WaitForPage("DoActionText = \"Start Day\"");
+                    host.Type("set StartStopDateTime.Value " + DateTime.Now.AddMinutes(-3).ToString("yyyy-MM-dd HH:mm"));
+                    host.Type("set SelectedNextAction NextActionsList[0]");
+                    host.Type("tap DoActionCommand");
+                    host.WaitForPage("Mode = Travel");
+                    host.Type("tap SelectOrderCommand");
+                    OpenOrder(host, 5001);
+                    host.WaitForPage("[0] Reisetid");
+                    host.Type("set SelectedSalaryCode SalaryCodes[0]");
+                    host.Type("tap StartTimerCommand");
+                    host.WaitForPage("view model: TimersViewModel");
+                    host.Type("tap WorkTimeCommand");
+                    host.WaitForPage("[0] Normaltid");
+                    host.Type("set SelectedSalaryCode SalaryCodes[0]");
+                    host.Type("set ActualDateTime.Value " + DateTime.Now.AddMinutes(-2).ToString("yyyy-MM-dd HH:mm"));
+                    host.Type("tap StartTimerCommand");
+                    host.WaitForPage("view model: TimersViewModel");
+                    host.Type("tap TravelTimeCommand");
+                    host.WaitForPage("[0] Reisetid");
+                    host.Type("set SelectedSalaryCode SalaryCodes[0]");
+                    host.Type("tap StartTimerCommand");
+                    var page = host.WaitForPage("view model: TimersViewModel");
+                    Assert.DoesNotContain("SumWorkTime = \"00:00\"", page);
+                    host.Type("tap ViewTimeReportCommand");
+                    host.WaitForPage("ReportUrlWebViewSource");
+                    HtmlShowingItsXml(device, "timers");
+                    var lines = XDocument.Load(Path.Combine(Reports(device), "timers_report.xml")).Descendants("TimeRegistration").ToList();
+                    Assert.Equal(new[] { "START_DAY", "TRAVEL", "WORK", "TRAVEL" }, lines.Select(l => (string)l.Attribute("Type")));
+                    Assert.All(lines.Skip(1).Take(2), l => Assert.DoesNotContain("(00:00)", (string)l.Attribute("Time")));
+                    Assert.True(host.Quit());
+                }
+            }
+        }
+
+        /// <summary>
         /// Job 54: purchase order 301 (the supplier of example-supplier.sql) sent to the supplier "By phone" opens its
         /// report, which shows the order, the supplier's store and each line.
         /// </summary>

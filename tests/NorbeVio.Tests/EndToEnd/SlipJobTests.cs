@@ -11,7 +11,7 @@ namespace NorbeVio.Tests.EndToEnd
     public class SlipJobTests
     {
         /// <summary>The office changes the company's data on the server; the device syncs from its side menu.</summary>
-        private static void Resync(SyncedDevice device, Action<JsonObject> change, string after = "OrderId = 5002")
+        internal static void Resync(SyncedDevice device, Action<JsonObject> change, string after = "OrderId = 5002")
         {
             var data = JsonNode.Parse(File.ReadAllText(device.ServerData));
             change((JsonObject)data["companies"][0]);
