@@ -761,12 +761,21 @@ namespace SyncServer
                 Log($"no stored content for \"{text}\"");
                 return string.Empty;
             }
+            SendFile(path, content, DateTime.UtcNow);
+            return path;
+        }
+
+        /// <summary>
+        /// A file for the device's File table (CeCreateFile, whole).
+        /// </summary>
+        private void SendFile(string path, byte[] content, DateTime time)
+        {
             using (var ms = new MemoryStream())
             using (var bw = new BinaryWriter(ms))
             {
                 bw.Write(content.Length);
                 bw.Write(0);
-                bw.Write(DateTime.UtcNow.ToFileTimeUtc());
+                bw.Write(time.ToFileTimeUtc());
                 bw.Write((short)0);
                 bw.Write((short)0);
                 bw.Write(0);
@@ -776,7 +785,6 @@ namespace SyncServer
                 Wire.Write(_stream, Command.CreateFile, ms.ToArray());
             }
             Log($"sent {path}, {content.Length} bytes");
-            return path;
         }
 
         /// <summary>

@@ -7,6 +7,7 @@
 // keeps the device's own IdKl, LisensInfo and the licence bits of Rettigheter.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
@@ -586,7 +587,9 @@ namespace SyncServer
 
         /// <summary>
         /// The company's other tables replace the device's copy; the server's files (File) go
-        /// one at a time, when the device asks for one (Requests.cs SendDocument).
+        /// as the client stores them (CeDeleteFile, then CeCreateFile), but for the contents that
+        /// wait for the device to ask (a Document row's file, an equipment's picture: Requests.cs
+        /// SendDocument).
         /// </summary>
         private void SendCompanyTables(JsonObject company)
         {
@@ -638,6 +641,13 @@ namespace SyncServer
                     table.Records.Add(record);
                 }
                 Wire.Write(_stream, Command.DbPutDatabase, Wire.WriteTable(table));
+            }
+            var held = Table(company, "Document").Select(d => DataStore.Text(d["FilePath"])).Concat(Table(company, "Installation").Select(i => DataStore.Text(i["PictureFilePath"])));
+            foreach (var file in Table(company, "File").Where(f => !held.Contains(DataStore.Text(f["FilePath"]), StringComparer.OrdinalIgnoreCase)))
+            {
+                var path = DataStore.Text(file["FilePath"]);
+                Wire.Write(_stream, Command.DeleteFile, Wire.CBytes(path));
+                SendFile(path, StoredFile(company, path) ?? new byte[0], DateTime.TryParse(DataStore.Text(file["LastWriteTime"]), CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out var time) ? time : DateTime.UtcNow);
             }
         }
 

@@ -12,7 +12,10 @@ namespace SyncServer
     {
         InitialMessage = 1,
         SetClientTime = 6,
+        GetDirectoryContent = 7,
         CreateFile = 8,
+        SendFile = 9,
+        DeleteFile = 10,
         DbGetDatabase = 15,
         DbPutDatabase = 16,
         DeleteDatabase = 19,

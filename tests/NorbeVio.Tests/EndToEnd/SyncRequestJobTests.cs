@@ -192,6 +192,37 @@ namespace NorbeVio.Tests.EndToEnd
             }
         }
 
+        /// <summary>Jobs 49 and 71: the office's department document and report template reach the device at the sync; the
+        /// document opens from the side menu's "Documents", and "delete custom templates" removes the template.</summary>
+        [Fact]
+        public void TheOfficesDocumentOpensAndItsTemplateIsDeleted()
+        {
+            using (var device = new SyncedDevice(tables: tables =>
+            {
+                tables["File"].AsArray().Add(new JsonObject { ["FilePath"] = @"\My Documents\Handyman\Rutiner.txt", ["Content"] = "UnV0aW5lciBmb3Igc2VydmljZQ==", ["LastWriteTime"] = "2024-04-02 09:00:00" });
+                tables["File"].AsArray().Add(new JsonObject { ["FilePath"] = @"\Program Files\velreTia\Handyman\Documents\Templates\Firma.css", ["Content"] = "Ym9keSB7IGNvbG9yOiBuYXZ5OyB9" });
+            }))
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5002");
+                OpenSideMenuItem(host, "Documents");
+                host.WaitForPage("Name = \"Rutiner.txt\", DateAsDateTime = 02/04/2024 09:00:00");
+                host.Type("tap ItemTappedCommand Items[0]");
+                host.WaitForPage("SelectedItem.Name = \"Rutiner.txt\"");
+                var settings = OpenSideMenuItem(host, "Settings");
+                host.Type($"tap {settings}.NestedItems[11].ItemTappedCommand");
+                host.WaitForPage("CustomReportsAvailable = True");
+                host.Type("tap DeleteCustomReportsCommand");
+                host.WaitForPage("Delete the files?");
+                host.Type("answer OK");
+                host.WaitForPage("CustomReportsAvailable = False");
+                Assert.True(host.Quit(), host.Output);
+                Assert.Contains("files/Rutiner.txt, type=text/plain", host.Output);
+                Assert.Equal("Rutiner for service", File.ReadAllText(Path.Combine(device.Data, "sdcard/Android/data/com.norvidex.handyman/files/Rutiner.txt")));
+                Assert.Equal(0, device.Scalar<int>("SELECT COUNT(*) FROM File WHERE FilePath LIKE '%Templates%'"));
+            }
+        }
+
         /// <summary>The office changes the server's data file while the device is not syncing.</summary>
         private static void Office(SyncedDevice device, System.Action<JsonObject> change)
         {
