@@ -69,8 +69,8 @@ namespace NorbeVio.Tests.EndToEnd
                 host.WaitForPage("SelectedOrderType = Work quote");
                 host.Type("tap NextCommand");
                 host.WaitForPage("view model: OrderWizardWorkLocationStepViewModel");
-                host.Type("set AddressLocationUc.Street Bjerkeveien 12");
-                host.Type("set AddressLocationUc.Postcode.Value 0572");
+                host.Type("set AddressLocationUc.Street Storgata 5");
+                host.Type("set AddressLocationUc.Postcode.Value 0155");
                 host.Type("set AddressLocationUc.Town Oslo");
                 host.Type("tap NextCommand");
                 host.WaitForPage("view model: OrderWizardGeneralStepViewModel");
@@ -80,7 +80,7 @@ namespace NorbeVio.Tests.EndToEnd
                 host.Type("tap NextCommand");
                 host.WaitForPage("view model: QuoteMenuViewModel");
                 host.Quit();
-                Assert.Equal("Nytt bad", device.Scalar<string>("SELECT Name FROM QuoteOrder WHERE ID_QuoteOrder < 0"));
+                Assert.Equal("Nytt bad Storgata 5 0155 Oslo", device.Scalar<string>("SELECT Name || ' ' || WorkplaceStreetNo || ' ' || WorkplacePostcode || ' ' || WorkplaceTown FROM QuoteOrder WHERE ID_QuoteOrder < 0"));
             }
         }
 

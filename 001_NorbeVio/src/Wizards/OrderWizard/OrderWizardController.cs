@@ -315,15 +315,15 @@ namespace NorbeVio.Wizards.OrderWizard
             quoteOrder.CustomerLatitude = WizardContext.Customer.Latitude;
             quoteOrder.CustomerLongitude = WizardContext.Customer.Longitude;
 
-            quoteOrder.WorkplaceAddressName = order.WorkLocationName;
-            quoteOrder.WorkplaceAddress1 = order.WorkLocationAddress;
-            quoteOrder.WorkplaceAddress2 = order.WorkLocationAddress2;
-            quoteOrder.WorkplaceAddress3 = order.WorkLocationAddress3;
-            quoteOrder.WorkplaceAddress4 = order.WorkLocationAddress4;
-            quoteOrder.WorkplaceStreetNo = order.WorkLocationStreet;
-            quoteOrder.WorkplacePostcode = order.WorkLocationPostalCode;
-            quoteOrder.WorkplaceTown = order.WorkLocationTown;
-            quoteOrder.WorkplaceCountry = order.WorkLocationCountry;
+            quoteOrder.WorkplaceAddressName = WizardContext.WorkLocation?.Name;
+            quoteOrder.WorkplaceAddress1 = WizardContext.WorkLocation?.Address;
+            quoteOrder.WorkplaceAddress2 = WizardContext.WorkLocation?.Address2;
+            quoteOrder.WorkplaceAddress3 = WizardContext.WorkLocation?.Address3;
+            quoteOrder.WorkplaceAddress4 = WizardContext.WorkLocation?.Address4;
+            quoteOrder.WorkplaceStreetNo = WizardContext.WorkLocation?.Street;
+            quoteOrder.WorkplacePostcode = WizardContext.WorkLocation?.Postcode;
+            quoteOrder.WorkplaceTown = WizardContext.WorkLocation?.Town;
+            quoteOrder.WorkplaceCountry = WizardContext.WorkLocation?.Country?.Alpha2;
             quoteOrder.WorkplaceLatitude = order.WorkLocationLatitude;
             quoteOrder.WorkplaceLongitude = order.WorkLocationLongitude;
 
