@@ -349,6 +349,32 @@ namespace NorbeVio.Tests.EndToEnd
             }
         }
 
+        /// <summary>Job 75: after a failed sync the order list offers the sync again; Retry syncs, and the list comes back without the popup.</summary>
+        [Fact]
+        public void RetryOnTheSyncPostponePopupSyncsAndClosesIt()
+        {
+            using (var device = new SyncedDevice())
+            {
+                var settings = Path.Combine(device.Data, "settings.json");
+                // The last sync failed, longer ago than the wait before the popup (no failure time kept).
+                var values = JsonNode.Parse(File.ReadAllText(settings)).AsObject();
+                values["SyncFailed"] = "True";
+                values.Remove("LastFailedSyncDateTime");
+                File.WriteAllText(settings, values.ToJsonString());
+                using (var host = device.Start())
+                {
+                    host.WaitForPage("view model: SyncPostponeViewModel");
+                    host.Type("tap RetryCommand");
+                    for (var i = 0; i < 150 && !File.ReadAllText(settings).Contains("\"SyncFailed\": \"False\""); i++)
+                    {
+                        Thread.Sleep(200);
+                    }
+                    host.WaitForPage("view model: OrderListViewModel");
+                    Assert.True(host.Quit(), host.Output);
+                }
+            }
+        }
+
         /// <summary>Job 31.</summary>
         [Fact]
         public void ArticleRequestListsTheStoresHoldingIt()

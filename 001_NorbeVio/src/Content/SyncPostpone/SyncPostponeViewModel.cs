@@ -89,6 +89,7 @@ namespace NorbeVio.Content.SyncPostpone
         {
             // Retry always runs a full data-and-images sync and replaces the navigation stack with
             // the sync screen.
+            await Dialog.ClosePopupAsync();
             await Navigation.NavigateToRootAsync<SyncViewModel, SyncViewModel.SyncParameters>(new SyncViewModel.SyncParameters(SyncType.DataAndImages, "", 0, 0));
         }
 
