@@ -77,6 +77,7 @@ namespace AndroidHost
                     case "scan": Scan(rest); break;
                     case "position": Position(rest); break;
                     case "pick": Pick(rest); break;
+                    case "pin": ClickPin(rest); break;
                     case "intent":
                         var intent = CreateIntent(rest.Split(' ', StringSplitOptions.RemoveEmptyEntries));
                         _activity.PerformPause();
@@ -92,7 +93,7 @@ namespace AndroidHost
                     case "quit":
                         break;
                     default:
-                        _out.WriteLine("commands: page | tap <path.command> [argument] | set <path.property> <value> | answer <button> | back | sign X,Y X,Y... | scan TEXT [FORMAT] | position LAT LON | pick [FILE] | sleep | resume | intent <main [NAME=VALUE...]|send FILE...|view URL|notification ID [TYPE]|nfc TEXT> | quit");
+                        _out.WriteLine("commands: page | tap <path.command> [argument] | set <path.property> <value> | answer <button> | back | sign X,Y X,Y... | scan TEXT [FORMAT] | position LAT LON | pick [FILE] | pin INDEX | sleep | resume | intent <main [NAME=VALUE...]|send FILE...|view URL|notification ID [TYPE]|nfc TEXT> | quit");
                         break;
                 }
             }
@@ -324,6 +325,14 @@ namespace AndroidHost
             var words = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             Plugin.Geolocator.CrossGeolocator.HostPosition = rest == "none" ? null
                 : new Plugin.Geolocator.Abstractions.Position(double.Parse(words[0], CultureInfo.InvariantCulture), double.Parse(words[1], CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>The finger on a pin of the map on the page: its index among the map's pins.</summary>
+        private void ClickPin(string index)
+        {
+            var map = Elements(TopPage).OfType<Xamarin.Forms.GoogleMaps.Map>().FirstOrDefault()
+                ?? throw new InvalidOperationException("no map on the page");
+            map.SendPinClicked(map.Pins[int.Parse(index, CultureInfo.InvariantCulture)]);
         }
 
         /// <summary>The file the user picks when the app opens the file picker next; no file: the user cancels.</summary>

@@ -154,10 +154,11 @@ namespace Xamarin.Forms.GoogleMaps
             Console.WriteLine(FormattableString.Invariant($"Map stand-in: showing {mapSpan.Center.Latitude}, {mapSpan.Center.Longitude} within {mapSpan.Radius.Meters:0} m"));
         }
 
+        /// <summary>A tap on the pin: as on the map, the click is raised before the tapped pin becomes the selected one.</summary>
         public void SendPinClicked(Pin pin)
         {
-            SelectedPin = pin;
             PinClicked?.Invoke(this, new PinClickedEventArgs(pin));
+            SelectedPin = pin;
         }
 
         public void SendInfoWindowClicked(Pin pin) => InfoWindowClicked?.Invoke(this, new InfoWindowClickedEventArgs(pin));

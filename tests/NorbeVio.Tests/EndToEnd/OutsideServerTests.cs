@@ -25,6 +25,9 @@ namespace NorbeVio.Tests.EndToEnd
                     host.WaitForPage("OrderId = 5001");
                     host.Type("tap ShowAllOrderMapCommand");
                     host.WaitForPage("Tag = 5001 }");
+                    host.Type("pin 0");
+                    host.Type("pin 0");
+                    host.WaitForPage("NavigationBarVM.Title = \"5001\"");
                     host.Quit();
                 }
                 Assert.Equal(59765100, device.Scalar<int>("SELECT ArbLatitude FROM Ordre WHERE IdOrdre = 5001"));
