@@ -13,6 +13,9 @@ namespace NorbeVio.Bll.Enums
         SelectAddress = Workplace,
         WizardAddressPicker = Workplace,
         OfflineAll = 5,
-        CustomerPickerWorkLocation = 6
+        CustomerPickerWorkLocation = 6,
+        // The order's own customer, opened from the order menu: shown for the order, without the
+        // Edit that changes the customer (OrderInvoice offers that).
+        ViewOnly = Order
     }
 }

@@ -448,6 +448,7 @@ namespace NorbeVio.Bll.Enums
         SendDiagnostics = DefectInfo + 3,
         Cancel = DefectInfo + 4,
         QuoteMenu_ApprovalReasonBegins = DefectInfo + 5,
-        QuoteMenu_ApprovalReasonEnds = DefectInfo + 6
+        QuoteMenu_ApprovalReasonEnds = DefectInfo + 6,
+        CircuitListList_Report = DefectInfo + 7
     }
 }

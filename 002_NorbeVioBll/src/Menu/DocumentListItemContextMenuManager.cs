@@ -56,11 +56,18 @@ namespace NorbeVio.Bll.Menu
             }
 
             // A FileSize of 0 means no local file, so printing is hidden; printing is also limited
-            // to circuit lists, the documents the print report reads.
+            // to pictures.
             var hasFile = model.FileSize > 0;
-            if (hasFile == false || model.Type != DocumentType.CircuitList)
+            if (hasFile == false || model.Type != DocumentType.Picture)
             {
                 hiddenMenuItems.Add(MenuItemModelId.DocumentListItemPrint);
+            }
+
+            // The report reads a circuit list's content, so it is offered for circuit lists with a
+            // local file only.
+            if (hasFile == false || model.Type != DocumentType.CircuitList)
+            {
+                hiddenMenuItems.Add(MenuItemModelId.CircuitListList_Report);
             }
 
             if (hideDeleteMenuItem)
@@ -95,6 +102,7 @@ namespace NorbeVio.Bll.Menu
 
                 hiddenMenuItems.Add(MenuItemModelId.DocumentListItemDelete);
                 hiddenMenuItems.Add(MenuItemModelId.DocumentListItemPrint);
+                hiddenMenuItems.Add(MenuItemModelId.CircuitListList_Report);
                 hiddenMenuItems.Add(MenuItemModelId.DocumentListItemRemove);
                 hiddenMenuItems.Add(MenuItemModelId.DocumentListItemGet);
             }

@@ -562,6 +562,8 @@ namespace NorbeVio.Bll.Menu
                             Resource.Graphics.Menu.Signature)
                         .Add(MenuItemModelId.DocumentListItemPrint, LocalizedStrings.SharedStrings.DocumentsList_Print,
                             Resource.Graphics.Menu.Printer)
+                        .Add(MenuItemModelId.CircuitListList_Report, LocalizedStrings.SharedStrings.Common_Report,
+                            Resource.Graphics.Menu.Printer)
                         .Add(MenuItemModelId.DocumentListItemDelete, LocalizedStrings.SharedStrings.MenuItem_Delete,
                             Resource.Graphics.Menu.Delete)
                         .Add(MenuItemModelId.DocumentListItemGet, LocalizedStrings.SharedStrings.DocumentsList_Get,

@@ -38,6 +38,9 @@ namespace NorbeVio.Dal.Enums
         Order = 17,
         InvoiceProperty = 18,
         QuickCompanyInvoice = 19,
-        Template = 20
+        Template = 20,
+        // A checklist kept as a document; it opens read-only, as its checklist's content.
+        Checklist = 21,
+        Pdf = PDF
     }
 }

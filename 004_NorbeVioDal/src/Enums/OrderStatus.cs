@@ -34,9 +34,15 @@ namespace NorbeVio.Dal.Enums
         DraftApproved = 40,
         Incomplete = 41,
         UnforecastedWork = 43,
+        // No stored order holds these yet; the order's general screen shows its Handyman number in them.
+        Disapproved = 44,
+        WaitApprovement2 = 45,
+        WaitApprovement3 = 46,
         // Other names the code gives these states.
         Confirmed = OrderStatusNewNumber,
         PendingApproval = OrderStatusNewNoNumber,
+        WaitApprovement = PendingApproval,
+        Cancelled = Canceled,
         // A rejected order goes to the office and leaves the device as a finished one does.
         Rejected = OrderStatusFinishedTA,
         // The range tests split orders made on the device (1-4) from orders the office sent (5 and up).

@@ -114,9 +114,9 @@ namespace NorbeVio.Tests.EndToEnd
                     host.WaitForPage("MenuId = Orders");
                     host.Type("tap Items[1].ItemTappedCommand");
                     host.WaitForPage("OrderId = 5001");
-                    host.Type("tap ItemTappedCommand Items[0]");
-                    host.WaitForPage("view model: OrderMenuViewModel");
-                    host.Type("tap OrderSummaryCommand");
+                    host.Type("tap Items[0].ContextMenuCommand");
+                    var menu = host.WaitForPage("MenuId = OrderListItemContextReport");
+                    host.Type("tap MenuItemTappedCommand Items[" + System.Text.RegularExpressions.Regex.Match(menu, @"\[(\d+)\] MenuItemViewModel \{[^\n]*MenuId = OrderListItemContextReport").Groups[1].Value + "]");
                     host.WaitForPage("view model: OrderSummaryReportViewModel");
                     host.Type("tap EmailCommand");
                     while (host.WaitForPage("view model: MailViewModel").Contains("alert: \"Missing"))

@@ -65,10 +65,9 @@ namespace NorbeVio.Tests.EndToEnd
                 host.Type("tap NavigationBarVM.HamburgerCommand");
                 TapMenu(host, "Orders", sideMenu: true);
                 host.WaitForPage("OrderId = 5001");
-                host.Type("tap ItemTappedCommand Items[0]");
-                host.WaitForPage("IdOrdre = 5001");
-                host.Type("tap OrderSummaryCommand");
-                host.WaitForPage("ReportUrlWebViewSource");
+                host.Type("tap Items[0].ContextMenuCommand");
+                TapMenu(host, "Order report");
+                Assert.Contains("IsEmailButtonVisible = True", host.WaitForPage("ReportUrlWebViewSource"));
                 var html = HtmlShowingItsXml(device, "order_summary", name => name.Contains("Price"));
                 Assert.Contains("1234567", html);
                 Assert.DoesNotContain("2450", html);
@@ -89,6 +88,13 @@ namespace NorbeVio.Tests.EndToEnd
                 Assert.Contains("Sikringsskap 24 moduler", text);
                 Assert.Contains("Montering etter arbeidstid", text);
 
+                // Job 50: the summary the order menu opens only shows the order.
+                host.Type("back");
+                host.WaitForPage("OrderId = 5001");
+                host.Type("tap ItemTappedCommand Items[0]");
+                host.WaitForPage("IdOrdre = 5001");
+                host.Type("tap OrderSummaryCommand");
+                Assert.Contains("IsEmailButtonVisible = False", host.WaitForPage("ReportUrlWebViewSource"));
                 host.Type("back");
                 host.WaitForPage("IdOrdre = 5001");
                 host.Type("tap MenuItemTappedCommand Items[0]");
@@ -211,7 +217,7 @@ namespace NorbeVio.Tests.EndToEnd
             }
         }
 
-        /// <summary>Job 48: a circuit list made on order 5001, then "Print" on it, shows its installation and circuit.</summary>
+        /// <summary>Job 48: a circuit list made on order 5001, then its "Report", shows its installation and circuit.</summary>
         [Fact]
         public void ACircuitListsReportShowsItsInstallationAndCircuits()
         {
@@ -244,7 +250,8 @@ namespace NorbeVio.Tests.EndToEnd
                 host.Type("tap OkCommand");
                 var list = host.WaitForPage("Type = CircuitList");
                 host.Type($"tap Items[{Regex.Match(list, @"\[(\d+)\] DocumentListItemViewModel \{[^\n]*Type = CircuitList").Groups[1].Value}].ContextMenuCommand");
-                TapMenu(host, "Print");
+                Assert.DoesNotContain("LargeText = \"Print\"", host.WaitForPage("LargeText = \"Report\""));
+                TapMenu(host, "Report");
                 host.WaitForPage("ReportUrlWebViewSource");
                 var html = HtmlShowingItsXml(device, "circuit_list");
                 foreach (var value in new[] { "Circuit list", "Installation no", "VP-7001", "Stikkontakter kontor", "A - Concealed" })

@@ -147,39 +147,72 @@ namespace NorbeVio.Tests.EndToEnd
             }
         }
 
-        /// <summary>Job 47 "Get", "Add Excel document" and an edited new Word document, and job 48: order 5001's documents.</summary>
+        /// <summary>The list item's path of the document with that id.</summary>
+        private static string Document(string page, int id) => "Items[" + Regex.Match(page, @"\[(\d+)\] DocumentListItemViewModel \{[^\n]* Id = " + id + ",").Groups[1].Value + "]";
+
+        /// <summary>
+        /// Job 47 "Get", "Add Excel document", an edited new Word document, Print on a picture and a checklist document opened
+        /// read-only from its details, and job 48: order 5001's documents.
+        /// </summary>
         [Fact]
         public void DocumentIsFetchedAndCircuitListImported()
         {
-            using (var device = new SyncedDevice())
+            using (var device = new SyncedDevice(tables: tables =>
+            {
+                tables["Document"].AsArray().Add(JsonNode.Parse(@"{ ""IdDocument"": 9003, ""FR_Ordre"": 5001, ""Name"": ""Sluttkontroll"", ""FilePath"": ""\\Documents\\5001\\sluttkontroll.pdf"", ""DocType"": 21, ""DocDate"": ""2024-05-03 08:30:00"", ""FR_Ansatt"": 101 }"));
+                tables["File"].AsArray().Add(JsonNode.Parse(@"{ ""FilePath"": ""\\Documents\\5001\\sluttkontroll.pdf"", ""Content"": ""JVBERi0xLjQgU2x1dHRrb250cm9sbCA1MDAx"", ""LastWriteTime"": ""2024-05-03 08:30:00"", ""Size"": 27 }"));
+            }))
             using (var host = device.Start())
             {
                 host.WaitForPage("OrderId = 5002");
                 host.Type("tap ItemTappedCommand Items[0]");
                 TapMenuItem(host, "Documents");
-                host.WaitForPage("Name = \"Bilde sikringsskap\"");
-                host.Type("tap Items[0].ContextMenuCommand");
+                var picture = Document(host.WaitForPage("Name = \"Bilde sikringsskap\""), 9001);
+                host.Type($"tap {picture}.ContextMenuCommand");
                 TapMenuItem(host, "Get");
                 host.WaitForPage("view model: DocumentPictureContentViewModel");
                 host.Type("back");
                 host.WaitForPage("FileSizeText = \"74 bytes\"");
-                var opened = Path.Combine(device.Data, "sdcard/Android/data/com.norvidex.handyman/files");
+                var files = Path.Combine(device.Data, "sdcard/Android/data/com.norvidex.handyman/files");
                 host.Type("tap NavigationBarVM.ShowPageMenuCommand");
                 TapMenuItem(host, "Add Excel document");
                 host.WaitForPage("Import the edited file?");
-                Assert.True(File.Exists(Path.Combine(opened, "Excel 2.xlsx")));
+                Assert.True(File.Exists(Path.Combine(files, "Excel 3.xlsx")));
                 host.Type("answer Cancel");
                 host.Type("tap CancelCommand");
                 host.WaitForPage("view model: DocumentsListViewModelOrder");
                 host.Type("tap NavigationBarVM.ShowPageMenuCommand");
                 TapMenuItem(host, "Add Word document");
                 host.WaitForPage("Import the edited file?");
-                File.WriteAllText(Path.Combine(opened, "Word 2.docx"), "edited");
+                File.WriteAllText(Path.Combine(files, "Word 3.docx"), "edited");
                 host.Type("answer OK");
                 host.WaitForPage("FileSizeText = \"Size: 0.01 KB\"");
                 host.Type("tap OkCommand");
-                host.WaitForPage("Name = \"Word 2\"");
-                Assert.Equal("edited", device.Scalar<string>("SELECT CAST(Content AS TEXT) FROM File WHERE FilePath LIKE '%Word 2.docx'"));
+                picture = Document(host.WaitForPage("Name = \"Word 3\""), 9001);
+                Assert.Equal("edited", device.Scalar<string>("SELECT CAST(Content AS TEXT) FROM File WHERE FilePath LIKE '%Word 3.docx'"));
+                host.Type($"tap {picture}.ContextMenuCommand");
+                Assert.DoesNotContain("LargeText = \"Report\"", host.WaitForPage("LargeText = \"Print\""));
+                host.Type("back");
+
+                var checklist = Document(host.WaitForPage("Name = \"Sluttkontroll\""), 9003);
+                host.Type($"tap {checklist}.ContextMenuCommand");
+                TapMenuItem(host, "Get");
+                host.WaitForPage("Import the edited file?");
+                host.Type("answer Cancel");
+                host.WaitForPage("FileSizeText = \"27 bytes\"");
+                host.Type($"tap {checklist}.ContextMenuCommand");
+                TapMenuItem(host, "Edit properties");
+                host.WaitForPage("view model: DocumentDetailsViewModel");
+                var opened = Regex.Matches(host.Output, "start activity").Count;
+                host.Type("tap ViewDocumentCommand");
+                for (var wait = 0; wait < 60 && Regex.Matches(host.Output, "start activity").Count == opened; wait++)
+                {
+                    Thread.Sleep(500);
+                }
+                Assert.Contains("Sluttkontroll.pdf", host.Output.Substring(host.Output.LastIndexOf("start activity")));
+                Assert.DoesNotContain("Import the edited file?", host.WaitForPage("view model: DocumentDetailsViewModel"));
+                host.Type("back");
+                host.WaitForPage("view model: DocumentsListViewModelOrder");
                 host.Type("tap NavigationBarVM.ShowPageMenuCommand");
                 TapMenuItem(host, "Import circuit list");
                 host.WaitForPage("DocumentName = \"Kursfortegnelse kontor\", Date = \"2023-10-12 14:00\", OrderName = \"4901 - Hansen Bygg AS\"");

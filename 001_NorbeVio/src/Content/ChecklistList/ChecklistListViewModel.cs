@@ -380,7 +380,7 @@ namespace NorbeVio.Content.ChecklistList
                         await Navigation.NavigateToAsync<ChecklistReportViewModel,
                             ChecklistReportViewModel.NavigationData>(
                             new ChecklistReportViewModel.NavigationData(_orderId, itemViewModel.Id,
-                                itemViewModel.Title));
+                                itemViewModel.Title, viewMode: true));
                     }
 
                     break;

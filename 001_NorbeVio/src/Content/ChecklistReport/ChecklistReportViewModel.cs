@@ -110,8 +110,9 @@ namespace NorbeVio.Content.ChecklistReport
             /// leaves it at 0, so the type is resolved from the data provider. A header is shown
             /// unless showHeader is false.
             /// </summary>
-            public NavigationData(int orderId, int checklistId, string checklistName, int checklistType = 0, int equipmentId = 0, bool isHistoryReport = false, bool showHeader = true)
+            public NavigationData(int orderId, int checklistId, string checklistName, int checklistType = 0, int equipmentId = 0, bool isHistoryReport = false, bool showHeader = true, bool viewMode = false)
             {
+                ViewMode = viewMode;
                 OrderId = orderId;
                 ChecklistId = checklistId;
                 ChecklistName = checklistName;
@@ -137,6 +138,12 @@ namespace NorbeVio.Content.ChecklistReport
             public int EquipmentId { get; set; }
 
             public bool ShowHeader { get; }
+
+            /// <summary>
+            /// Opened only to read the checklist's report (from the checklist list), not on the way
+            /// to a signature. The report screen shows it the same way either way.
+            /// </summary>
+            public bool ViewMode { get; }
         }
     }
 }

@@ -219,7 +219,7 @@ namespace NorbeVio.Content.DocumentEdit
         private async Task ExecuteViewDocumentCommand()
         {
             var docExist = _model.Id != 0;
-            var hasChecklistContent = _model.Type == DocumentType.PDF || _model.Type == DocumentType.PDF || _model.IsLocked;
+            var hasChecklistContent = _model.Type == DocumentType.Pdf || _model.Type == DocumentType.Checklist || _model.IsLocked;
             await DocumentViewBaseViewModel.OpenDocument(Navigation, Dialog, _documentManager, _model, docExist, hasChecklistContent);
         }
 

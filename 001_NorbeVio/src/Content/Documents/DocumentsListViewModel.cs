@@ -407,7 +407,7 @@ namespace NorbeVio.Content.Documents
                     await Dialog.ShowToast(SharedStrings.DocumentsList_Remove_Toast);
                     _documentManager.RemoveDocument(model.Model, QuoteId);
                     break;
-                case MenuItemModelId.DocumentListItemPrint:
+                case MenuItemModelId.CircuitListList_Report:
                     await Navigation.NavigateToAsync<CircuitListReportViewModel, CircuitListReportViewModel.NavigationData>(
                         new CircuitListReportViewModel.NavigationData
                         {

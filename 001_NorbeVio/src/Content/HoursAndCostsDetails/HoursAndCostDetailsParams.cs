@@ -12,7 +12,7 @@ namespace NorbeVio.Content.HoursAndCostsDetails
         public HoursAndCostDetailsParams(
             ViewMode mode,
             int? orderId = null,
-            int? modelId = null,
+            int? id = null,
             bool isAbsence = false,
             IEnumerable<TravelLogTrip> travelLogTrips = null,
             bool forceToCreateNewRecord = false,
@@ -21,11 +21,12 @@ namespace NorbeVio.Content.HoursAndCostsDetails
             int salaryCode = 0,
             string grouping1 = null,
             string grouping2 = null,
-            string grouping3 = null)
+            string grouping3 = null,
+            bool isAmountNotZero = false)
         {
             Mode = mode;
             OrderId = orderId;
-            ModelId = modelId;
+            ModelId = id;
             IsAbsence = isAbsence;
             TravelLogTrips = travelLogTrips;
             ForceToCreateNewRecord = forceToCreateNewRecord;
@@ -35,6 +36,12 @@ namespace NorbeVio.Content.HoursAndCostsDetails
             Grouping1 = grouping1;
             Grouping2 = grouping2;
             Grouping3 = grouping3;
+            // A record moved to another order with an amount leaves a negative entry behind, so
+            // the moved one is saved as a new record.
+            if (isAmountNotZero)
+            {
+                ForceToCreateNewRecord = true;
+            }
         }
 
         public bool IsAbsence { get; set; }

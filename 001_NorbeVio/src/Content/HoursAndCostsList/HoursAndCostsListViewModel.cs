@@ -610,7 +610,7 @@ namespace NorbeVio.Content.HoursAndCostsList
                 await Navigation.NavigateToAsync<HoursAndCostDetailsViewModel,
                     HoursAndCostDetailsParams>(
                     new HoursAndCostDetailsParams(mode, Context.OrderId,
-                        modelId: model.Id));
+                        id: model.Id));
             }
         }
 
@@ -622,7 +622,7 @@ namespace NorbeVio.Content.HoursAndCostsList
             {
                 case MenuItemModelId.HoursAndCostListItemContextCopy:
                     await Navigation.NavigateToAsync<HoursAndCostDetailsViewModel, HoursAndCostDetailsParams>(
-                        new HoursAndCostDetailsParams(ViewMode.Copy, Context.OrderId, modelId: model.Id));
+                        new HoursAndCostDetailsParams(ViewMode.Copy, Context.OrderId, id: model.Id));
                     break;
                 case MenuItemModelId.HoursAndCostListItemContextDelete:
                     var answer = await Dialog.ShowMessage(SharedStrings.Message_DeleteEntry,
@@ -833,7 +833,7 @@ namespace NorbeVio.Content.HoursAndCostsList
         {
             await Navigation.NavigateToAsync<HoursAndCostDetailsViewModel, HoursAndCostDetailsParams>(
                 new HoursAndCostDetailsParams(ViewMode.CopyFromQuote, Context.OrderId,
-                    modelId: modelId));
+                    id: modelId));
         }
 
         public Task ReactivateAsync(QuickListListViewModel.ScreenResult result)
@@ -1011,12 +1011,14 @@ namespace NorbeVio.Content.HoursAndCostsList
             await MoveToAnotherOrder_Generic(async (orderModel) =>
             {
                 // When validation fails, the user finishes the move in the details screen.
+                // isAmountNotZero uses the same rule as MoveToAnotherOrder_Save for whether a
+                // negative entry will be needed.
                 if (!MoveToAnotherOrder_Validate(orderModel, hoursCostListModel))
                 {
                     var hoursCostModel = _hoursAndCostsManager.GetHoursAndCostById(hoursCostListModel.Id);
                     await Navigation.NavigateToAsync<HoursAndCostDetailsViewModel, HoursAndCostDetailsParams>(
                         new HoursAndCostDetailsParams(ViewMode.MoveToAnotherOrder, orderModel.IdOrdre,
-                            modelId: hoursCostListModel.Id));
+                            id: hoursCostListModel.Id, isAmountNotZero: hoursCostModel.Id > 0 && hoursCostModel.Amount != 0));
                     
                     return false;
                 }

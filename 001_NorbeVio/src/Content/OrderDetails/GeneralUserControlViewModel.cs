@@ -232,12 +232,12 @@ namespace NorbeVio.Content.OrderDetails
         public bool ActualDatesAreVisible => OrderGeneralMode == GeneralModeType.OrderMode;
 
         public bool IsHandymanNumberVisible => OrderGeneralMode == GeneralModeType.OrderMode && _order != null
-                                                                                               && (_order.State == OrderStatus.Canceled
+                                                                                               && (_order.State == OrderStatus.Cancelled
+                                                                                                   || _order.State == OrderStatus.Disapproved
                                                                                                    || _order.State == OrderStatus.Rejected
-                                                                                                   || _order.State == OrderStatus.Rejected
-                                                                                                   || _order.State == OrderStatus.PendingApproval
-                                                                                                   || _order.State == OrderStatus.PendingApproval
-                                                                                                   || _order.State == OrderStatus.PendingApproval);
+                                                                                                   || _order.State == OrderStatus.WaitApprovement
+                                                                                                   || _order.State == OrderStatus.WaitApprovement2
+                                                                                                   || _order.State == OrderStatus.WaitApprovement3);
 
         public bool DatesAreEnabled => GetDateIsEnabled();
 

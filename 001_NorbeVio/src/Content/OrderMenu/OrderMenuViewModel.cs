@@ -415,7 +415,7 @@ namespace NorbeVio.Content.OrderMenu
         private async Task ShowOrderSummary()
         {
             await Navigation.NavigateToAsync<OrderSummaryReportViewModel, OrderSummaryReportViewModel.NavigationData>(
-                new OrderSummaryReportViewModel.NavigationData(IdOrdre));
+                new OrderSummaryReportViewModel.NavigationData(IdOrdre, finishInstallationDate:null, disableOrderSending:true));
         }
 
         public async Task ReactivateAsync(FinishOrderViewModel.ScreenResult result)
@@ -600,7 +600,7 @@ namespace NorbeVio.Content.OrderMenu
                                 Contacts = contact,
                                 Customer = customer,
                                 Order = order,
-                                Mode = CustomerScreenMode.Order
+                                Mode = CustomerScreenMode.ViewOnly
                             });
                         break;
                     }

@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 using NorbeVio.Bll.Interfaces;
 using NorbeVio.Bll.Managers.Reports.OrderSummary;
@@ -102,6 +103,8 @@ namespace NorbeVio.Content.OrderSummaryReport
         /// </summary>
         protected override string GetEmailMessage => string.Empty;
 
+        public override bool IsEmailButtonVisible => Context?.DisableOrderSending != true && base.IsEmailButtonVisible;
+
         protected override string GetEmailAttachmentFileName => $"{SharedStrings.Report_SummaryOrder} {_orderManager.GetFormattedOrderId(Context.OrderId)}";
 
         protected override OrderSummaryReportParameters GetReportParameters()
@@ -123,14 +126,28 @@ namespace NorbeVio.Content.OrderSummaryReport
             public bool HistoryMode { get; }
 
             /// <summary>
+            /// The date the order's installation was finished, when the summary is shown for that
+            /// finish; null otherwise.
+            /// </summary>
+            public DateTime? FinishInstallationDate { get; }
+
+            /// <summary>
+            /// The summary only shows the order: it is not e-mailed from here.
+            /// </summary>
+            public bool DisableOrderSending { get; }
+
+            /// <summary>
             /// EquipmentId is only read in history mode; its default of zero is used in local mode.
             /// </summary>
-            public NavigationData(int orderId, int equipmentId = 0, bool showHeader = true, bool historyMode = false)
+            public NavigationData(int orderId, int equipmentId = 0, bool showHeader = true, bool historyMode = false,
+                DateTime? finishInstallationDate = null, bool disableOrderSending = false)
             {
                 OrderId = orderId;
                 EquipmentId = equipmentId;
                 ShowHeader = showHeader;
                 HistoryMode = historyMode;
+                FinishInstallationDate = finishInstallationDate;
+                DisableOrderSending = disableOrderSending;
             }
         }
     }

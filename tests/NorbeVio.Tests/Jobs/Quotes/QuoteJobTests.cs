@@ -237,7 +237,7 @@ namespace NorbeVio.Tests.Jobs.Quotes
                 controller.Context.Execute("UPDATE QuoteOrderHoursAndCosts SET FR_Lonnsart = 1");
                 controller.Context.Insert(new Ordre { IdOrdre = 5001, Ordrenummer = "5001", Tilstand = OrderStatus.OrderStatusUnchangedTA, KundeNavn = "Hansen Bygg AS", Hovedeier = true, IdAns = 101, FR_QuoteOrder = 7001 });
             }
-            var details = await _app.InitializeAsync<HoursAndCostDetailsViewModel, HoursAndCostDetailsParams>(new HoursAndCostDetailsParams(Content.HoursAndCostsDetails.ViewMode.CopyFromQuote, 5001, modelId: 1));
+            var details = await _app.InitializeAsync<HoursAndCostDetailsViewModel, HoursAndCostDetailsParams>(new HoursAndCostDetailsParams(Content.HoursAndCostsDetails.ViewMode.CopyFromQuote, 5001, id: 1));
 
             details.IsGroupingValid = true;
             await ((CustomCommand)details.SubmitCommand).ExecuteAwaitable(null);

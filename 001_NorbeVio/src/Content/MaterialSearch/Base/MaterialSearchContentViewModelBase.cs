@@ -235,7 +235,7 @@ namespace NorbeVio.Content.MaterialSearch.Base
                         () => _materialHelperManager.FindMaterialInMultipleSources(model.ArticleNumber, model.FrSupplier, true, model.FrSupplier != 0));
                     // Sent with this instance as sender, so this screen does not invalidate
                     // itself. Other subscribed screens reload on their next reactivation.
-                    Messenger.Send(new MaterialSearchFavouriteChangedMessage(model, ModelChangeType.Add), this);
+                    Messenger.Send(new MaterialSearchFavouriteChangedMessage(model, ModelChangeType.Updated), this);
                     break;
 
                 case MenuItemModelId.MaterialSearchListRemoveFromFavorites:
