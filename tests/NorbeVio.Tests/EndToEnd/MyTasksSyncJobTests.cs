@@ -1,12 +1,15 @@
 using System.IO;
+using System.Linq;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using NorbeVio.Tests.Droid;
 using Xunit;
 
 namespace NorbeVio.Tests.EndToEnd
 {
-    /// <summary>Job 76: a task added in My tasks reaches the server's data file at the next sync under a server key; moved,
-    /// it reaches it again and stays on the device.</summary>
+    /// <summary>Jobs 76 and 72: a task added in My tasks reaches the server's data file at the next sync under a server key; moved,
+    /// it reaches it again and stays on the device. The device calendar holds it where it was moved, and the office's own
+    /// appointment the sync brought.</summary>
     public class MyTasksSyncJobTests
     {
         private static void Sync(HostProcess host)
@@ -25,7 +28,7 @@ namespace NorbeVio.Tests.EndToEnd
             host.WaitForPage("view model: MyTasksListViewModel");
         }
 
-        private static JsonNode ServerTask(SyncedDevice device) => Assert.Single(JsonNode.Parse(File.ReadAllText(device.ServerData))["companies"][0]["tables"]["Appointment"].AsArray());
+        private static JsonNode ServerTask(SyncedDevice device) => Assert.Single(JsonNode.Parse(File.ReadAllText(device.ServerData))["companies"][0]["tables"]["Appointment"].AsArray(), a => (string)a["Subject"] == "Befaring Hansen");
 
         [Fact]
         public void AnAddedAndAMovedTaskReachTheServerAndStay()
@@ -36,6 +39,7 @@ namespace NorbeVio.Tests.EndToEnd
             {
                 t["Ordre"][0]["ShowIncalendar"] = 1;
                 t.Parent["settings"]["Rettigheter"] = 16;
+                t["Appointment"] = JsonNode.Parse(@"[ { ""ID_Appointment"": 9001, ""FR_Ansatt"": 101, ""FR_Ordre"": 0, ""Subject"": ""Kontormøte"", ""StartDate"": ""2026-12-17 08:00:00"", ""FinishDate"": ""2026-12-17 09:00:00"" } ]");
             }))
             {
                 device.Sql("UPDATE Settings SET Rettigheter = Rettigheter | 65536");
@@ -62,14 +66,23 @@ namespace NorbeVio.Tests.EndToEnd
                     Assert.True(id > 0);
 
                     OpenMyTasks(host);
-                    host.Type("tap ItemTappedCommand Items[0]");
+                    var tasks = host.WaitForPage("SubjectAndLocation = \"Befaring Hansen\"");
+                    host.Type($"tap ItemTappedCommand Items[{Regex.Match(tasks, @"\[(\d+)\] [^\n]*SubjectAndLocation = ""Befaring Hansen""").Groups[1].Value}]");
                     host.WaitForPage("Subject = \"Befaring Hansen\"");
                     host.Type("set FinishDate 2026-12-16 12:00");
                     host.Type("set StartDate 2026-12-16 09:00");
                     host.Type("tap OkCommand");
                     host.WaitForPage("FormatterDateRange");
                     Sync(host);
+                    var calendar = Path.Combine(device.Data, "calendars.json");
+                    for (var i = 0; i < 100 && !(File.Exists(calendar) && File.ReadAllText(calendar).Contains("2026-12-16T09:00:00")); i++)
+                    {
+                        System.Threading.Thread.Sleep(200);
+                    }
                     host.Quit();
+                    var events = JsonNode.Parse(File.ReadAllText(calendar))["Events"].AsObject().SelectMany(c => c.Value.AsArray()).ToList();
+                    Assert.Equal("2026-12-16T09:00:00", (string)Assert.Single(events, e => ((string)e["Name"]).StartsWith("Befaring Hansen"))["Start"]);
+                    Assert.Equal("2026-12-17T08:00:00", (string)Assert.Single(events, e => (string)e["Name"] == "Kontormøte")["Start"]);
 
                     task = ServerTask(device);
                     Assert.Equal((id, "2026-12-16 09:00:00", "2026-12-16 12:00:00"), ((int)task["ID_Appointment"], (string)task["StartDate"], (string)task["FinishDate"]));
