@@ -204,18 +204,16 @@ namespace NorbeVio.Bll.Managers
                 .ToList();
         }
 
-        public async Task<List<EquipmentTypeModel>> GetInstallationTypesAsync()
+        public Task<List<EquipmentTypeModel>> GetInstallationTypesAsync()
         {
-            return (await _equipmentTypeRepository.GetAsync())
-                .Select(equipment => new EquipmentTypeModel(equipment))
-                .ToList();
+            return Task.FromResult(GetInstallationTypes());
         }
 
-        public async Task<List<EquipmentTypeModel>> GetTopInstallationTypesAsync()
+        public Task<List<EquipmentTypeModel>> GetTopInstallationTypesAsync()
         {
-            return (await _equipmentTypeRepository.GetAsync(equipment => equipment.FR_EquipmentType == 0))
+            return Task.FromResult(_equipmentTypeRepository.Get(equipment => equipment.FR_EquipmentType == 0)
                 .Select(equipment => new EquipmentTypeModel(equipment))
-                .ToList();
+                .ToList());
         }
 
         /// <summary>

@@ -28,5 +28,13 @@ namespace NorbeVio.Bll.Models
 		public string Model => _equipmentType.Model;
 		public string Manufacturer => _equipmentType.Manufacturer;
 		public int WarrantyPeriod => _equipmentType.WarrantyPeriod;
+
+		/// <summary>
+		/// Models of the same type are equal, so a type loaded twice (among the top types and
+		/// among all types) is one picker item.
+		/// </summary>
+		public override bool Equals(object obj) => obj is EquipmentTypeModel other && other.Id == Id;
+
+		public override int GetHashCode() => Id;
 	}
 }

@@ -6,7 +6,7 @@ namespace NorbeVio.Dal.Interfaces
     /// <summary>
     /// Equipment types stored locally.
     /// </summary>
-    public interface IEquipmentTypeRepository : IBaseRepository<EquipmentType>, IBaseRepositoryAsync<EquipmentType>
+    public interface IEquipmentTypeRepository : IBaseRepository<EquipmentType>
     {
         bool EquipmentTypesAreAvailable();
     }

@@ -377,7 +377,9 @@ namespace NorbeVio.Tests.EndToEnd
         [Fact]
         public void Job36_TheNewEquipmentWizardSavesAnEquipment()
         {
-            using (var device = new SyncedDevice())
+            // The company has a type of heat pump and, under it, air-to-air heat pumps.
+            using (var device = new SyncedDevice(tables: tables => tables["EquipmentType"] = JsonNode.Parse(
+                "[{ \"ID_EquipmentType\": 1, \"Name\": \"Varmepumpe\" }, { \"ID_EquipmentType\": 2, \"FR_EquipmentType\": 1, \"Name\": \"Luft-til-luft\" }]")))
             {
                 using (var host = device.Start())
                 {
@@ -387,9 +389,10 @@ namespace NorbeVio.Tests.EndToEnd
                     host.WaitForPage("InstallationId = 7001");
                     host.Type("tap StartEquipmentWizardCommand");
                     // Own equipment is preselected and the company's texts fill Placed and Serves.
-                    var add = host.WaitForPage("view model: EquipmentWizardAddStepViewModel");
+                    var add = host.WaitForPage("Serves = \"Hele bygget\"");
                     Assert.Contains("Placed = \"Teknisk rom\"", add);
-                    Assert.Contains("Serves = \"Hele bygget\"", add);
+                    Assert.Contains("TopInstallationTypes = [1 items]\n    [0] EquipmentTypeModel { Id = 1", add);
+                    host.Type("set SelectedInstallationType.Value InstallationTypes[1]");
                     host.Type("set EquipmentNameAndTypeEditorViewModel.EquipmentName.Value Pumpe kjeller");
                     host.Type("tap NextCommand");
                     host.WaitForPage("view model: EquipmentWizardGeneralStepViewModel");
@@ -405,9 +408,10 @@ namespace NorbeVio.Tests.EndToEnd
                     host.WaitForPage("view model: InstallationDetailsViewModel");
                     host.Quit();
                 }
-                Assert.Equal((7001, "Teknisk rom", 0), (device.Scalar<int>("SELECT FR_Installation FROM Installation WHERE InstallationName = ?", "Pumpe kjeller"),
+                Assert.Equal((7001, "Teknisk rom", 0, 2), (device.Scalar<int>("SELECT FR_Installation FROM Installation WHERE InstallationName = ?", "Pumpe kjeller"),
                     device.Scalar<string>("SELECT EquipmentPlaced FROM Installation WHERE InstallationName = ?", "Pumpe kjeller"),
-                    device.Scalar<int>("SELECT InstallationOrigin FROM Installation WHERE InstallationName = ?", "Pumpe kjeller")));
+                    device.Scalar<int>("SELECT InstallationOrigin FROM Installation WHERE InstallationName = ?", "Pumpe kjeller"),
+                    device.Scalar<int>("SELECT FR_EquipmentType FROM Installation WHERE InstallationName = ?", "Pumpe kjeller")));
             }
         }
 

@@ -34,6 +34,7 @@ namespace NorbeVio.Wizards.EquipmentSite.Equipment.Steps
             _settingsManager = settingsManager;
 
             BackOfficeId = new Validatable<string>();
+            SelectedInstallationType = new Validatable<EquipmentTypeModel>().AddRule(new IsNotNullOrEmptyRule<EquipmentTypeModel>());
         }
 
         private void SelectedInstallationType_ValueChanged(object sender, EquipmentTypeModel newValue)
@@ -135,6 +136,7 @@ namespace NorbeVio.Wizards.EquipmentSite.Equipment.Steps
         protected override async Task OnInitializeAsync()
         {
             await base.OnInitializeAsync();
+            TypePickerIsVisible = _installationManager.EquipmentTypesAreAvailable();
             // The type lists are only loaded when the picker is shown. When it is hidden,
             // InstallationTypes stays null.
             if (TypePickerIsVisible)
