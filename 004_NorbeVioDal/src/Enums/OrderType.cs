@@ -48,6 +48,7 @@ namespace NorbeVio.Dal.Enums
         Installation = InstallationOrder,
         Reklamasjonsordre = RepairOrder,
         Repair = RepairOrder,
+        ServiceReport = RepairOrder,
         Service = ServiceOrder,
         InstallationService = ServiceOrder,
         MaintenanceOrder = ServiceOrder,

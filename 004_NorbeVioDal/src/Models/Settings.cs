@@ -292,7 +292,7 @@ namespace NorbeVio.Dal.Models
         public int InstallationNumberOnlyOwn { get; set; }
         public int InstallationOrigin { get; set; }
         public int OrderCategoryHistoricalIO { get; set; }
-        public int ExternalOrderNumberServiceType { get; set; }
+        public ExternalNumberServiceTypeEnum ExternalOrderNumberServiceType { get; set; }
         public int UniqueInstallationIdB { get; set; }
         public int WizardPageWorkOrderInvoicing { get; set; }
         public int WizardPageInstallationInvoicing { get; set; }

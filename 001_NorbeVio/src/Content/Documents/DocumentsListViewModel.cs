@@ -818,6 +818,15 @@ namespace NorbeVio.Content.Documents
             }
 
             /// <summary>
+            /// A list chosen by its usage filter (MyDocuments: the department documents) has no
+            /// order, equipment or quote.
+            /// </summary>
+            public NavigationData(DocumentUsageFilter usageFilter)
+                : this(0, 0, false, 0, false)
+            {
+            }
+
+            /// <summary>
             /// Equipment history mode has no order and no quote.
             /// </summary>
             public static NavigationData EquipmentHistoryMode(int equipmentId) => new NavigationData(0, equipmentId, true);

@@ -9,6 +9,7 @@ using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Graphics = NorbeVio.Resource.Graphics;
+using MileageUnits = NorbeVio.Bll.Enums.MileageUnit;
 
 namespace NorbeVio.Content.HoursAndCostsDetails
 {
@@ -128,9 +129,9 @@ namespace NorbeVio.Content.HoursAndCostsDetails
         }
         public string DriversLogBadRoadUnits
         {
-            // A unit of 0, the unset default, is shown as kilometres; any other as miles. This
+            // Any unit other than Miles, including an unset default, is shown as kilometres. This
             // is read from settings each time the binding asks, not cached.
-            get { return this._settingsManager.GetSettings().MileageUnit == 0 ? SharedStrings.Common_Km : SharedStrings.Common_Miles; }
+            get { return this._settingsManager.GetSettings().MileageUnit != MileageUnits.Miles ? SharedStrings.Common_Km : SharedStrings.Common_Miles; }
         }
 
         private string _driversLogComment;

@@ -592,7 +592,7 @@ namespace NorbeVio.Content.InstallationList
         public ICommand AddNewEquipmentToOrderCommand => new CustomCommand(async () =>
         {
             // For a service-report order the picker shows installed equipment only.
-            bool showEquipmentDefaultOnly = _orderManager.GetOrderModel(Context.OrderIdInOrderEquipmentMode).Type == OrderType.ServiceOrder;
+            bool showEquipmentDefaultOnly = _orderManager.GetOrderModel(Context.OrderIdInOrderEquipmentMode).Type == OrderType.ServiceReport;
             
             // The picker opens with the items already linked to the order preselected, so its
             // result is the complete new set, which ReactivateAsync then compares against.
@@ -873,7 +873,7 @@ namespace NorbeVio.Content.InstallationList
                     await _orderWizardLauncher.RunWizardNewOrderFlow(new OrderWizardLauncherParameters
                     {
                         PredefinedInstallationId = itemViewModel.InstallationId,
-                        PredefinedOrderType = OrderType.RepairOrder,
+                        PredefinedOrderType = OrderType.ServiceReport,
                         PredefinedCustomerId = itemViewModel.CustomerId
                     }, this);
                     break;
@@ -913,7 +913,7 @@ namespace NorbeVio.Content.InstallationList
                     await _orderWizardLauncher.RunWizardNewQuoteFlow(new OrderWizardLauncherParameters
                     {
                         PredefinedInstallationId = itemViewModel.InstallationId,
-                        PredefinedOrderType = OrderType.RepairOrder,
+                        PredefinedOrderType = OrderType.ServiceReport,
                         PredefinedCustomerId = itemViewModel.CustomerId
                     }, this);
                     break;

@@ -297,7 +297,7 @@ namespace NorbeVio.Content.MainMenu
                     break;
                 case MenuItemModelId.DocDepartmentDocuments:
                     await Navigation.NavigateToRootAsync<DocumentsListViewModelPersonal, DocumentsListViewModel.NavigationData>(
-                        new DocumentsListViewModel.NavigationData(0));
+                        new DocumentsListViewModel.NavigationData(DocumentUsageFilter.MyDocuments));
                     break;
                 case MenuItemModelId.TravelLog:
                     // Without stored travel log credentials, the credentials screen is shown

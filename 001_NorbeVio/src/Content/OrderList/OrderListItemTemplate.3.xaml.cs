@@ -100,7 +100,7 @@ namespace NorbeVio.Content.OrderList
 		public string ReceivedDate => GetDateStringForGroupings(OrderListView.ReceivedDate);
 		public bool HasUserSignature => OrderListView.SignatureDateUser != null;
 		public bool HasCustomerSignature => OrderListView.SignatureDateCustomer != null;
-		public bool HasNoSignatureReason => OrderListView.KundeSignaturNoneReason != 0;
+		public bool HasNoSignatureReason => OrderListView.KundeSignaturNoneReason != CustomerSignatureType.NotApplicable;
 
 		public bool IsFinished => OrderListView.IsFinished;
 

@@ -573,7 +573,7 @@ namespace NorbeVio.Content.SimpleTimers
 
             SetupMileageSalaryCodes();
             MileageAmount = _hcTimerModel?.MileageRecord?.Amount ?? 0;
-            MileageAmountTitle = _settingsManager.GetSettings().MileageUnit == 0 ?
+            MileageAmountTitle = _settingsManager.GetSettings().MileageUnit == MileageUnit.Kilometres ?
                 SharedStrings.Common_Kilometres :
                 SharedStrings.Common_Miles;
 

@@ -75,7 +75,7 @@ namespace NorbeVio.Content.Timer
             var settings = settingsManager.GetSettings();
             // The timer counts as locked only when the restrict-access setting is
             // password-for-edit; any other setting leaves it unlocked here.
-            IsLocked = _timerManager.IsLocked() && settings.TMSRestrictAccessType == 2;
+            IsLocked = _timerManager.IsLocked() && settings.TMSRestrictAccessType == (int)TmsRestrictAccessType.PasswordForEdit;
             // With no sync password stored there is nothing to check against, so no password is
             // asked for.
             PasswordForStartDayRequired = settings.TmsSettingsEnum.HasFlag(TmsSettings.PasswordIsRequiredForStartDay) && !string.IsNullOrEmpty(preferences.SyncPassword);

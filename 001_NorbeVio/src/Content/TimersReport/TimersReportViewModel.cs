@@ -83,7 +83,7 @@ namespace NorbeVio.Content.TimersReport
       OnPropertyChanged(nameof(DateRange));
     }
 
-    protected override int TypeIdForTemplates => 0;
+    protected override int TypeIdForTemplates => (int) ReportType.Timers;
 
     protected override TimersReportParameters GetReportParameters()
     {

@@ -61,7 +61,7 @@ namespace NorbeVio.Wizards.EquipmentSite.Equipment
             //---- create InstalationModel ----
             var installation = WizardContext.InstallationModel;
             installation.EquipmentType = InstallationType.Equipment;
-            installation.Changed = 1;
+            installation.Changed = (int)Changed.Added;
             installation.EquipmentTypeModel = WizardContext.InstallationModel.EquipmentTypeModel;
 
             if (WizardContext.InstallationModel.ParentInstallation != null)

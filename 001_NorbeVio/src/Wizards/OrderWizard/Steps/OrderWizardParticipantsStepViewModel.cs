@@ -326,9 +326,9 @@ namespace NorbeVio.Wizards.OrderWizard.Steps
         /// </summary>
         public override async Task<bool> PreSave()
         {
-            int externalNumberServiceType = _settingsManager.GetSettings().ExternalOrderNumberServiceType;
+            ExternalNumberServiceTypeEnum externalNumberServiceType = _settingsManager.GetSettings().ExternalOrderNumberServiceType;
 
-            if (externalNumberServiceType == 0)
+            if (externalNumberServiceType == ExternalNumberServiceTypeEnum.Undefined)
             {
                 return true;
             }
