@@ -76,9 +76,11 @@ namespace NorbeVio.Layout
 
             if (PopupPage is IPopupAwarePage popupAwarePage && popupAwarePage.IsPopupVisible)
             {
-                // Disable backbutton for event notification and real start date popups
+                // Disable backbutton for event notification and real start date popups, and for
+                // a popup shown as not cancellable
                 if (popupAwarePage.CurrentPopupView is EventNotificationView
-                    || popupAwarePage.CurrentPopupView is SetRealStartDateView)
+                    || popupAwarePage.CurrentPopupView is SetRealStartDateView
+                    || popupAwarePage.CurrentPopupSettings?.IsCancellable == false)
                 {
                     return true;
                 }

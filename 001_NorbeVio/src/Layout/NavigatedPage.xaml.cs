@@ -217,6 +217,8 @@ namespace NorbeVio.Layout
 
         public bool IsPopupVisible => GetTopPopupParameters() != null;
 
+        public PopupViewSettings CurrentPopupSettings => GetTopPopupParameters();
+
 	    private class PopupSize
 	    {
 	        public AbsoluteLayoutFlags Flags { get; set; }
@@ -374,6 +376,12 @@ namespace NorbeVio.Layout
 					// restores it from the main content.
 					if(layoutBounds == new Rectangle(0,0,1,1))
 					    LayoutAdapter.SetBackgroundColorForIPhoneX(this, popupView);
+
+					if (!popupSettings.Animate)
+					{
+						fader.Opacity = popupView.Opacity = 1;
+						return;
+					}
 
 					fader.FadeTo(1, 150, Easing.CubicInOut);
 					await popupView.FadeTo(1, 150, Easing.CubicInOut);

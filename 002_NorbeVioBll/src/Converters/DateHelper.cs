@@ -18,23 +18,38 @@ namespace NorbeVio.Bll.Converters
 
         /// <summary>
         /// The year is dropped only when optionalYear is set and the date falls in the current
-        /// year. MinValue gives an empty string.
+        /// year, or always when showYear is false. MinValue gives an empty string, and so does
+        /// today with useEmptyForToday. descriptive names today, yesterday and tomorrow instead of
+        /// the date; showToday names today only. allowHours adds the time as includeTime does,
+        /// showWeekday and addWeekDay put the day's name first, and shortMonthNMae writes the
+        /// month as a short name.
         /// </summary>
         public static string GetDateStringWithOptionalYear(
             this DateTime dateTime,
             bool includeTime = false,
             bool optionalYear = true,
-            bool twoDigitsYear = false)
+            bool twoDigitsYear = false,
+            bool descriptive = false,
+            bool allowHours = false,
+            bool showWeekday = false,
+            bool showToday = false,
+            bool showYear = true,
+            bool useEmptyForToday = false,
+            bool shortMonthNMae = false,
+            bool addWeekDay = false)
         {
-            if (dateTime == DateTime.MinValue)
+            if (dateTime == DateTime.MinValue || useEmptyForToday && dateTime.Date == DateTime.Now.Date)
             {
                 return string.Empty;
             }
 
             var cultureInfoDateTimeFormat = CultureInfo.CurrentCulture.DateTimeFormat;
-            var shortDatePattern = !optionalYear || DateTime.Now.Year != dateTime.Year
-                ? cultureInfoDateTimeFormat.ShortDatePattern
-                : GetDayMonthFormat();
+            var withYear = showYear && (!optionalYear || DateTime.Now.Year != dateTime.Year);
+            var shortDatePattern = shortMonthNMae
+                ? cultureInfoDateTimeFormat.MonthDayPattern.Replace("MMMM", "MMM") + (withYear ? " yyyy" : string.Empty)
+                : withYear
+                    ? cultureInfoDateTimeFormat.ShortDatePattern
+                    : GetDayMonthFormat();
 
             if (twoDigitsYear)
             {
@@ -43,12 +58,22 @@ namespace NorbeVio.Bll.Converters
                 shortDatePattern = shortDatePattern.Replace("yyyy", "yy");
             }
 
-            if (includeTime)
+            var closeDate = descriptive ? GetCloseDate(dateTime)
+                : showToday && dateTime.Date == DateTime.Now.Date ? SharedStrings.Common_Today
+                : null;
+            var text = closeDate ?? dateTime.ToString(shortDatePattern);
+
+            if (showWeekday || addWeekDay)
             {
-                shortDatePattern += " " + cultureInfoDateTimeFormat.ShortTimePattern;
+                text = GetDayNameLocalized(dateTime.DayOfWeek) + " " + text;
             }
 
-            return dateTime.ToString(shortDatePattern);
+            if (includeTime || allowHours)
+            {
+                text += " " + dateTime.ToString(cultureInfoDateTimeFormat.ShortTimePattern);
+            }
+
+            return text;
         }
 
         /// <summary>

@@ -72,7 +72,7 @@ namespace NorbeVio.Bll.Models
         public string EmployeeChecklistName { get; set; }
         public string OrderName { get; set; }
         public DateTime SignatureDateAsDateTime { get; set; }
-        public string SignatureDateText => DateHelper.GetDateStringWithOptionalYear(SignatureDateAsDateTime);
+        public string SignatureDateText => DateHelper.GetDateStringWithOptionalYear(SignatureDateAsDateTime, showWeekday: false, showToday: true, showYear: false);
         public bool IsLinkedToEquipment { get; }
         public int InstallationId { get; set; }
         public bool IsSignedByUser { get; }

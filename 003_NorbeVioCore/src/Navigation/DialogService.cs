@@ -138,7 +138,8 @@ namespace NorbeVio.Core.Navigation
             return result;
         }
 
-        public async Task<TViewModel> ShowPopupAsync<TViewModel, TContext>(TContext viewModelContext, PopupViewSettings viewSettings, bool makeCallingThreadWaitForPopupClose = true)
+        public async Task<TViewModel> ShowPopupAsync<TViewModel, TContext>(TContext viewModelContext, PopupViewSettings viewSettings, bool makeCallingThreadWaitForPopupClose = true,
+            bool animate = true, bool cancellable = true, bool ignorePresentingFirstViewController = false)
             where TViewModel : ContentViewModel<TContext>
             where TContext : class
         {
@@ -165,6 +166,9 @@ namespace NorbeVio.Core.Navigation
                 {
                     viewSettings = new PopupViewSettings();
                 }
+
+                viewSettings.Animate = animate;
+                viewSettings.IsCancellable = cancellable;
 
                 codeState = "After PopupViewSettings";
 
@@ -260,8 +264,9 @@ namespace NorbeVio.Core.Navigation
 
                 // When true, the caller resumes only after the popup signals
                 // PopupClosedTaskCompletionSource; otherwise the view model is returned while the
-                // popup is still open.
-                if (makeCallingThreadWaitForPopupClose)
+                // popup is still open. A popup the user cannot cancel is closed by the caller, so
+                // the caller is never held for it.
+                if (makeCallingThreadWaitForPopupClose && cancellable)
                 {
                     await viewSettings.PopupClosedTaskCompletionSource.Task;
                 }

@@ -17,7 +17,13 @@ namespace NorbeVio.Core.Navigation
 
 		Task<bool> ShowMessage(string message, string title, string buttonConfirmText, string buttonCancelText, Func<bool, Task> afterHideCallback = null);
 
-		Task<TViewModel> ShowPopupAsync<TViewModel, TContext>(TContext viewModelContext, PopupViewSettings viewSettings = null, bool makeCallingThreadWaitForPopupClose = true)
+		/// <param name="animate">The popup fades in; false shows it at once.</param>
+		/// <param name="cancellable">False: the user cannot close the popup (the back button leaves it open), so the
+		/// caller, who must close it, is not held until it closes.</param>
+		/// <param name="ignorePresentingFirstViewController">Only iOS presents a popup from a view controller; on
+		/// Android it always goes on the current page, so this changes nothing here.</param>
+		Task<TViewModel> ShowPopupAsync<TViewModel, TContext>(TContext viewModelContext, PopupViewSettings viewSettings = null, bool makeCallingThreadWaitForPopupClose = true,
+			bool animate = true, bool cancellable = true, bool ignorePresentingFirstViewController = false)
 			where TViewModel : ContentViewModel<TContext>
 			where TContext : class;
 

@@ -68,6 +68,8 @@ namespace NorbeVio.Core.Navigation
 
 		View CurrentPopupView { get; }
 
+		PopupViewSettings CurrentPopupSettings { get; }
+
 		Task<bool> ShowPopupAsync(View popupView, PopupViewSettings popupSettings);
 
 		Task ClosePopupAsync();

@@ -15,6 +15,11 @@ namespace NorbeVio.Core.Navigation
 		public VisualElement Anchor { get; set; }
 		public View ActualPopupView { get; set; }
 		public bool IsModal { get; set; }
+		public bool Animate { get; set; } = true;
+		/// <summary>
+		/// False: the back button leaves the popup open.
+		/// </summary>
+		public bool IsCancellable { get; set; } = true;
 
 		public TaskCompletionSource<bool> PopupClosedTaskCompletionSource { get; }
 

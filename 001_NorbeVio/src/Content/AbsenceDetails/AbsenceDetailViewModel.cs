@@ -250,7 +250,7 @@ namespace NorbeVio.Content.AbsenceDetails
                 EmployeePickerViewModel.SetupEmployee(null, orderId);
             });
             pickerModeVm.PreselectedFilterType = OrdersListFilterType.All;
-            await Dialog.ShowPopupAsync<OrderListViewModel, OrderListViewModel.NavigationData>(pickerModeVm, PopupStyles.FullModal());
+            await Dialog.ShowPopupAsync<OrderListViewModel, OrderListViewModel.NavigationData>(pickerModeVm, PopupStyles.FullModal(), ignorePresentingFirstViewController: true);
             _sharedPreferences.OrderListLastUsedOrderId = lastUsedOrderId;
         }
 

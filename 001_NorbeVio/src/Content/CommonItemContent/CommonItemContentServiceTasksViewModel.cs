@@ -175,7 +175,7 @@ namespace NorbeVio.Content.CommonItemContent
                         }
                     }
 
-                    HistorySyncDateTimeText = $"{SharedStrings.Common_StatusLastUpdate} {DateHelper.GetDateStringWithOptionalYear(history.SyncDateTime, includeTime: true)}";
+                    HistorySyncDateTimeText = $"{SharedStrings.Common_StatusLastUpdate} {DateHelper.GetDateStringWithOptionalYear(history.SyncDateTime, descriptive: true, allowHours: true)}";
                     IsHistoryMode = true;
                 }
                 else if (forceReload)

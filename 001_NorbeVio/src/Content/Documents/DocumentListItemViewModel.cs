@@ -84,7 +84,7 @@ namespace NorbeVio.Content.Documents
 
         public DateTime DateAsDateTime => Model.Date;
 
-        public string DateText => Model.Date.GetDateStringWithOptionalYear(false, true, false);
+        public string DateText => Model.Date.GetDateStringWithOptionalYear(useEmptyForToday: false, shortMonthNMae: true, addWeekDay: false);
 
 
         public int FileSize => Model.FileSize;

@@ -424,7 +424,7 @@ namespace NorbeVio.Content.PurchaseOrderSend
 			// The progress dialog cannot be cancelled, so it must be closed on both the success
 			// path and the failure path.
 			var progressVM = await Dialog
-				.ShowPopupAsync<IndeterminateProgressDialogViewModel, NullContext>(NullContext.Value, PopupStyles.AutoModal(), false);
+				.ShowPopupAsync<IndeterminateProgressDialogViewModel, NullContext>(NullContext.Value, PopupStyles.AutoModal(), cancellable: false);
 			progressVM.NavigationBarVM.Title = SharedStrings.UploadingDataToWholesalerDialogTitle;
 			progressVM.Status = SharedStrings.UploadingDataToWholesalerDialogMessage;
 

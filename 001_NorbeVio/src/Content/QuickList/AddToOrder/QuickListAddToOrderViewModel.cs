@@ -343,7 +343,7 @@ namespace NorbeVio.Content.QuickList.AddToOrder
                              ResultCallback = async result => await HandleQuantityPickerResult(item, result)
                            };
       
-      await Dialog.ShowPopupAsync<ValuePickerViewModel, ValuePickerViewModel.NavigationData>(navigationData, PopupStyles.AutoModal());
+      await Dialog.ShowPopupAsync<ValuePickerViewModel, ValuePickerViewModel.NavigationData>(navigationData, PopupStyles.AutoModal(), animate: true);
     }
 
     protected Task HandleQuantityPickerResult(QuickListAddToOrderListItemViewModel model, ValuePickerResult result)
