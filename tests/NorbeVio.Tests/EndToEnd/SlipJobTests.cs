@@ -118,6 +118,32 @@ namespace NorbeVio.Tests.EndToEnd
         }
 
         [Fact]
+        public void Job23_ADriversLogKeepsKilometresForAUnitOtherThanMiles()
+        {
+            // The company's mileage unit is 2, not Miles; cost element 12 is driving with a driver's log.
+            using (var device = new SyncedDevice(tables: tables =>
+            {
+                tables.Parent["settings"]["MileageUnit"] = 2;
+                tables["LonnsArt"].AsArray().Add(new JsonObject { ["IdLonn"] = 12, ["Beskrivelse"] = "Kjøring", ["Enhet"] = 3, ["Kjorebok"] = 1, ["Innstillinger"] = 132 });
+            }))
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5002");
+                host.Type("tap ItemTappedCommand Items[0]");
+                host.WaitForPage("OrderMenuHoursAndCosts");
+                host.Type("tap MenuItemTappedCommand Items[0]");
+                host.WaitForPage("AddNewCommand");
+                host.Type("tap AddNewCommand");
+                host.WaitForPage("[3] Kjøring");
+                host.Type("set SelectedSalaryCode SalaryCodes[3]");
+                host.WaitForPage("IsDriverLogButtonVisible = True");
+                host.Type("tap OpenDriverLogSublayout");
+                host.WaitForPage("DriversLogBadRoadUnits = \"km\"");
+                host.Quit();
+            }
+        }
+
+        [Fact]
         public void Job12_ADeferredCustomerSignatureListsTheOrderUnderUnsignedItems()
         {
             // Order 5002's type asks for the customer's signature; the company lets an order finish without a checklist.
