@@ -197,6 +197,26 @@ namespace NorbeVio.Tests.EndToEnd
         }
 
         [Fact]
+        public void Job03_ASiteAloneOffersNoInstallationOrderWhenOrdersGoOnEquipmentOnly()
+        {
+            // Hansen Bygg AS has a site (7001) but no equipment, and the company makes orders on equipment only.
+            using (var device = new SyncedDevice(tables: tables =>
+            {
+                tables.Parent["settings"]["CreateOrdersOnEquipmentOnly"] = 1;
+                tables["Installation"][0]["EquipmentType"] = 1;
+            }))
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5002");
+                host.Type("tap AddNewCommand");
+                host.WaitForPage("CustomerName = \"Hansen Bygg AS\"");
+                host.Type("tap ItemTappedCommand Items[0]");
+                Assert.Contains("OrderTypes = [0 items]", host.WaitForPage("view model: OrderWizardCustomerStepViewModel\n  CustomerName = \"Hansen Bygg AS\""));
+                host.Quit();
+            }
+        }
+
+        [Fact]
         public void Job43_TheNewCustomerWizardWantsAnAddress()
         {
             using (var device = new SyncedDevice())
