@@ -117,6 +117,34 @@ namespace NorbeVio.Tests.EndToEnd
             }
         }
 
+        /// <summary>
+        /// Job 25: a synced line on signed hours is not moved to order 5002 at once but through its details; OK there
+        /// saves it on 5002 as a new line and leaves a negative line beside it on 5001.
+        /// </summary>
+        [Fact]
+        public void Job25_ASignedLineMovedThroughItsDetailsLeavesANegativeLine()
+        {
+            using (var device = new SyncedDevice(tables: tables => tables["TidAnnet"][0]["FR_SignedHours"] = 1))
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5002");
+                host.Type("tap ItemTappedCommand Items[0]");
+                host.WaitForPage("OrderMenuHoursAndCosts");
+                host.Type("tap MenuItemTappedCommand Items[0]");
+                var lines = host.WaitForPage("Id = 1, Quantity = \"7.5\"");
+                host.Type("tap Items[" + Regex.Match(lines, @"\[(\d+)\] HoursAndCostsListItemViewModel \{ Id = 1,").Groups[1].Value + "].ContextMenuCommand");
+                var menu = host.WaitForPage("LargeText = \"Move to another order\"");
+                host.Type("tap MenuItemTappedCommand Items[" + Regex.Match(menu, @"\[(\d+)\] MenuItemViewModel \{ LargeText = ""Move to another order""").Groups[1].Value + "]");
+                var orders = host.WaitForPage("IsPickerMode = True");
+                host.Type("tap ItemTappedCommand Items[" + Regex.Match(orders, @"\[(\d+)\] OrderListItemTemplateViewModel \{[^\n]*OrderId = 5002,").Groups[1].Value + "]");
+                host.WaitForPage("SelectedOrderName = \"5002 - Per Olsen\"");
+                host.Type("tap SubmitCommand");
+                host.WaitForPage("Quantity = \"-7.5\"");
+                host.Quit();
+                Assert.Equal("5001:-7.5,5001:7.5,5002:7.5", device.Scalar<string>("SELECT group_concat(Line) FROM (SELECT Ordrenummer || ':' || Antall AS Line FROM TidAnnet WHERE Info = 'Demontering' ORDER BY Ordrenummer, Antall)"));
+            }
+        }
+
         [Fact]
         public void Job23_ADriversLogKeepsKilometresForAUnitOtherThanMiles()
         {
