@@ -283,7 +283,8 @@ namespace NorbeVio.Tests.EndToEnd
                     host.Type("tap ItemTappedCommand Items[0]");
                     host.WaitForPage("view model: InstallationDetailsViewModel");
                     host.Type("tap InstallationTabs[1].CheckIt");
-                    host.WaitForPage("[1] EquipmentCommentListItemViewModel { Key = 2 }");
+                    var notes = host.WaitForPage("[1] EquipmentCommentListItemViewModel { Key = 2 }");
+                    Assert.Contains("ItemNameSingular = \"comment\"", notes);
                     Assert.True(host.Quit(), host.Output);
                 }
                 Assert.Equal("Lekkasje", device.Scalar<string>("SELECT CommentMessage FROM EquipmentComment WHERE ID_EquipmentComment = 2"));
