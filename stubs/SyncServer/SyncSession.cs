@@ -1,7 +1,7 @@
 // Stands in for the company sync server's handling of one device connection, the server side of
 // the session that 007_NorbeVioSync/src/SyncClient.cs answers: registration (company, employee,
 // password), the Settings row and the requests its flags carry, the tables the device sends up
-// (quicklists, tasks, equipment, and the queues of purchase orders, receipts, store movements and
+// (quicklists, tasks, equipment and its pictures, and the queues of purchase orders, receipts, store movements and
 // stocktaking), the order tables both ways with server keys for new rows, the company's other
 // tables, and the final message. It grants no licence: the Settings row it sends
 // keeps the device's own IdKl, LisensInfo and the licence bits of Rettigheter.
@@ -11,6 +11,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
+using System.Text;
 using System.Text.Json.Nodes;
 
 namespace SyncServer
@@ -82,6 +83,10 @@ namespace SyncServer
         /// The ErstattPris bit asking for the price list.
         /// </summary>
         private const int ReplacePrices = 1;
+
+        /// <summary>A file the device lists (CeGetDirectoryContent): a WIN32_FIND_DATA record, its name from this offset.</summary>
+        private const int FindDataSize = 560;
+        private const int FindDataName = 40;
 
         private const string CompanyListMarker = "--T-";
         private const string InvalidPasswordMessage = "3";
@@ -356,7 +361,36 @@ namespace SyncServer
                 {
                     UpdateStore(company, name, table.Records.Select(r => _store.FromRecord(name, r)));
                 }
+                if (name == "Installation" && !_discardDeviceChanges)
+                {
+                    foreach (var path in table.Records.Select(r => _store.FromRecord(name, r)).Where(i => DataStore.Int(i["PictureChanged"]) != 0).Select(i => DataStore.Text(i["PictureFilePath"])).Where(p => !string.IsNullOrEmpty(p)))
+                    {
+                        KeepFile(company, path);
+                    }
+                }
             }
+        }
+
+        /// <summary>
+        /// Asks the device for the file at a path (CeSendFile) and keeps it as the server's File row.
+        /// </summary>
+        private void KeepFile(JsonObject company, string path)
+        {
+            using (var ms = new MemoryStream())
+            using (var bw = new BinaryWriter(ms))
+            {
+                bw.Write(0L);
+                bw.Write(0L);
+                bw.Write(0L);
+                bw.Write(Wire.CBytes(path));
+                bw.Flush();
+                Wire.Write(_stream, Command.SendFile, ms.ToArray());
+            }
+            var content = Expect(Command.SendFile);
+            var files = DataStore.Rows(company, "File", true);
+            files.Remove(files.OfType<JsonObject>().FirstOrDefault(f => string.Equals(DataStore.Text(f["FilePath"]), path, StringComparison.OrdinalIgnoreCase)));
+            files.Add(new JsonObject { ["FilePath"] = path, ["Content"] = Convert.ToBase64String(content), ["LastWriteTime"] = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss"), ["Size"] = content.Length });
+            Log($"got {path}, {content.Length} bytes");
         }
 
         /// <summary>
@@ -636,7 +670,7 @@ namespace SyncServer
                 var table = new WireTable { Name = "ehm" + name, Rewrite = true };
                 foreach (var row in rows.OfType<JsonObject>())
                 {
-                    var record = _store.ToRecord(name, row);
+                    var record = _store.ToRecord(name, name == "Installation" ? WithPicture(company, row) : row);
                     record.Id = 0;
                     table.Records.Add(record);
                 }
@@ -649,6 +683,33 @@ namespace SyncServer
                 Wire.Write(_stream, Command.DeleteFile, Wire.CBytes(path));
                 SendFile(path, StoredFile(company, path) ?? new byte[0], DateTime.TryParse(DataStore.Text(file["LastWriteTime"]), CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out var time) ? time : DateTime.UtcNow);
             }
+        }
+
+        /// <summary>
+        /// An equipment row as the device gets it: a picture the server holds is on the server
+        /// (PictureExistsOnServer), and waits there for "Get" (no PictureFilePath) unless the
+        /// device has the file (CeGetDirectoryContent of its folder).
+        /// </summary>
+        private JsonObject WithPicture(JsonObject company, JsonObject installation)
+        {
+            var path = DataStore.Text(installation["PictureFilePath"]);
+            if (string.IsNullOrEmpty(path))
+            {
+                return installation;
+            }
+            var row = (JsonObject)installation.DeepClone();
+            if (StoredFile(company, path) != null)
+            {
+                row["PictureExistsOnServer"] = 1;
+            }
+            var split = path.LastIndexOf('\\');
+            Wire.Write(_stream, Command.GetDirectoryContent, Wire.CBytes(path.Substring(0, Math.Max(split, 0)) + "\\*.*"));
+            var found = Expect(Command.GetDirectoryContent);
+            if (!Enumerable.Range(0, found.Length / FindDataSize).Any(i => Encoding.Unicode.GetString(found, i * FindDataSize + FindDataName, FindDataSize - FindDataName).TrimEnd('\0') == path.Substring(split + 1)))
+            {
+                row["PictureFilePath"] = string.Empty;
+            }
+            return row;
         }
 
         private bool BelongsTo(string table, JsonObject row, HashSet<int> orders)

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
@@ -7,7 +8,7 @@ using Xunit;
 namespace NorbeVio.Tests.EndToEnd
 {
     /// <summary>Jobs 67 and 35: a new quicklist and an equipment edit reach the server's data file at the next sync and are
-    /// still on the device after the sync after it.</summary>
+    /// still on the device after the sync after it; the equipment's new picture is fetched back after a reinstall.</summary>
     public class DeviceEditsSyncJobTests
     {
         private static void SyncFromTheSideMenu(HostProcess host)
@@ -26,11 +27,29 @@ namespace NorbeVio.Tests.EndToEnd
             host.WaitForPage(shows);
         }
 
+        private static readonly byte[] Photo = { 0xFF, 0xD8, 0xFF, 0xE0, 0x4E, 0x56, 0xFF, 0xD9 };
+
+        /// <summary>The start command with a camera that takes <see cref="Photo"/> (NORBEVIO_PHOTO).</summary>
+        private static HostProcess StartWithCamera(SyncedDevice device)
+        {
+            var photo = Path.Combine(device.Folder, "photo.jpg");
+            File.WriteAllBytes(photo, Photo);
+            Environment.SetEnvironmentVariable("NORBEVIO_PHOTO", photo);
+            try
+            {
+                return device.Start();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("NORBEVIO_PHOTO", null);
+            }
+        }
+
         [Fact]
         public void ANewQuicklistAndAnEquipmentEditReachTheServerAndStay()
         {
             using (var device = new SyncedDevice())
-            using (var host = device.Start())
+            using (var host = StartWithCamera(device))
             {
                 host.WaitForPage("OrderId = 5002");
                 OpenFromTheSideMenu(host, 8, "Edit quicklist");
@@ -55,6 +74,10 @@ namespace NorbeVio.Tests.EndToEnd
                     host.Type("answer OK");
                 }
                 host.Type("set Name Varmepumpe kontor 2.etg");
+                host.Type("tap PictureCommand");
+                host.WaitForPage("view model: DocumentPictureContentViewModel");
+                host.Type("tap OkCommand");
+                host.WaitForPage("HasPicture = True");
                 host.Type("tap SaveCommand");
                 host.WaitForPage("InstallationName = \"Varmepumpe kontor 2.etg\"");
                 SyncFromTheSideMenu(host);
@@ -74,6 +97,20 @@ namespace NorbeVio.Tests.EndToEnd
                 Assert.Equal(1.5, device.Scalar<double>("SELECT Quantity FROM QuickListItem"));
                 Assert.Equal("Varmepumpe kontor 2.etg", device.Scalar<string>("SELECT InstallationName FROM Installation WHERE ID_Installation = 7001"));
                 Assert.Equal(0, device.Scalar<int>("SELECT QuicklistChanged FROM Settings"));
+
+                // The picture stays on the server, and a reinstalled app fetches it.
+                device.Reinstall();
+                using (var again = device.Start())
+                {
+                    again.WaitForPage("OrderId = 5002");
+                    OpenFromTheSideMenu(again, 6, "InstallationName = \"Varmepumpe kontor 2.etg\"");
+                    again.Type("tap ItemTappedCommand Items[0]");
+                    again.WaitForPage("IsPictureOnlyOnServer = True");
+                    again.Type("tap PictureCommand");
+                    again.WaitForPage("view model: DocumentPictureContentViewModel");
+                    Assert.True(again.Quit(), again.Output);
+                }
+                Assert.Equal(Photo, device.Scalar<byte[]>("SELECT Content FROM File WHERE FilePath = (SELECT PictureFilePath FROM Installation WHERE ID_Installation = 7001)"));
             }
         }
     }

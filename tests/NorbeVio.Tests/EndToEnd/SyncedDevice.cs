@@ -19,6 +19,7 @@ namespace NorbeVio.Tests.EndToEnd
         public const int AllModulesButTimers = 0x1 | 0x4 | 0x20 | 0x40 | 0x80 | 0x100;
 
         private readonly Process _server;
+        private readonly int _lisensInfo;
 
         /// <param name="tables">Changes the server's tables (company 0 of the copy) before the server starts.</param>
         public SyncedDevice(int lisensInfo = AllModulesButTimers, Action<JsonObject> tables = null)
@@ -43,6 +44,14 @@ namespace NorbeVio.Tests.EndToEnd
             _ = _server.StandardOutput.ReadToEndAsync();
 
             Data = Path.Combine(Folder, "device");
+            _lisensInfo = lisensInfo;
+            Install(false);
+        }
+
+        /// <summary>A fresh install on the data folder, synced from the start command and licensed; <paramref name="again"/>: the
+        /// employee is on the device installed before, which the first sync asks about.</summary>
+        private void Install(bool again)
+        {
             using (var host = new HostProcess(Data, "view", $"handyman://settings?syncaddress=127.0.0.1&port={Port}"))
             {
                 host.WaitForPage("UpgradeFinished = True");
@@ -52,10 +61,22 @@ namespace NorbeVio.Tests.EndToEnd
                 host.WaitForPage("[0] Ola Nordmann");
                 host.Type("set Password ola123");
                 host.Type("tap OkCommand");
+                if (again)
+                {
+                    host.WaitForPage("logged on from another device");
+                    host.Type("tap MessagePanelOkCommand");
+                }
                 host.WaitForPage("OrderId = 5002");
                 host.Quit();
             }
-            Sql("UPDATE Settings SET IdKl = ?, LisensInfo = ?", 1, lisensInfo);
+            Sql("UPDATE Settings SET IdKl = ?, LisensInfo = ?", 1, _lisensInfo);
+        }
+
+        /// <summary>The app removed and installed again: a fresh install synced and licensed as the first.</summary>
+        public void Reinstall()
+        {
+            Directory.Delete(Data, true);
+            Install(true);
         }
 
         public string Folder { get; }
