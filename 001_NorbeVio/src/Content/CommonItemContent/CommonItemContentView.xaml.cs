@@ -131,7 +131,7 @@ namespace NorbeVio.Content.CommonItemContent
         public void ForceUpdateSortings(IEnumerable<FieldDescriptor> sortings)
         {
             // Finished items are left out of the re-sort.
-            ListView.UpdateSorting(sortings);
+            ListView.UpdateSorting(sortings, ignoreFinished: true);
         }
 
         #endregion

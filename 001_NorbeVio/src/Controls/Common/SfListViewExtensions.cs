@@ -102,9 +102,10 @@ namespace NorbeVio.Controls.Common
         /// <summary>
         /// Group fields always come first as ascending sorts, then requested sortings whose
         /// property is not already present. Example: groups on Status and sortings on Date and
-        /// Status give Status, Date.
+        /// Status give Status, Date. With ignoreFinished, finished (IsDone) items keep the rows they
+        /// had and only the unfinished ones are re-sorted, into the rows left.
         /// </summary>
-        public static void UpdateSorting(this SfListView listView, IEnumerable<FieldDescriptor> sortings, bool forceUpdate = false)
+        public static void UpdateSorting(this SfListView listView, IEnumerable<FieldDescriptor> sortings, bool forceUpdate = false, bool ignoreFinished = false)
         {
             // Null, empty or all-null input is treated as no extra sorting, leaving only the group
             // sorts.
@@ -131,6 +132,7 @@ namespace NorbeVio.Controls.Common
             // needless regrouping.
             if (forceUpdate || IsSortingChanged(res, currentSortings))
             {
+                List<object> rowsBefore = listView.DataSource.DisplayItems.ToList();
                 listView.DataSource.BeginInit();
 
                 // Expansion states are captured by position, since rebuilding the descriptors
@@ -147,6 +149,9 @@ namespace NorbeVio.Controls.Common
 
                 listView.DataSource.EndInit();
 
+                if (ignoreFinished)
+                    KeepFinishedInPlace(listView, rowsBefore, currentGroups);
+
                 // Restores expansion by index, which assumes the rebuilt groups keep the count and
                 // order of the old ones; an extra group would run past the saved array.
                 for (int i = 0; i < listView.DataSource.Groups.Count; i++)
@@ -157,6 +162,25 @@ namespace NorbeVio.Controls.Common
                         listView.DataSource.Groups[i].Collapse();
                 }
             }
+        }
+
+        // The unfinished items, in their new sorted order, fill the rows the unfinished items had;
+        // items new to the list follow in sorted order. The order is then fixed by one positional
+        // sort after the group sorts.
+        private static void KeepFinishedInPlace(SfListView listView, List<object> rowsBefore, List<GroupDescriptor> groups)
+        {
+            bool IsFinished(object item) => item?.GetType().GetRuntimeProperty("IsDone")?.GetValue(item) is true;
+
+            var sorted = new Queue<object>(listView.DataSource.DisplayItems.Where(x => !IsFinished(x)));
+            List<object> rows = rowsBefore.Where(listView.DataSource.DisplayItems.Contains)
+                .Select(x => IsFinished(x) ? x : sorted.Dequeue()).ToList();
+            rows.AddRange(listView.DataSource.DisplayItems.Except(rows).ToList());
+
+            listView.DataSource.BeginInit();
+            listView.DataSource.SortDescriptors.Clear();
+            groups.ForEach(x => listView.DataSource.SortDescriptors.Add(new SortDescriptor(x.PropertyName)));
+            listView.DataSource.SortDescriptors.Add(new SortDescriptor { Comparer = Comparer<object>.Create((x, y) => rows.IndexOf(x).CompareTo(rows.IndexOf(y))) });
+            listView.DataSource.EndInit();
         }
 
         //Check if property changes is detected.
