@@ -16,6 +16,8 @@ namespace NorbeVio.Bll.Enums
         CustomerPickerWorkLocation = 6,
         // The order's own customer, opened from the order menu: shown for the order, without the
         // Edit that changes the customer (OrderInvoice offers that).
-        ViewOnly = Order
+        ViewOnly = Order,
+        // The order's invoice customer (Customer2), opened from the order menu with its Edit.
+        EditableCustomer2 = OrderInvoice
     }
 }

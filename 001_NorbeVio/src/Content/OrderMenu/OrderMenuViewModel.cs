@@ -642,7 +642,7 @@ namespace NorbeVio.Content.OrderMenu
                     Contacts = contact,
                     Customer = customer,
                     Order = order,
-                    Mode = CustomerScreenMode.OrderInvoice
+                    Mode = CustomerScreenMode.EditableCustomer2
                 });
         }
 
