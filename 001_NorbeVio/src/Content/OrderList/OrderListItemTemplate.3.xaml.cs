@@ -183,7 +183,7 @@ namespace NorbeVio.Content.OrderList
 			var settingsLocal = _parent.GetSettingsLocal();
 
 			IsOrderNameAndNumberVisible = settingsLocal.OrderListDisplayOrderNameAndNumber;
-			CustomerAddress.SetValue(CalcAddress(OrderListView), RestrictFilterTo(searchInfo, ListSearchFilterBarSelectedButton.Button3), true);
+			CustomerAddress.SetValue(CalcAddress(OrderListView), RestrictFilterTo(searchInfo, ListSearchFilterBarSelectedButton.Address), true);
 
 			IsCustomerNameVisible = settingsLocal.OrderListDisplayCustomerName && !string.IsNullOrEmpty(OrderListView.CustomerName);
 
@@ -239,19 +239,19 @@ namespace NorbeVio.Content.OrderList
 			IsOrderNumberBlue = string.IsNullOrEmpty(OrderListView.OrderNumber)
 				|| OrderListView.IsStatusFinished;
 			EquipmentIcon = GetEquipmentIconIcon();
-			EquipmentName = new HighlightingString(CalcEquipmentName(OrderListView, true), RestrictFilterTo(_searchInfo, ListSearchFilterBarSelectedButton.Button4), true);
+			EquipmentName = new HighlightingString(CalcEquipmentName(OrderListView, true), RestrictFilterTo(_searchInfo, ListSearchFilterBarSelectedButton.Equipment), true);
 			EquipmentNameForGrouping = CalcEquipmentName(OrderListView, false);
 			PriorityIcon = GetOrderPriorityIcon();
-			PriorityText = new HighlightingString(GetPriorityText(), RestrictFilterTo(_searchInfo, ListSearchFilterBarSelectedButton.Button1), true);
+			PriorityText = new HighlightingString(GetPriorityText(), RestrictFilterTo(_searchInfo, ListSearchFilterBarSelectedButton.Order), true);
 			OrderTypeIcon = GetOrderTypeIcon();
 			OrderId = OrderListView.Id;
 
 			// An order without a number shows the absolute value of its Id. For example, an Id of
 			// -42 shows as "42".
 			var orderNumber = string.IsNullOrEmpty(OrderListView.OrderNumber) ? Math.Abs(OrderListView.Id).ToString() : OrderListView.OrderNumber;
-			OrderName = new HighlightingString(orderNumber + " " + OrderListView.OrderName, RestrictFilterTo(_searchInfo, ListSearchFilterBarSelectedButton.Button1), true);
-			Requisition = new HighlightingString(OrderListView.Requisition, RestrictFilterTo(_searchInfo, ListSearchFilterBarSelectedButton.Button1), true);
-			CustomerName = new HighlightingString(OrderListView.CustomerName, RestrictFilterTo(_searchInfo, ListSearchFilterBarSelectedButton.Button2), true);
+			OrderName = new HighlightingString(orderNumber + " " + OrderListView.OrderName, RestrictFilterTo(_searchInfo, ListSearchFilterBarSelectedButton.Order), true);
+			Requisition = new HighlightingString(OrderListView.Requisition, RestrictFilterTo(_searchInfo, ListSearchFilterBarSelectedButton.Order), true);
+			CustomerName = new HighlightingString(OrderListView.CustomerName, RestrictFilterTo(_searchInfo, ListSearchFilterBarSelectedButton.Customer), true);
 			// Priority setting 3 with a PriorityID shows that ID. Otherwise the route sequence
 			// number is shown, including 0.
 			PriorityRouteSequence = !string.IsNullOrEmpty(OrderListView.PriorityID) && OrderListView.PrioritySetting == 3

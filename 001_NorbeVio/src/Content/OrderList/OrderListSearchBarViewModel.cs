@@ -153,35 +153,35 @@ namespace NorbeVio.Content.OrderList
       {
         default:
           break;
-        case ListSearchFilterBarSelectedButton.Button1:
+        case ListSearchFilterBarSelectedButton.OrderButton:
           IsOrderButtonToggled = true;
           IsCustomerButtonToggled = false;
           IsAddressButtonToggled = false;
           IsEquipmentButtonToggled = false;
           IsAllButtonToggled = false;
           break;
-        case ListSearchFilterBarSelectedButton.Button2:
+        case ListSearchFilterBarSelectedButton.CustomerButton:
           IsOrderButtonToggled = false;
           IsCustomerButtonToggled = true;
           IsAddressButtonToggled = false;
           IsEquipmentButtonToggled = false;
           IsAllButtonToggled = false;
           break;
-        case ListSearchFilterBarSelectedButton.Button3:
+        case ListSearchFilterBarSelectedButton.AddressButton:
           IsOrderButtonToggled = false;
           IsCustomerButtonToggled = false;
           IsAddressButtonToggled = true;
           IsEquipmentButtonToggled = false;
           IsAllButtonToggled = false;
           break;
-        case ListSearchFilterBarSelectedButton.Button4:
+        case ListSearchFilterBarSelectedButton.EquipmentButton:
           IsOrderButtonToggled = false;
           IsCustomerButtonToggled = false;
           IsAddressButtonToggled = false;
           IsEquipmentButtonToggled = true;
           IsAllButtonToggled = false;
           break;
-        case ListSearchFilterBarSelectedButton.Button5:
+        case ListSearchFilterBarSelectedButton.AllButton:
           IsOrderButtonToggled = false;
           IsCustomerButtonToggled = false;
           IsAddressButtonToggled = false;

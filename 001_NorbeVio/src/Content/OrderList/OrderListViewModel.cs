@@ -269,12 +269,12 @@ namespace NorbeVio.Content.OrderList
 
             // A persisted choice of the "Equipment" button is reset to "Name" when the service
             // module license has since been lost, so the search never targets a hidden button.
-            var selectedButton = SharedPreferences.GetListSearchFilterBarSelectedButton(GetScreenId(), ListSearchFilterBarSelectedButton.Button1);
+            var selectedButton = SharedPreferences.GetListSearchFilterBarSelectedButton(GetScreenId(), ListSearchFilterBarSelectedButton.Name);
             
             // ok, we can have persisted "equipment" button, but if now it is nor visible - just reset to "name" search
-            if (selectedButton == ListSearchFilterBarSelectedButton.Button4 && !_orderListSearchVM.IsEquipmentButtonVisible)
+            if (selectedButton == ListSearchFilterBarSelectedButton.Equipment && !_orderListSearchVM.IsEquipmentButtonVisible)
             {
-                selectedButton = ListSearchFilterBarSelectedButton.Button1;
+                selectedButton = ListSearchFilterBarSelectedButton.Name;
             }
             _orderListSearchVM.SelectedSearchButton = selectedButton;
 
@@ -610,12 +610,12 @@ namespace NorbeVio.Content.OrderList
         {
             bool handled = false;
             string scanValue = string.Empty;
-            ListSearchFilterBarSelectedButton searchBy = ListSearchFilterBarSelectedButton.Button1;
+            ListSearchFilterBarSelectedButton searchBy = ListSearchFilterBarSelectedButton.Name;
 
             if (result is UrlParseResultOrder orderUrl)
             {
                 scanValue = orderUrl.ID;
-                searchBy = ListSearchFilterBarSelectedButton.Button1;
+                searchBy = ListSearchFilterBarSelectedButton.Number;
                 handled = true;
             }
             else if (result is UrlParseResultEquipment equipmentUrl)
@@ -626,7 +626,7 @@ namespace NorbeVio.Content.OrderList
                     // number, then the raw scanned text. Equipment URLs are only handled with the
                     // service module license; without it the method returns false.
                     scanValue = equipmentUrl.ID.CoalesceEmpty(equipmentUrl.SerialNumber).CoalesceEmpty(equipmentUrl.ScanningValue);
-                    searchBy = ListSearchFilterBarSelectedButton.Button4;
+                    searchBy = ListSearchFilterBarSelectedButton.Equipment;
                     handled = true;
                 }
             }
