@@ -449,9 +449,9 @@ namespace NorbeVio.Bll.Managers
             tidAnnet.ReellStartTid = model.RealStartTime;
             tidAnnet.Sats = model.Rate;
             tidAnnet.SluttKmStand = model.StopKmStand;
-            tidAnnet.StopDateTime = model.StopTime;
+            tidAnnet.StopDateTime = model.StopTime.GetValueOrDefault();
             tidAnnet.StartKmStand = model.StartKmStand;
-            tidAnnet.StartDateTime = model.StartTime;
+            tidAnnet.StartDateTime = model.StartTime.GetValueOrDefault();
             tidAnnet.TidFra = model.FromTime;
             tidAnnet.TidTil = model.ToTime;
             // The trailer flag follows the same rule from TrailerKm.
@@ -497,9 +497,9 @@ namespace NorbeVio.Bll.Managers
             timeliste.ReellStartTid = model.RealStartTime;
             timeliste.Sats = model.Rate;
             timeliste.SluttKmStand = model.StopKmStand;
-            timeliste.StopDateTime = model.StopTime;
+            timeliste.StopDateTime = model.StopTime.GetValueOrDefault();
             timeliste.StartKmStand = model.StartKmStand;
-            timeliste.StartDateTime = model.StartTime;
+            timeliste.StartDateTime = model.StartTime.GetValueOrDefault();
             timeliste.TidFra = model.FromTime;
             timeliste.TidTil = model.ToTime;
             timeliste.Tilhenger = model.TrailerKm > 0 ? 1 : 0; timeliste.TilhengerKm = model.TrailerKm;

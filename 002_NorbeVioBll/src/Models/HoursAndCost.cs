@@ -36,8 +36,11 @@ namespace NorbeVio.Bll.Models
 
         public double Rate { get; set; }
         public int FK_SignedHours { get; set; }
-        public DateTime StartTime { get; set; }
-        public DateTime StopTime { get; set; }
+        /// <summary>
+        /// Null (or MinValue, as read from the database) when the line has no times.
+        /// </summary>
+        public DateTime? StartTime { get; set; }
+        public DateTime? StopTime { get; set; }
         /// <summary>
         /// Raw time strings, separate from the DateTime StartTime and StopTime.
         /// </summary>

@@ -172,6 +172,30 @@ namespace NorbeVio.Tests.EndToEnd
         }
 
         [Fact]
+        public void Job24_AQuicklistLineWithoutTimesIsSavedWithoutTimes()
+        {
+            using (var device = new SyncedDevice())
+            {
+                device.Sql("INSERT INTO QuickList (ID_QuickList, Name) VALUES (1, 'Standard day')");
+                device.Sql("INSERT INTO QuickListItem (FR_QuickList, FR_Ansatt, FR_Lonnsart, Quantity, Position, StartTime, StopTime, FR_IncomeCategory, Info) VALUES (1, 101, 1, 7.5, 0, '', '', 0, '')");
+                using (var host = device.Start())
+                {
+                    host.WaitForPage("OrderId = 5002");
+                    host.Type("tap ItemTappedCommand Items[0]");
+                    host.WaitForPage("OrderMenuHoursAndCosts");
+                    host.Type("tap MenuItemTappedCommand Items[0]");
+                    host.WaitForPage("QuickListAddToOrderCommand");
+                    host.Type("tap QuickListAddToOrderCommand");
+                    host.WaitForPage("CostElementName = \"Normaltid\"");
+                    host.Type("tap NavigationBarVM.CustomButtons[0].Command");
+                    host.WaitForPage("view model: HoursAndCostsListViewModel");
+                    host.Quit();
+                }
+                Assert.Equal("7.5||", device.Scalar<string>("SELECT Antall || '|' || StartTid || '|' || SluttTid FROM TidAnnet WHERE IdTid < 0"));
+            }
+        }
+
+        [Fact]
         public void Job12_ADeferredCustomerSignatureListsTheOrderUnderUnsignedItems()
         {
             // Order 5002's type asks for the customer's signature; the company lets an order finish without a checklist.

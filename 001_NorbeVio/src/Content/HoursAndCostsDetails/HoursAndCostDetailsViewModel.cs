@@ -1044,8 +1044,8 @@ namespace NorbeVio.Content.HoursAndCostsDetails
             }
             else if (DateHelper.IsValueSet(Model.StartTime))
             {
-                InitialStartDate = Model.StartTime;
-                InitialEndDate = Model.StopTime;
+                InitialStartDate = Model.StartTime.Value;
+                InitialEndDate = Model.StopTime.GetValueOrDefault();
             }
             else if (_sharedPreferences.UseDefaultStartFromPreviousStop && _selectedSalaryCode is {Model: {RequiredTime: true}})
             {

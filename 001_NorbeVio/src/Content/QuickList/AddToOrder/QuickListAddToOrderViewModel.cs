@@ -408,8 +408,8 @@ namespace NorbeVio.Content.QuickList.AddToOrder
                                                                                          Date = Date,
                                                                                          Amount = item.Quantity,
 
-                                                                                         StartTime = item.Model.StartTime != null ? Date.Date.Add(item.Model.StartTime.Value.TimeOfDay) : default(DateTime),
-                                                                                         StopTime = item.Model.StopTime != null ? Date.Date.Add(item.Model.StopTime.Value.TimeOfDay) : default(DateTime),
+                                                                                         StartTime = item.Model.StartTime != null ? Date.Date.Add(item.Model.StartTime.Value.TimeOfDay) : (DateTime?)null,
+                                                                                         StopTime = item.Model.StopTime != null ? Date.Date.Add(item.Model.StopTime.Value.TimeOfDay) : (DateTime?)null,
 
                                                                                          Info = item.Model.Info,
 
