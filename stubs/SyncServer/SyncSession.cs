@@ -155,7 +155,7 @@ namespace SyncServer
                         {
                             SendSettings(company, employee);
                             CollectDeviceTables(company);
-                            ExchangeOrderTables(company);
+                            ExchangeOrderTables(company, employee);
                             SendCompanyTables(company);
                             FinishRequest(company, employee);
                         }
@@ -433,9 +433,11 @@ namespace SyncServer
         /// sent whole takes the device's values, cleared ones included (the device leaves zero and
         /// empty values out), but not the columns only the office writes; a row sent in part
         /// takes the values sent. A row whose ChangeFlag tells it was deleted is removed. None is
-        /// kept when the device's changes are discarded (Requests.cs LogOn).
+        /// kept when the device's changes are discarded (Requests.cs LogOn). Of a row the device
+        /// last received as <paramref name="received"/> holds it (by key), only the columns the
+        /// device changed since are taken: the office's changes to the others stay.
         /// </summary>
-        private void Merge(JsonObject company, string name, List<WireRecord> records)
+        private void Merge(JsonObject company, string name, List<WireRecord> records, JsonObject received = null)
         {
             if (_discardDeviceChanges)
             {
@@ -477,7 +479,10 @@ namespace SyncServer
                     var full = SentWhole(name, row);
                     var office = OfficeColumns.TryGetValue(name, out var columns) ? columns : new string[0];
                     var taken = Taken(name, stored);
-                    foreach (var column in _store.Columns(name).Where(c => !office.Contains(c.Name) && (row[c.Name] != null || full && stored[c.Name] != null)))
+                    var last = received?[id.ToString()] is JsonObject got ? Values(name, got) : null;
+                    var sent = Values(name, row);
+                    foreach (var column in _store.Columns(name).Where(c => !office.Contains(c.Name) && (row[c.Name] != null || full && stored[c.Name] != null)
+                        && (last == null || !Equals(last.GetValueOrDefault(c.Ordinal), sent.GetValueOrDefault(c.Ordinal)))))
                     {
                         stored[column.Name] = row[column.Name]?.DeepClone() ?? DataStore.Zero(column.Type);
                     }
@@ -519,6 +524,14 @@ namespace SyncServer
         }
 
         /// <summary>
+        /// A row's values as they go on the wire, by column.
+        /// </summary>
+        private Dictionary<short, object> Values(string table, JsonObject row)
+        {
+            return _store.ToRecord(table, row).Props.ToDictionary(p => p.FieldId, p => p.Value is byte[] bytes ? Convert.ToBase64String(bytes) : p.Value);
+        }
+
+        /// <summary>
         /// Whether the device sent the row with all its values, by the rules it sends rows by
         /// (DatabaseHelper.GetFields): unchanged checklists, locked material and hours lines,
         /// unchanged appointments and quotes and cancelled orders go as a few columns only.
@@ -546,9 +559,11 @@ namespace SyncServer
         /// <summary>
         /// Stores the order tables the device sends. Rows with negative keys are new: each gets the
         /// next server key, rows referring to it are pointed at it, and the device is told of the
-        /// change through change-key special records before it gets the rows back.
+        /// change through change-key special records before it gets the rows back. The rows as the
+        /// device gets them are kept as the employee's "received" (table, key, row), so that the
+        /// next sync tells the device's changes from the office's.
         /// </summary>
-        private void ExchangeOrderTables(JsonObject company)
+        private void ExchangeOrderTables(JsonObject company, JsonObject employee)
         {
             Wire.Write(_stream, Command.GetOrdreDatabases, new byte[0]);
             var tables = Wire.ReadPack(Expect(Command.GetOrdreDatabases));
@@ -558,7 +573,7 @@ namespace SyncServer
                 var name = _store.TableName(table.Name.StartsWith("ehm") ? table.Name.Substring(3) : table.Name);
                 if (name != null && _store.Key(name) != null && table.Records.Count > 0)
                 {
-                    Merge(company, name, table.Records);
+                    Merge(company, name, table.Records, employee["received"]?[name] as JsonObject);
                 }
             }
 
@@ -602,6 +617,7 @@ namespace SyncServer
             var finished = new HashSet<int>((DataStore.Rows(company, "Ordre", false) ?? new JsonArray()).OfType<JsonObject>()
                 .Where(o => FinishedOrderStates.Contains(DataStore.Int(o["Tilstand"]))).Select(o => DataStore.Int(o["IdOrdre"])));
             var pack = new List<WireTable>();
+            var received = new JsonObject();
             foreach (var name in OrderTables)
             {
                 var rows = DataStore.Rows(company, name, false);
@@ -610,12 +626,16 @@ namespace SyncServer
                     continue;
                 }
                 var table = new WireTable { Name = "ehm" + name, ReplaceRecords = true };
+                var got = new JsonObject();
                 foreach (var row in rows.OfType<JsonObject>().Where(r => !BelongsTo(name, r, finished)))
                 {
                     table.Records.Add(_store.ToRecord(name, row));
+                    got[DataStore.Text(row[_store.Key(name).Name]) ?? string.Empty] = row.DeepClone();
                 }
                 pack.Add(table);
+                received[name] = got;
             }
+            employee["received"] = received;
             Wire.Write(_stream, Command.PutOrdreDatabases, Wire.WritePack(pack));
         }
 

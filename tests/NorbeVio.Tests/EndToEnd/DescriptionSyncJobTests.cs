@@ -1,12 +1,14 @@
 using System.IO;
+using System.Linq;
 using System.Text.Json.Nodes;
 using NorbeVio.Tests.Droid;
 using Xunit;
 
 namespace NorbeVio.Tests.EndToEnd
 {
-    /// <summary>Job 6: an internal description reaches the server's data file; made not internal on the device, the value
-    /// it clears clears in the data file at the next sync.</summary>
+    /// <summary>Job 6: an internal description reaches the server's data file, and the office's rush flag set on its order
+    /// meanwhile reaches the device (job 1); made not internal on the device, the value it clears clears in the data file at
+    /// the next sync.</summary>
     public class DescriptionSyncJobTests
     {
         private static void SyncAndOpenDescriptions(HostProcess host)
@@ -42,10 +44,16 @@ namespace NorbeVio.Tests.EndToEnd
                 host.WaitForPage("Internal = False");
                 host.Type("back");
                 host.WaitForPage("Text = \"Byttet jordfeilbryter\"");
+                // Meanwhile the office makes order 5001 a rush order; the device sends the order whole, its rush flag unchanged.
+                var data = JsonNode.Parse(File.ReadAllText(device.ServerData));
+                data["companies"][0]["tables"]["Ordre"].AsArray().First(o => (int)o["IdOrdre"] == 5001)["RushOrder"] = 1;
+                File.WriteAllText(device.ServerData, data.ToJsonString());
                 SyncAndOpenDescriptions(host);
 
                 var description = ServerDescription(device);
                 Assert.Equal(("Byttet jordfeilbryter", 5001, 1), ((string)description["Tekst"], (int)description["OrdreNummer"], (int)description["Intern"]));
+                Assert.Equal(1, (int)JsonNode.Parse(File.ReadAllText(device.ServerData))["companies"][0]["tables"]["Ordre"].AsArray().First(o => (int)o["IdOrdre"] == 5001)["RushOrder"]);
+                Assert.Equal(1, device.Scalar<int>("SELECT RushOrder FROM Ordre WHERE IdOrdre = 5001"));
 
                 host.Type("tap ItemTappedCommand Items[0]");
                 host.WaitForPage("Internal = True");
