@@ -234,7 +234,7 @@ namespace NorbeVio.Tests.EndToEnd
                 host.Type("tap Items[0].ContextMenuCommand");
                 var menu = host.WaitForPage("LargeText = \"Sign order\"", 30);
                 host.Type($"tap MenuItemTappedCommand Items[{Regex.Match(menu, @"\[(\d+)\] MenuItemViewModel \{ LargeText = ""Sign order""").Groups[1].Value}]");
-                host.WaitForPage("MenuId = CustomerSignature");
+                host.WaitForPage("view model: SignaturePopupViewModel");
                 host.Type("tap MenuItemTappedCommand Items[1]");
                 Assert.Contains("IsFormValid = False", host.WaitForPage("view model: SignatureViewModel"));
                 host.Type("set EnteredCustomerName Kari Hansen");
