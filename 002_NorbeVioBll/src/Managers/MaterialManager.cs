@@ -1322,7 +1322,7 @@ namespace NorbeVio.Bll.Managers
             }
 
             // Looks like if there is related option then store is required, I don't see how it could work otherwise.
-            if ((_settingsManager.GetSettings().LisensInfo & LicenseInfo.LicenseStore) > 0 && _settingsManager.GetSettings().LagerNr > 0)
+            if (((LicenseInfoFlags)_settingsManager.GetSettings().LisensInfo & LicenseInfoFlags.vLisensStore) > 0 && _settingsManager.GetSettings().LagerNr > 0)
             {
                 // The recursive call passes primary false, so removal goes at most one level deep
                 // and cannot loop between two related rows.

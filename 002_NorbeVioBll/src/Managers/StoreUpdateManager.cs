@@ -235,7 +235,7 @@ namespace NorbeVio.Bll.Managers
             // stock change.
             if
             (
-                (settings.LisensInfo & LicenseInfo.LicenseStore) != LicenseInfo.LicenseStore ||
+                (settings.LisensInfo & License.LisensFlags.HPCLager) != License.LisensFlags.HPCLager ||
                 settings.LagerNr < 1 ||
                 _materialHelperManager.IsMiscellaneousItem(materialEntity.VareNummer) ||
                 (!isStoreChanging && !isDeltaStoreChanging)

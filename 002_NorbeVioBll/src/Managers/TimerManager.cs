@@ -539,7 +539,7 @@ namespace NorbeVio.Bll.Managers
             var isTmsExclusive = (_settingsManager.GetSettings().TMSSettings & 1) != 0;
             var isOrderFree = _orderManager.IsOrderFree(order.Id);
             var orderLocked = _orderManager.IsOrderLocked(order.Id);
-            if (_settingsManager.GetSettings().LisensInfo.HasFlag(LicenseInfo.LicenseTms))
+            if (_settingsManager.GetSettings().LisensInfo.HasFlag(LicenseInfo.Tid))
             {
                 if (CanStartTravel() || CanStartWork() || CanStartBreak())
                 {

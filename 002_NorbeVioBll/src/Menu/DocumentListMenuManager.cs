@@ -76,7 +76,7 @@ namespace NorbeVio.Bll.Menu
                     hiddenItems.Add(MenuItemModelId.DocumentListAddMasterLink);
                 }
 
-                var isCircuitListPurchased = Settings.LisensInfo.HasFlag(LicenseInfo.LicenseCircuitList);
+                var isCircuitListPurchased = Settings.LisensInfo.HasFlag(LicenseInfo.CircuitList);
                 if (hasQuote || isCircuitListPurchased == false || parameters.IsHistoryMode)
                 {
                     hiddenItems.Add(MenuItemModelId.DocumentListAddCircuitList);

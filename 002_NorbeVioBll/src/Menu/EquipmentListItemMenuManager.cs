@@ -87,7 +87,7 @@ namespace NorbeVio.Bll.Menu
 
                 // Delete needs a Pro licence and edit rights, and it is also hidden for any Id
                 // above 0, so only items with Id 0 or lower are deletable here.
-                if (!_settingsManager.GetSettings().LisensInfo.HasFlag(LicenseInfo.LicenseService) ||
+                if (!_settingsManager.GetSettings().LisensInfo.HasFlag(LicenseInfo.Pro) ||
                     _settingsManager.GetSettings().EditEquipmentRules_AllowEditEquipment == false ||
                     parameters.Model.Id > 0 || parameters.InstallationListMode != InstallationListMode.Default ||
                     _installationManager.InstallationIsDeletable(parameters.Model.Id) == false
@@ -109,7 +109,7 @@ namespace NorbeVio.Bll.Menu
                     hiddenItems.Add(MenuItemModelId.EquipmentListNewSite);
                 }
 
-                if ((_settingsManager.GetSettings().LisensInfo & LicenseInfo.LicenseService) == 0
+                if ((_settingsManager.GetSettings().LisensInfo & LicenseInfo.Pro) == 0
                     || _settingsManager.GetSettings().EditEquipmentRules_AllowAddEquipment == false
                     || parameters.OrderModel != null && OrderType.QueryHost.Equals(parameters.OrderModel.Type))
                 {

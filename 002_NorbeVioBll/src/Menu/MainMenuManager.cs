@@ -151,7 +151,7 @@ namespace NorbeVio.Bll.Menu
 
             // The combined title is used only when the store ordering licence is present and a
             // store number is set.
-            menuModel.MenuItems.First(info => info.Id == MenuItemModelId.Materials).LargeText = Settings.LisensInfo.HasFlag(LicenseInfo.LicenseStore) && Settings.LagerNr > 0
+            menuModel.MenuItems.First(info => info.Id == MenuItemModelId.Materials).LargeText = Settings.LisensInfo.HasFlag(LicenceTablet.FUNCTION_STORE_ORDERING) && Settings.LagerNr > 0
                 ? SharedStrings.Common_MaterialsAndStore
                 : SharedStrings.Material;
 
@@ -645,7 +645,7 @@ namespace NorbeVio.Bll.Menu
             {
                 hiddenItems.Add(MenuItemModelId.Quotes);
             }
-            if (!Settings.LisensInfo.HasFlag(LicenseInfo.LicenseService))
+            if (!Settings.LisensInfo.HasFlag(LicenceTablet.FUNCTION_ONTABLET_MOBILITY))
             {
                 hiddenItems.Add(MenuItemModelId.Equipment);
             }
@@ -665,7 +665,7 @@ namespace NorbeVio.Bll.Menu
             {
                 hiddenItems.Add(MenuItemModelId.HcAddToOrderFromQuicklist);
             }
-            if (!Settings.LisensInfo.HasFlag(LicenseInfo.LicenseMultiHoursCosts))
+            if (!Settings.LisensInfo.HasFlag(LicenceTablet.FUNCTION_HOURS_AND_COSTS_EXTENDED))
             {
                 hiddenItems.Add(MenuItemModelId.HcAddToOrderMultiple);
             }
@@ -686,31 +686,31 @@ namespace NorbeVio.Bll.Menu
             }
             // Purchase orders need HPC ordering rights and the store ordering licence, plus a
             // store, company store purchase rights or order ordering rights.
-            if ((!Settings.RettigheterFlags.HPCBestilling || !Settings.LisensInfo.HasFlag(LicenseInfo.LicenseStore) ||
+            if ((!Settings.RettigheterFlags.HPCBestilling || !Settings.LisensInfo.HasFlag(LicenceTablet.FUNCTION_STORE_ORDERING) ||
                 (!Settings.UserHasStore && !Settings.RettigheterFlags.PurchaseToCompanyStore && !Settings.RettigheterFlags.HPCBestillingOrdre)) || Settings.LicenseHoursAndCostsClientWithOrWithoutChecklist)
             {
                 hiddenItems.Add(MenuItemModelId.MatPurchaseOrders);
             }
             // Receipts are shown only if there is at least one purchase order, store movement or
             // packing list.
-            if (!Settings.LisensInfo.HasFlag(LicenseInfo.LicenseStore) ||
+            if (!Settings.LisensInfo.HasFlag(LicenceTablet.FUNCTION_STORE_ORDERING) ||
                 (!_bestillingRepo.Any(BestillingSpec.PurchaseOrders) &&
                  !_lagerendringRepo.Any(LagerendringSpec.StoreMovements) &&
                  !_pakkseddelRepo.Any(PakkseddelSpec.PackingLists)) || Settings.LicenseHoursAndCostsClientWithOrWithoutChecklist)
             {
                 hiddenItems.Add(MenuItemModelId.MatReceipts);
             }
-            if (!Settings.LisensInfo.HasFlag(LicenseInfo.LicenseStore) ||
+            if (!Settings.LisensInfo.HasFlag(LicenceTablet.FUNCTION_STORE_ORDERING) ||
                 !_grossistFtpManager.SuppliersForCommunicationExist() || Settings.LicenseHoursAndCostsClientWithOrWithoutChecklist)
             {
                 hiddenItems.Add(MenuItemModelId.MatGetDeliveryNote);
             }
-            if (!Settings.LisensInfo.HasFlag(LicenseInfo.LicenseStore) ||
+            if (!Settings.LisensInfo.HasFlag(LicenceTablet.FUNCTION_STORE_ORDERING) ||
                 !Settings.UserHasStore || Settings.LicenseHoursAndCostsClientWithOrWithoutChecklist)
             {
                 hiddenItems.Add(MenuItemModelId.MatStockControl);
             }
-            if (!Settings.LisensInfo.HasFlag(LicenseInfo.LicenseStore) ||
+            if (!Settings.LisensInfo.HasFlag(LicenceTablet.FUNCTION_STORE_ORDERING) ||
                 !Settings.UserHasStore || Settings.LicenseHoursAndCostsClientWithOrWithoutChecklist)
             {
                 hiddenItems.Add(MenuItemModelId.MatStoreInformation);
@@ -732,11 +732,11 @@ namespace NorbeVio.Bll.Menu
             {
                 hiddenItems.Add(MenuItemModelId.DocAddFileFromStorage);
             }
-            if (Settings.LicenseHoursAndCostsClientWithOrWithoutChecklist || !Settings.LisensInfo.HasFlag(LicenseInfo.LicenseCircuitList))
+            if (Settings.LicenseHoursAndCostsClientWithOrWithoutChecklist || !Settings.LisensInfo.HasFlag(LicenceTablet.FUNCTION_URL_CIRCUIT_LIST))
             {
                 hiddenItems.Add(MenuItemModelId.DocAddCircuitList);
             }
-            if (Settings.LicenseHoursAndCostsClientWithOrWithoutChecklist || !Settings.LisensInfo.HasFlag(LicenseInfo.LicenseCircuitList))
+            if (Settings.LicenseHoursAndCostsClientWithOrWithoutChecklist || !Settings.LisensInfo.HasFlag(LicenceTablet.FUNCTION_URL_CIRCUIT_LIST))
             {
                 hiddenItems.Add(MenuItemModelId.DocAddCircuitListFromServer);
             }
@@ -749,7 +749,7 @@ namespace NorbeVio.Bll.Menu
                 hiddenItems.Add(MenuItemModelId.DocAddEurolinkDocument);
             }
 
-            if (Settings.LicenseHoursAndCostsClientWithOrWithoutChecklist || !Settings.LisensInfo.HasFlag(LicenseInfo.LicenseStore))
+            if (Settings.LicenseHoursAndCostsClientWithOrWithoutChecklist || !Settings.LisensInfo.HasFlag(LicenceTablet.FUNCTION_STORE_ORDERING))
             {
                 hiddenItems.Add(MenuItemModelId.SettingsStoreAndOrdering);
             }

@@ -18,6 +18,12 @@ namespace NorbeVio.Dal.Enums
         LicenseGuardSystems = 0x100,
         LicenseHoursAndCostsClient = 0x200,
         LicenseHoursAndCostsIncludeChecklists = 0x400,
-        EmployeeCanRegisterWorkdayStarted = LicenseTms
+        EmployeeCanRegisterWorkdayStarted = LicenseTms,
+        TimeTrackingTMS = LicenseTms,
+        computerandcontinousclock = LicenseTms,
+        Tid = LicenseTms,
+        Pro = LicenseService,
+        ModuleLisensOrderEquipment = LicenseService,
+        CircuitList = LicenseCircuitList
     }
 }

@@ -461,7 +461,7 @@ namespace NorbeVio.Content.InstallationList
             InvalidatePageMenu();
            
             CreatorButtonsAreVisible = Context.InstallationListMode == InstallationListMode.Standalone 
-                                       && Settings != null && (LicenseInfo.LicenseService & Settings.LisensInfo) != 0
+                                       && Settings != null && (HandymanFeature.EquipmentFull & Settings.LisensInfo) != 0
                                        && Settings.EditEquipmentRules_AllowAddEquipment;
 
             // Must be set before RefreshStatusItems and UpdateItemsAsync, which both read

@@ -400,7 +400,7 @@ namespace NorbeVio.Content.OrderList
 
                 GroupingFieldList.Add(new PickerItem(GroupingFieldId.OrderList_CustomerNameForGroupings, SharedStrings.Customer_Name));
 
-                if (Settings.LisensInfo.HasFlag(LicenseInfo.LicenseService))
+                if (Settings.LisensInfo.HasFlag(LicenseInfo.ModuleLisensOrderEquipment))
                 {
                     GroupingFieldList.Add(new PickerItem(GroupingFieldId.OrderList_EquipmentNameForGrouping, SharedStrings.Common_Equipment));
                 }

@@ -428,7 +428,7 @@ namespace NorbeVio.Content.Sync
                 {
                     await Navigation.NavigateToRootAsync<PurchaseOrderListViewModel, PurchaseOrderListViewModel.NavigationData>(PurchaseOrderListViewModel.NavigationData.Receipts());
                 }
-                else if (settings.TmsAndContinuousTimersInUse && settings.LisensInfo.HasFlag(LicenseInfo.LicenseTms) && !_timerManager.IsDayStarted())
+                else if (settings.TmsAndContinuousTimersInUse && settings.LisensInfo.HasFlag(LicenseInfo.computerandcontinousclock) && !_timerManager.IsDayStarted())
                 {
                     await Navigation.NavigateToRootAsync<DayNotStartedViewModel, NullContext>();
                 }

@@ -150,7 +150,7 @@ namespace NorbeVio.Content.TravelLog
         /// This is true only when every bit of the GuardSystems flag is set in the licence info. It
         /// reads the settings again on each access.
         /// </summary>
-        public bool GuardSystemsMode => _settingsManager.GetSettings().LisensInfo.HasFlag(Dal.Enums.LicenseInfo.LicenseGuardSystems); 
+        public bool GuardSystemsMode => (_settingsManager.GetSettings().LisensInfo & Bll.Enums.LisensInfo.GuardSystems) == Bll.Enums.LisensInfo.GuardSystems; 
 
         #endregion
 

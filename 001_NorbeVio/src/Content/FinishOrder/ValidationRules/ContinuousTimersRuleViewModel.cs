@@ -39,7 +39,7 @@ namespace NorbeVio.Content.FinishOrder.ValidationRules
         protected override bool ValidateImpl()
         {
             var containinousTimersEnabled = Settings.TmsSettingsEnum.HasFlag(TmsSettings.TmsAndContinuousTimersInUse);
-            var licenseValid = Settings.LisensInfo.HasFlag(LicenseInfo.LicenseTms);
+            var licenseValid = Settings.LisensInfo.HasFlag(LicenseInfo.TimeTrackingTMS);
             var continuousTimersRules = Settings.TmsSettingsEnum.HasFlag(TmsSettings.OrderWorkTimerRequired);
             return containinousTimersEnabled && licenseValid && continuousTimersRules && !FinishOrderManager.HasWorkTimerRunning(Model.OrderId);
         }

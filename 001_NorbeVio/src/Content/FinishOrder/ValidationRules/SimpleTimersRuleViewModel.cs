@@ -36,7 +36,7 @@ namespace NorbeVio.Content.FinishOrder.ValidationRules
         protected override bool ValidateImpl()
         {
             var timerEnabled = (Settings.TMSSettings & (int) TmsSettings.TmsAndContinuousTimersInUse) != 0;
-            var licenseValid = Settings.LisensInfo.HasFlag(LicenseInfo.LicenseTms);
+            var licenseValid = Settings.LisensInfo.HasFlag(LicenseInfo.TimeTrackingTMS);
             return
                 !timerEnabled && licenseValid && FinishOrderManager.HasTimerRunning(Model.OrderId);
         }
