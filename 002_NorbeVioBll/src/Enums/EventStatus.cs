@@ -17,6 +17,13 @@ namespace NorbeVio.Bll.Enums
         Completed = Finished,
         Canceled = Dismissed,
         NotAchievable = Stopped,
-        Missed = Disabled
+        Missed = Disabled,
+        Pending = Active,
+        Default = Active,
+        InProgress = Active,
+        Processed = Finished,
+        Done = Finished,
+        CancelRecurring = Stopped,
+        Cancel = Disabled
     }
 }

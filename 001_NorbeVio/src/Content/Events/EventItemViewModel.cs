@@ -95,7 +95,7 @@ namespace NorbeVio.Content.Events
 		/// </summary>
 		private DateTime? GetEventDate()
 		{
-			if ((_model.Status != EventStatus.Active) &&
+			if ((_model.Status != EventStatus.Pending) &&
 				(DateHelper.IsValueSet(_model.StatusChangedDate)))
 			{                
 				return _model.StatusChangedDate.Value;
@@ -150,7 +150,7 @@ namespace NorbeVio.Content.Events
 		{
 			switch (model.Status)
 			{
-				case EventStatus.Active:
+				case EventStatus.Pending:
 
 					var now = DateTime.Now;
 
@@ -182,16 +182,16 @@ namespace NorbeVio.Content.Events
 
                     return EventViewState.Upcoming;
 
-				case EventStatus.Finished:
+				case EventStatus.Processed:
 					return EventViewState.Done;
 
 				case EventStatus.Dismissed:
 					return EventViewState.Dismissed;
 
-                case EventStatus.Stopped:
+                case EventStatus.CancelRecurring:
                     return EventViewState.Stopped;
 
-                case EventStatus.Disabled:
+                case EventStatus.Cancel:
 					return EventViewState.Disabled;
 
 				default:

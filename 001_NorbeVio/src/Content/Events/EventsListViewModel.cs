@@ -291,7 +291,7 @@ namespace NorbeVio.Content.Events
             // the collection is built.
             if (!ShowDone)
             {
-                events = events.Where(item => !(item.Status == EventStatus.Finished));
+                events = events.Where(item => !(item.Status == EventStatus.Done));
             }
             if (!ShowDismissed)
             {

@@ -773,7 +773,7 @@ namespace NorbeVio.Content.OrderList
                     // time. Events without a time are ordered first by OrderBy and are then
                     // skipped by the FirstOrDefault predicate.
                     var eventItem = events
-                        .Where(x=>x.Status == EventStatus.Active && x.OrderId == order.OrderId)
+                        .Where(x=>x.Status == EventStatus.InProgress && x.OrderId == order.OrderId)
                         .OrderBy(x => x.CalculatedEventTime)
                         .FirstOrDefault(x => x.CalculatedEventTime.HasValue);
                     if (eventItem != null)

@@ -137,7 +137,7 @@ namespace NorbeVio.Content.Events.EventNotification
                 // For an event in the default status with a recorded status change date, that date
                 // is shown. Otherwise the overdue date is shown, or an empty string when there is
                 // none.
-                EventDate = _model.Status != EventStatus.Active || _model.StatusChangedDate == null
+                EventDate = _model.Status != EventStatus.Default || _model.StatusChangedDate == null
                     ? (_model.OverdueDateTime == null ? string.Empty : DateHelper.GetDateStringWithOptionalYear(_model.OverdueDateTime.Value, true, true, false))
                     : DateHelper.GetDateStringWithOptionalYear(_model.StatusChangedDate.Value, true, true, false);
                 OrderId = _model.OrderInfo;

@@ -142,7 +142,7 @@ namespace NorbeVio.Content.Events.Helpers
             OwnerModel.IsBusy = true;
             var checkItemForSetStatusDone = _eventManager.CreateCheckItemForSetStatusDone(eventModel);
             var result = await _syncManager.ChangeEventState(checkItemForSetStatusDone);
-            await HandleSyncResultWithNewState(result, eventModel, Bll.Enums.EventStatus.Finished);
+            await HandleSyncResultWithNewState(result, eventModel, Bll.Enums.EventStatus.Done);
             OwnerModel.IsBusy = false;
             if (loadItemsCallback != null)
             {
