@@ -237,7 +237,9 @@ namespace NorbeVio.Content.OrderList
 			OrderStatusIcon = GetOrderStatusIcon();
 			IsOrderStatusVisible = !string.IsNullOrEmpty(OrderStatusIcon);
 			IsOrderNumberBlue = string.IsNullOrEmpty(OrderListView.OrderNumber)
-				|| OrderListView.IsStatusFinished;
+				|| OrderListView.State == OrderStatus.SignedByUser
+				|| OrderListView.State == OrderStatus.SignedBySystem
+				|| OrderListView.State == OrderStatus.SignedByCustomer;
 			EquipmentIcon = GetEquipmentIconIcon();
 			EquipmentName = new HighlightingString(CalcEquipmentName(OrderListView, true), RestrictFilterTo(_searchInfo, ListSearchFilterBarSelectedButton.Equipment), true);
 			EquipmentNameForGrouping = CalcEquipmentName(OrderListView, false);
