@@ -38,10 +38,6 @@ namespace NorbeVio.Dal.Enums
         Disapproved = 44,
         WaitApprovement2 = 45,
         WaitApprovement3 = 46,
-        // No stored order holds these yet; the order list shows their order numbers blue.
-        SignedByUser = 47,
-        SignedBySystem = 48,
-        SignedByCustomer = 49,
         // Other names the code gives these states.
         Confirmed = OrderStatusNewNumber,
         PendingApproval = OrderStatusNewNoNumber,

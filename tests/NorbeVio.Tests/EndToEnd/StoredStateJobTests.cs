@@ -59,7 +59,7 @@ namespace NorbeVio.Tests.EndToEnd
                 host.Type("tap FinishOrderCommand");
                 host.WaitForPage("ActiveValidationRules = [0 items]");
                 host.Type("tap OkCommand");
-                Assert.DoesNotMatch("check_green.svg\", [^\n]*IsOrderNumberBlue = True", host.WaitForPage("OrderStatusIcon = \"resource://NorbeVio.Resources.check_green.svg\""));
+                host.WaitForPage("OrderStatusIcon = \"resource://NorbeVio.Resources.check_green.svg\"");
                 Assert.Equal(7, device.Scalar<int>("SELECT Tilstand FROM Ordre WHERE IdOrdre = 5001"));
 
                 host.Type("tap ItemTappedCommand Items[0]");

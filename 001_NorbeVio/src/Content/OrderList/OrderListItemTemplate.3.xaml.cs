@@ -237,9 +237,7 @@ namespace NorbeVio.Content.OrderList
 			OrderStatusIcon = GetOrderStatusIcon();
 			IsOrderStatusVisible = !string.IsNullOrEmpty(OrderStatusIcon);
 			IsOrderNumberBlue = string.IsNullOrEmpty(OrderListView.OrderNumber)
-				|| OrderListView.State == OrderStatus.SignedByUser
-				|| OrderListView.State == OrderStatus.SignedBySystem
-				|| OrderListView.State == OrderStatus.SignedByCustomer;
+				|| OrderListView.IsStatusFinished;
 			EquipmentIcon = GetEquipmentIconIcon();
 			EquipmentName = new HighlightingString(CalcEquipmentName(OrderListView, true), RestrictFilterTo(_searchInfo, ListSearchFilterBarSelectedButton.Equipment), true);
 			EquipmentNameForGrouping = CalcEquipmentName(OrderListView, false);
