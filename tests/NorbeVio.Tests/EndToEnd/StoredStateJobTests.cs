@@ -33,14 +33,7 @@ namespace NorbeVio.Tests.EndToEnd
             using (var device = new SyncedDevice())
             using (var host = device.Start())
             {
-                host.WaitForPage("OrderId = 5002");
-                host.Type("tap ItemTappedCommand Items[0]");
-                host.WaitForPage("[2] MenuItemViewModel { LargeText = \"Checklists\"");
-                host.Type("tap MenuItemTappedCommand Items[2]");
-                host.WaitForPage("view model: ChecklistListViewModel");
-                host.Type("tap AddNewCommand");
-                host.WaitForPage("Name = \"Sluttkontroll elektro\"");
-                host.Type("tap ItemTappedCommand Items[0]");
+                SyncedDevice.AddChecklistOn5001(host);
                 host.WaitForPage("Title = \"Kabeltype\"");
                 host.Type("tap Items[0].ChangeStateCommand");
                 host.WaitForPage("Description = \"Yes\"");

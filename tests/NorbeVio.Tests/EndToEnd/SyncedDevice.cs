@@ -129,6 +129,19 @@ namespace NorbeVio.Tests.EndToEnd
             host.WaitForPage("view model: TimersViewModel");
         }
 
+        /// <summary>On the order list: opens order 5001's checklists and adds the checklist of template "Sluttkontroll elektro".</summary>
+        public static void AddChecklistOn5001(HostProcess host)
+        {
+            host.WaitForPage("OrderId = 5002");
+            host.Type("tap ItemTappedCommand Items[0]");
+            host.WaitForPage("[2] MenuItemViewModel { LargeText = \"Checklists\"");
+            host.Type("tap MenuItemTappedCommand Items[2]");
+            host.WaitForPage("view model: ChecklistListViewModel");
+            host.Type("tap AddNewCommand");
+            host.WaitForPage("Name = \"Sluttkontroll elektro\"");
+            host.Type("tap ItemTappedCommand Items[0]");
+        }
+
         public void Dispose()
         {
             if (!_server.HasExited)
