@@ -579,7 +579,7 @@ namespace SyncServer
 
         /// <summary>
         /// A past checklist's report (004 ChecklistReportHistoryModel): its order, its header and
-        /// each point of its template with the answer (Spm) and comment (Komm) at the point's Pos.
+        /// each point of its template with the answer (Spm) and comment (Komm) at the point's id.
         /// </summary>
         private static IEnumerable<XElement> ChecklistReport(JsonObject company, JsonObject checklist)
         {
@@ -612,8 +612,8 @@ namespace SyncServer
                 new XElement("HSChecklistID", id),
                 new XElement("HandymanNo", orderId),
                 new XElement("Pos", DataStore.Int(p["Pos"])),
-                new XElement("State", DataStore.Text(checklist["Spm" + DataStore.Int(p["Pos"])]) ?? string.Empty),
-                new XElement("Info", DataStore.Text(checklist["Komm" + DataStore.Int(p["Pos"])]) ?? string.Empty),
+                new XElement("State", DataStore.Text(checklist["Spm" + DataStore.Int(p["id"])]) ?? string.Empty),
+                new XElement("Info", DataStore.Text(checklist["Komm" + DataStore.Int(p["id"])]) ?? string.Empty),
                 new XElement("Text", DataStore.Text(p["Tekst"]) ?? string.Empty),
                 new XElement("Datatype", DataStore.Int(p["Datatype"])),
                 new XElement("Unit", DataStore.Text(p["Enhet"]) ?? string.Empty),

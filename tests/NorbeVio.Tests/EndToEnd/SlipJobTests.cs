@@ -416,16 +416,38 @@ namespace NorbeVio.Tests.EndToEnd
         }
 
         [Fact]
-        public void Job32_AChecklistPointOpensWithoutAnAlert()
+        public void Job32_AChecklistPointOpensWithoutAnAlertAndTheReportPrintsTheAnswers()
         {
-            using (var device = new SyncedDevice())
+            // A second template, whose point ids are not their positions.
+            using (var device = new SyncedDevice(tables: tables =>
+            {
+                tables["SluttkontrollType"].AsArray().Add(JsonNode.Parse("{ \"ID_SluttkontrollType\": 302, \"Navn\": \"Kontroll tavle\" }"));
+                tables["Sluttkontroll"].AsArray().Add(JsonNode.Parse("{ \"id\": 11, \"Pos\": 1, \"Tekst\": \"Vern kontrollert\", \"FR_SluttkontrollType\": 302, \"Datatype\": 2, \"Regler\": 1 }"));
+                tables["Sluttkontroll"].AsArray().Add(JsonNode.Parse("{ \"id\": 12, \"Pos\": 2, \"Tekst\": \"Spenning\", \"FR_SluttkontrollType\": 302, \"Datatype\": 6, \"Enhet\": \"V\", \"NumMaks\": 1000, \"Regler\": 5 }"));
+            }))
             using (var host = device.Start())
             {
-                SyncedDevice.AddChecklistOn5001(host);
+                SyncedDevice.AddChecklistOn5001(host, "Kontroll tavle");
                 host.WaitForPage("view model: CommonItemContentChecklistViewModel");
                 host.Type("tap ItemTappedCommand Items[0]");
                 host.WaitForPage("view model: CommonItemChecklistDetailsViewModel");
                 Assert.DoesNotContain("alert:", host.WaitForPage("InfoMaxLength"));
+                host.Type("back");
+                host.WaitForPage("Title = \"Spenning\"");
+                host.Type("tap Items[0].ChangeStateCommand");
+                host.WaitForPage("Description = \"Yes\"");
+                host.Type("tap Items[1].ChangeStateCommand");
+                host.WaitForPage("view model: ValuePickerViewModel");
+                host.Type("set ValueString 230");
+                host.Type("tap SetCommand");
+                host.WaitForPage("view model: ChecklistListViewModel");
+                host.Type("tap Items[0].ContextMenuCommand");
+                host.WaitForPage("[2] MenuItemViewModel { LargeText = \"Report\"");
+                host.Type("tap MenuItemTappedCommand Items[2]");
+                host.WaitForPage("ReportSource = NorbeVio.Controls.ReportUrlWebViewSource");
+                var report = File.ReadAllText(Path.Combine(device.Data, "sdcard/Android/data/com.norvidex.handyman/files/reports/checklist_report.html"));
+                Assert.Matches(@"State</b>\s1</span> \| <span><b>Text</b>\sVern kontrollert", report);
+                Assert.Matches(@"State</b>\s230\.000</span> \| <span><b>Text</b>\sSpenning", report);
                 host.Quit();
             }
         }

@@ -129,8 +129,8 @@ namespace NorbeVio.Tests.EndToEnd
             host.WaitForPage("view model: TimersViewModel");
         }
 
-        /// <summary>On the order list: opens order 5001's checklists and adds the checklist of template "Sluttkontroll elektro".</summary>
-        public static void AddChecklistOn5001(HostProcess host)
+        /// <summary>On the order list: opens order 5001's checklists and adds the checklist of that template ("Sluttkontroll elektro").</summary>
+        public static void AddChecklistOn5001(HostProcess host, string template = "Sluttkontroll elektro")
         {
             host.WaitForPage("OrderId = 5002");
             host.Type("tap ItemTappedCommand Items[0]");
@@ -138,8 +138,8 @@ namespace NorbeVio.Tests.EndToEnd
             host.Type("tap MenuItemTappedCommand Items[2]");
             host.WaitForPage("view model: ChecklistListViewModel");
             host.Type("tap AddNewCommand");
-            host.WaitForPage("Name = \"Sluttkontroll elektro\"");
-            host.Type("tap ItemTappedCommand Items[0]");
+            var label = "Name = \"" + template + "\"";
+            host.Type("tap ItemTappedCommand Items" + Regex.Match(host.WaitForPage(label), @"(\[\d+\]) ChecklistAddItemTemplateViewModel \{ Id = \d+, " + Regex.Escape(label)).Groups[1].Value);
         }
 
         public void Dispose()
