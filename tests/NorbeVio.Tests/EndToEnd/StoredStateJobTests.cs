@@ -8,7 +8,7 @@ namespace NorbeVio.Tests.EndToEnd
 {
     /// <summary>
     /// Jobs whose rules test the states the app and the server store, run from the start command on a synced, licensed
-    /// device: finishing and reopening an order after its checklist (jobs 11, 32), rejecting and deleting orders (jobs 10, 13),
+    /// device: finishing and reopening an order after its checklist and declaration (jobs 11, 32), rejecting and deleting orders (jobs 10, 13),
     /// the events list (job 77), an article's favourite entry (job 29), absence (job 26) and installation orders (job 37).
     /// </summary>
     public class StoredStateJobTests
@@ -28,9 +28,10 @@ namespace NorbeVio.Tests.EndToEnd
         }
 
         [Fact]
-        public void Job11_AnOrderFinishedAfterItsChecklistOffersUndoneWhichReopensIt()
+        public void Job11_AnOrderFinishedAfterItsChecklistAndDeclarationOffersUndoneWhichReopensIt()
         {
-            using (var device = new SyncedDevice())
+            // The company's template 301 is a declaration of conformity.
+            using (var device = new SyncedDevice(tables: tables => tables["SluttkontrollType"][0]["FR_Dokumenttype"] = 1))
             using (var host = device.Start())
             {
                 SyncedDevice.AddChecklistOn5001(host);
@@ -50,6 +51,11 @@ namespace NorbeVio.Tests.EndToEnd
                 host.Type("back");
                 host.WaitForPage("IsFinishButtonVisible = True");
                 host.Type("tap FinishOrderCommand");
+                host.WaitForPage("[0] DeclarationOfConformityEmptyRuleViewModel { Severity = High, Text = \"The declaration of conformity is empty\" }");
+                host.Type("tap ActiveValidationRules[0].ActionCommand");
+                host.WaitForPage("view model: ChecklistItemConformityViewModel");
+                host.Type("set SelectedRegulationValue RegulationList[0]");
+                host.Type("tap SubmitCommand");
                 host.WaitForPage("ActiveValidationRules = [0 items]");
                 host.Type("tap OkCommand");
                 host.WaitForPage("OrderStatusIcon = \"resource://NorbeVio.Resources.check_green.svg\"");
