@@ -468,9 +468,9 @@ namespace NorbeVio.Tests.EndToEnd
         [Fact]
         public void Job36_TheNewEquipmentWizardSavesAnEquipment()
         {
-            // The company has a type of heat pump and, under it, air-to-air heat pumps.
+            // The company has a type of heat pump and, under it, air-to-air heat pumps named "LL-...".
             using (var device = new SyncedDevice(tables: tables => tables["EquipmentType"] = JsonNode.Parse(
-                "[{ \"ID_EquipmentType\": 1, \"Name\": \"Varmepumpe\" }, { \"ID_EquipmentType\": 2, \"FR_EquipmentType\": 1, \"Name\": \"Luft-til-luft\" }]")))
+                "[{ \"ID_EquipmentType\": 1, \"Name\": \"Varmepumpe\" }, { \"ID_EquipmentType\": 2, \"FR_EquipmentType\": 1, \"Name\": \"Luft-til-luft\", \"PrefixEquipmentName\": \"LL-\" }]")))
             {
                 using (var host = device.Start())
                 {
@@ -479,12 +479,17 @@ namespace NorbeVio.Tests.EndToEnd
                     host.Type("tap Items[6].ItemTappedCommand");
                     host.WaitForPage("InstallationId = 7001");
                     host.Type("tap StartEquipmentWizardCommand");
-                    // Own equipment is preselected and the company's texts fill Placed and Serves.
-                    var add = host.WaitForPage("Serves = \"Hele bygget\"");
+                    // Own equipment is preselected and the company's texts fill Placed and Serves; Next waits for a name and a type.
+                    var add = host.WaitForPage("PrevCommand, NextCommand (disabled)");
+                    Assert.Contains("Serves = \"Hele bygget\"", add);
                     Assert.Contains("Placed = \"Teknisk rom\"", add);
                     Assert.Contains("TopInstallationTypes = [1 items]\n    [0] EquipmentTypeModel { Id = 1", add);
-                    host.Type("set SelectedInstallationType.Value InstallationTypes[1]");
                     host.Type("set EquipmentNameAndTypeEditorViewModel.EquipmentName.Value Pumpe kjeller");
+                    Assert.Contains("PrevCommand, NextCommand (disabled)", host.WaitForPage("EquipmentName.Value = \"Pumpe kjeller\""));
+                    host.Type("set SelectedInstallationType.Value InstallationTypes[1]");
+                    host.WaitForPage("EquipmentName.Value = \"LL-\"");
+                    host.Type("set EquipmentNameAndTypeEditorViewModel.EquipmentName.Value Pumpe kjeller");
+                    host.WaitForPage("PrevCommand, NextCommand\n");
                     host.Type("tap NextCommand");
                     host.WaitForPage("view model: EquipmentWizardGeneralStepViewModel");
                     host.Type("tap SelectCustomerCommand");

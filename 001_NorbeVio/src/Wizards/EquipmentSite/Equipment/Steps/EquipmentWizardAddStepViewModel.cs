@@ -137,6 +137,8 @@ namespace NorbeVio.Wizards.EquipmentSite.Equipment.Steps
         {
             await base.OnInitializeAsync();
             TypePickerIsVisible = _installationManager.EquipmentTypesAreAvailable();
+            // As on the site step, the name editor gets the saved installation only once this step has been saved.
+            await InitializeChildAsync(EquipmentNameAndTypeEditorViewModel, new EquipmentNameAndTypeEditorViewModel.NavigationData { Installation = Context.WizardContext.FirstStepSaved ? Context.WizardContext.InstallationModel : null });
             // The type lists are only loaded when the picker is shown. When it is hidden,
             // InstallationTypes stays null.
             if (TypePickerIsVisible)
@@ -156,6 +158,11 @@ namespace NorbeVio.Wizards.EquipmentSite.Equipment.Steps
             Placed = _settingsManager.GetSettings().PlacedText;
             Serves = _settingsManager.GetSettings().ServesText;
             TryRestoreSession();
+            // The name editor and the type decide this step's validity, evaluated at once; a type picked from now on
+            // fills the name, number and category (the restored type keeps the saved ones).
+            EquipmentNameAndTypeEditorViewModel.SubscribeValidityChange(EvaluateIsValid);
+            SelectedInstallationType.SubscribeValidityChange(EvaluateIsValid);
+            SelectedInstallationType.ValueChanged += SelectedInstallationType_ValueChanged;
         }
         /// <summary>
         /// Pokud už nějaké data existují, tak je obnovit
