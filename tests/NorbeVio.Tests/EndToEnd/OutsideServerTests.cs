@@ -119,10 +119,7 @@ namespace NorbeVio.Tests.EndToEnd
                     host.Type("tap MenuItemTappedCommand Items[" + System.Text.RegularExpressions.Regex.Match(menu, @"\[(\d+)\] MenuItemViewModel \{[^\n]*MenuId = OrderListItemContextReport").Groups[1].Value + "]");
                     host.WaitForPage("view model: OrderSummaryReportViewModel");
                     host.Type("tap EmailCommand");
-                    while (host.WaitForPage("view model: MailViewModel").Contains("alert: \"Missing"))
-                    {
-                        host.Type("answer OK");
-                    }
+                    Assert.DoesNotContain("alert:", host.WaitForPage("view model: MailViewModel"));
                     host.Type("set ToAddress kari@hansen.example");
                     host.Type("tap SendCommand");
                     host.WaitForPage("view model: OrderSummaryReportViewModel");
