@@ -854,7 +854,8 @@ namespace SyncServer
         /// <summary>
         /// The device's quote lines without prices (all it sends of them for this request) get
         /// them: materials from the price list (Prisliste), hours and costs from their salary code
-        /// (LonnsArt). They go back marked PricesSynced, and so do the server's own copies.
+        /// (LonnsArt); a line with neither (a miscellaneous line) keeps the price it came with. All go
+        /// back marked PricesSynced, and so do the server's own copies.
         /// </summary>
         private void SendPrices(JsonObject company)
         {
@@ -863,12 +864,12 @@ namespace SyncServer
             Price(company, "QuoteOrderMaterial", line =>
             {
                 var price = prices.FirstOrDefault(p => string.Equals(DataStore.Text(p["VareNummer"]), DataStore.Text(line["ItemNr"]), StringComparison.OrdinalIgnoreCase));
-                return price == null ? null : new JsonObject { ["Price"] = price["Pris"]?.DeepClone(), ["BasisPrice"] = price["Pris"]?.DeepClone(), ["Cost"] = price["KostPris"]?.DeepClone(), ["VATRate"] = price["MVASats"]?.DeepClone(), ["PricesSynced"] = 1 };
+                return price == null ? new JsonObject { ["PricesSynced"] = 1 } : new JsonObject { ["Price"] = price["Pris"]?.DeepClone(), ["BasisPrice"] = price["Pris"]?.DeepClone(), ["Cost"] = price["KostPris"]?.DeepClone(), ["VATRate"] = price["MVASats"]?.DeepClone(), ["PricesSynced"] = 1 };
             });
             Price(company, "QuoteOrderHoursAndCosts", line =>
             {
                 var code = codes.FirstOrDefault(c => DataStore.Int(c["IdLonn"]) == DataStore.Int(line["FR_Lonnsart"]));
-                return code == null ? null : new JsonObject { ["Price"] = code["Belop"]?.DeepClone(), ["PriceBasis"] = code["Belop"]?.DeepClone(), ["PricesSynced"] = true };
+                return code == null ? new JsonObject { ["PricesSynced"] = true } : new JsonObject { ["Price"] = code["Belop"]?.DeepClone(), ["PriceBasis"] = code["Belop"]?.DeepClone(), ["PricesSynced"] = true };
             });
         }
 
@@ -883,10 +884,6 @@ namespace SyncServer
                 var line = _store.FromRecord(name, record);
                 var id = line[key] != null ? DataStore.Int(line[key]) : record.Id == Wire.DefaultCeoidReplacement ? -1 : record.Id;
                 var price = prices(line);
-                if (price == null)
-                {
-                    continue;
-                }
                 foreach (var row in new[] { line }.Concat(stored.Where(r => id > 0 && DataStore.Int(r[key]) == id)))
                 {
                     foreach (var field in price)

@@ -2,9 +2,9 @@
 // the session that 007_NorbeVioSync/src/SyncClient.cs answers: registration (company, employee,
 // password), the Settings row and the requests its flags carry, the tables the device sends up
 // (quicklists, tasks, equipment and its pictures, and the queues of purchase orders, receipts, store movements and
-// stocktaking), the order tables both ways with server keys for new rows, the company's other
-// tables, and the final message. It grants no licence: the Settings row it sends
-// keeps the device's own IdKl, LisensInfo and the licence bits of Rettigheter.
+// stocktaking), the order tables both ways with server keys for new rows and the files of new or
+// changed documents, the company's other tables, and the final message. It grants no licence: the
+// Settings row it sends keeps the device's own IdKl, LisensInfo and the licence bits of Rettigheter.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -372,7 +372,8 @@ namespace SyncServer
         }
 
         /// <summary>
-        /// Asks the device for the file at a path (CeSendFile) and keeps it as the server's File row.
+        /// Asks the device for the file at a path (CeSendFile) and keeps it as the server's File row;
+        /// an empty answer (the device holds no such file) keeps the server's.
         /// </summary>
         private void KeepFile(JsonObject company, string path)
         {
@@ -387,6 +388,11 @@ namespace SyncServer
                 Wire.Write(_stream, Command.SendFile, ms.ToArray());
             }
             var content = Expect(Command.SendFile);
+            if (content.Length == 0)
+            {
+                Log($"no file at {path} on the device");
+                return;
+            }
             var files = DataStore.Rows(company, "File", true);
             files.Remove(files.OfType<JsonObject>().FirstOrDefault(f => string.Equals(DataStore.Text(f["FilePath"]), path, StringComparison.OrdinalIgnoreCase)));
             files.Add(new JsonObject { ["FilePath"] = path, ["Content"] = Convert.ToBase64String(content), ["LastWriteTime"] = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss"), ["Size"] = content.Length });
@@ -432,8 +438,9 @@ namespace SyncServer
         /// key, and rows referring to it are pointed at it once all tables are in. A known row
         /// sent whole takes the device's values, cleared ones included (the device leaves zero and
         /// empty values out), but not the columns only the office writes; a row sent in part
-        /// takes the values sent. A row whose ChangeFlag tells it was deleted is removed. None is
-        /// kept when the device's changes are discarded (Requests.cs LogOn). Of a row the device
+        /// takes the values sent, and is not added when the server no longer holds its key. A row
+        /// whose ChangeFlag tells it was deleted is removed. None is kept when the device's changes
+        /// are discarded (Requests.cs LogOn). Of a row the device
         /// last received as <paramref name="received"/> holds it (by key), only the columns the
         /// device changed since are taken: the office's changes to the others stay.
         /// </summary>
@@ -490,7 +497,7 @@ namespace SyncServer
                     _touched.Add((name, stored));
                     continue;
                 }
-                else if (key != null && id == 0)
+                else if (key != null && (id == 0 || !SentWhole(name, row)))
                 {
                     continue;
                 }
@@ -561,7 +568,9 @@ namespace SyncServer
         /// next server key, rows referring to it are pointed at it, and the device is told of the
         /// change through change-key special records before it gets the rows back. The rows as the
         /// device gets them are kept as the employee's "received" (table, key, row), so that the
-        /// next sync tells the device's changes from the office's.
+        /// next sync tells the device's changes from the office's. The file of each new or changed
+        /// Document row (RecordChanged) is asked for and kept as a File row, for "Get" on another
+        /// device; the server's row goes back unchanged-marked (RecordChanged 0).
         /// </summary>
         private void ExchangeOrderTables(JsonObject company, JsonObject employee)
         {
@@ -575,6 +584,14 @@ namespace SyncServer
                 {
                     Merge(company, name, table.Records, employee["received"]?[name] as JsonObject);
                 }
+            }
+            foreach (var (_, document) in _touched.Where(t => t.Table == "Document" && DataStore.Int(t.Row["RecordChanged"]) != 0).ToList())
+            {
+                if (!string.IsNullOrEmpty(DataStore.Text(document["FilePath"])))
+                {
+                    KeepFile(company, DataStore.Text(document["FilePath"]));
+                }
+                document["RecordChanged"] = 0;
             }
 
             foreach (var (table, row) in _touched)

@@ -30,7 +30,7 @@ namespace NorbeVio.Tests.EndToEnd
         private static readonly byte[] Photo = { 0xFF, 0xD8, 0xFF, 0xE0, 0x4E, 0x56, 0xFF, 0xD9 };
 
         /// <summary>The start command with a camera that takes <see cref="Photo"/> (NORBEVIO_PHOTO).</summary>
-        private static HostProcess StartWithCamera(SyncedDevice device)
+        internal static HostProcess StartWithCamera(SyncedDevice device)
         {
             var photo = Path.Combine(device.Folder, "photo.jpg");
             File.WriteAllBytes(photo, Photo);

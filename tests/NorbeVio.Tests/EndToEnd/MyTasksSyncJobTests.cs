@@ -9,7 +9,7 @@ namespace NorbeVio.Tests.EndToEnd
 {
     /// <summary>Jobs 76 and 72: a task added in My tasks reaches the server's data file at the next sync under a server key; moved,
     /// it reaches it again and stays on the device. The device calendar holds it where it was moved, and the office's own
-    /// appointment the sync brought.</summary>
+    /// appointment the sync brought, until the office deletes it.</summary>
     public class MyTasksSyncJobTests
     {
         private static void Sync(HostProcess host)
@@ -88,6 +88,23 @@ namespace NorbeVio.Tests.EndToEnd
                     Assert.Equal((id, "2026-12-16 09:00:00", "2026-12-16 12:00:00"), ((int)task["ID_Appointment"], (string)task["StartDate"], (string)task["FinishDate"]));
                     Assert.Equal("2026-12-16 09:00:00|0", device.Scalar<string>("SELECT StartDate || '|' || ChangeFlag FROM Appointment WHERE ID_Appointment = ?", id));
                 }
+
+                // The office deletes its appointment: the next sync takes it off the device, and it stays off the server.
+                var data = JsonNode.Parse(File.ReadAllText(device.ServerData));
+                var appointments = data["companies"][0]["tables"]["Appointment"].AsArray();
+                appointments.Remove(appointments.Single(a => (string)a["Subject"] == "Kontormøte"));
+                File.WriteAllText(device.ServerData, data.ToJsonString());
+                using (var host = device.Start())
+                {
+                    host.WaitForPage("OrderId = 5002");
+                    OpenMyTasks(host);
+                    Sync(host);
+                    OpenMyTasks(host);
+                    Assert.DoesNotContain("MyTaskId = 9001", host.WaitForPage("SubjectAndLocation = \"Befaring Hansen\""));
+                    Assert.True(host.Quit());
+                }
+                Assert.Equal(0, device.Scalar<int>("SELECT COUNT(*) FROM Appointment WHERE ID_Appointment = 9001"));
+                Assert.DoesNotContain(JsonNode.Parse(File.ReadAllText(device.ServerData))["companies"][0]["tables"]["Appointment"].AsArray(), a => (int)a["ID_Appointment"] == 9001);
             }
         }
     }

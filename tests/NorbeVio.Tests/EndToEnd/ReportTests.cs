@@ -403,12 +403,14 @@ namespace NorbeVio.Tests.EndToEnd
         /// <summary>
         /// Job 19: Accept on a quote whose price (hours and material at the prices a sync brings) passes the company's
         /// limit sends it for approval: the quote report's PDF goes to the server with the quote, marked pending. Once the
-        /// office accepts the amount, the customer's signature accepts the quote and the signed quote reaches the server.
+        /// office accepts the amount, the customer's signature accepts the quote and the signed quote reaches the server. A
+        /// miscellaneous line keeps its typed price.
         /// </summary>
         [Fact]
         public void QuoteOverThePriceLimitGoesForApprovalAndTheSignedQuoteUploads()
         {
-            using (var device = new SyncedDevice())
+            // A miscellaneous line: no price-list article, a typed price.
+            using (var device = new SyncedDevice(tables: t => t["QuoteOrderMaterial"].AsArray().Add(System.Text.Json.Nodes.JsonNode.Parse(@"{ ""ID_QuoteOrderMaterial"": 2, ""FR_QuoteOrder"": 8001, ""Description"": ""Tilkobling komfyr"", ""Quantity"": 1.0, ""Unit"": ""STK"", ""Price"": 1500.0 }"))))
             {
                 // The company's quote settings, set on the device by the test's own call as the licence is.
                 device.Sql("UPDATE Settings SET QuoteCreateAllowed = 1, QuotePriceLimit = 1000");
@@ -438,6 +440,7 @@ namespace NorbeVio.Tests.EndToEnd
                     var text = PdfText(pdf);
                     Assert.Contains("Automatsikring C16", text);
                     Assert.Contains("Montering", text);
+                    Assert.Contains("Tilkobling komfyr", text);
 
                     // The office accepts the amount; a sync brings that to the device.
                     ServerQuote(device, quote => quote["AmountLimitExceededStatus"] = 2);

@@ -152,7 +152,8 @@ namespace NorbeVio.Tests.EndToEnd
 
         /// <summary>
         /// Job 47 "Get", "Add Excel document", an edited new Word document, Print on a picture and a checklist document opened
-        /// read-only from its details, and job 48: order 5001's documents.
+        /// read-only from its details, and job 48: order 5001's documents; a picture and a circuit list made on it are fetched
+        /// ("Get", "Import circuit list") on the employee's reinstalled device.
         /// </summary>
         [Fact]
         public void DocumentIsFetchedAndCircuitListImported()
@@ -162,7 +163,7 @@ namespace NorbeVio.Tests.EndToEnd
                 tables["Document"].AsArray().Add(JsonNode.Parse(@"{ ""IdDocument"": 9003, ""FR_Ordre"": 5001, ""Name"": ""Sluttkontroll"", ""FilePath"": ""\\Documents\\5001\\sluttkontroll.pdf"", ""DocType"": 21, ""DocDate"": ""2024-05-03 08:30:00"", ""FR_Ansatt"": 101 }"));
                 tables["File"].AsArray().Add(JsonNode.Parse(@"{ ""FilePath"": ""\\Documents\\5001\\sluttkontroll.pdf"", ""Content"": ""JVBERi0xLjQgU2x1dHRrb250cm9sbCA1MDAx"", ""LastWriteTime"": ""2024-05-03 08:30:00"", ""Size"": 27 }"));
             }))
-            using (var host = device.Start())
+            using (var host = DeviceEditsSyncJobTests.StartWithCamera(device))
             {
                 host.WaitForPage("OrderId = 5002");
                 host.Type("tap ItemTappedCommand Items[0]");
@@ -221,7 +222,46 @@ namespace NorbeVio.Tests.EndToEnd
                 host.Type("tap OpenCircuitsCommand");
                 var page = host.WaitForPage("view model: DocumentCircuitsListViewModel");
                 Assert.Contains("Description = \"Varmepumpe\", ProtectionType = \"Automatsikring\", CableProperties = \"3x1,5 mm2, 10 A\"", page);
+
+                // The imported circuit list, saved on 5001, and a gallery picture reach the employee's second device.
+                host.Type("back");
+                host.WaitForPage("view model: DocumentCircuitMainViewModel");
+                host.Type("tap OkCommand");
+                host.WaitForPage("view model: DocumentDetailsViewModel");
+                host.Type("set DocumentName.Value Kurser 5001");
+                host.Type("tap OkCommand");
+                host.WaitForPage("Name = \"Kurser 5001\"");
+                host.Type("tap NavigationBarVM.ShowPageMenuCommand");
+                TapMenuItem(host, "Add picture from gallery");
+                host.WaitForPage("view model: DocumentPictureContentViewModel");
+                host.Type("tap OkCommand");
+                host.WaitForPage("view model: DocumentDetailsViewModel");
+                host.Type("set DocumentName.Value Foto skap");
+                host.Type("tap OkCommand");
+                host.WaitForPage("Name = \"Foto skap\"");
+                host.Type("tap NavigationBarVM.HamburgerCommand");
+                host.WaitForPage("view model: MainMenuViewModel");
+                host.Type("tap LocalSyncCommand");
+                host.WaitForPage("OrderId = 5002");
                 Assert.True(host.Quit(), host.Output);
+
+                device.Reinstall();
+                using (var again = device.Start())
+                {
+                    again.WaitForPage("OrderId = 5002");
+                    again.Type("tap ItemTappedCommand Items[0]");
+                    TapMenuItem(again, "Documents");
+                    var photo = Document(again.WaitForPage("Name = \"Foto skap\""), device.Scalar<int>("SELECT IdDocument FROM Document WHERE Name = 'Foto skap'"));
+                    again.Type($"tap {photo}.ContextMenuCommand");
+                    TapMenuItem(again, "Get");
+                    again.WaitForPage("view model: DocumentPictureContentViewModel");
+                    again.Type("back");
+                    again.WaitForPage("FileSizeText = \"8 bytes\"");
+                    again.Type("tap NavigationBarVM.ShowPageMenuCommand");
+                    TapMenuItem(again, "Import circuit list");
+                    again.WaitForPage("DocumentName = \"Kurser 5001\"");
+                    Assert.True(again.Quit(), again.Output);
+                }
             }
         }
 
