@@ -178,12 +178,7 @@ namespace NorbeVio.Tests.EndToEnd
                 host.WaitForPage("Name = \"Sluttkontroll elektro\"");
                 host.Type("tap ItemTappedCommand Items[0]");
                 host.WaitForPage("Title = \"Kabeltype\"");
-                host.Type("tap Items[0].ChangeStateCommand");
-                host.WaitForPage("Description = \"Yes\"");
-                host.Type("tap Items[1].ChangeStateCommand");
-                host.WaitForPage("view model: ValuePickerViewModel");
-                host.Type("set ValueString 230");
-                host.Type("tap SetCommand");
+                SyncedDevice.AnswerYesAnd230(host);
                 host.WaitForPage("view model: ItemPickerPopupViewModel");
                 host.Type("back");
                 host.Type("tap ItemTappedCommand Items[2]");

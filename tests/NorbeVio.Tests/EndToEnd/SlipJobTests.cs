@@ -434,12 +434,7 @@ namespace NorbeVio.Tests.EndToEnd
                 Assert.DoesNotContain("alert:", host.WaitForPage("InfoMaxLength"));
                 host.Type("back");
                 host.WaitForPage("Title = \"Spenning\"");
-                host.Type("tap Items[0].ChangeStateCommand");
-                host.WaitForPage("Description = \"Yes\"");
-                host.Type("tap Items[1].ChangeStateCommand");
-                host.WaitForPage("view model: ValuePickerViewModel");
-                host.Type("set ValueString 230");
-                host.Type("tap SetCommand");
+                SyncedDevice.AnswerYesAnd230(host);
                 host.WaitForPage("view model: ChecklistListViewModel");
                 host.Type("tap Items[0].ContextMenuCommand");
                 host.WaitForPage("[2] MenuItemViewModel { LargeText = \"Report\"");

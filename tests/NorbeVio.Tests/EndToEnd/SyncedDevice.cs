@@ -142,6 +142,17 @@ namespace NorbeVio.Tests.EndToEnd
             host.Type("tap ItemTappedCommand Items" + Regex.Match(host.WaitForPage(label), @"(\[\d+\]) ChecklistAddItemTemplateViewModel \{ Id = \d+, " + Regex.Escape(label)).Groups[1].Value);
         }
 
+        /// <summary>On a checklist's content: answers its first point Yes and its second (a value) 230.</summary>
+        public static void AnswerYesAnd230(HostProcess host)
+        {
+            host.Type("tap Items[0].ChangeStateCommand");
+            host.WaitForPage("Description = \"Yes\"");
+            host.Type("tap Items[1].ChangeStateCommand");
+            host.WaitForPage("view model: ValuePickerViewModel");
+            host.Type("set ValueString 230");
+            host.Type("tap SetCommand");
+        }
+
         public void Dispose()
         {
             if (!_server.HasExited)
