@@ -234,7 +234,7 @@ namespace NorbeVio.Tests.EndToEnd
                 host.Type("tap Items[0].ContextMenuCommand");
                 var menu = host.WaitForPage("LargeText = \"Sign order\"", 30);
                 host.Type($"tap MenuItemTappedCommand Items[{Regex.Match(menu, @"\[(\d+)\] MenuItemViewModel \{ LargeText = ""Sign order""").Groups[1].Value}]");
-                host.WaitForPage("view model: SignaturePopupViewModel");
+                Assert.Matches(@"\[0\] MenuItemViewModel \{ LargeText = ""User signature""[^\n]*\n\s*\[1\] MenuItemViewModel \{ LargeText = ""Customer signature""", host.WaitForPage("view model: SignaturePopupViewModel"));
                 host.Type("tap MenuItemTappedCommand Items[1]");
                 Assert.Contains("IsFormValid = False", host.WaitForPage("view model: SignatureViewModel"));
                 host.Type("set EnteredCustomerName Kari Hansen");
@@ -432,7 +432,8 @@ namespace NorbeVio.Tests.EndToEnd
                 host.Type("tap ItemTappedCommand Items[0]");
                 host.WaitForPage("view model: CommonItemChecklistDetailsViewModel");
                 Assert.DoesNotContain("alert:", host.WaitForPage("InfoMaxLength"));
-                host.Type("back");
+                host.Type("set AdditionalInfo.Value Skjult koblingsboks");
+                host.Type("tap SubmitCommand");
                 host.WaitForPage("Title = \"Spenning\"");
                 SyncedDevice.AnswerYesAnd230(host);
                 host.WaitForPage("view model: ChecklistListViewModel");
@@ -443,7 +444,13 @@ namespace NorbeVio.Tests.EndToEnd
                 var report = File.ReadAllText(Path.Combine(device.Data, "sdcard/Android/data/com.norvidex.handyman/files/reports/checklist_report.html"));
                 Assert.Matches(@"State</b>\s1</span> \| <span><b>Text</b>\sVern kontrollert", report);
                 Assert.Matches(@"State</b>\s230\.000</span> \| <span><b>Text</b>\sSpenning", report);
+                Assert.Matches(@"Text</b>\sVern kontrollert</span> \| <span><b>Info</b>\sSkjult koblingsboks", report);
+                host.Type("back");
+                host.Type("tap NavigationBarVM.HamburgerCommand");
+                host.Type("tap LocalSyncCommand");
+                host.WaitForPage("view model: OrderListViewModel");
                 host.Quit();
+                Assert.Equal("Skjult koblingsboks", (string)JsonNode.Parse(File.ReadAllText(device.ServerData))["companies"][0]["tables"]["SluttReg"].AsArray().Single(row => (int)row["Ordrenummer"] == 5001)["Komm11"]);
             }
         }
 
