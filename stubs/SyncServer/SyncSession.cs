@@ -363,7 +363,7 @@ namespace SyncServer
                 }
                 if (name == "Installation" && !_discardDeviceChanges)
                 {
-                    foreach (var path in table.Records.Select(r => _store.FromRecord(name, r)).Where(i => DataStore.Int(i["PictureChanged"]) != 0).Select(i => DataStore.Text(i["PictureFilePath"])).Where(p => !string.IsNullOrEmpty(p)))
+                    foreach (var path in table.Records.Select(r => _store.FromRecord(name, r)).Where(i => DataStore.Int(i["PictureChanged"]) != 0 || DataStore.Int(i["ID_Installation"]) < 0).Select(i => DataStore.Text(i["PictureFilePath"])).Where(p => !string.IsNullOrEmpty(p)))
                     {
                         KeepFile(company, path);
                     }

@@ -11,7 +11,7 @@ namespace NorbeVio.Tests.EndToEnd
     /// still on the device after the sync after it; the equipment's new picture is fetched back after a reinstall.</summary>
     public class DeviceEditsSyncJobTests
     {
-        private static void SyncFromTheSideMenu(HostProcess host)
+        internal static void SyncFromTheSideMenu(HostProcess host)
         {
             host.Type("tap NavigationBarVM.HamburgerCommand");
             host.WaitForPage("view model: MainMenuViewModel");
@@ -19,7 +19,7 @@ namespace NorbeVio.Tests.EndToEnd
             host.WaitForPage("OrderId = 5002");
         }
 
-        private static void OpenFromTheSideMenu(HostProcess host, int item, string shows)
+        internal static void OpenFromTheSideMenu(HostProcess host, int item, string shows)
         {
             host.Type("tap NavigationBarVM.HamburgerCommand");
             host.WaitForPage("view model: MainMenuViewModel");
@@ -27,7 +27,7 @@ namespace NorbeVio.Tests.EndToEnd
             host.WaitForPage(shows);
         }
 
-        private static readonly byte[] Photo = { 0xFF, 0xD8, 0xFF, 0xE0, 0x4E, 0x56, 0xFF, 0xD9 };
+        internal static readonly byte[] Photo = { 0xFF, 0xD8, 0xFF, 0xE0, 0x4E, 0x56, 0xFF, 0xD9 };
 
         /// <summary>The start command with a camera that takes <see cref="Photo"/> (NORBEVIO_PHOTO).</summary>
         internal static HostProcess StartWithCamera(SyncedDevice device)

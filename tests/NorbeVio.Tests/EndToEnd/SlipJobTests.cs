@@ -489,7 +489,7 @@ namespace NorbeVio.Tests.EndToEnd
             using (var device = new SyncedDevice(tables: tables => tables["EquipmentType"] = JsonNode.Parse(
                 "[{ \"ID_EquipmentType\": 1, \"Name\": \"Varmepumpe\" }, { \"ID_EquipmentType\": 2, \"FR_EquipmentType\": 1, \"Name\": \"Luft-til-luft\", \"PrefixEquipmentName\": \"LL-\" }]")))
             {
-                using (var host = device.Start())
+                using (var host = DeviceEditsSyncJobTests.StartWithCamera(device))
                 {
                     host.WaitForPage("OrderId = 5002");
                     host.Type("tap NavigationBarVM.HamburgerCommand");
@@ -517,14 +517,33 @@ namespace NorbeVio.Tests.EndToEnd
                     host.WaitForPage("ConfirmSelectionCommand");
                     host.Type("tap ItemTappedCommand Items[0]");
                     host.WaitForPage("NextButtonCaption = \"Save\"");
+                    host.Type("tap TakePhotoCommand");
+                    host.WaitForPage("view model: DocumentPictureContentViewModel");
+                    host.Type("tap OkCommand");
+                    host.WaitForPage("HasPicture = True");
                     host.Type("tap NextCommand");
                     host.WaitForPage("view model: InstallationDetailsViewModel");
+                    DeviceEditsSyncJobTests.SyncFromTheSideMenu(host);
                     host.Quit();
                 }
                 Assert.Equal((7001, "Teknisk rom", 0, 2), (device.Scalar<int>("SELECT FR_Installation FROM Installation WHERE InstallationName = ?", "Pumpe kjeller"),
                     device.Scalar<string>("SELECT EquipmentPlaced FROM Installation WHERE InstallationName = ?", "Pumpe kjeller"),
                     device.Scalar<int>("SELECT InstallationOrigin FROM Installation WHERE InstallationName = ?", "Pumpe kjeller"),
                     device.Scalar<int>("SELECT FR_EquipmentType FROM Installation WHERE InstallationName = ?", "Pumpe kjeller")));
+
+                // The sync took the new equipment's picture to the server: a reinstalled app fetches it with "Get".
+                device.Reinstall();
+                using (var again = device.Start())
+                {
+                    again.WaitForPage("OrderId = 5002");
+                    DeviceEditsSyncJobTests.OpenFromTheSideMenu(again, 6, "InstallationName = \"Pumpe kjeller\"");
+                    again.Type("tap ItemTappedCommand Items[0]");
+                    again.WaitForPage("IsPictureOnlyOnServer = True");
+                    again.Type("tap PictureCommand");
+                    again.WaitForPage("view model: DocumentPictureContentViewModel");
+                    Assert.True(again.Quit(), again.Output);
+                }
+                Assert.Equal(DeviceEditsSyncJobTests.Photo, device.Scalar<byte[]>("SELECT Content FROM File WHERE FilePath = (SELECT PictureFilePath FROM Installation WHERE InstallationName = ?)", "Pumpe kjeller"));
             }
         }
 
