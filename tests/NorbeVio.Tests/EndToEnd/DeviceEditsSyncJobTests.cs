@@ -27,7 +27,7 @@ namespace NorbeVio.Tests.EndToEnd
             host.WaitForPage(shows);
         }
 
-        private static readonly byte[] Photo = { 0xFF, 0xD8, 0xFF, 0xE0, 0x4E, 0x56, 0xFF, 0xD9 };
+        internal static readonly byte[] Photo = { 0xFF, 0xD8, 0xFF, 0xE0, 0x4E, 0x56, 0xFF, 0xD9 };
 
         /// <summary>The start command with a camera that takes <see cref="Photo"/> (NORBEVIO_PHOTO).</summary>
         internal static HostProcess StartWithCamera(SyncedDevice device)

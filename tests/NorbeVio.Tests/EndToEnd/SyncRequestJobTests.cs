@@ -153,7 +153,8 @@ namespace NorbeVio.Tests.EndToEnd
         /// <summary>
         /// Job 47 "Get", "Add Excel document", an edited new Word document, Print on a picture and a checklist document opened
         /// read-only from its details, and job 48: order 5001's documents; a picture and a circuit list made on it are fetched
-        /// ("Get", "Import circuit list") on the employee's reinstalled device.
+        /// ("Get", "Import circuit list") on the employee's reinstalled device; photos named as the synced one, taken after
+        /// later syncs and on the employee's second device, are each fetched with their own bytes (issue 34).
         /// </summary>
         [Fact]
         public void DocumentIsFetchedAndCircuitListImported()
@@ -239,11 +240,23 @@ namespace NorbeVio.Tests.EndToEnd
                 host.Type("set DocumentName.Value Foto skap");
                 host.Type("tap OkCommand");
                 host.WaitForPage("Name = \"Foto skap\"");
-                host.Type("tap NavigationBarVM.HamburgerCommand");
-                host.WaitForPage("view model: MainMenuViewModel");
-                host.Type("tap LocalSyncCommand");
-                host.WaitForPage("OrderId = 5002");
+                Sync(host);
+
+                // Issue 34: photos named as the synced one, each the first new document after a sync (so twice the same
+                // temporary id) and one from the employee's second device, keep their own files on the devices and the server.
+                var photos = new[] { 0, 1, 2, 3 }.Select(n => DeviceEditsSyncJobTests.Photo.Concat(Enumerable.Repeat((byte)n, n)).ToArray()).ToArray();
+                TakeFotoSkapOn5001AndSync(host, device, photos[1]);
+                TakeFotoSkapOn5001AndSync(host, device, photos[2]);
                 Assert.True(host.Quit(), host.Output);
+                const string fotoSkap = "SELECT Content FROM File WHERE FilePath = (SELECT FilePath FROM Document WHERE Name = 'Foto skap' ORDER BY IdDocument LIMIT 1 OFFSET ?)";
+                Assert.Equal(photos.Take(3), new[] { 0, 1, 2 }.Select(i => device.Scalar<byte[]>(fotoSkap, i)));
+                var second = device.SecondDevice();
+                using (var other = DeviceEditsSyncJobTests.StartWithCamera(second))
+                {
+                    TakeFotoSkapOn5001AndSync(other, second, photos[3]);
+                    Assert.True(other.Quit(), other.Output);
+                }
+                Assert.Equal(photos[3], second.Scalar<byte[]>(fotoSkap, 3));
 
                 device.Reinstall();
                 using (var again = device.Start())
@@ -251,18 +264,49 @@ namespace NorbeVio.Tests.EndToEnd
                     again.WaitForPage("OrderId = 5002");
                     again.Type("tap ItemTappedCommand Items[0]");
                     TapMenuItem(again, "Documents");
-                    var photo = Document(again.WaitForPage("Name = \"Foto skap\""), device.Scalar<int>("SELECT IdDocument FROM Document WHERE Name = 'Foto skap'"));
-                    again.Type($"tap {photo}.ContextMenuCommand");
-                    TapMenuItem(again, "Get");
-                    again.WaitForPage("view model: DocumentPictureContentViewModel");
-                    again.Type("back");
-                    again.WaitForPage("FileSizeText = \"8 bytes\"");
+                    for (var i = 0; i < photos.Length; i++)
+                    {
+                        var photo = Document(again.WaitForPage("Name = \"Foto skap\""), device.Scalar<int>("SELECT IdDocument FROM Document WHERE Name = 'Foto skap' ORDER BY IdDocument LIMIT 1 OFFSET ?", i));
+                        again.Type($"tap {photo}.ContextMenuCommand");
+                        TapMenuItem(again, "Get");
+                        again.WaitForPage("view model: DocumentPictureContentViewModel");
+                        again.Type("back");
+                        again.WaitForPage($"FileSizeText = \"{photos[i].Length} bytes\"");
+                        Assert.Equal(photos[i], device.Scalar<byte[]>(fotoSkap, i));
+                    }
                     again.Type("tap NavigationBarVM.ShowPageMenuCommand");
                     TapMenuItem(again, "Import circuit list");
                     again.WaitForPage("DocumentName = \"Kurser 5001\"");
                     Assert.True(again.Quit(), again.Output);
                 }
             }
+        }
+
+        /// <summary>A full sync from the side menu, back on the order list.</summary>
+        private static void Sync(Droid.HostProcess host)
+        {
+            host.Type("tap NavigationBarVM.HamburgerCommand");
+            host.WaitForPage("view model: MainMenuViewModel");
+            host.Type("tap LocalSyncCommand");
+            host.WaitForPage("OrderId = 5002");
+        }
+
+        /// <summary>On the order list: a photo of those bytes taken on order 5001 and named "Foto skap", then a sync.</summary>
+        private static void TakeFotoSkapOn5001AndSync(Droid.HostProcess host, SyncedDevice device, byte[] photo)
+        {
+            File.WriteAllBytes(Path.Combine(device.Folder, "photo.jpg"), photo);
+            host.WaitForPage("OrderId = 5002");
+            host.Type("tap ItemTappedCommand Items[0]");
+            TapMenuItem(host, "Documents");
+            host.WaitForPage("view model: DocumentsListViewModelOrder");
+            host.Type("tap TakePictureCommand");
+            host.WaitForPage("view model: DocumentPictureContentViewModel");
+            host.Type("tap OkCommand");
+            host.WaitForPage("view model: DocumentDetailsViewModel");
+            host.Type("set DocumentName.Value Foto skap");
+            host.Type("tap OkCommand");
+            host.WaitForPage("Id = -1, Name = \"Foto skap\"");
+            Sync(host);
         }
 
         /// <summary>Jobs 49 and 71: the office's department document and report template reach the device at the sync; the

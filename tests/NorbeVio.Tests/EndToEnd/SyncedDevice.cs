@@ -48,6 +48,20 @@ namespace NorbeVio.Tests.EndToEnd
             Install(false);
         }
 
+        /// <summary>Another device of the same employee: a fresh install in its own data folder against this device's server,
+        /// synced (the employee is on this device, which the first sync asks about) and licensed.</summary>
+        public SyncedDevice SecondDevice() => new SyncedDevice(this);
+
+        private SyncedDevice(SyncedDevice first)
+        {
+            Folder = first.Folder;
+            ServerData = first.ServerData;
+            Port = first.Port;
+            Data = Path.Combine(Folder, "device2");
+            _lisensInfo = first._lisensInfo;
+            Install(true);
+        }
+
         /// <summary>A fresh install on the data folder, synced from the start command and licensed; <paramref name="again"/>: the
         /// employee is on the device installed before, which the first sync asks about.</summary>
         private void Install(bool again)
@@ -155,6 +169,10 @@ namespace NorbeVio.Tests.EndToEnd
 
         public void Dispose()
         {
+            if (_server == null)
+            {
+                return;
+            }
             if (!_server.HasExited)
             {
                 _server.Kill();
