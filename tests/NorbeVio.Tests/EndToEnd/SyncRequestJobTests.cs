@@ -240,7 +240,7 @@ namespace NorbeVio.Tests.EndToEnd
                 host.Type("set DocumentName.Value Foto skap");
                 host.Type("tap OkCommand");
                 host.WaitForPage("Name = \"Foto skap\"");
-                Sync(host);
+                DeviceEditsSyncJobTests.SyncFromTheSideMenu(host);
 
                 // Issue 34: photos named as the synced one, each the first new document after a sync (so twice the same
                 // temporary id) and one from the employee's second device, keep their own files on the devices and the server.
@@ -282,15 +282,6 @@ namespace NorbeVio.Tests.EndToEnd
             }
         }
 
-        /// <summary>A full sync from the side menu, back on the order list.</summary>
-        private static void Sync(Droid.HostProcess host)
-        {
-            host.Type("tap NavigationBarVM.HamburgerCommand");
-            host.WaitForPage("view model: MainMenuViewModel");
-            host.Type("tap LocalSyncCommand");
-            host.WaitForPage("OrderId = 5002");
-        }
-
         /// <summary>On the order list: a photo of those bytes taken on order 5001 and named "Foto skap", then a sync.</summary>
         private static void TakeFotoSkapOn5001AndSync(Droid.HostProcess host, SyncedDevice device, byte[] photo)
         {
@@ -306,7 +297,7 @@ namespace NorbeVio.Tests.EndToEnd
             host.Type("set DocumentName.Value Foto skap");
             host.Type("tap OkCommand");
             host.WaitForPage("Id = -1, Name = \"Foto skap\"");
-            Sync(host);
+            DeviceEditsSyncJobTests.SyncFromTheSideMenu(host);
         }
 
         /// <summary>Jobs 49 and 71: the office's department document and report template reach the device at the sync; the
