@@ -446,9 +446,7 @@ namespace NorbeVio.Tests.EndToEnd
                 Assert.Matches(@"State</b>\s230\.000</span> \| <span><b>Text</b>\sSpenning", report);
                 Assert.Matches(@"Text</b>\sVern kontrollert</span> \| <span><b>Info</b>\sSkjult koblingsboks", report);
                 host.Type("back");
-                host.Type("tap NavigationBarVM.HamburgerCommand");
-                host.Type("tap LocalSyncCommand");
-                host.WaitForPage("view model: OrderListViewModel");
+                DeviceEditsSyncJobTests.SyncFromTheSideMenu(host);
                 host.Quit();
                 Assert.Equal("Skjult koblingsboks", (string)JsonNode.Parse(File.ReadAllText(device.ServerData))["companies"][0]["tables"]["SluttReg"].AsArray().Single(row => (int)row["Ordrenummer"] == 5001)["Komm11"]);
             }
