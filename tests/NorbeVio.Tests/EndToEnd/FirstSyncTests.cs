@@ -58,6 +58,7 @@ namespace NorbeVio.Tests.EndToEnd
             }
             using (var host = new HostProcess(data))
             {
+                host.WaitForPage("view model: OrderListViewModel");
                 var page = host.WaitForPage("OrderId = 5002");
                 Assert.Contains("view model: OrderListViewModel", page);
                 Assert.Contains("OrderId = 5001, Message = \"Bytte sikringsskap\"", page);

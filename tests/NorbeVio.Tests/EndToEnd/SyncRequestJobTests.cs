@@ -52,6 +52,7 @@ namespace NorbeVio.Tests.EndToEnd
                 host.Type("tap VerifyCommand");
                 host.WaitForPage("OrderTitle = \"5003 - Oslo Kommune Skoler\"");
                 host.Type("tap ActionButtonCommand");
+                host.WaitForPage("view model: OrderListViewModel");
                 var page = host.WaitForPage("SelectedItem.OrderId = 5003");
                 Assert.Contains("view model: OrderListViewModel", page);
                 Assert.True(host.Quit(), host.Output);

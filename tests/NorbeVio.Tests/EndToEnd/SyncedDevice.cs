@@ -5,6 +5,7 @@ using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using NorbeVio.Tests.Droid;
 using SQLite;
+using Xunit;
 
 namespace NorbeVio.Tests.EndToEnd
 {
@@ -77,7 +78,8 @@ namespace NorbeVio.Tests.EndToEnd
                 host.Type("tap OkCommand");
                 if (again)
                 {
-                    host.WaitForPage("logged on from another device");
+                    var page = host.WaitForPage("Ola Nordmann is logged on from another device.");
+                    Assert.Contains("If you continue, the other device will be logged out.", page);
                     host.Type("tap MessagePanelOkCommand");
                 }
                 host.WaitForPage("OrderId = 5002");
