@@ -175,6 +175,9 @@ namespace NorbeVio.Content.ArticleRequest
             OnPropertyChanged(nameof(PurchaseOrderUnit));
             OnPropertyChanged(nameof(Url));
             OnPropertyChanged(nameof(HasUrl));
+            OnPropertyChanged(nameof(Location1));
+            OnPropertyChanged(nameof(Location2));
+            OnPropertyChanged(nameof(Location3));
 
             // Nothing asynchronous happens here; the returned task is already completed.
             return Task.FromResult(false);
