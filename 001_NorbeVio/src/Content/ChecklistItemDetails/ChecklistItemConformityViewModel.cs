@@ -237,32 +237,31 @@ namespace NorbeVio.Content.ChecklistItemDetails
             var _order = _orderManager.GetOrder(_orderId);
             // A stored value matching a known regulation goes through the append setter. Because
             // the list is empty at this point, it becomes the whole value.
-            SelectedRegulationValue = _order.Dokumentinfo >= 0 && !string.IsNullOrEmpty(_order.DokumentTekst1)
+            SelectedRegulationValue = _order?.Dokumentinfo >= 0 && !string.IsNullOrEmpty(_order.DokumentTekst1)
                                           ? RegulationList.FirstOrDefault(item => item.Text == _order.DokumentTekst1)
                                           : null;
 
             // The getter always returns null, so this branch runs whenever DokumentTekst1 is
             // non-empty. It assigns the stored text directly, covering free text and multi-item
             // lists.
-            if (SelectedRegulationValue == null && !string.IsNullOrEmpty(_order.DokumentTekst1))
+            if (SelectedRegulationValue == null && !string.IsNullOrEmpty(_order?.DokumentTekst1))
             {
                 // Valu was mannualy inserted.
                 RegulationValue = _order.DokumentTekst1;
             }
 
-            SelectedStandardValue = _order.Dokumentinfo >= 0 && !string.IsNullOrEmpty(_order.DokumentTekst2)
+            SelectedStandardValue = _order?.Dokumentinfo >= 0 && !string.IsNullOrEmpty(_order.DokumentTekst2)
                                         ? StandardList.FirstOrDefault(item => item.Text == _order.DokumentTekst2)
                                         : null;
 
-            if (SelectedStandardValue == null && !string.IsNullOrEmpty(_order.DokumentTekst2))
+            if (SelectedStandardValue == null && !string.IsNullOrEmpty(_order?.DokumentTekst2))
             {
                 // Valu was mannualy inserted.
                 StandardListValue = _order.DokumentTekst2;
             }
 
             // The kind of work is the last decimal digit of Dokumentinfo. An unknown digit falls
-            // back to AppliesToList[4]. The null checks here come after _order has already been
-            // dereferenced above.
+            // back to AppliesToList[4], as does a missing order.
             SelectedAppliesToItem = _order == null
                                         ? AppliesToList[4]
                                         : AppliesToList.FirstOrDefault(item => (int)item.Key == _order.Dokumentinfo % 10) ?? AppliesToList[4];
