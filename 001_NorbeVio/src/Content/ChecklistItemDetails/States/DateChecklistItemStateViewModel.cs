@@ -31,6 +31,8 @@ namespace NorbeVio.Content.ChecklistItemDetails.States
 						? string.Empty
 						: ChecklistSpecial.StateDateTimeToString(_date.Value, !Item.OnlyDate);
 
+					IsValueInvalid = Item.ItemValueRequired && _date == null;
+
 					// A date change does not move on to the next item.
 					OnStateChanged(false);
 				}
@@ -62,8 +64,8 @@ namespace NorbeVio.Content.ChecklistItemDetails.States
 				Date = date;
 			}
 
-			// Set once from ItemValueRequired and not updated when Date changes.
-			IsValueInvalid = Item.ItemValueRequired;
+			// Set from ItemValueRequired and whether a date is present; updated when Date changes.
+			IsValueInvalid = Item.ItemValueRequired && Date == null;
 		}
 	}
 }
