@@ -141,7 +141,10 @@ namespace NorbeVio.Content.ChecklistItemDetails.States
                 {
                     // Handler declined, so the previous selection is checked again and the new one
                     // stays cleared.
-                    await _selectedStateModel.SetChecked(true, false);
+                    if (_selectedStateModel != null)
+                    {
+                        await _selectedStateModel.SetChecked(true, false);
+                    }
 
                     return;
                 }
@@ -258,7 +261,7 @@ namespace NorbeVio.Content.ChecklistItemDetails.States
                 }
                 else
                 {
-                    previousSelectedState.SetChecked(false, false);
+                    previousSelectedState?.SetChecked(false, false);
 
                     _selectedStateModel.SetChecked(true, false);
                 }
