@@ -178,9 +178,8 @@ namespace NorbeVio.Content.ChecklistName
                 ? _checklistManager.ChecklistExists(_orderId, _typeId, name: _name)
                 : _checklistManager.ChecklistExists(_orderId, _typeId, _checklistId, _name);
 
-            // Only the uniqueness check sets validity here; an empty name still counts as valid
-            // whenever the manager reports no match.
-            IsNameValid = !nameExists;
+            // The name is valid only when it is not empty and the manager reports no match.
+            IsNameValid = !string.IsNullOrEmpty(_name) && !nameExists;
 
             // The empty-name message wins over the duplicate message, so a blank name shows
             // "required" even when IsNameValid is false.
