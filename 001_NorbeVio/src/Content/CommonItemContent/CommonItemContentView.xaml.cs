@@ -42,10 +42,10 @@ namespace NorbeVio.Content.CommonItemContent
         /// <param name="item">Item that need to scroll to</param>
         void UpdateSelectionVisibility(CommmonItemContentItemViewModel item)
         {
-            // IndexOf returns -1 when the item is not in DisplayItems, e.g. hidden by a filter; -1
-            // still passes the check below, so the scroll target can go negative.
+            // IndexOf returns -1 when the item is not in DisplayItems, e.g. hidden by a filter; such
+            // an item is not scrolled to.
             var selectedIndex = this.ListView.DataSource.DisplayItems.IndexOf(item);
-            if (selectedIndex < this.ListView.DataSource.DisplayItems.Count)
+            if (selectedIndex >= 0 && selectedIndex < this.ListView.DataSource.DisplayItems.Count)
             {
                 //Better when it is scrolled to little bit higher or lower than normal, for seeing where is item located in group
                 var visualContainer = this.ListView.GetVisualContainer();
