@@ -173,6 +173,11 @@ namespace NorbeVio.Content.CommonItemContent
                     newPos++;
                     if (newPos >= _items.Count)
                     {
+                        if (currentItemIndex < 0)
+                        {
+                            return -1;
+                        }
+
                         newPos = 0;
                     }
                 }
@@ -186,7 +191,7 @@ namespace NorbeVio.Content.CommonItemContent
                 }
 
                 // A full lap back to the start means no other item qualifies. When starting from
-                // -1 this never matches, so the while condition ends the loop.
+                // -1 this never matches, so reaching the end of the list ends the search instead.
                 if (newPos == currentItemIndex)
                 {
                     return -1;
