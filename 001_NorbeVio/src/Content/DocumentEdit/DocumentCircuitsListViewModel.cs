@@ -52,7 +52,12 @@ namespace NorbeVio.Content.DocumentEdit
 
             ReloadOnSortingChanged = true;
 
-            AddNewCircuitCommand = new CustomCommand(() => AddNewCircuitCommandHandler());
+            AddNewCircuitCommand = new CustomCommand(() =>
+            {
+                // A copy or insert left by cancelling must not turn this plain add into a copy.
+                _originalItemForCopy = null;
+                return AddNewCircuitCommandHandler();
+            });
             ItemDropCommand = new CustomCommand<ListItemDraggingInfo>(ItemDropCommandHandler);
         }
 
