@@ -158,7 +158,11 @@ namespace NorbeVio.Content.GroupingsConfig
                         DeleteItem(itemVM.Model);
                         // The save follows DeleteItem so that the cleared dependencies in the next
                         // level are stored too.
-                        Context.ConfigAdapter.SaveModel(_groupingsConfig);
+                        var saveModel = Context.ConfigAdapter.LoadModel();
+                        saveModel.Grouping1Config.ListItemValues = _groupingsConfig.Grouping1Config.ListItemValues;
+                        saveModel.Grouping2Config.ListItemValues = _groupingsConfig.Grouping2Config.ListItemValues;
+                        saveModel.Grouping3Config.ListItemValues = _groupingsConfig.Grouping3Config.ListItemValues;
+                        Context.ConfigAdapter.SaveModel(saveModel);
                         await RemoveItem(itemVM);
                     }
 
