@@ -363,6 +363,8 @@ namespace NorbeVio.Content.HoursAndCostsDetails
 
             TripDistance calculationResults = null;
 
+            var requestedOption = SelectedCalculateDistanceOption;
+
             try
             {
                 calculationResults = await _travelLogManager.GetRouteDistance(
@@ -376,6 +378,9 @@ namespace NorbeVio.Content.HoursAndCostsDetails
                 await Dialog.ShowMessage(SharedStrings.TravelLog_FailedToCalculateDistance);
                 Logger.Error(ex);
             }
+
+            if (requestedOption != SelectedCalculateDistanceOption)
+                return;
 
             // A zero distance or duration counts as failure, just like an exception or a null
             // result.
@@ -396,9 +401,9 @@ namespace NorbeVio.Content.HoursAndCostsDetails
             }
             else //Reset to function to previously set data
             {
-                // Shows the figures from the last mode that succeeded. The selected option in the
-                // UI is not changed back.
-                await SetCalculationFields(_previousSelection);
+                // Shows the figures from the last other mode that succeeded, else the trip's own.
+                // The selected option in the UI is not changed back.
+                await SetCalculationFields(_previousSelection != (int) DistanceCalculationMode.RouteFromOffice ? _previousSelection : (int) DistanceCalculationMode.TripDistance);
             }
         }
 
@@ -409,6 +414,8 @@ namespace NorbeVio.Content.HoursAndCostsDetails
             var officeLongitude = CoordinatesHelper.IntToDoubleCoordinate(settings.AvdLongitude);
 
             TripDistance calculationResults = null;
+
+            var requestedOption = SelectedCalculateDistanceOption;
 
             try
             {
@@ -423,6 +430,9 @@ namespace NorbeVio.Content.HoursAndCostsDetails
                 await Dialog.ShowMessage(SharedStrings.TravelLog_FailedToCalculateDistance);
                 Logger.Error(ex);
             }
+
+            if (requestedOption != SelectedCalculateDistanceOption)
+                return;
 
             // Only distance is checked, because a straight line carries no duration. The trip's
             // own duration and times are kept.
@@ -443,7 +453,7 @@ namespace NorbeVio.Content.HoursAndCostsDetails
             }
             else //Reset to function to previously set data
             {
-                await SetCalculationFields(_previousSelection);
+                await SetCalculationFields(_previousSelection != (int) DistanceCalculationMode.LinearDistanceFromOffice ? _previousSelection : (int) DistanceCalculationMode.TripDistance);
             }
         }
 
