@@ -271,6 +271,7 @@ namespace NorbeVio.Content.HoursAndCostsDetails
             // Runs even when the purpose from Context is unchanged, because the setter then skips
             // its own check and the flag would keep its default false.
             EvaluateIsDriversLogPurposeInvalid();
+            ApplyDriversLogCommand.RaiseCanExecuteChanged();
 
             return Task.FromResult(false);
         }
