@@ -459,6 +459,7 @@ namespace NorbeVio.Content.HoursAndCostsDetails
             // The order of these calls is the display order. Each separator is added right before
             // the field it divides, so moving a field means moving its separator with it.
             result.Children.Add(selectOrder);
+            result.Children.Add(dateStart);
 			result.Children.Add(employee);
 		    result.Children.Add(_multipleEmployeePicker);
             result.Children.Add(employeeLabel);
