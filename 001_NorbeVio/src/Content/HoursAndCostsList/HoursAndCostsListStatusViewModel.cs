@@ -79,7 +79,7 @@ namespace NorbeVio.Content.HoursAndCostsList
                     Description = isKilometers
                         ? SharedStrings.HoursAndCosts_KilometersStatus
                         : SharedStrings.HoursAndCosts_MilesStatus,
-                    Value = DateHelper.GetTimeStringOrQuantity(orderDistance, _settingsManager.GetSettings().HoursMinutesInput),
+                    Value = DateHelper.GetTimeStringOrQuantity(orderDistance, false),
                     HasValue = true
                 };
                 if (hasEstimatedHours)
