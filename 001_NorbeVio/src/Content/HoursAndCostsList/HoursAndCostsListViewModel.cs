@@ -1046,10 +1046,10 @@ namespace NorbeVio.Content.HoursAndCostsList
                 var failedItemsCount = 0;
                 
                 
-                // The loop is queued onto the main thread rather than run inline. Each entry is
-                // checked on its own, so one failing entry never stops the others from being
-                // moved.
-                ThreadHelper.BeginInvokeOnMainThread(() =>
+                // The loop runs on the main thread and is awaited before the result is shown. Each
+                // entry is checked on its own, so one failing entry never stops the others from
+                // being moved.
+                await Device.InvokeOnMainThreadAsync(() =>
                 {
                     foreach (var item in unsyncedItems)
                     {
