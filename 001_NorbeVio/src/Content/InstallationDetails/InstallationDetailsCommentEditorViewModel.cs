@@ -69,6 +69,7 @@ namespace NorbeVio.Content.InstallationDetails
             // IsInEditMode is computed from Context, so bindings are told explicitly once Context
             // is available; SaveCommand's can-execute is refreshed for the same reason.
             OnPropertyChanged(nameof(IsInEditMode));
+            OnPropertyChanged(nameof(IsAllowChangeComments));
             SaveCommand.RaiseCanExecuteChanged();
             return Task.FromResult(false);
         }
