@@ -192,7 +192,7 @@ namespace NorbeVio.Content.InstallationDetails
 		/// </summary>
 		public DateTime? WarrantyEndDate =>
 			WarrantyStartDate != null && WarrantyPeriod != 0
-				? WarrantyStartDate.Value.AddMonths(int.Parse(WarrantyPeriod.ToString()))
+				? WarrantyStartDate.Value.AddMonths((int)WarrantyPeriod)
 				: (DateTime?)null;
 
 		private double _warrantyPeriod;
@@ -798,7 +798,7 @@ namespace NorbeVio.Content.InstallationDetails
 			Model.LastServiceDate = LastServiceDate;
 			Model.LastRepairDate = LastRepairDate;
 			Model.WarrantyStartDate = WarrantyStartDate;
-			Model.WarrantyPeriod = int.Parse(WarrantyPeriod.ToString());
+			Model.WarrantyPeriod = (int)WarrantyPeriod;
 			// Mark the installation as changed locally so that sync picks it up.
 			Model.Changed = 1;
 			_installationManager.SaveInstallation(Model);
