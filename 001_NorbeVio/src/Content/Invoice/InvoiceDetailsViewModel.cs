@@ -115,7 +115,7 @@ namespace NorbeVio.Content.Invoice
             // Read-only orders just close the page, saving nothing whatever IsValid says.
             if (Context.IsReadOnly)
                 await Navigation.NavigateBackAsync();
-            else if(IsValid)
+            else if(IsValid && SelectedInvoiceType != null)
             {
                 // The price is cut to a whole number: 49.99 is saved as 49.
                 Context.SaveModel(new InvoiceConfigModel(SelectedInvoiceType.Id, (int)FixPrice), _orderManager);
