@@ -41,6 +41,7 @@ namespace NorbeVio.Dal.Enums
         Template = 20,
         // A checklist kept as a document; it opens read-only, as its checklist's content.
         Checklist = 21,
+        QuickPropertyInvoice = 22,
         Pdf = PDF
     }
 }

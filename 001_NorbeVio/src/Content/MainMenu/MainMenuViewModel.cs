@@ -187,7 +187,7 @@ namespace NorbeVio.Content.MainMenu
                     break;
                 case MenuItemModelId.CreateNewQuickInvoiceProperty:
                     await Navigation.NavigateToRootAsync<DocumentDetailsViewModel, DocumentDetailsParameters>(
-                        new SingleDocumentDetailsParameters { DocumentType = DocumentType.QuickCompanyInvoice });
+                        new SingleDocumentDetailsParameters { DocumentType = DocumentType.QuickPropertyInvoice });
                     break;
                 case MenuItemModelId.MyTasks:
                     await Navigation.NavigateToRootAsync<MyTasksListViewModel, MyTasksListViewModel.NavigationData>(new MyTasksListViewModel.NavigationData { IsOrderMode = false });
