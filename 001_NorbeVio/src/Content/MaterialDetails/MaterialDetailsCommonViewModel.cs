@@ -37,6 +37,10 @@ namespace NorbeVio.Content.MaterialDetails
                     OnPropertyChanged(nameof(SupplierVisible));
                     OnPropertyChanged(nameof(SupplierEnabled));
                     OnPropertyChanged(nameof(IsEditable));
+                    if (_pricingInfoSettings != null)
+                    {
+                        _pricingInfoSettings.IsReadOnly = !IsEditable;
+                    }
                     EvaluateIsValid();
                 }
             }
@@ -62,8 +66,8 @@ namespace NorbeVio.Content.MaterialDetails
                 
                 if (_pricingInfoSettings != null)
                 {
-                    // Read-only is copied once on assignment. A later Mode change does not update
-                    // it on the instance already assigned.
+                    // Read-only is copied on assignment. A later Mode change updates it on the
+                    // instance already assigned.
                     _pricingInfoSettings.IsReadOnly = !IsEditable;
                     _pricingInfoSettings.IsValidChanged += PricingInfoSettingsOnIsValidChanged;
                 }
@@ -201,7 +205,7 @@ namespace NorbeVio.Content.MaterialDetails
             // the pricing model is copied deeply, so edits to pricing on the clone stay separate.
             var clone = (MaterialDetailsCommonViewModel) MemberwiseClone();
 
-            clone.PricingInfoSettings = PricingInfoSettings.Clone();
+            clone.PricingInfoSettings = PricingInfoSettings?.Clone();
 
             return clone;
         }
