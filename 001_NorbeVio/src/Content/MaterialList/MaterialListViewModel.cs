@@ -577,8 +577,9 @@ namespace NorbeVio.Content.MaterialList
             var previousSortingOrder = GetSortingOrder();
 
             var currentSortingFields = GetSortingFields();
+            var previousSortingIsAvailable = currentSortingFields.Any(x => x.Id == previousSorting);
 
-            if (_previousSorting != null && currentSortingFields.Count(x => x.Id == _previousSorting) > 0)
+            if (!previousSortingIsAvailable && _previousSorting != null && currentSortingFields.Count(x => x.Id == _previousSorting) > 0)
             {
                 SetSortingField((SortingFieldId)_previousSorting);
             }
@@ -588,13 +589,16 @@ namespace NorbeVio.Content.MaterialList
                 SetSortingField(defFieldId);
             }
 
-            if (_previousSortingOrder != null)
+            if (!previousSortingIsAvailable && _previousSortingOrder != null)
             {
                 SetSortingOrder((SortingOrder)_previousSortingOrder);
             }
 
-            _previousSorting = previousSorting;
-            _previousSortingOrder = previousSortingOrder;
+            if (previousSortingIsAvailable)
+            {
+                _previousSorting = previousSorting;
+                _previousSortingOrder = previousSortingOrder;
+            }
         }
 
         protected override async void OnBarcodeScanned(ScanResult result)
