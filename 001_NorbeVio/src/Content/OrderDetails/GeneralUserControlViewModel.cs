@@ -242,10 +242,10 @@ namespace NorbeVio.Content.OrderDetails
         public bool DatesAreEnabled => GetDateIsEnabled();
 
         /// <summary>
-        /// A missing date on either side passes. Equal start and finish dates fail, because the
-        /// check uses a strict less-than.
+        /// A missing date on either side passes. Equal start and finish dates pass, so a
+        /// single-day job is allowed.
         /// </summary>
-        public bool DatesAreValid => StartDate == null || FinishDate == null || StartDate < FinishDate;
+        public bool DatesAreValid => StartDate == null || FinishDate == null || StartDate <= FinishDate;
 
         public string EarliestDateText
         {
