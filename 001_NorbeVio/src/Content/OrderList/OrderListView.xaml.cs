@@ -249,7 +249,7 @@ namespace NorbeVio.Content.OrderList
                     var valueL = GetSortingValueFromWeekString(left);
                     var valueR = GetSortingValueFromWeekString(right);
 
-                    return valueL <= valueR? -1 : 1;
+                    return valueL.CompareTo(valueR);
                 }
                 else
                     return StringComparer.OrdinalIgnoreCase.Compare(left, right);
