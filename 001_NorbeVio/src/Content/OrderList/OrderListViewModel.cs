@@ -302,7 +302,7 @@ namespace NorbeVio.Content.OrderList
         {
             if (IsHistoryMode)
             {
-                return _orderManager.FilterOrdersHistoryMode(_historicalData.Items, (OrdersListFilterType)CurrentOrdersGroupVm.Tag, null).Count();
+                return _historicalData == null ? 0 : _orderManager.FilterOrdersHistoryMode(_historicalData.Items, (OrdersListFilterType)CurrentOrdersGroupVm.Tag, null).Count();
             }
             else
             {
@@ -314,7 +314,7 @@ namespace NorbeVio.Content.OrderList
         private void UpdateFilterButtons()
         {
             var availableFilterTypes = IsHistoryMode
-                ? _orderManager.GetAvailableHistoricalOrderFilterTypes(_historicalData.Items)
+                ? (_historicalData == null ? Enumerable.Empty<OrdersListFilterType>() : _orderManager.GetAvailableHistoricalOrderFilterTypes(_historicalData.Items))
                 : _orderManager.GetAvailableOrderFilterTypes(_isPickerMode, ShowOnlyFromCalendar);
 
             // "Regular" is always first and "All" always last. Other code relies on both: First()
@@ -734,9 +734,9 @@ namespace NorbeVio.Content.OrderList
 
         protected override Task UpdateItemsImplAsync()
         {
-            // No group has been chosen yet (initial load not finished), so there is nothing to
-            // filter by.
-            if (_currentOrdersGroupVm == null)
+            // No group has been chosen yet (initial load not finished), or no history data was
+            // loaded, so there is nothing to filter by.
+            if (_currentOrdersGroupVm == null || (IsHistoryMode && _historicalData == null))
             {
                 return Task.CompletedTask;
             }
