@@ -195,8 +195,8 @@ namespace NorbeVio.Content.Participants
                         await RemoveItem(viewModel);
 
                         // Relies on AvailableParticipants having been set by a reload; if the
-                        // manager returned null it is still unset here.
-                        AvailableParticipants.Add(new ParticipantItemModel(model,
+                        // manager returned null it is still unset here and the add is skipped.
+                        AvailableParticipants?.Add(new ParticipantItemModel(model,
                             SettingsManager.GetSettingsLocal().VisAnsNr));
                         break;
                     }
