@@ -263,10 +263,14 @@ namespace NorbeVio.Content.PurchaseOrderSend
                 else if (_providedAddress.Equals(_lastUsedAddress))
                 {
                     SetSelectedDeliveryAddressOption(DeliveryAddressOptions.First(x => (DeliveryAddressOption)x.Tag == DeliveryAddressOption.LastUsed));
+                    IsOptionsEnabled = true;
+                    IsAddressEditEnabled = true;
                 }
                 else
                 {
                     SetSelectedDeliveryAddressOption(DeliveryAddressOptions.First(x => (DeliveryAddressOption)x.Tag == DeliveryAddressOption.Other));
+                    IsOptionsEnabled = true;
+                    IsAddressEditEnabled = true;
                 }
             }
             else
