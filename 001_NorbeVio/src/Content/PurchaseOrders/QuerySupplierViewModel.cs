@@ -193,6 +193,9 @@ namespace NorbeVio.Content.PurchaseOrders
 		/// </summary>
 		private async Task CheckStoreAsync()
 		{
+			if (SelectedWholesaler == null)
+				return;
+
 			try
 			{
 				// The client is created from the selected supplier's connection info, so
