@@ -134,6 +134,9 @@ namespace NorbeVio.Content.PurchaseOrders.Reception
 			ItemNumber = model.ArticleNumber;
 			Description = model.Description;
 			IsStoreMovements = isStoreMovements;
+			UpdateAmountToReceiveString();
+			UpdateStatusIcon();
+			UpdateAdjustedQuantityVisible();
 		}
 
 		private void UpdateStatusIcon()
