@@ -36,6 +36,11 @@ namespace NorbeVio.Content.QuoteHoursAndCosts
             {
                 // This relies on the constructor having loaded _salaryCode under this same
                 // non-zero check. A zero id never reaches this dereference.
+                if (_salaryCode == null)
+                {
+                    return SharedStrings.Unknown;
+                }
+
                 return TextFormatters.FormatSalaryCode(_salaryCode.BackofficeId, _salaryCode.Description, _settingsManager.GetSettingsLocal().VisLonnNr);
             }
 
