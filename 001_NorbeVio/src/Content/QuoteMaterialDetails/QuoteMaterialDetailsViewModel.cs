@@ -160,13 +160,14 @@ namespace NorbeVio.Content.QuoteMaterialDetails
             if (Context.Mode == Mode.AddWithNumber)
             {
                 // Clearing the number replaces the pricing view model with a fresh one, dropping
-                // any looked-up prices. The fresh one is not subscribed to ValidateForm, so later
-                // pricing validity changes are not seen until something else calls ValidateForm.
+                // any looked-up prices. The fresh one is subscribed to ValidateForm so its
+                // validity changes keep the submit state current.
                 var isMiscellaneousArticle = String.IsNullOrEmpty(value);
                 if (isMiscellaneousArticle)
                 {
                     PricingInfoSettings = new PricingInfoViewModel(Navigation, _settingsManager,
                         PricingSourceType.Material, PricingModeType.Quote);
+                    PricingInfoSettings.SubscribeValidityChange(ValidateForm);
                 }
 
                 PricingInfoSettings.IsMiscellaneousArticle = isMiscellaneousArticle;
