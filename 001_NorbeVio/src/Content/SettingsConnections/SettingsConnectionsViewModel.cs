@@ -17,8 +17,6 @@ namespace NorbeVio.Content.SettingsConnections
 {
     public class SettingsConnectionsViewModel : NavigationContentViewModel<NullContext>
     {
-        private const string PasswordPrefix = "f104";
-
         [JsonIgnore]
         private readonly ISharedPreferences _sharedPreferences;
         [JsonIgnore]
@@ -153,16 +151,7 @@ namespace NorbeVio.Content.SettingsConnections
                 return true;
             }
 
-            if ( GetGenericPassword().Equals(password) )
-            {
-                return true;
-            }
             return _settingsManager.GetSettings().SyncPassword.Equals(password);
-        }
-
-        private string GetGenericPassword()
-        {
-            return PasswordPrefix + DateTime.Now.ToString("ddMM");
         }
 
         public class ScreenResult
