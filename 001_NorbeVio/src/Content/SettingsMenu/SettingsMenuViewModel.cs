@@ -111,6 +111,7 @@ namespace NorbeVio.Content.SettingsMenu
         {
             Items = new ObservableCollection<SettingsMenuListItemViewModel>(
                 newList ?? GetCurrentMenuSettings());
+            OnPropertyChanged(nameof(Items));
         }
 
         private List<SettingsMenuListItemViewModel> GetDefaultSettings()
