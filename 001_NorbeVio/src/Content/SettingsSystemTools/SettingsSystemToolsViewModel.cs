@@ -404,10 +404,17 @@ namespace NorbeVio.Content.SettingsSystemTools
                 if (result != null)
                 {
                     Controller.Stop();
-                    string dbFilePath = DependencyService.Get<ISqLitePerPlatform>().GetDbFilePath();
-                    using (var dstFileStream = new FileStream(dbFilePath, FileMode.Truncate))
+                    try
                     {
-                        FileHelper.CopyStream(await result.OpenReadAsync(), dstFileStream);
+                        string dbFilePath = DependencyService.Get<ISqLitePerPlatform>().GetDbFilePath();
+                        using (var dstFileStream = new FileStream(dbFilePath, FileMode.Truncate))
+                        {
+                            FileHelper.CopyStream(await result.OpenReadAsync(), dstFileStream);
+                        }
+                    }
+                    finally
+                    {
+                        Controller.Start();
                     }
                     await _dialogService.ShowToast(LocalizedStrings.SharedStrings.Settings_UploadComplete);
                 }
