@@ -47,10 +47,10 @@ namespace NorbeVio.Content.SettingsSystemTools
                 {
                     await this.Dialog.ClosePopupAsync();
 
-                    // The popup is closed before the callback runs. The raw ticket field is passed
-                    // even when UseTicketNumber is off, so it may be null or hold stale text.
+                    // The popup is closed before the callback runs. The ticket field is passed
+                    // only when UseTicketNumber is on; otherwise null is passed.
                     if (this.Context.OkCallback != null)
-                        await this.Context.OkCallback.Invoke(_ticketNumber);
+                        await this.Context.OkCallback.Invoke(_useTicketNumber ? _ticketNumber : null);
                 });
             }
         }
