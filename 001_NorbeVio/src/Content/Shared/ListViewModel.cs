@@ -335,6 +335,10 @@ namespace NorbeVio.Content.Shared
                 {
                     _totalItemsCount = GetTotalItemsCount();
                 }
+                else
+                {
+                    _totalItemsCount = -1;
+                }
 
                 // Zero or -1 falls back to the loaded count. For example, an unknown total with 12
                 // loaded items shows a total of 12.
