@@ -186,9 +186,14 @@ namespace NorbeVio.Content.Shared
                                 }
                             }
 
-                            SelectedItem = itemToSelect;
+                            var itemInList = Items.FirstOrDefault(m => (m as IListItemWithKey).Key ==
+                                                                       (itemToSelect as IListItemWithKey).Key);
+                            if (itemInList != null)
+                            {
+                                SelectedItem = itemInList;
 
-                            ListViewItemUpdater.ForceUpdateItemVisibility(itemToSelect);
+                                ListViewItemUpdater.ForceUpdateItemVisibility(itemInList);
+                            }
                             // The shown count grows by the number of inserted rows, including any
                             // skipped above as duplicates.
                             UpdateItemsCountWithIncrement(insertedItems.Count);
