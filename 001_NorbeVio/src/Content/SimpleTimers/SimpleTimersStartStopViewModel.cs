@@ -689,9 +689,13 @@ namespace NorbeVio.Content.SimpleTimers
                 if (confirm)
                 {
                     IsBusy = true;
-                    // Navigation back with a Discard result happens even when the user cancels the
-                    // confirmation. In that case no timer is discarded.
+                    // Navigation back with a Discard result happens only after the user confirms.
+                    // When the confirmation is cancelled, the screen stays open.
                     await _simpleTimersManager.DiscardCurrentTimer(_currentTimerType);
+                }
+                else
+                {
+                    return;
                 }
             }
             finally
@@ -860,7 +864,7 @@ namespace NorbeVio.Content.SimpleTimers
                 (ActualDateTime.IsValid || !DateEditorIsEnabled) &&
                 (StartTime.IsValid || !TimeEditorsAreEnabled) &&
                 (StopTime.IsValid || !TimeEditorsAreEnabled) &&
-                ((!ShowMileageSalaryCodeAndAmount || SelectedMileageSalaryCode?.Id != 0)) &&
+                ((!ShowMileageSalaryCodeAndAmount || (SelectedMileageSalaryCode?.Id ?? 0) != 0)) &&
                 !IsIncomeCategoryInvalid &&
                 Info.IsValid &&
                 (Context.Mode != ViewMode.Stop || GroupingIsValid) &&
@@ -941,6 +945,7 @@ namespace NorbeVio.Content.SimpleTimers
                 InitDateTimes();
 
             OnPropertyChanged(nameof(DateEditorIsEnabled));
+            OnPropertyChanged(nameof(TimeEditorsAreEnabled));
             OnPropertyChanged(nameof(DurationText));
         }
 
