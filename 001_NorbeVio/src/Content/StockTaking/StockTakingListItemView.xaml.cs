@@ -24,16 +24,23 @@ namespace NorbeVio.Content.StockTaking
             {
                 this.InitializeComponent();
             }
+            private StockTakingListItemViewModel boundViewModel;
             protected override void OnBindingContextChanged()
             {
                 base.OnBindingContextChanged();
     
+                if (boundViewModel != null)
+                {
+                    boundViewModel.RequestsCountValue -= TapGestureRecognizer_OnTapped;
+                    boundViewModel = null;
+                }
                 // Any other binding context leaves the row without a view-model-triggered editor.
                 if (BindingContext is StockTakingListItemViewModel viewModel)
                 {
-                    // Each binding context change adds a handler, so a view model bound again gets
-                    // another subscription and its request opens the picker once per subscription.
+                    // The previous view model's handler is removed above, so only the current
+                    // view model's request opens the picker, once.
                     viewModel.RequestsCountValue += TapGestureRecognizer_OnTapped;
+                    boundViewModel = viewModel;
                 }
             }
             private void TapGestureRecognizer_OnTapped(object sender, EventArgs e)
