@@ -140,6 +140,7 @@ namespace NorbeVio.Content.StoreItemAddReturnDiscard
 				this.OnPropertyChanged(nameof(Question));
 				this.OnPropertyChanged(nameof(QuestionIcon));
 				this.OnPropertyChanged(nameof(IsStorePickerVisible));
+				this.OnPropertyChanged(nameof(StorePickerLabel));
 				// These flags depend on Mode as well as StoreSelected, so they are raised again
 				// after the mode-specific setup.
 				this.OnPropertyChanged(nameof(IsStoreInvalid));
