@@ -119,7 +119,13 @@ namespace NorbeVio.Content.StoreItemEdit
         public SupplierItemModel SelectedSupplier
         {
             get => _selectedSupplier;
-            set => SetField(ref _selectedSupplier, value);
+            set
+            {
+                if (SetField(ref _selectedSupplier, value))
+                {
+                    SetTotalAmount();
+                }
+            }
         }
 
         public List<SupplierItemModel> SupplierItems
