@@ -125,7 +125,13 @@ namespace NorbeVio.Content.Timer
         public bool AllowToUseLastPosition
         {
             get => _allowToUseLastPosition;
-            private set => SetField(ref _allowToUseLastPosition, value);
+            private set
+            {
+                if (SetField(ref _allowToUseLastPosition, value))
+                {
+                    OpenGpsCommand.RaiseCanExecuteChanged();
+                }
+            }
         }
 
         public string SelectedOrderName
