@@ -212,9 +212,8 @@ namespace NorbeVio.Content.TravelLog
 
         private async Task SaveOptionsAsync()
         {
-            // Only the "my trips" view is reloaded after the options are saved, even though the
-            // popup is told which tab is visible.
-            await TravelLogViewModel.LoadItems();
+            // The visible tab is reloaded after the options are saved.
+            await Refresh();
         }
 
         #endregion
