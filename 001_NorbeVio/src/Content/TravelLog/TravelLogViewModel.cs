@@ -105,8 +105,7 @@ namespace NorbeVio.Content.TravelLog
                 }
 
                 // IsBusy is reset before LoadItems because GetTravelLogItemsAsync sets and clears
-                // it itself. If an exception is thrown, IsBusy stays true here, unlike in the
-                // combine flow.
+                // it itself. If an exception is thrown, the catch block resets it.
                 IsBusy = false;
 
                 await LoadItems();
@@ -115,6 +114,7 @@ namespace NorbeVio.Content.TravelLog
             }
             catch (Exception e)
             {
+                IsBusy = false;
                 await this.HandleExceptionAsync(e);
             }
         }
