@@ -128,7 +128,8 @@ namespace NorbeVio.Content.TripDetails
 				_travelLogManager.InvalidateNumberOfTripsWithoutPurpose();
 
 			trip.Purpose = TripViewModel.Purpose;
-			trip.TripType = (TripType)TripViewModel.SelectedTripType.Tag;
+			if (TripViewModel.SelectedTripType != null)
+				trip.TripType = (TripType)TripViewModel.SelectedTripType.Tag;
 			// A cleared private distance is stored as zero.
 			trip.PrivateDistance = TripViewModel.PrivateDistance ?? 0;
 			trip.PrivateDistance = TripViewModel.PrivateDistance ?? 0;
