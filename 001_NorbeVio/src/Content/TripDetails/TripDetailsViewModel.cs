@@ -47,13 +47,20 @@ namespace NorbeVio.Content.TripDetails
 				return;
 			}
 
-			IsBusy = true;
-			// No try/catch here, so if the split fails IsBusy is left true and the exception
-			// propagates from the command.
-			await _travelLogManager.SplitTripAsync(TripModel.Id);
-			IsBusy = false;
+			try
+			{
+				IsBusy = true;
+				// If the split fails the exception is passed to the shared handler.
+				await _travelLogManager.SplitTripAsync(TripModel.Id);
+				IsBusy = false;
 
-			await Navigation.NavigateBackAsync(new TripDetailsMainViewModel.ScreenResult(true));
+				await Navigation.NavigateBackAsync(new TripDetailsMainViewModel.ScreenResult(true));
+			}
+			catch(System.Exception exception)
+			{
+				IsBusy = false;
+				await HandleExceptionAsync(exception);
+			}
 		}
 
 		private async Task ExecuteAssignCommand()
