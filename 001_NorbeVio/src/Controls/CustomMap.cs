@@ -28,6 +28,14 @@ namespace NorbeVio.Controls
             InfoWindowClicked += MapInfoWindowClicked;
         }
 
+        protected override void OnPropertyChanged(string propertyName = null)
+        {
+            base.OnPropertyChanged(propertyName);
+
+            if (propertyName == nameof(VisibleRegion) || propertyName == nameof(SelectedPin))
+                ValidateVisibleRegion();
+        }
+
         void MapInfoWindowClicked(object sender, InfoWindowClickedEventArgs e)
         {
             MoveToRegion(MapSpan.FromCenterAndRadius(e.Pin.Position, Distance.FromMeters(ZoomRadiusInMeters)), false);
@@ -168,7 +176,7 @@ namespace NorbeVio.Controls
         /// </summary>
         void AdjustMapRegion()
         {
-            if (IsVisible)
+            if (IsVisible && Pins.Count > 0)
             {
                 // A single pin gives FromPositions no span to fit, so it is framed by the fixed
                 // zoom radius instead.
