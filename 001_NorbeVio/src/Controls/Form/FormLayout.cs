@@ -22,6 +22,7 @@ namespace NorbeVio.Controls.Form
         public FormLayout()
         {
             StackLayout = new StackLayout { Spacing = Spacing };
+            StackLayout.SetBinding(StackLayout.SpacingProperty, new Binding(nameof(Spacing), source: this));
             Content = StackLayout;
         }
 
