@@ -166,8 +166,7 @@ namespace NorbeVio.Controls.Form.ItemPicker
                 FilterExpression = Context.Prefilter.FilterExpression;
                 IsPrefilterVisible = Context.Prefilter.IsPrefilterVisible;
                 // Setting this runs PrefilterList when enabled, so FilterExpression must be set
-                // first, and it runs before the initial selection is copied, so selected items are
-                // not yet added to the prefiltered list here.
+                // first; the list is built again below once the initial selection is copied.
                 IsPreFilterActive = Context.Prefilter.IsPrefilterEnabled;
                 PrefilterText = Context.Prefilter.PrefilterText;
             }
@@ -190,6 +189,9 @@ namespace NorbeVio.Controls.Form.ItemPicker
                 SelectedItems.Add(Context.SelectedItem);
                 SelectedItem = Context.SelectedItem;
             }
+
+            // Rebuild the prefiltered list now that the initial selection is known.
+            if (PrefilteredList != null) PrefilterList();
 
             // The handler is attached after the initial items are added, so seeding the selection
             // does not trigger a save and close.
