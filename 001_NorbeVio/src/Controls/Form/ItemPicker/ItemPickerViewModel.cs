@@ -293,7 +293,8 @@ namespace NorbeVio.Controls.Form.ItemPicker
             if (SelectButtonState == SelectButtonStateEnum.All)
             {
                 // add all values that are not already selected, limited to the prefiltered list if one exists
-                var candidates = PrefilteredList ?? (Items as IEnumerable<object>);
+                // and to the items that match the current search
+                var candidates = (PrefilteredList ?? (Items as IEnumerable<object>))?.Where(FilterItems);
                 if (candidates != null)
                 {
                     // Except skips items already selected, so the same item is never added twice.
