@@ -23,7 +23,7 @@ namespace NorbeVio.Controls.Form
         public static readonly BindableProperty PickerTitleProperty = BindableProperty.Create("PickerTitle", typeof(string), typeof(StackNavigation));
 
         private readonly ItemGroupModel _rootGroupPickerItem;
-        private static List<ItemGroupModel> _internalPickerItems;
+        private List<ItemGroupModel> _internalPickerItems;
 
         private static void ItemsSourceChanged(BindableObject bindable, object oldValue, object newValue)
         {
@@ -35,13 +35,13 @@ namespace NorbeVio.Controls.Form
             }
 
             // Root is always first, so index 0 is the root level; Union drops duplicates by
-            // equality, so a source item equal to the root would not appear twice. The list is
-            // static, so every StackNavigation instance shares the last one built.
-            _internalPickerItems = new List<ItemGroupModel>(new[] { view._rootGroupPickerItem }.Union(view.ItemsSource));
-            view.GroupsPicker.ItemsSource = _internalPickerItems;
+            // equality, so a source item equal to the root would not appear twice. Each
+            // StackNavigation instance keeps its own list.
+            view._internalPickerItems = new List<ItemGroupModel>(new[] { view._rootGroupPickerItem }.Union(view.ItemsSource));
+            view.GroupsPicker.ItemsSource = view._internalPickerItems;
             // Preselects the deepest opened group, which raises SelectionChanged and so runs
             // BackCommand for that group.
-            view.GroupsPicker.SelectedItem = _internalPickerItems.Last();
+            view.GroupsPicker.SelectedItem = view._internalPickerItems.Last();
         }
 
         public IEnumerable<ItemGroupModel> ItemsSource
@@ -81,8 +81,8 @@ namespace NorbeVio.Controls.Form
             // set.
             if (_internalPickerItems != null && GroupsPicker.SelectedItem != _rootGroupPickerItem)
             {
-                // Returns -1 when the selection is not in the shared list, such as null or an item
-                // from another instance's list; the check below then ignores the tap.
+                // Returns -1 when the selection is not in this instance's list, such as null; the
+                // check below then ignores the tap.
                 var indexSelected = _internalPickerItems.IndexOf((ItemGroupModel)GroupsPicker.SelectedItem);
                 if (indexSelected < 1)
                     return;
