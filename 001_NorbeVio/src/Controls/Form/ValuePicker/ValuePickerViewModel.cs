@@ -214,6 +214,7 @@ namespace NorbeVio.Controls.Form.ValuePicker
 					_stringValue = GetStringValue(Mode, _value, _valueForTime);
 					OnPropertyChanged(nameof(ValueString));
 				}
+				SetCommand.RaiseCanExecuteChanged();
 			}
 		}
 
@@ -312,9 +313,9 @@ namespace NorbeVio.Controls.Form.ValuePicker
 
 			// A value below the minimum is raised to it, and an empty value becomes the minimum
 			// only when a real minimum is set.
-			if (Value < _minValue || ((Context.ValuePickerConfig.Mode == ValuePickerMode.Double || Context.ValuePickerConfig.Mode == ValuePickerMode.NumericWithUnits ? (_minValue != double.MinValue) : (_minValue != long.MinValue)) && Value == null))
+			if ((IsInTimeMode ? (double?)_valueForTime : Value) < _minValue || ((Context.ValuePickerConfig.Mode == ValuePickerMode.Double || Context.ValuePickerConfig.Mode == ValuePickerMode.NumericWithUnits ? (_minValue != double.MinValue) : (_minValue != long.MinValue)) && Value == null))
 			{
-				Value = _minValue;
+				Value = IsInTimeMode ? GetValueFromTime((long)_minValue) : _minValue;
 			}
 
 			SetupLayout();
@@ -549,7 +550,7 @@ namespace NorbeVio.Controls.Form.ValuePicker
 		private Task AddValue()
 		{
 			// Time mode steps from the hour value derived from the packed minutes; Decrement
-			// always steps from Value.
+			// does the same.
 			var valueToSet = IsInTimeMode ? GetValueFromTime(_valueForTime) : Value.GetValueOrDefault();
 			Value = valueToSet + IncrementValue;
             return Task.CompletedTask;
@@ -557,7 +558,8 @@ namespace NorbeVio.Controls.Form.ValuePicker
 
         private Task SubstractValue()
         {
-            Value = Value.GetValueOrDefault() - IncrementValue;
+            var valueToSet = IsInTimeMode ? GetValueFromTime(_valueForTime) : Value.GetValueOrDefault();
+            Value = valueToSet - IncrementValue;
             return Task.CompletedTask;
         }
 
