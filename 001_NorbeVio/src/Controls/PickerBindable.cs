@@ -20,6 +20,8 @@ namespace NorbeVio.Controls
             BindableProperty.Create(nameof(SelectedItem), typeof(object), typeof(PickerBindable), null,
                 BindingMode.TwoWay, propertyChanged: OnSelectedItemPropertyChanged);
 
+        private NotifyCollectionChangedEventHandler itemsSourceCollectionChanged;
+
         public PickerBindable()
         {
             SelectedIndexChanged += PickerBindable_SelectedIndexChanged;
@@ -64,20 +66,22 @@ namespace NorbeVio.Controls
         private static void OnItemsSourcePropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var picker = (PickerBindable)bindable;
+            if (oldValue is INotifyCollectionChanged oldIncc && picker.itemsSourceCollectionChanged != null)
+                oldIncc.CollectionChanged -= picker.itemsSourceCollectionChanged;
             if (newValue is INotifyCollectionChanged incc)
             {
-                incc.CollectionChanged += (sender, args) =>
+                picker.itemsSourceCollectionChanged = (sender, args) =>
                 {
-                    // Items follow collection changes by display text. Removal matches text, not
-                    // position.
-                    if (args.NewItems != null)
+                    if (args.Action == NotifyCollectionChangedAction.Reset)
                     {
-                        foreach (var added in args.NewItems)
-                        {
-                            picker.Items.Add((added ?? "").ToString());
-                        }
+                        picker.Items.Clear();
+                        foreach (var item in (IEnumerable)sender)
+                            picker.Items.Add((item ?? "").ToString());
+                        return;
                     }
 
+                    // Items follow collection changes by display text. Removal matches text, not
+                    // position.
                     if (args.OldItems != null)
                     {
                         foreach (var removed in args.OldItems)
@@ -85,7 +89,20 @@ namespace NorbeVio.Controls
                             picker.Items.Remove((removed ?? "").ToString());
                         }
                     }
+
+                    if (args.NewItems != null)
+                    {
+                        var insertIndex = args.NewStartingIndex;
+                        foreach (var added in args.NewItems)
+                        {
+                            if (insertIndex >= 0)
+                                picker.Items.Insert(insertIndex++, (added ?? "").ToString());
+                            else
+                                picker.Items.Add((added ?? "").ToString());
+                        }
+                    }
                 };
+                incc.CollectionChanged += picker.itemsSourceCollectionChanged;
             }
 
             // A null source returns here, leaving the current Items as they are.
