@@ -17,9 +17,9 @@ namespace NorbeVio.Converters
 
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Both value and parameter must be non-null, or GetType throws. Different runtime
+            // The parameter must be non-null, or GetType throws; a null value gives FalseValue. Different runtime
             // types always give FalseValue, so "1" never equals 1.
-            if (parameter.GetType() != value.GetType())
+            if (value == null || parameter.GetType() != value.GetType())
             {
                 return FalseValue;
             }
