@@ -216,13 +216,15 @@ namespace NorbeVio.Layout
         private void ThrottleHasActivity(bool isNavigating)
         {
             // cancel previous delay task and start a new one if needed
-            var cts = Interlocked.Exchange(ref _throttleCts, new CancellationTokenSource());
+            var newCts = new CancellationTokenSource();
+            var token = newCts.Token;
+            var cts = Interlocked.Exchange(ref _throttleCts, newCts);
             cts.Cancel();
 
             Task.Run(() => {
-                // The token is read when the delay starts inside Task.Run, so it belongs to
-                // whichever source is current at that moment.
-                Task.Delay(isNavigating ? TimeSpan.FromMilliseconds(1000) : TimeSpan.FromMilliseconds(100), _throttleCts.Token)
+                // The token is taken before Task.Run, so it belongs to the source created by
+                // this call.
+                Task.Delay(isNavigating ? TimeSpan.FromMilliseconds(1000) : TimeSpan.FromMilliseconds(100), token)
                 .ContinueWith(_ => {
                     if (isNavigating)
                     {
