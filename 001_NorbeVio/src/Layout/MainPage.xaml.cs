@@ -89,7 +89,7 @@ namespace NorbeVio.Layout
                 ThreadHelper.BeginInvokeOnMainThreadAsync(async () =>
                 {
                     await popupAwarePage.ClosePopupAsync();
-                }).Wait();
+                });
                 
                 return true;
             }
