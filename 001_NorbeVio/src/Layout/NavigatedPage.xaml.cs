@@ -159,9 +159,8 @@ namespace NorbeVio.Layout
 
 		public async Task CloseAllPopups()
 		{
-			// Blocks the calling thread synchronously, unlike the other paths which wait
-			// asynchronously.
-			_mutex.Wait();
+			// Waits asynchronously, like the other paths.
+			await _mutex.WaitAsync().ConfigureAwait(false);
 
 			try
 			{
@@ -422,6 +421,7 @@ namespace NorbeVio.Layout
                 double height = Math.Min(popupView.Height, maxHeight);
 
                 var popupBounds = new Rectangle(0.5, 0.5, width, height);
+                AbsoluteLayout.SetLayoutFlags(popupView, AbsoluteLayout.GetLayoutFlags(popupView) & ~AbsoluteLayoutFlags.HeightProportional);
                 AbsoluteLayout.SetLayoutBounds(popupView, popupBounds);
             }
         }
