@@ -63,8 +63,8 @@ namespace NorbeVio.Services.Nfc
                     var uri = new NdefUriRecord(uriRecord).Uri;
                     // A URI record is checked first. If it is present but cannot be handled, the
                     // code falls through to the text record.
-                    var deepLink = new Uri(uri);
-                    if (UrlHandlingService.UrlHandlingService.CanHandleUrl(deepLink))
+                    if (Uri.TryCreate(uri, UriKind.Absolute, out var deepLink)
+                        && UrlHandlingService.UrlHandlingService.CanHandleUrl(deepLink))
                     {
                         result = true;
                         App.Current.SendOnAppLinkRequestReceived(deepLink);
