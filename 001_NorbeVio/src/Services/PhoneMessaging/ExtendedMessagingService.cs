@@ -118,11 +118,12 @@ namespace NorbeVio.Services.PhoneMessaging
                 {
                     // All recipients start out selected, and the picker adds to or removes from
                     // this same collection.
-                    var selectedMails = new ObservableCollection<object>(email.Recipients);
+                    var options = email.Recipients.Select(x => new SelectOption(x.DisplayName)).ToList();
+                    var selectedMails = new ObservableCollection<object>(options);
 
                     // The callback runs when the picker reports a choice, so the send is not
                     // awaited here. Its exceptions are not observed by this method.
-                    await SelectItemAsync(dialog, email.Recipients.Select(x => new SelectOption(x.DisplayName)), selectedMails,
+                    await SelectItemAsync(dialog, options, selectedMails,
                         true, SharedStrings.CustomerList_SelectEmailAddress, obj =>
                         {
                             if (selectedMails.Any()) //user has selected electeMails again
