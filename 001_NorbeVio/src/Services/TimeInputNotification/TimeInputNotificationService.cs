@@ -595,7 +595,7 @@ namespace NorbeVio.Services.TimeInputNotification
 
             // Wrap case: the tail of the week after the start day is searched first, then the
             // search starts again from Monday.
-            if (weekReminderDayOfWeek > weekReminderLastDayOfWeek)
+            if (settings.TimeReminderWeekStartDay > settings.TimeReminderWeekLastReminderDay)
             {
                 for (var i = weekReminderDayOfWeekInt; i <= 6; i++)
                 {
