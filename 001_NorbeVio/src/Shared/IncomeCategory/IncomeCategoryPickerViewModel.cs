@@ -72,6 +72,7 @@ namespace NorbeVio.Shared.IncomeCategory
             {
                 if (SetField(ref _isIncomeVisible, value))
                 {
+                    SelectedIncomeCategory?.Validate();
                     _evaluateIsValidAction?.Invoke();
                     OnPropertyChanged(nameof(IsICInvalid));
                 }
@@ -83,7 +84,7 @@ namespace NorbeVio.Shared.IncomeCategory
             get
             {
                 // Id 0, the "none" entry, counts as invalid while the picker is visible.
-                return IsICVisible && (SelectedIncomeCategory == null || SelectedIncomeCategory.Value.Id == _nullIncomeCategory.Id);
+                return IsICVisible && (SelectedIncomeCategory?.Value == null || SelectedIncomeCategory.Value.Id == _nullIncomeCategory.Id);
             }
         }
         public IncomeCategoryPickerViewModel(IIncomeCategoryManager incomeCategoryManager, ISettingsManager settingsManager,
@@ -122,7 +123,7 @@ namespace NorbeVio.Shared.IncomeCategory
             SelectedIncomeCategory = new Validatable<IncomeCategoryViewModel>()
             {
                 Value = GetSelectedIncomeCategory(selectedIncomeCategory),
-            }.AddRule(new IncomeCategoryValidationRule(IsICVisible));
+            }.AddRule(new IncomeCategoryValidationRule(() => IsICVisible));
 
             SelectedIncomeCategory.SubscribeValidityChange(evaluateIsValid);
             SelectedIncomeCategory.ValueChanged += SelectedIncomeCategoryChanged;
@@ -174,10 +175,10 @@ namespace NorbeVio.Shared.IncomeCategory
 
         private class IncomeCategoryValidationRule : IValidationRule<IncomeCategoryViewModel>
         {
-            private bool _incomeCategoryExists;
+            private Func<bool> _incomeCategoryExists;
             public string ValidationMessage { get; set; }
 
-            public IncomeCategoryValidationRule(bool incomeCategoryExists)
+            public IncomeCategoryValidationRule(Func<bool> incomeCategoryExists)
             {
                 _incomeCategoryExists = incomeCategoryExists;
             }
@@ -185,7 +186,7 @@ namespace NorbeVio.Shared.IncomeCategory
             public bool Check(IncomeCategoryViewModel value)
             {
                 // When categories exist, only an Id above 0 passes, so the placeholder fails.
-                return !_incomeCategoryExists || (value != null && value.Id > 0);
+                return !_incomeCategoryExists() || (value != null && value.Id > 0);
             }
         }
     }
