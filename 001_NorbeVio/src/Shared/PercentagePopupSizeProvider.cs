@@ -38,7 +38,9 @@ namespace NorbeVio.Shared
         public double GetSize()
         {
             var rootWidth = _isHeightProvider ? Application.Current.MainPage.Height : Application.Current.MainPage.Width;
-            var value = SizePercentage * rootWidth;
+            var page = Application.Current.MainPage;
+            var percentage = SizePercentage > 0 ? SizePercentage : (page.Width > page.Height ? LandscapeSizePercentage : PortraitSizePercentage);
+            var value = percentage * rootWidth;
             // Zero or a negative value leaves the popup unbounded; the same holds for MinSize
             // below.
             if (MaxSize > 0) value = Math.Min(value, MaxSize);
