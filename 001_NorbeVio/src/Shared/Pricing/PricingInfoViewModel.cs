@@ -181,7 +181,7 @@ namespace NorbeVio.Shared.Pricing
             set
             {
                 // Discount in percent.
-                if (SetField(ref _userDiscount, value))
+                if (SetField(ref _userDiscount, value) || value.HasValue)
                 {
                     // Clearing the discount (null) leaves the customer price unchanged. A value
                     // sets the price to the basis less that percentage, rounded to 2 decimals. For
