@@ -18,9 +18,9 @@ namespace NorbeVio.Shared
             this.PickerName = "SalaryCodePicker";
             this.Label = SharedStrings.HoursAndCost_CostElement;
             this.SetBinding(ItemsSourceProperty, new Binding("SalaryCodes"));
-            // OneWay binding: choosing an item in the picker does not write back to
+            // TwoWay binding: choosing an item in the picker writes back to
             // SelectedSalaryCode.Value.
-            this.SetBinding(SelectedItemProperty, new Binding("SelectedSalaryCode.Value", BindingMode.OneWay));
+            this.SetBinding(SelectedItemProperty, new Binding("SelectedSalaryCode.Value", BindingMode.TwoWay));
             this.ItemDisplayBinding = new Binding("DisplayName");
             this.IconSource = Forms.HoursAndCosts;
             // Shown when nothing is selected.
