@@ -140,14 +140,14 @@ namespace NorbeVio.Wizards.EquipmentSite.Site.Steps
             // picture, the existing image is reopened for viewing or deletion.
             if (!HasPicture)
             {
-                _picture = await _takePictureService.TakePhoto();
+                PictureData newPicture = await _takePictureService.TakePhoto();
 
-                if (_picture != null)
+                if (newPicture != null)
                 {
                     await Navigation
                         .NavigateToAsync<DocumentPictureContentViewModel,
                             DocumentViewBaseViewModel.NavigationData>(
-                            new DocumentViewBaseViewModel.NavigationData(_picture.Image)
+                            new DocumentViewBaseViewModel.NavigationData(newPicture.Image)
                             {
                                 ModeCreate = true,
                                 IsLocked = false,
