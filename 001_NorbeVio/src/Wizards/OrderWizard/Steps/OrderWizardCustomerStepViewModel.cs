@@ -269,11 +269,11 @@ namespace NorbeVio.Wizards.OrderWizard.Steps
             get
             {
                 // With this local setting on, an address is required whenever the customer has any
-                // addresses; a customer with a null or empty list passes. With the setting off,
-                // the address is never required.
+                // address that is not a work location; a customer without one passes. With the
+                // setting off, the address is never required.
                 if (_settingsManager.GetSettingsLocal().KopierAdresseNyOrdre)
                 {
-                    return SelectedAddress != null || Customer?.Addresses?.Any() != true;
+                    return SelectedAddress != null || Customer?.Addresses?.Any(model => model.IsWorkLocation == false) != true;
                 }
                 else
                 {
