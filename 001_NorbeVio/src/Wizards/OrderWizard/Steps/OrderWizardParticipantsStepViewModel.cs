@@ -267,12 +267,17 @@ namespace NorbeVio.Wizards.OrderWizard.Steps
             OrderModel orderModel = this.Context.WizardContext.Order;
             var participantsModel = Participants;
 
-            // Only sets the free flags; clearing the switch does not reset a flag set by an
+            // Sets the free flags from the switch, so clearing it resets a flag set by an
             // earlier save.
             if (IsFreeOrder)
             {
                 orderModel.IsFree = true;
                 orderModel.CreateFreeOrder = true;
+            }
+            else
+            {
+                orderModel.IsFree = false;
+                orderModel.CreateFreeOrder = false;
             }
 
             orderModel.PlannedAtOffice = PlanAtOffice;
