@@ -113,7 +113,7 @@ namespace NorbeVio.Bll.Converters
             {
                 imageContent = fileManager.GetFileByPath(imagePath).Content;
             }
-            else if (imageBytes.Length > 10) // old data before image path was introduced
+            else if (imageBytes != null && imageBytes.Length > 10) // old data before image path was introduced
             {
                 imageContent = imageBytes;
             }
