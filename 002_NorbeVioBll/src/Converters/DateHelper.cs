@@ -126,7 +126,7 @@ namespace NorbeVio.Bll.Converters
             if (inHoursAndMinutes)
             {
                 long hoursAsMinutes = (long)Math.Round(hours * 60);
-                return string.Format("{0:00}:{1:00}", hoursAsMinutes / 60, Math.Abs(hoursAsMinutes) % 60);
+                return string.Format("{0}{1:00}:{2:00}", hoursAsMinutes < 0 ? "-" : string.Empty, Math.Abs(hoursAsMinutes) / 60, Math.Abs(hoursAsMinutes) % 60);
             }
             else
             {
