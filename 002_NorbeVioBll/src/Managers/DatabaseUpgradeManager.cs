@@ -101,7 +101,7 @@ namespace NorbeVio.Bll.Managers
 								// rows, copying the old price list is dropped and the price list
 								// is flagged for a new sync instead.
 								if (query.ToUpperInvariant().Contains("INSERT INTO PRISLISTE SELECT * FROM PRISLISTEOLD") && _prislisteRepository.Count() > MaxRecordsForPricelistUpdate
-									|| query.ToUpperInvariant().Equals("DROP TABLE PRISLISTE"))
+									|| query.Trim().ToUpperInvariant().Equals("DROP TABLE PRISLISTE"))
 								{
 									pricelistUpgrade = true;
 
