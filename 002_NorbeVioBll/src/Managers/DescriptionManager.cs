@@ -110,7 +110,14 @@ namespace NorbeVio.Bll.Managers
                 description.Slettet = 1;
                 description.EndretDatoDate = DateTime.Now;
                 //we need to mark the parent entity as modified
-                _orderRepository.MarkOrderAsChanged(orderId);
+                if (orderId > 0)
+                {
+                    _orderRepository.MarkOrderAsChanged(orderId);
+                }
+                else if (description.FR_QuoteOrder > 0)
+                {
+                    _quoteOrderRepository.MarkQuoteAsChanged(description.FR_QuoteOrder);
+                }
                 _descriptionRepository.Update(description);
             }
         }
@@ -222,8 +229,8 @@ namespace NorbeVio.Bll.Managers
             if (descriptionModel.DescriptionId == 0)
             {
                 int seconds = 0;
-                // SplitText runs even when the limit is inactive, so maxLength from settings must
-                // be positive here.
+                // SplitText runs even when the limit is inactive; a maxLength from settings of
+                // zero or less keeps the text in one piece.
                 foreach (var text in SplitText(descriptionModel.Text, descriptionTextMaxLength))
                 {
                     var description = new Beskrivelse();
@@ -315,8 +322,8 @@ namespace NorbeVio.Bll.Managers
             var startIndex = 0;
             // Each pass emits one piece of at most maxLength chars; the split space itself is
             // dropped. Example: "aaa bbb ccc" with maxLength 5 gives "aaa", "bbb", "ccc". A
-            // maxLength of zero or less never advances startIndex, so the loop would not end.
-            while (startIndex + maxLength < text.Length) // while the needed length is not reached of the string
+            // maxLength of zero or less returns the whole text as one piece.
+            while (maxLength > 0 && startIndex + maxLength < text.Length) // while the needed length is not reached of the string
             {
                 // start to a maximum of 100 chars before and checks from that point for space charachter
                 var splitCharIndex = text.Substring(startIndex, maxLength).LastIndexOf(SplitSeparator);
