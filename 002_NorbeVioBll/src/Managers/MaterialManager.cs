@@ -511,9 +511,9 @@ namespace NorbeVio.Bll.Managers
             Expression<Func<VMaterialSearchOwnStore, bool>> finalExp = ExpressionHelper.BuildWhereExpression(exprText, exprSup);
             List<OrderByExpression<VMaterialSearchOwnStore>> orderList = GetMaterialSearchOrderExpressions<VMaterialSearchOwnStore>(sortingId, sortingOrder);
 
-            // The first query runs only when a text or supplier filter exists. Otherwise the
+            // The first query runs only when a first-try text filter exists. Otherwise the
             // result stays null and the second try below runs.
-            if (finalExp != null)
+            if (exprText != null)
             {
                 result = _materialSearchOwnStoreViewRepository.Get(finalExp, orderList, MaterialsSearchRowsCountLimit).ToList();
             }
