@@ -304,7 +304,10 @@ namespace NorbeVio.Bll.Managers
                     foreach (var searchWord in searchInfo.SearchText.Split(new char[0], StringSplitOptions.RemoveEmptyEntries))
                     {
                         var extraPredicate = GetSearchPredicate(searchWord, searchInfo.SelectedSearchButton);
-                        query = query.Where(extraPredicate);
+                        if (extraPredicate != null)
+                        {
+                            query = query.Where(extraPredicate);
+                        }
                     }
                 }
 
@@ -1595,7 +1598,10 @@ namespace NorbeVio.Bll.Managers
                     foreach (var searchWord in searchInfo.SearchText.Split(new char[0], StringSplitOptions.RemoveEmptyEntries))
                     {
                         var extraPredicate = GetSearchPredicateForOrderItemModelHistoryMode(searchWord, searchInfo.SelectedSearchButton);
-                        orderModels = orderModels.Where(extraPredicate);
+                        if (extraPredicate != null)
+                        {
+                            orderModels = orderModels.Where(extraPredicate);
+                        }
                     }
                 }
 
