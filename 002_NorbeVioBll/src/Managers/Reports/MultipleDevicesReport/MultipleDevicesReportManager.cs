@@ -60,6 +60,7 @@ namespace NorbeVio.Bll.Managers.Reports.MultipleDevicesReport
             _settingsManager.GetSettingsLocal();
             var settings = _settingsManager.GetSettings();
             var availableImages = new List<ReportFileInfo>();
+            var pictureAttachments = new List<ReportAttachment>();
             foreach (int orderId in ordersIds)
             {
                 // Every id comes from ordersInfo, so a match always exists. If a HandymanNo
@@ -169,6 +170,7 @@ namespace NorbeVio.Bll.Managers.Reports.MultipleDevicesReport
                     if (attach != null)
                     {
                         pictures.Add(attach);
+                        pictureAttachments.Add(attach);
 
                         documentItem.Add(KEY_PICTURE_NAME, attach.Name);
                     }
@@ -241,7 +243,6 @@ namespace NorbeVio.Bll.Managers.Reports.MultipleDevicesReport
 
             //Create the settings entry
             IDictionary<string, object> settingsAttributes = new Dictionary<string, object>();
-            // typeId only picks the stylesheet written into the settings entry.
             settingsAttributes.Add(KEY_STYLE, GetStylesheet(typeId));
 
             var logoAttachment = await GetLogoAsync();
@@ -255,6 +256,7 @@ namespace NorbeVio.Bll.Managers.Reports.MultipleDevicesReport
             settingsAttributes.Add(KEY_DECIMAL_SEPARATOR, NumberHelper.GetDecimalSeparator());
 
             var settingsEntry = new XmlEntry(TAG_SETTINGS, settingsAttributes);
+            availableImages.AddRange(AddAvailableImages(settingsEntry, typeId));
 
             //Create an entry that represents the root node of the Xml document
             var rootEntry = new XmlEntry(TAG_DOCUMENT, new List<XmlEntry>());
@@ -267,6 +269,7 @@ namespace NorbeVio.Bll.Managers.Reports.MultipleDevicesReport
             var reportData = new ReportData(xmlDocument);
             reportData.AvailableImages.AddRange(availableImages);
             reportData.Attachments.Add(logoAttachment);
+            reportData.Attachments.AddRange(pictureAttachments);
 
             // This is still null when no orders were processed.
             if (headerAttachments != null)
