@@ -326,8 +326,8 @@ namespace NorbeVio.Bll.Managers
             var resultSalaryCodes = salaryCodes.ToList();
             // The always-displayed code is looked up before any filtering and added back at the
             // end, so it appears even when the filters above dropped it. This only happens when
-            // its id is above 0 and it is not already in the list.
-            if (alwaysDisplayedSalaryCodeId > 0 && resultSalaryCodes.All(x => x.IdLonn != alwaysDisplayedSalaryCodeId))
+            // its id is above 0, it exists and it is not already in the list.
+            if (alwaysDisplayedSalaryCodeId > 0 && alwaysDisplayedSalaryCode != null && resultSalaryCodes.All(x => x.IdLonn != alwaysDisplayedSalaryCodeId))
                 resultSalaryCodes.Add(alwaysDisplayedSalaryCode);
 
             // Lazy projection, so every enumeration builds new SalaryCode objects.
@@ -444,10 +444,10 @@ namespace NorbeVio.Bll.Managers
                 List<int> otherEmployeeSalaryCodes = null;
                 try
                 {
-                    // The list is split on spaces and tabs. Two separators in a row leave an empty
-                    // token, and int.Parse then throws.
+                    // The list is split on spaces and tabs. Empty tokens from repeated or trailing
+                    // separators are skipped.
                     if (!string.IsNullOrEmpty(employee?.OtherEmployeeSalaryCodes))
-                        otherEmployeeSalaryCodes = employee?.OtherEmployeeSalaryCodes?.Split(new[] { ' ', '\t' })?.Select(int.Parse)?.ToList();
+                        otherEmployeeSalaryCodes = employee?.OtherEmployeeSalaryCodes?.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries)?.Select(int.Parse)?.ToList();
                 }
                 catch (Exception)
                 {
