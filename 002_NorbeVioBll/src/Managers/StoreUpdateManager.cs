@@ -260,7 +260,7 @@ namespace NorbeVio.Bll.Managers
                 }
                 else if (previousStore == settings.LagerNr)
                 {
-                    deltaQuantity = newAmount;
+                    deltaQuantity = previousStoreAmount;
                 }
                 else if (materialEntity.LagerNr == settings.LagerNr)
                 {
