@@ -65,8 +65,7 @@ namespace NorbeVio.Bll.Menu
                 var order = _orderManager.GetOrderModel(parameters.OrderId);
                 hiddenItems.Add(MenuItemModelId.MyTasksListItemContextView);
 
-                // A null order is tolerated here and in the timer check, but the delete condition
-                // below dereferences order.ShowInCalendar when in order mode.
+                // A null order is tolerated here, in the delete condition and in the timer check.
                 if (parameters.IsOrderMode || order == null)
                 {
                     hiddenItems.Add(MenuItemModelId.MyTasksListItemContextGoToOrder);
@@ -85,7 +84,7 @@ namespace NorbeVio.Bll.Menu
                     (parameters.IsOrderMode &&
                     (_myTaskManager.GetTaskListsByOrderId(parameters.OrderId).Count == 1 ||
                     !_settingsManager.GetSettings().Rettigheter.HasFlag(SettingsRights.KalenderAllowOnlyViewWhenAssigned) ||
-                    !order.ShowInCalendar)))
+                    order == null || !order.ShowInCalendar)))
                 {
                     hiddenItems.Add(MenuItemModelId.MyTasksListItemContextDelete);
                 }
