@@ -132,12 +132,12 @@ namespace NorbeVio.Bll.Menu
         public override MenuItemInfo GetAdditionalInfoForItem(MenuItemModelId itemId, MenuParameters menuParams)
         {
             var parameters = (OrderMenuParameters)menuParams;
-            var order = _orderRepo.GetOrder(parameters.OrderId);
 
             // The repositories must not be read from several threads at once, so every per-entry
             // query runs under the lock.
             lock (_lock)
             {
+                var order = _orderRepo.GetOrder(parameters.OrderId);
                 switch (itemId)
                 {
                     case MenuItemModelId.OrderMenuDefectDescription:
@@ -598,7 +598,7 @@ namespace NorbeVio.Bll.Menu
             var messagesItem = new MenuItemInfo();
 
             // A message that is only whitespace shows no text. The text that is shown is trimmed.
-            if (!string.IsNullOrEmpty(order.Melding.Trim()))
+            if (!string.IsNullOrEmpty(order.Melding?.Trim()))
             {
                 messagesItem.SmallText = order.Melding.Trim();
             }
