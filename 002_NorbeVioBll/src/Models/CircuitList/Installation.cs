@@ -22,7 +22,7 @@ namespace NorbeVio.Bll.Models.CircuitList
 	    {
 	        // Empty text gives null; any other text that matches neither format makes ParseExact
 	        // throw a FormatException.
-	        get => string.IsNullOrEmpty(DateLastChangedAsText) ? (DateTime?)null : DateTime.ParseExact(DateLastChangedAsText, SupportedDateFormats, CultureInfo.CurrentCulture, DateTimeStyles.None);
+	        get => string.IsNullOrEmpty(DateLastChangedAsText) ? (DateTime?)null : DateTime.ParseExact(DateLastChangedAsText, SupportedDateFormats, CultureInfo.InvariantCulture, DateTimeStyles.None);
 	        set => DateLastChangedAsText = value?.ToString(DateFormatWithDots) ?? "";
 	    }
 	    [XmlAttribute(AttributeName = "DateNewInstallation")]
@@ -30,7 +30,7 @@ namespace NorbeVio.Bll.Models.CircuitList
 	    [XmlIgnore]
 	    public DateTime? NewInstallationDate
 	    {
-	        get => string.IsNullOrEmpty(DateNewInstallationAsText) ? (DateTime?)null : DateTime.ParseExact(DateNewInstallationAsText, SupportedDateFormats, CultureInfo.CurrentCulture, DateTimeStyles.None);
+	        get => string.IsNullOrEmpty(DateNewInstallationAsText) ? (DateTime?)null : DateTime.ParseExact(DateNewInstallationAsText, SupportedDateFormats, CultureInfo.InvariantCulture, DateTimeStyles.None);
 	        set => DateNewInstallationAsText = value?.ToString(DateFormatWithDots) ?? "";
 	    }
 
