@@ -337,6 +337,11 @@ namespace NorbeVio.Bll.Services.Calendar
 
             var orderNotificationType = (CalendarOrderTasksNotificationType) _sharedPreferences.NotificationCalendarOrderTasks;
 
+            if (orderNotificationType == CalendarOrderTasksNotificationType.None && appointment.OrderId != 0)
+            {
+                return;
+            }
+
             // Personal appointments always get a reminder; order appointments get one only with
             // the AppointmentAndAlarm setting.
             var shouldCreateReminder = appointment.OrderId == 0 || orderNotificationType == CalendarOrderTasksNotificationType.AppointmentAndAlarm;
