@@ -58,7 +58,7 @@ namespace NorbeVio.Bll.Services.SupplierRemote.Format
             var adviceHead = despatchAdvice.Response.ResponseHead;
             return new DeliveryNoteModel()
             {
-                OrderNumber = GetOrderNumber(adviceHead.OrderNumber),
+                OrderNumber = GetOrderNumber(adviceHead.CustomerOrderReference),
                 StoreNumber = GetStoreNumber(adviceHead.CustomerOrderReference),
                 Date = DateTime.Now,
                 WholesalerId = GetDespatchAdviceWholesalerId(despatchAdvice.MessageInfo.MessageId, isDespatchAvice: true),
