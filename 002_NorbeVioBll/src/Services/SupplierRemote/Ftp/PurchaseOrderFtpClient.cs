@@ -123,9 +123,8 @@ namespace NorbeVio.Bll.Services.SupplierRemote.Ftp
         {
             foreach (var deliveryNote in noteRefs)
             {
-                // Strips as many characters as the unresolved _filePrefix has, not the resolved
-                // _deliveryNotePrefix; the two lengths differ when the "@" placeholder expands.
-                deliveryNote.Name = deliveryNote.Name.Remove(0, _filePrefix.Length);
+                // Strips as many characters as the resolved _deliveryNotePrefix has.
+                deliveryNote.Name = deliveryNote.Name.Remove(0, _deliveryNotePrefix.Length);
             }
         }
 
@@ -204,8 +203,8 @@ namespace NorbeVio.Bll.Services.SupplierRemote.Ftp
                         }
                         catch(Exception)
                         {
-                            // A failed move is not rethrown; the temporary file is removed and
-                            // SendOrder returns without an error.
+                            // A failed move removes the temporary file and then reports an
+                            // upload failure.
                             errorOccured = true;
                         }
 
@@ -213,6 +212,7 @@ namespace NorbeVio.Bll.Services.SupplierRemote.Ftp
                         {
                             // An exception here is caught below and reported as an upload failure.
                             await ftpClient.DeleteFileAsync(tempFilePath);
+                            throw new IOException("Unable to move temporary file to its final path on FTP.");
                         }
                     }
                     else
