@@ -54,8 +54,7 @@ namespace NorbeVio.Bll.Services.SupplierRemote.Soap.BrodreneDahlWEB
             var soapAction = "http://fennorix.no/WebService_HandymanWS/stockquery";
             var response = await _soapHelper.InvokeSoap<CheckSupplierRequest, CheckSupplierResponse>(checkSupplierStatusRequest, soapAction);
 
-            // The alternate article is always dereferenced, so a response line without one throws
-            // a NullReferenceException.
+            // A response line without an alternate article maps to a null AlternateArticle.
             return new CheckSupplierStatusResponse
             {
                 ArticleList = response.ArticleList.Select(item => new CheckSupplierStatusResponse.Article
@@ -65,7 +64,7 @@ namespace NorbeVio.Bll.Services.SupplierRemote.Soap.BrodreneDahlWEB
                     QuantityWanted = item.QuantityWanted,
                     ArticleQuantity = 0,
                     DeliveryDate = item.DeliveryDate,
-                    AlternateArticle = new CheckSupplierStatusResponse.ArticleShort
+                    AlternateArticle = item.AlternateArticle == null ? null : new CheckSupplierStatusResponse.ArticleShort
                     {
                         ArticleNumber = item.AlternateArticle.ArticleNr,
                         DeliveryDate = item.AlternateArticle.DeliveryDate,
