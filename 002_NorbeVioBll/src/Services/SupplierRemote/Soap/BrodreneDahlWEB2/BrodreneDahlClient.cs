@@ -84,7 +84,7 @@ namespace NorbeVio.Bll.Services.SupplierRemote.Soap.BrodreneDahlWEB2
                         ArticleList = args.Result.OrderLines.Select(item => new CheckSupplierStatusResponse.Article
                         {
                             ArticleNumber = item.ArticleNumber,
-                            UnknownArticle = item.Valid,
+                            UnknownArticle = !item.Valid,
                             QuantityForDelivery = item.OrderQuantity,
                             StockLevel = item.AvailableQuantity,
                             SalesPackage = 1,
