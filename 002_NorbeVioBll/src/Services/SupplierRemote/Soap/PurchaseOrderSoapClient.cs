@@ -120,10 +120,17 @@ namespace NorbeVio.Bll.Services.SupplierRemote.Soap
                     }
 
                     // Each returned entry becomes one DeliveryNoteRef. A null Result throws inside
-                    // the handler and the task is never completed.
-                    var deliveryNotes = args.Result.Select(item => new DeliveryNoteRef(item)).ToList();
+                    // the handler and that exception is put on the task.
+                    try
+                    {
+                        var deliveryNotes = args.Result.Select(item => new DeliveryNoteRef(item)).ToList();
 
-                    tcs.SetResult(deliveryNotes);
+                        tcs.SetResult(deliveryNotes);
+                    }
+                    catch (Exception e)
+                    {
+                        tcs.SetException(e);
+                    }
                 };
 
                 wholeSalerServiceSoapClient.GetDeliveryNotesAsync(_instillinger, _grossistftp);
@@ -163,7 +170,10 @@ namespace NorbeVio.Bll.Services.SupplierRemote.Soap
                     // Missing nullable values become defaults: a missing date becomes
                     // DateTime.MinValue and missing numbers become 0. A missing line number
                     // becomes the string "0".
-                    var deliveryNote = new Models.DeliveryNoteModel
+                    Models.DeliveryNoteModel deliveryNote;
+                    try
+                    {
+                    deliveryNote = new Models.DeliveryNoteModel
                     {
                         Date = args.Result.Dato ?? DateTime.MinValue,
                         OrderNumber = args.Result.OrdreNr,
@@ -182,6 +192,12 @@ namespace NorbeVio.Bll.Services.SupplierRemote.Soap
                                 MeasurementUnit = m.Enhet
                             }).ToList()
                     };
+                    }
+                    catch (Exception e)
+                    {
+                        tcs.SetException(e);
+                        return;
+                    }
 
                     tcs.SetResult(deliveryNote);
                 };
@@ -274,7 +290,7 @@ namespace NorbeVio.Bll.Services.SupplierRemote.Soap
                     Adresse1 = grossistProsjekt.Adresse1,
                     FR_Grossist = grossistProsjekt.FR_Grossist,
                     PostSted = grossistProsjekt.PostSted,
-                    PostNummer = grossistProsjekt.PostSted,
+                    PostNummer = grossistProsjekt.Postnummer,
                     IdFraGrossist = grossistProsjekt.IdFraGrossist,
                     Hovedavtale = grossistProsjekt.Hovedavtale,
                     IdGrossistProsjekt = grossistProsjekt.IdGrossistProsjekt,
