@@ -8,6 +8,7 @@ using System.Net.Http;
 using System.ServiceModel;
 using System.Text;
 using System.Threading.Tasks;
+using System.Xml;
 using System.Xml.Linq;
 using System.Xml.Serialization;
 using NorbeVio.Resource.LocalizedStrings;
@@ -49,13 +50,16 @@ namespace NorbeVio.Bll.Services.SupplierRemote.Soap
                 try
                 {
                     var beginning =
-                        "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope><soap:Body>";
+                        "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>";
                     var ending = "</soap:Body></soap:Envelope>";
                     var serializer = new XmlSerializer(typeof(TRequest));
                     string xmlRequest;
                     using (StringWriter writer = new StringWriter())
                     {
-                        serializer.Serialize(writer, request);
+                        using (var xmlWriter = XmlWriter.Create(writer, new XmlWriterSettings { OmitXmlDeclaration = true }))
+                        {
+                            serializer.Serialize(xmlWriter, request);
+                        }
                         xmlRequest = writer.ToString();
                     }
 
