@@ -24,7 +24,7 @@ namespace NorbeVio.Core.Helpers
             //these tend to be: AccountMatrix, AccountCustomer, WorkOrderMaterialMatrix
             if (array1.GetLength(0) > 0)
             {
-                array1 = array1.Where((val, idx) => val.GetLength(0) > 1 || (val.GetLength(0) == 1 && !string.IsNullOrEmpty(val[0])) ).ToArray();
+                array1 = array1.Where((val, idx) => idx != array1.Length - 1 || val.GetLength(0) > 1 || (val.GetLength(0) == 1 && !string.IsNullOrEmpty(val[0])) ).ToArray();
             }
             
             
