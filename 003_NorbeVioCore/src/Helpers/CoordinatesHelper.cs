@@ -26,7 +26,7 @@ namespace NorbeVio.Core.Helpers
 
         public static string CoordinatesFormat(int coordinate)
         {
-            return string.Format(CoordinatesHelper.IntToDoubleCoordinate(coordinate).ToString("#00,00000"));
+            return string.Format(CoordinatesHelper.IntToDoubleCoordinate(coordinate).ToString("#00.00000"));
         }
     }
 }
