@@ -122,7 +122,7 @@ namespace NorbeVio.Core.Helpers
 
         public static string GetFileName(string filePath, bool withExtension)
         {
-            var nameIndex = filePath.LastIndexOf('\\');
+            var nameIndex = filePath.LastIndexOfAny(new[] { '\\', '/' });
             var name = filePath.Substring(nameIndex + 1);
             if (!withExtension)
             {
