@@ -155,7 +155,7 @@ namespace NorbeVio.Core.Navigation
                 codeState = "After typeof(TViewModel)";
 
                 // IsNavigating stays true from here until the popup is on screen, which also makes
-                // ShowToast queue toasts meanwhile. It is not reset if an exception is thrown.
+                // ShowToast queue toasts meanwhile. It is also reset if an exception is thrown.
                 LayoutModel.IsNavigating = true;
 
                 codeState = "After LayoutModel";
@@ -276,6 +276,10 @@ namespace NorbeVio.Core.Navigation
             catch (Exception ex)
             {
                 Logger.Error("ShowPopupAsync issue (tfs146437), state : " + codeState + Environment.StackTrace, ex);
+                if (_model != null)
+                {
+                    _model.IsNavigating = false;
+                }
                 // Rethrown after logging so callers still observe the failure.
                 throw;
             }
@@ -393,9 +397,9 @@ namespace NorbeVio.Core.Navigation
                     Logger.Info("DisplayToastsQueue - Show");
 
                     // Each message goes back through ShowToast, which checks EnqueueToast again;
-                    // if navigation starts mid-drain the remaining toasts are queued again instead
+                    // if navigation starts mid-drain the remaining toasts stay queued instead
                     // of shown.
-                    while (_toastQueue.TryDequeue(out string message))
+                    while (!EnqueueToast && _toastQueue.TryDequeue(out string message))
                     {
                         await ShowToast(message);
                     }
