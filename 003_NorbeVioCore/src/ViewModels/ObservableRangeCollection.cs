@@ -161,17 +161,17 @@ namespace NorbeVio.Core.ViewModels
                     CheckReentrancy();
 
                     // Skip/Take clamp to the list, so a start or count past the end removes fewer
-                    // items or none. Each item is then removed by value (first equal match), not
-                    // by position.
-                    var itemsToRemove = new List<T>(Items.Skip(startIndex).Take(count).Reverse());
+                    // items or none. The items are then removed by position, not by value.
+                    var itemsToRemove = new List<T>(Items.Skip(startIndex).Take(count));
 
-                    foreach (var item in itemsToRemove)
+                    for (var i = 0; i < itemsToRemove.Count; i++)
                     {
-                        Items.Remove(item);
+                        Items.RemoveAt(startIndex);
                     }
 
                     if (notificationMode == NotifyCollectionChangedAction.Reset)
                     {
+                        NotifyProperties();
                         OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
                         return;
                     }
