@@ -58,9 +58,18 @@ namespace NorbeVio.Core.ViewModels
 
 		public async Task Save()
 		{
-			// Set before OnSave runs. Once set, Next never reaches the save branch again.
+			// Set before OnSave runs and cleared again if it fails. While set, Next never reaches
+			// the save branch.
 			_wizardSaved = true;
-			await OnSave();
+			try
+			{
+				await OnSave();
+			}
+			catch
+			{
+				_wizardSaved = false;
+				throw;
+			}
 		}
 
 		public async Task<bool> Next(bool save)
