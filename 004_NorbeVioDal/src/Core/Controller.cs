@@ -75,7 +75,7 @@ namespace NorbeVio.Dal.Core
         /// <summary>
         /// Opens a separate connection on first use, outside the shared lock.
         /// </summary>
-        public SQLiteAsyncConnection AsyncContext => _asyncContext ?? (_asyncContext = new SQLiteAsyncConnection(SqliteFilePath, true));
+        public SQLiteAsyncConnection AsyncContext => _asyncContext ?? (_asyncContext = new SQLiteAsyncConnection(SqliteFilePath, false));
 
         public SQLiteConnection Context => _connection;
 
