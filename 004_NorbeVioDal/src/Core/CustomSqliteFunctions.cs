@@ -11,12 +11,14 @@ namespace NorbeVio.Dal.Core
         public static void CustomLower(sqlite3_context ctx, object userData, sqlite3_value[] args)
         {
             var str = raw.sqlite3_value_text(args[0]).utf8_to_string();
+            if (str == null) { raw.sqlite3_result_null(ctx); return; }
             raw.sqlite3_result_text(ctx, str.ToLower());
         }
 
         public static void CustomUpper(sqlite3_context ctx, object userData, sqlite3_value[] args)
         {
             var str = raw.sqlite3_value_text(args[0]).utf8_to_string();
+            if (str == null) { raw.sqlite3_result_null(ctx); return; }
             raw.sqlite3_result_text(ctx, str.ToUpper());
         }
     }
