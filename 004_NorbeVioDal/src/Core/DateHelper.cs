@@ -129,7 +129,8 @@ namespace NorbeVio.Dal.Core
         {
             if (date != DateTime.MinValue)
             {
-                return date.ToString(RestDateTimeFormat1, CultureInfo.InvariantCulture);
+                return (date.Kind == DateTimeKind.Local ? date.ToUniversalTime() : date)
+                    .ToString(RestDateTimeFormat1, CultureInfo.InvariantCulture);
             }
             return string.Empty;
         }
