@@ -116,14 +116,13 @@ namespace NorbeVio.Dal.Models
             }
             set
             {
-                // The setter uses value.Value, so assigning null throws InvalidOperationException
-                // instead of clearing the date.
-                ValidUntil = DateHelper.GetDbDateTimeString(value.Value);
+                // Assigning null stores an empty string, which clears the date.
+                ValidUntil = value.HasValue ? DateHelper.GetDbDateTimeString(value.Value) : string.Empty;
             }
         }
 
         /// <summary>
-        /// Not stored; it mirrors CreateDate. As with ValidUntilDate, assigning null throws.
+        /// Not stored; it mirrors CreateDate. As with ValidUntilDate, assigning null clears the date.
         /// </summary>
         [Ignore]
         public DateTime? CreateDateTime
@@ -134,7 +133,7 @@ namespace NorbeVio.Dal.Models
             }
             set
             {
-                CreateDate = DateHelper.GetDbDateTimeString(value.Value);
+                CreateDate = value.HasValue ? DateHelper.GetDbDateTimeString(value.Value) : string.Empty;
             }
         }
 
