@@ -58,6 +58,8 @@ namespace NorbeVio.Dal.Models
                 // Reached when no flag is set.
                 return TimeRegistrationType.Unknown;
             }
+            // The XML serializer writes only properties with a public setter; assigned values are not kept.
+            set { }
         }
 
         /// <summary>
