@@ -128,13 +128,13 @@ namespace NorbeVio.Dal.Repository
             {
                 // Replanning pulls start and finish dates that lie after the finish back to the
                 // finish date. A sole task always gets the finish date as its FinishDate.
-                Execute("UPDATE Appointment SET StartDate = ?, ChangeFlag = CASE WHEN ChangeFlag=3 THEN 3 ELSE 1 END WHERE StartDate>? AND FR_Ordre = ?", updateDateTime, updateDateTime, orderId);
-                Execute("UPDATE Appointment SET FinishDate= ?, ChangeFlag = CASE WHEN ChangeFlag=3 THEN 3 ELSE 1 END WHERE (FinishDate>? OR (SELECT COUNT(*) FROM Appointment WHERE FR_Ordre = ?)=1) AND FR_Ordre = ?", updateDateTime, updateDateTime, orderId, orderId);
+                Execute("UPDATE Appointment SET StartDate = ?, ChangeFlag = CASE WHEN ChangeFlag=3 THEN 3 WHEN ChangeFlag=2 THEN 2 ELSE 1 END WHERE StartDate>? AND FR_Ordre = ?", updateDateTime, updateDateTime, orderId);
+                Execute("UPDATE Appointment SET FinishDate= ?, ChangeFlag = CASE WHEN ChangeFlag=3 THEN 3 WHEN ChangeFlag=2 THEN 2 ELSE 1 END WHERE (FinishDate>? OR (SELECT COUNT(*) FROM Appointment WHERE FR_Ordre = ?)=1) AND FR_Ordre = ?", updateDateTime, updateDateTime, orderId, orderId);
             }
 
             // Every task of the order is closed (status 3). Empty actual dates are stamped with
             // the current local time, not finishDate.
-            Execute("UPDATE Appointment SET TaskStatus = 3, ChangeFlag = CASE WHEN ChangeFlag=3 THEN 3 ELSE 1 END,ActualStartDate = CASE WHEN ActualStartDate='' THEN ? ELSE ActualStartDate END,ActualEndDate = CASE WHEN ActualEndDate='' THEN ? ELSE ActualEndDate END WHERE FR_Ordre = ?", finnishDateTime, finnishDateTime, orderId);
+            Execute("UPDATE Appointment SET TaskStatus = 3, ChangeFlag = CASE WHEN ChangeFlag=3 THEN 3 WHEN ChangeFlag=2 THEN 2 ELSE 1 END,ActualStartDate = CASE WHEN ActualStartDate='' THEN ? ELSE ActualStartDate END,ActualEndDate = CASE WHEN ActualEndDate='' THEN ? ELSE ActualEndDate END WHERE FR_Ordre = ?", finnishDateTime, finnishDateTime, orderId);
         }
 
         public void UpdateOrderAppointmentsWithOrderDates(int orderId, DateTime? orderStartDate, DateTime? orderFinishDate)
