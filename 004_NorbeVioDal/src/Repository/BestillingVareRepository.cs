@@ -41,9 +41,9 @@ namespace NorbeVio.Dal.Repository
         {
             // Invariant culture keeps the decimal point as '.', so the SQL literal stays valid,
             // for example 2.5 rather than 2,5.
-            var updateItemAmount = $@"UPDATE BestillingVare SET Antall = {amount.ToString(System.Globalization.CultureInfo.InvariantCulture)} WHERE BestillingVare.VareNummer IN 
-                (SELECT BestillingVare.VareNummer FROM BestillingVare LEFT JOIN Bestilling ON BestillingVare.IdBestilling = Bestilling.IdBestilling
-                WHERE Bestilling.SendeMetode = 4444 AND Sendt = 0 AND BestillingVare.VareNummer = ? {(fkSupplier != 0 ? " AND FR_Grossist = " + fkSupplier : string.Empty)})";
+            var updateItemAmount = $@"UPDATE BestillingVare SET Antall = {amount.ToString(System.Globalization.CultureInfo.InvariantCulture)} WHERE BestillingVare.VareNummer = ? AND EXISTS 
+                (SELECT 1 FROM Bestilling WHERE Bestilling.IdBestilling = BestillingVare.IdBestilling
+                AND Bestilling.SendeMetode = 4444 AND Sendt = 0 {(fkSupplier != 0 ? " AND FR_Grossist = " + fkSupplier : string.Empty)})";
 
             Execute(updateItemAmount, itemNr ?? string.Empty);
         }
