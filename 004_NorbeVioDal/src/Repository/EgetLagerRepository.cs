@@ -17,7 +17,7 @@ namespace NorbeVio.Dal.Repository
             var fkSupplierClause = fkSupplier > 0 ?
                 string.Format(" AND BestillingVare.FR_Grossist = {0}", fkSupplier)
                 : string.Empty;
-            var queryForRest = "SELECT BestillingVare.Antall - BestillingVare.RestAntall "
+            var queryForRest = "SELECT COALESCE(SUM(BestillingVare.Antall - BestillingVare.RestAntall), 0) "
                 + "FROM BestillingVare "
                 + "LEFT JOIN Bestilling ON BestillingVare.IdBestilling = Bestilling.IdBestilling "
                 + "WHERE Bestilling.Sendt = 1 AND Bestilling.AlleMottatt <> 1 AND Bestilling.FraBehovMedOrdre = 0"
