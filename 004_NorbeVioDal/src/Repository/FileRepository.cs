@@ -25,8 +25,8 @@ namespace NorbeVio.Dal.Repository
 
         public int DeleteFileByPath(string filePath)
         {
-            // The path is lowered on both sides, so only paths stored in lower case can match.
-            return Execute("DELETE FROM File WHERE FilePath = LOWER (?)", new object[] { filePath.ToLowerInvariant() });
+            // The path is lowered on both sides, so the match ignores case.
+            return Execute("DELETE FROM File WHERE LOWER(FilePath) = LOWER (?)", new object[] { filePath.ToLowerInvariant() });
         }
 
         public int GetCustomReportTemplatesCount()
