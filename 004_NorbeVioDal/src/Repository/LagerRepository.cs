@@ -15,9 +15,9 @@ namespace NorbeVio.Dal.Repository
         /// </summary>
         public double GetOrderedItemCount(string itemNr, long fkSupplier)
         {
-            // Antall minus RestAntall per line; item numbers are compared case-insensitively. Only
-            // the first matching row is read by the scalar query.
-            var commandText = @"SELECT BestillingVare.Antall - BestillingVare.RestAntall " +
+            // Antall minus RestAntall per line; item numbers are compared case-insensitively. The
+            // lines are summed into one scalar value.
+            var commandText = @"SELECT COALESCE(SUM(BestillingVare.Antall - BestillingVare.RestAntall), 0) " +
                               "FROM BestillingVare LEFT JOIN Bestilling ON BestillingVare.IdBestilling = Bestilling.IdBestilling " +
                               "WHERE Bestilling.Sendt = 1 AND Bestilling.AlleMottatt <> 1 AND Bestilling.FraBehovMedOrdre = 0 AND LOWER(BestillingVare.VareNummer) = LOWER (?) ";
 
