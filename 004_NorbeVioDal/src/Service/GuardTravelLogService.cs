@@ -299,10 +299,10 @@ namespace NorbeVio.Dal.Service
 
                         }
                     }
-                    // Assumes the error body parses into GuardError; an empty or non-JSON body
-                    // would fail here, outside the retry catch.
+                    // An empty error body gives a null GuardError; a non-JSON body would fail
+                    // here, outside the retry catch.
                     GuardError guardError = JsonConvert.DeserializeObject<GuardError>(content);
-                    throw new HandledHandymanException(response.StatusCode == System.Net.HttpStatusCode.Unauthorized ? ExceptionCode.MobileAuthorError : ExceptionCode.MobileServiceError, guardError.Error + ": " + guardError.Message);
+                    throw new HandledHandymanException(response.StatusCode == System.Net.HttpStatusCode.Unauthorized ? ExceptionCode.MobileAuthorError : ExceptionCode.MobileServiceError, guardError?.Error + ": " + guardError?.Message);
                 }
             }
             catch (HandledHandymanException ex)
