@@ -24,8 +24,8 @@ namespace NorbeVio.Dal.XmlModels.EquipmentHistory
         public string DataReturnType { get; set; }
 
         /// <summary>
-        /// When the Checklists element is absent the list can stay null, and then HasData throws
-        /// instead of returning false.
+        /// When the Checklists element is absent the list can stay null, and then HasData returns
+        /// false.
         /// </summary>
         [XmlArray("Checklists")]
         [XmlArrayItem("Checklist", IsNullable = false)]
@@ -164,9 +164,9 @@ namespace NorbeVio.Dal.XmlModels.EquipmentHistory
         }
 
         /// <summary>
-        /// Throws when Checklists is null; an empty list gives false.
+        /// A null or empty Checklists gives false.
         /// </summary>
         [XmlIgnore]
-        public override bool HasData => Checklists.Any();
+        public override bool HasData => Checklists?.Any() == true;
     }
 }
