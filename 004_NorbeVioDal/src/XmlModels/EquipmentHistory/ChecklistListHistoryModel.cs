@@ -119,9 +119,9 @@ namespace NorbeVio.Dal.XmlModels.EquipmentHistory {
 			public DateTime ChecklistDateValue => DateHelper.ConvertToSqlDate(ChecklistDate);
 		}
 		/// <summary>
-		/// Throws when Checklists is null; an empty list gives false.
+		/// A null or empty Checklists gives false.
 		/// </summary>
 		[XmlIgnore]
-		public override bool HasData => Checklists.Any();
+		public override bool HasData => Checklists != null && Checklists.Any();
 	}
 }
