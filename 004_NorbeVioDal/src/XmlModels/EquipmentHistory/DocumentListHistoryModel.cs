@@ -24,10 +24,10 @@ namespace NorbeVio.Dal.XmlModels.EquipmentHistory
         public List<HistoryDocument> Documents { get; set; }
 
         /// <summary>
-        /// Throws when the Documents wrapper was missing and the list is null; an empty wrapper
+        /// Gives false when the Documents wrapper was missing and the list is null; an empty wrapper
         /// gives an empty list and false.
         /// </summary>
-        public override bool HasData => Documents.Any();
+        public override bool HasData => Documents != null && Documents.Any();
 
         [XmlRoot(ElementName = "Document")]
         public class HistoryDocument
