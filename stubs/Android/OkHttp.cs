@@ -140,6 +140,7 @@ namespace Square.OkHttp3
         internal Headers(List<KeyValuePair<string, string>> values) { _values = values; }
         public ICollection<string> Names() => _values.Select(v => v.Key).Distinct(global::System.StringComparer.OrdinalIgnoreCase).ToList();
         public string Get(string name) => _values.LastOrDefault(v => string.Equals(v.Key, name, global::System.StringComparison.OrdinalIgnoreCase)).Value;
+        public IList<string> Values(string name) => _values.Where(v => string.Equals(v.Key, name, global::System.StringComparison.OrdinalIgnoreCase)).Select(v => v.Value).ToList();
     }
 
     public sealed class ResponseBody

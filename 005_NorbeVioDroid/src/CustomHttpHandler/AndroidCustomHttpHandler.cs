@@ -198,10 +198,10 @@ namespace NorbeVio.Droid.CustomHttpHandler
             foreach (string headerKey in respHeader.Names())
             {
                 // Each header goes into both collections so that content headers such as
-                // Content-Type reach resp.Content. Get returns only the last value of a repeated
+                // Content-Type reach resp.Content. Values returns every value of a repeated
                 // header.
-                resp.Headers.TryAddWithoutValidation(headerKey, respHeader.Get(headerKey));
-                resp.Content.Headers.TryAddWithoutValidation(headerKey, respHeader.Get(headerKey));
+                resp.Headers.TryAddWithoutValidation(headerKey, respHeader.Values(headerKey));
+                resp.Content.Headers.TryAddWithoutValidation(headerKey, respHeader.Values(headerKey));
             }
 
             return resp;
