@@ -44,6 +44,8 @@ namespace NorbeVio.Droid.Dependency
             }
 
             _backgroundMusicLoading = true;
+            try
+            {
 
             // Stops any earlier player so that two tracks never play at once.
             _backgroundMusic?.Stop();
@@ -67,8 +69,11 @@ namespace NorbeVio.Droid.Dependency
             // Prepare blocks until the source is ready, so Start can follow directly.
             _backgroundMusic.Prepare();
             _backgroundMusic.Start();
-
-            _backgroundMusicLoading = false;
+            }
+            finally
+            {
+                _backgroundMusicLoading = false;
+            }
 
             return Task.FromResult(true);
         }
