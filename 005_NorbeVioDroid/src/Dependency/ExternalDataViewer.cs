@@ -204,9 +204,11 @@ namespace NorbeVio.Droid.Dependency
                 {
                     using (var readStream = Application.Context.ContentResolver.OpenInputStream(_openedDocUri))
                     {
-                        var bytes = new byte[readStream.Length];
-                        readStream.Read(bytes, 0, (int)readStream.Length);
-                        return bytes;
+                        using (var memoryStream = new MemoryStream())
+                        {
+                            readStream.CopyTo(memoryStream);
+                            return memoryStream.ToArray();
+                        }
                     }
                 }
                 catch (Exception ep)
