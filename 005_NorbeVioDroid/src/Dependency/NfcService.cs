@@ -76,7 +76,7 @@ namespace NorbeVio.Droid.Dependency
                 await _dialogService.ShowMessage(SharedStrings.WriteNFCStringFailed, SharedStrings.Common_Sorry, SharedStrings.Common_OK);
             }
 
-            return true;
+            return isWriteSucceeded;
         }
     }
 }
