@@ -32,10 +32,10 @@ namespace NorbeVio.Droid.Dependency
             var intent = new Intent(files.Count() > 1 ? Intent.ActionSendMultiple : Intent.ActionSend);
 
             var mime = files.Select(file => MimeTypeMap.Singleton.GetMimeTypeFromExtension(MimeTypeMap.GetFileExtensionFromUrl(file.Path).ToLower())).ToList();
-            var numberOfTypes = string.Join(",", mime);
+            var numberOfTypes = mime.Distinct().Count() == 1 ? mime[0] : null;
 
-            // A single file with an unknown extension joins to an empty string, so the type falls
-            // back to the wildcard.
+            // An unknown extension, or files of differing types, leave no single type, so the type
+            // falls back to the wildcard.
             if (string.IsNullOrEmpty(numberOfTypes)) numberOfTypes = "*/*";
 
             intent.SetType(numberOfTypes);
