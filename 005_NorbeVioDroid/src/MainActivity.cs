@@ -257,12 +257,22 @@ namespace NorbeVio.Droid
                 var externalFiles = new List<ExternalFile>();
                 foreach (var fileUri in fileUris)
                 {
-                    var stream = this.ContentResolver.OpenInputStream(fileUri);
                     byte[] bytesFile;
-                    using (var memoryStream = new MemoryStream())
+                    if (fileUri.Scheme != null && fileUri.Scheme.StartsWith("http"))
                     {
-                        stream.CopyTo(memoryStream);
-                        bytesFile = memoryStream.ToArray();
+                        using (var httpClient = new System.Net.Http.HttpClient())
+                        {
+                            bytesFile = await httpClient.GetByteArrayAsync(fileUri.ToString());
+                        }
+                    }
+                    else
+                    {
+                        var stream = this.ContentResolver.OpenInputStream(fileUri);
+                        using (var memoryStream = new MemoryStream())
+                        {
+                            stream.CopyTo(memoryStream);
+                            bytesFile = memoryStream.ToArray();
+                        }
                     }
                     var fileUriString = fileUri.Path;
                     var fileExtension = Path.GetExtension(fileUriString);
