@@ -98,7 +98,7 @@ namespace NorbeVio.Droid.Renderer
                 var element = (BorderlessEditor)Element;
                 // Growth stops once the line count passes MaxLines, so the height stays at the
                 // last size that fitted.
-                if (Control.LineCount != lineCount && Control.LineCount <= element.MaxLines)
+                if (Control.LineCount != lineCount && (element.MaxLines < 0 || Control.LineCount <= element.MaxLines))
                 {
                     // For example, a line height of 40 with LineSpacingExtra 4 and multiplier 1.5
                     // gives 46 per line, so 3 lines set the height to 138.
