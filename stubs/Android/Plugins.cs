@@ -132,6 +132,7 @@ namespace Android.Gms.Maps
     {
         public StreetViewPanoramaView(global::Android.Content.Context context) : base(context) { }
         public void OnCreate(global::Android.OS.Bundle savedInstanceState) { }
+        public void OnDestroy() { }
         public void GetStreetViewPanoramaAsync(IOnStreetViewPanoramaReadyCallback callback) { }
     }
 }

@@ -13,6 +13,7 @@ namespace NorbeVio.Droid.Renderer
     {
         private readonly Context _context;
         private StreetViewPanorama _streetPanorama;
+        private bool _panoramaCreated;
 
         public StreetViewRenderer(Context context) : base(context)
         {
@@ -35,9 +36,24 @@ namespace NorbeVio.Droid.Renderer
             {
                 // The view's lifecycle must be started with OnCreate before the panorama is
                 // requested.
-                Control.OnCreate(Bundle.Empty);
+                if (!_panoramaCreated)
+                {
+                    Control.OnCreate(Bundle.Empty);
+                    _panoramaCreated = true;
+                }
                 UpdateControl();
             }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && _panoramaCreated && Control != null)
+            {
+                Control.OnDestroy();
+                _panoramaCreated = false;
+            }
+
+            base.Dispose(disposing);
         }
 
         protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
