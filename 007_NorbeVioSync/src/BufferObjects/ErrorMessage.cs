@@ -58,9 +58,9 @@ namespace NorbeVio.Sync.BufferObjects
         public override int Write(BinaryWriter bw)
         {
             Dwh.Write(bw);
-            // The code 30000 is written literally, not ErrorCode, so a value set through the
-            // constructor does not reach the wire.
-            bw.Write(30000);
+            // ErrorCode is written as set, so a value set through the constructor reaches
+            // the wire.
+            bw.Write(ErrorCode);
             bw.Write((int)Command);
             // This third field is the offset of the text from the start of the fixed fields,
             // always 12.
