@@ -125,9 +125,9 @@ namespace NorbeVio.Sync
             return (int)
                    (
                        GetByte(byteBuffer, fromByte)
-                       + 256 * GetByte(byteBuffer, fromByte + 1)
-                       + Math.Pow(256, 2) * GetByte(byteBuffer, fromByte + 2)
-                       + Math.Pow(256, 3) * GetByte(byteBuffer, fromByte + 3)
+                       | GetByte(byteBuffer, fromByte + 1) << 8
+                       | GetByte(byteBuffer, fromByte + 2) << 16
+                       | GetByte(byteBuffer, fromByte + 3) << 24
                    );
         }
 
@@ -135,14 +135,14 @@ namespace NorbeVio.Sync
         {
             return (long)
                    (
-                       GetByte(byteBuffer, fromByte)
-                       + 256 * GetByte(byteBuffer, fromByte + 1)
-                       + Math.Pow(256, 2) * GetByte(byteBuffer, fromByte + 2)
-                       + Math.Pow(256, 3) * GetByte(byteBuffer, fromByte + 3)
-                       + Math.Pow(256, 4) * GetByte(byteBuffer, fromByte + 4)
-                       + Math.Pow(256, 5) * GetByte(byteBuffer, fromByte + 5)
-                       + Math.Pow(256, 6) * GetByte(byteBuffer, fromByte + 6)
-                       + Math.Pow(256, 7) * GetByte(byteBuffer, fromByte + 7)
+                       (long)GetByte(byteBuffer, fromByte)
+                       | (long)GetByte(byteBuffer, fromByte + 1) << 8
+                       | (long)GetByte(byteBuffer, fromByte + 2) << 16
+                       | (long)GetByte(byteBuffer, fromByte + 3) << 24
+                       | (long)GetByte(byteBuffer, fromByte + 4) << 32
+                       | (long)GetByte(byteBuffer, fromByte + 5) << 40
+                       | (long)GetByte(byteBuffer, fromByte + 6) << 48
+                       | (long)GetByte(byteBuffer, fromByte + 7) << 56
                    );
         }
 
