@@ -70,20 +70,13 @@ namespace NorbeVio.Sync
         public static bool IsSyncRunning => _mutexSync.CurrentCount == 0;
 
         /// <summary>
-        /// While a connection exists, only the connection is stopped. Before one exists, the
-        /// user-cancel flag is set and the semaphore is released here, so Run's finally must not
-        /// release it a second time.
+        /// The user-cancel flag is set and any current connection is stopped. The semaphore is
+        /// released only by Run's finally.
         /// </summary>
         public void StopSync()
 		{
-			if (_syncCommunication != null)
-			{
-				_syncCommunication?.Stop();
-				return;
-			}
-
 			_syncCancelledByUser = true;
-			_mutexSync.Release();
+			_syncCommunication?.Stop();
 		}
 
 		public async Task<SyncResult> Run(SyncType syncType, string sjekkVarenummer, int aktiverOrdre, int aktiverOrdreDeltager, bool startedFromStocktaking)
@@ -119,12 +112,9 @@ namespace NorbeVio.Sync
 			}
 			finally
 			{
-				// This release pairs with the WaitAsync above. It is skipped when StopSync has
-				// already released on cancel, so the count cannot go above 1.
-				if (!_syncCancelledByUser)
-				{
-					_mutexSync.Release();
-				}
+				// This release pairs with the WaitAsync above, so the count cannot go above 1.
+				_mutexSync.Release();
+				_syncCommunication = null;
 				_syncCancelledByUser = false;
 				_status.Running = false;
 
@@ -178,6 +168,11 @@ namespace NorbeVio.Sync
 
 			try
 			{
+				if (_syncCancelledByUser)
+				{
+					_syncCommunication.Stop();
+				}
+
 				// The server drives the session. ProcessServerCommands dispatches each command to
 				// SyncCommunicationOnCommand until the server disconnects.
 				syncResult = _syncCommunication.ProcessServerCommands();
