@@ -62,6 +62,7 @@ namespace NorbeVio.Sync
         }
 
         private bool _running;
+        private int _timerGeneration;
         private readonly Stopwatch stopwatch = new Stopwatch();
 
         private ManualResetEvent _waitEvent;
@@ -139,8 +140,9 @@ namespace NorbeVio.Sync
         private async Task MeasureTimeAsync()
         {
             var sw = Stopwatch.StartNew();
+            var generation = Interlocked.Increment(ref _timerGeneration);
 
-            while (Running)
+            while (Running && generation == Volatile.Read(ref _timerGeneration))
             {
                 Passed = TimeSpan.FromMilliseconds(sw.ElapsedMilliseconds);//System.Diagnostics.Stopwatch has resolution of system tick.
                 await Task.Delay(1000);//wait 1 seconds
@@ -197,6 +199,7 @@ namespace NorbeVio.Sync
         {
             // Cleared first so a pick left over from an earlier dialog is never returned.
             _pickedUser = null;
+            _waitEvent.Reset();
 
             ThreadHelper.BeginInvokeOnMainThreadAsync(
                    () =>
@@ -217,6 +220,7 @@ namespace NorbeVio.Sync
 
         public bool DisplayMultipleDevicesReport()
         {
+            _waitEvent.Reset();
             ThreadHelper.BeginInvokeOnMainThreadAsync(
                () =>
                {
@@ -235,6 +239,7 @@ namespace NorbeVio.Sync
 
         public int DisplayMessageBox(string message, string additionalInfoText, bool waitForResult)
         {
+            _waitEvent.Reset();
             ThreadHelper.BeginInvokeOnMainThreadAsync(
                () =>
                {
@@ -247,9 +252,8 @@ namespace NorbeVio.Sync
 
         private void Suspend()
         {
-            // Reset before waiting so a Resume left over from an earlier prompt does not let this
-            // wait pass at once. A Resume that comes between the dispatch and this Reset is lost.
-            _waitEvent.Reset();
+            // The callers reset before dispatching so a Resume left over from an earlier prompt
+            // does not let this wait pass at once.
             _waitEvent.WaitOne();
         }
 
