@@ -202,8 +202,13 @@ namespace NorbeVio.Sync
           while (installations.Count > 0)
           {
             var newGroup = installations.Where(x => !installations.Any(y => y.ID_Installation == x.FR_Installation)).ToList();
+            if (newGroup.Count == 0)
+            {
+              newRows.AddRange(installations);
+              break;
+            }
             newRows.AddRange(newGroup);
-            installations.RemoveAll(x => !installations.Any(y => y.ID_Installation == x.FR_Installation));
+            installations.RemoveAll(x => newGroup.Contains(x));
           }
 
           rows = newRows.Cast<object>().ToList();
@@ -808,6 +813,10 @@ namespace NorbeVio.Sync
             }
           }
         }
+      }
+      catch (SyncOldSyncServerException)
+      {
+        throw;
       }
       catch { }
     }
