@@ -86,9 +86,10 @@ namespace NorbeVio.Controls.Common
             if (listView.DataSource.Source == null)
                 listView.DataSource.Source = listView.ItemsSource as System.Collections.IEnumerable;
 
-            // An item not among the display items gives -1, which passes the visibility test
-            // below.
+            // An item not among the display items gives -1 and is not scrolled to.
             int selectedIndex = listView.DataSource.DisplayItems.IndexOf(item);
+            if (selectedIndex < 0)
+                return;
 
             ScrollAxisBase scrollRows = listView.GetVisualContainer().ScrollRows;
             // Scrolls when the item is at or above the first visible line or at or below the last
