@@ -147,7 +147,7 @@ namespace NorbeVio.Content.Documents
             }
 
             var items = IsHistoryMode 
-                ? _documentManager.FilterDocuments(_historicalData.Items, searchParameters) 
+                ? (_historicalData == null ? Enumerable.Empty<DocumentListItemModel>() : _documentManager.FilterDocuments(_historicalData.Items, searchParameters)) 
                 : _documentManager.GetDocumentsListForOrder(OrderId, Context.ChecklistId, GetSortingInfo(), searchParameters);
 
             var documentViewModels = FilterDocumentsByType(items)
