@@ -225,13 +225,13 @@ namespace NorbeVio.Wizards.EquipmentSite.Equipment.Steps
 			// existing image for viewing or deleting.
 			if (!HasPicture)
 			{
-				_picture = await _takePictureService.TakePhoto();
+				var newPicture = await _takePictureService.TakePhoto();
 				// A null result (capture cancelled) leaves the step without a picture and no
 				// editor is opened.
-				if (_picture != null)
+				if (newPicture != null)
 				{
 					await Navigation.NavigateToAsync<DocumentPictureContentViewModel, DocumentViewBaseViewModel.NavigationData>(
-						new DocumentViewBaseViewModel.NavigationData(_picture.Image)
+						new DocumentViewBaseViewModel.NavigationData(newPicture.Image)
 						{
 							ModeCreate = true,
 							IsLocked = false,
