@@ -18,8 +18,7 @@ namespace NorbeVio.Dal.Models {
         [PrimaryKey]
         public int IdOrdre { get; set; }
         /// <summary>
-        /// Read and written as the checklist date format; assigning null throws, because
-        /// value.Value is read.
+        /// Read and written as the checklist date format; assigning null clears the date.
         /// </summary>
         [Ignore]
         public DateTime? SignatureDateUser {
@@ -27,7 +26,7 @@ namespace NorbeVio.Dal.Models {
                 return DateHelper.GetNullableDateTime(SignaturDato);
             }
             set {
-                SignaturDato = DateHelper.GetDbDateTimeStringForCheckList(value.Value);
+                SignaturDato = value.HasValue ? DateHelper.GetDbDateTimeStringForCheckList(value.Value) : string.Empty;
             }
         }
         /// <summary>
@@ -40,7 +39,7 @@ namespace NorbeVio.Dal.Models {
                 return DateHelper.GetNullableDateTime(SignaturDatoKunde);
             }
             set {
-                SignaturDatoKunde = DateHelper.GetDbDateTimeStringForCheckList(value.Value);
+                SignaturDatoKunde = value.HasValue ? DateHelper.GetDbDateTimeStringForCheckList(value.Value) : string.Empty;
             }
         }
         public string Ordrenummer { get; set; }
