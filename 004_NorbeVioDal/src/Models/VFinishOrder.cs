@@ -35,8 +35,7 @@ namespace NorbeVio.Dal.Models {
         public int SentPurchaseOrders { get; set; }
 
         /// <summary>
-        /// The getter reads SignaturDato; the setter casts value to DateTime, so assigning null
-        /// throws InvalidOperationException.
+        /// The getter reads SignaturDato; assigning null clears the date.
         /// </summary>
         [Ignore]
         public DateTime? SignatureDateUser {
@@ -44,13 +43,13 @@ namespace NorbeVio.Dal.Models {
                 return DateHelper.GetNullableDateTime(SignaturDato);
             }
             set {
-                SignaturDato = DateHelper.GetDbDateTimeStringForCheckList((DateTime)value);
+                SignaturDato = value.HasValue ? DateHelper.GetDbDateTimeStringForCheckList((DateTime)value) : string.Empty;
             }
         }
 
         /// <summary>
-        /// Assigning null throws, because value.Value is read; this setter uses
-        /// GetDbDateTimeString, not the checklist format used for SignaturDato.
+        /// Assigning null clears the date; this setter uses GetDbDateTimeString, not the
+        /// checklist format used for SignaturDato.
         /// </summary>
         [Ignore]
         public DateTime? SignatureDateCustomer {
@@ -58,7 +57,7 @@ namespace NorbeVio.Dal.Models {
                 return DateHelper.GetNullableDateTime(SignaturDatoKunde);
             }
             set {
-                SignaturDatoKunde = DateHelper.GetDbDateTimeString(value.Value);
+                SignaturDatoKunde = value.HasValue ? DateHelper.GetDbDateTimeString(value.Value) : string.Empty;
             }
         }
 
