@@ -155,7 +155,7 @@ namespace NorbeVio.Tests.EndToEnd
         /// Job 47 "Get", "Add Excel document", an edited new Word document, Print on a picture and a checklist document opened
         /// read-only from its details, and job 48: order 5001's documents; a picture and a circuit list made on it are fetched
         /// ("Get", "Import circuit list") on the employee's reinstalled device; photos named as the synced one, taken after
-        /// later syncs and on the employee's second device, are each fetched with their own bytes (issue 34).
+        /// later syncs and on the employee's second device, are each fetched with their own bytes.
         /// </summary>
         [Fact]
         public void DocumentIsFetchedAndCircuitListImported()
@@ -243,7 +243,7 @@ namespace NorbeVio.Tests.EndToEnd
                 host.WaitForPage("Name = \"Foto skap\"");
                 DeviceEditsSyncJobTests.SyncFromTheSideMenu(host);
 
-                // Issue 34: photos named as the synced one, each the first new document after a sync (so twice the same
+                // Photos named as the synced one, each the first new document after a sync (so twice the same
                 // temporary id) and one from the employee's second device, keep their own files on the devices and the server.
                 var photos = new[] { 0, 1, 2, 3 }.Select(n => DeviceEditsSyncJobTests.Photo.Concat(Enumerable.Repeat((byte)n, n)).ToArray()).ToArray();
                 TakeFotoSkapOn5001AndSync(host, device, photos[1]);
