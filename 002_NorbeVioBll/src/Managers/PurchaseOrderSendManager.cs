@@ -71,7 +71,7 @@ namespace NorbeVio.Bll.Managers
 			bool updateAfterSend = GetUpdateAfterSend(_wholesaler);
 			int purchaseOrderId = purchaseOrderSendModel.PurchaseOrderId;
 
-			//MAG-5184 Add sent information to purchase order
+			//Add sent information to purchase order
 			PurchaseOrderModel purchaseOrder = SaveUpdatedPurchaseOrder(purchaseOrderId, purchaseOrderSendModel, updateAfterSend);
 
 			// Must run after the order is saved so the sync copy carries the sent date, state and
@@ -94,9 +94,9 @@ namespace NorbeVio.Bll.Managers
 					//Exception way to create materials from "catalog-like" purchase order
 					CreateMaterials(purchaseOrder, purchaseOrderSendModel);
 				}
-				else if (purchaseOrderForStore)  //MAG-9624 other than purchase order created by pending telegram of type toOwnStore
+				else if (purchaseOrderForStore)  //other than purchase order created by pending telegram of type toOwnStore
 				{
-					//MAG-3215 update office store
+					//update office store
 					BestillingVare[] purchaseOrderItems = _bestillingVareRepository.Get(x => x.IdBestilling == purchaseOrder.IdBestilling);
 					// Stock is updated from the local lines before the zero-quantity cleanup
 					// further down, so lines with quantity 0 are still passed in here.
@@ -193,19 +193,19 @@ namespace NorbeVio.Bll.Managers
 				purchaseOrder.Sent = PurchaseOrderSentState.Sent;
 			}
 
-			//MAG-5193
+			//Send method: via sync when sent to the office, else the method the user picked
 			purchaseOrder.SendMethod = purchaseOrderSendModel.IsSendToOffice
 				? SendMethodType.OfficeViaSync //Mottaker
 				: purchaseOrderSendModel.SendingMethod;
 
 			purchaseOrder.LevMerkes = purchaseOrderSendModel.LabelMarking;
 
-			//MAG-4045 set message to the message in the delivery view and if pickup order add a message about it in the method "GetDeliveryViewModel"
+			//set message to the message in the delivery view and if pickup order add a message about it in the method "GetDeliveryViewModel"
 			purchaseOrder.TransportMelding = purchaseOrderSendModel.DeliveryMethod == DeliveryMethodType.WillBeCollected
 				? SharedStrings.PurchaseOrderSendDelivery_DeliveryMethod_WillBeCollected + " " + _wholesaler.Name
 				: purchaseOrderSendModel.MessageToCarrier;
 
-			//MAG-9519 whole string should be appended on the office if the purchase order/telegram is edited later, so only add the last user input
+			//whole string should be appended on the office if the purchase order/telegram is edited later, so only add the last user input
 			purchaseOrder.Referanse = string.IsNullOrEmpty(purchaseOrder.Referanse) ? purchaseOrderSendModel.Reference : purchaseOrder.Referanse + Environment.NewLine + purchaseOrderSendModel.Reference;
 			// Trim removes the trailing space when StreetNumber is empty, for example "Main St"
 			// plus "" gives "Main St".
@@ -296,7 +296,7 @@ namespace NorbeVio.Bll.Managers
 			{
 				// Lines with quantity 0 are skipped and take no line number, so numbers stay
 				// gapless: quantities 2, 0, 5 give lines 1 and 2.
-				if (item.Antall == 0) continue; //MAG-5355 Only create items where quantity is different from zero (marked for delete)
+				if (item.Antall == 0) continue; //Only create items where quantity is different from zero (marked for delete)
 
 				item.LinjeNummer = lineNumber;
 
