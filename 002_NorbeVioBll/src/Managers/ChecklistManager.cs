@@ -698,7 +698,7 @@ namespace NorbeVio.Bll.Managers
         /// </summary>
         public void AddChecklistsToOrder(OrderModel orderModel, List<int> installationIds, bool hasBackofficeId)
         {
-            //if created from Back Office Client we don't add HM Checklists (TM-4908)				
+            //if created from Back Office Client we don't add HM Checklists				
             if ((!hasBackofficeId) && ((orderModel.IsMainParticipant) || (orderModel.IsFree)))
             {
                 if (_settingsManager.GetSettings().ChecklistAvailableBasedOnHCLicense)
