@@ -35,7 +35,7 @@ namespace NorbeVio.Bll.Interfaces
         /// Returns an xslt file used to generate a html to show the report to the user.
         /// </summary>
         /// <exception cref="NoReportDefinitionException">Thrown when xslt file is not attached to checklist type and default version does not exist.</exception>
-        /// <exception cref="ReportException">Thrown when getting new xlst file from server gone wrong or no xslt exist at all (both pre-installed and on the server).</exception>
+        /// <exception cref="ReportException">Thrown when getting new xslt file from server gone wrong or no xslt exist at all (both pre-installed and on the server).</exception>
         /// <returns>The local xslt file info.</returns>
         Task<XsltFileInfo> GetReportXsltAsync(int typeId);
 

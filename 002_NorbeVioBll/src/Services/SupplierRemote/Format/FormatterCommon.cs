@@ -23,14 +23,14 @@ namespace NorbeVio.Bll.Services.SupplierRemote.Format
 
         public static async Task<string> ApplyXslt(string xml, string xsltFileName)
         {
-            var xlstManager = DependencyService.Get<IXsltManager>();
+            var xsltManager = DependencyService.Get<IXsltManager>();
 
             // The file name must match an embedded resource under the Resources namespace;
             // otherwise the stream is null and reading fails.
             using (var stream = Assembly.GetManifestResourceStream($"NorbeVio.Bll.Services.SupplierRemote.Resources.{xsltFileName}"))
             {
                 string xslt = new StreamReader(stream).ReadToEnd();
-                return await xlstManager.ApplyXslt(xml, xslt);
+                return await xsltManager.ApplyXslt(xml, xslt);
             }
         }
     }
