@@ -194,19 +194,19 @@ namespace NorbeVio.Bll.Managers.Reports.QuoteSummary
         /// </summary>
         private XmlEntry GetQuoteGroupings(int quoteId)
         {
-            QuoteOrderModel qoute = _quoteOrderManager.GetQuoteOrder(quoteId);
+            QuoteOrderModel quote = _quoteOrderManager.GetQuoteOrder(quoteId);
             IReadOnlyCollection<GroupingValue> groupings = null;
 
-            switch (qoute.GroupingForPricing)
+            switch (quote.GroupingForPricing)
             {
                 case QuoteOrderGrouping.Grouping1:
-                    groupings = qoute.Grouping1List;
+                    groupings = quote.Grouping1List;
                     break;
                 case QuoteOrderGrouping.Grouping2:
-                    groupings = qoute.Grouping2List;
+                    groupings = quote.Grouping2List;
                     break;
                 case QuoteOrderGrouping.Grouping3:
-                    groupings = qoute.Grouping3List;
+                    groupings = quote.Grouping3List;
                     break;
                 default:
                     break;
