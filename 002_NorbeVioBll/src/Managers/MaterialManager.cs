@@ -518,7 +518,7 @@ namespace NorbeVio.Bll.Managers
                 result = _materialSearchOwnStoreViewRepository.Get(finalExp, orderList, MaterialsSearchRowsCountLimit).ToList();
             }
 
-            // Пробуем найти повторно, но уже без учета возможных висящих в конце слов - COMPASS-3391 Search should limit number of characters
+            // Пробуем найти повторно, но уже без учета возможных висящих в конце слов - Search should limit number of characters
             if (result == null || !result.Any())
             {
                 exprText = BuildMaterialSearchByTextExpression<VMaterialSearchOwnStore>(searchParameters.SearchText, false);
@@ -558,7 +558,7 @@ namespace NorbeVio.Bll.Managers
                 result = _materialSearchFavouriteViewRepository.Get(finalExp, orderList).ToList();
             }
 
-            // Пробуем найти повторно, но уже без учета возможных висящих в конце слов - COMPASS-3391 Search should limit number of characters
+            // Пробуем найти повторно, но уже без учета возможных висящих в конце слов - Search should limit number of characters
             if (result == null || !result.Any())
             {
                 exprText = BuildMaterialSearchByTextExpression<VMaterialSearchFavourite>(searchInfo.Text, false);
@@ -645,7 +645,7 @@ namespace NorbeVio.Bll.Managers
                 result = _materialSearchPriceListViewRepository.Get(finalExp, orderList, MaterialsSearchRowsCountLimit).ToList();
             }
 
-            // Пробуем найти повторно, но уже без учета возможных висящих в конце слов - COMPASS-3391 Search should limit number of characters
+            // Пробуем найти повторно, но уже без учета возможных висящих в конце слов - Search should limit number of characters
             if (result == null || !result.Any())
             {
                 // An exact match gets no relaxed retry. An empty exact result stays empty instead
@@ -824,7 +824,7 @@ namespace NorbeVio.Bll.Managers
                 result = _materialSearchDepartmentStoreViewRepository.Get(finalExp, orderList, MaterialsSearchRowsCountLimit).ToList();
             }
 
-            // Пробуем найти повторно, но уже без учета возможных висящих в конце слов - COMPASS-3391 Search should limit number of characters
+            // Пробуем найти повторно, но уже без учета возможных висящих в конце слов - Search should limit number of characters
             if (result == null || !result.Any())
             {
                 exprText = BuildMaterialSearchByTextExpression<VMaterialSearchDepartmentStore>(searchParameters.SearchText, false);
@@ -1882,7 +1882,7 @@ namespace NorbeVio.Bll.Managers
         }
 
         /// <summary>
-        /// Метод добавления материалов в заказ относительно Equipment Type (IMVVMD-1091)
+        /// Метод добавления материалов в заказ относительно Equipment Type
         /// </summary>
         public void AddMaterialByEquipmentType(EquipmentTypeModel equipmentTypeModel, int orderId, int installationId)
         {
