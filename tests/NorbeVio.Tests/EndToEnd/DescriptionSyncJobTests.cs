@@ -67,5 +67,33 @@ namespace NorbeVio.Tests.EndToEnd
                 Assert.Equal(0, device.Scalar<int>("SELECT Intern FROM Beskrivelse WHERE Tekst = 'Byttet jordfeilbryter'"));
             }
         }
+
+        /// <summary>With the company's description length set to 0 (and one-description mode off), a new description on order
+        /// 5001 is saved whole and shows in the description list.</summary>
+        [Fact]
+        public void ANewDescriptionSavesWhenTheCompanysDescriptionLengthIsZero()
+        {
+            using (var device = new SyncedDevice())
+            {
+                SlipJobTests.Resync(device, company => company["settings"]["BeskrivelseLengde"] = 0);
+                using (var host = device.Start())
+                {
+                    host.WaitForPage("OrderId = 5002");
+                    host.Type("tap ItemTappedCommand Items[0]");
+                    host.WaitForPage("[3] MenuItemViewModel { LargeText = \"Descriptions\"");
+                    host.Type("tap MenuItemTappedCommand Items[3]");
+                    host.WaitForPage("view model: DescriptionListViewModel");
+                    host.Type("tap AddNewCommand");
+                    host.WaitForPage("view model: DescriptionDetailsViewModel");
+                    host.Type("set Text.Value Byttet stikkontakt i gangen");
+                    host.Type("tap SubmitCommand");
+                    // A short wait: a save that never ends keeps filling memory (about half a gigabyte a second).
+                    host.WaitForPage("Saved: Byttet stikkontakt i gangen", 15);
+                    host.Type("back");
+                    host.WaitForPage("Text = \"Byttet stikkontakt i gangen\"");
+                    host.Quit();
+                }
+            }
+        }
     }
 }
