@@ -45,6 +45,37 @@ namespace NorbeVio.Tests.EndToEnd
             }
         }
 
+        /// <summary>Job 35: a warranty period of 1.5 (months) entered in edit mode shows the warranty end date (whole months
+        /// added to the start date) and saves the equipment with it.</summary>
+        [Fact]
+        public void AWarrantyPeriodOfOneAndAHalfShowsTheEndDateAndSaves()
+        {
+            using (var device = new SyncedDevice())
+            {
+                using (var host = device.Start())
+                {
+                    host.WaitForPage("OrderId = 5002");
+                    OpenFromTheSideMenu(host, 6, "InstallationName = \"Varmepumpe kontor\"");
+                    host.Type("tap ItemTappedCommand Items[0]");
+                    host.WaitForPage("view model: InstallationDetailsViewModel");
+                    host.Type("tap EditCommand");
+                    if (host.WaitForPage("IsInEditMode = True").Contains("alert:"))
+                    {
+                        host.Type("answer OK");
+                    }
+                    host.Type("set WarrantyStartDate 2024-03-15");
+                    host.Type("set WarrantyPeriod 1.5");
+                    Assert.Contains("WarrantyEndDate = 15/04/2024 00:00:00", host.WaitForPage("WarrantyPeriod = 1.5"));
+                    host.Type("tap SaveCommand");
+                    host.WaitForPage("view model: InstallationListViewModel");
+                    Assert.True(host.Quit(), host.Output);
+                    Assert.DoesNotContain("error:", host.Output);
+                }
+                Assert.StartsWith("2024-03-15", device.Scalar<string>("SELECT WarrantyStartDate FROM Installation WHERE ID_Installation = 7001"));
+                Assert.Equal(1, device.Scalar<int>("SELECT WarrantyPeriod FROM Installation WHERE ID_Installation = 7001"));
+            }
+        }
+
         [Fact]
         public void ANewQuicklistAndAnEquipmentEditReachTheServerAndStay()
         {
