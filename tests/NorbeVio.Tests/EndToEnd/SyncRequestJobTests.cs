@@ -101,6 +101,38 @@ namespace NorbeVio.Tests.EndToEnd
             }
         }
 
+        /// <summary>
+        /// Job 42: Send email on a customer that has its own address and a contact with another asks which addresses; the
+        /// picker comes with both selected, and confirming it as it comes hands the mail to both.
+        /// </summary>
+        [Fact]
+        public void EmailToACustomerAndItsContactGoesToBothPreselectedAddresses()
+        {
+            using (var device = new SyncedDevice(tables: tables =>
+            {
+                var customer = tables["Kunde"].AsArray().Single(k => (int)k["KundeNummer"] == 1001);
+                customer["ePostAdresse"] = "post@hansenbygg.no";
+                customer["Contacts"] = System.Convert.ToBase64String(System.Text.Encoding.Latin1.GetBytes("1\rKari Hansen\t64860000\t\tkari@hansenbygg.no"));
+            }))
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5002");
+                OpenSideMenuItem(host, "Customers");
+                var list = host.WaitForPage("CustomerId = 1001,");
+                host.Type("tap Items[" + Regex.Match(list, @"\[(\d+)\] CustomerListItemTemplateViewModel \{[^\n]*CustomerId = 1001,").Groups[1].Value + "].ContextMenuCommand");
+                TapMenuItem(host, "Send email");
+                host.WaitForPage("Title = \"Select email address\"");
+                host.Type("tap SelectCommand");
+                var mail = new Regex(@"\[Mail\] to (\S*)");
+                for (var wait = 0; wait < 60 && !mail.IsMatch(host.Output); wait++)
+                {
+                    Thread.Sleep(500);
+                }
+                Assert.Equal(new[] { "post@hansenbygg.no", "kari@hansenbygg.no" }, mail.Match(host.Output).Groups[1].Value.Split(';'));
+                Assert.True(host.Quit(), host.Output);
+            }
+        }
+
         /// <summary>Job 39: the equipment's past orders and checklists (with their reports) and documents (a document's content fetched on tapping it).</summary>
         [Fact]
         public void EquipmentHistoryListsItsOrders()
