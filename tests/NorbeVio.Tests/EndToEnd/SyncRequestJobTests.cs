@@ -101,6 +101,38 @@ namespace NorbeVio.Tests.EndToEnd
             }
         }
 
+        /// <summary>
+        /// Job 42: Send email on a customer that has its own address and a contact with another asks which addresses; the
+        /// picker comes with both selected, and confirming it as it comes hands the mail to both.
+        /// </summary>
+        [Fact]
+        public void EmailToACustomerAndItsContactGoesToBothPreselectedAddresses()
+        {
+            using (var device = new SyncedDevice(tables: tables =>
+            {
+                var customer = tables["Kunde"].AsArray().Single(k => (int)k["KundeNummer"] == 1001);
+                customer["ePostAdresse"] = "post@hansenbygg.no";
+                customer["Contacts"] = System.Convert.ToBase64String(System.Text.Encoding.Latin1.GetBytes("1\rKari Hansen\t64860000\t\tkari@hansenbygg.no"));
+            }))
+            using (var host = device.Start())
+            {
+                host.WaitForPage("OrderId = 5002");
+                OpenSideMenuItem(host, "Customers");
+                var list = host.WaitForPage("CustomerId = 1001,");
+                host.Type("tap Items[" + Regex.Match(list, @"\[(\d+)\] CustomerListItemTemplateViewModel \{[^\n]*CustomerId = 1001,").Groups[1].Value + "].ContextMenuCommand");
+                TapMenuItem(host, "Send email");
+                host.WaitForPage("Title = \"Select email address\"");
+                host.Type("tap SelectCommand");
+                var mail = new Regex(@"\[Mail\] to (\S*)");
+                for (var wait = 0; wait < 60 && !mail.IsMatch(host.Output); wait++)
+                {
+                    Thread.Sleep(500);
+                }
+                Assert.Equal(new[] { "post@hansenbygg.no", "kari@hansenbygg.no" }, mail.Match(host.Output).Groups[1].Value.Split(';'));
+                Assert.True(host.Quit(), host.Output);
+            }
+        }
+
         /// <summary>Job 39: the equipment's past orders and checklists (with their reports) and documents (a document's content fetched on tapping it).</summary>
         [Fact]
         public void EquipmentHistoryListsItsOrders()
@@ -155,7 +187,7 @@ namespace NorbeVio.Tests.EndToEnd
         /// Job 47 "Get", "Add Excel document", an edited new Word document, Print on a picture and a checklist document opened
         /// read-only from its details, and job 48: order 5001's documents; a picture and a circuit list made on it are fetched
         /// ("Get", "Import circuit list") on the employee's reinstalled device; photos named as the synced one, taken after
-        /// later syncs and on the employee's second device, are each fetched with their own bytes (issue 34).
+        /// later syncs and on the employee's second device, are each fetched with their own bytes.
         /// </summary>
         [Fact]
         public void DocumentIsFetchedAndCircuitListImported()
@@ -243,7 +275,7 @@ namespace NorbeVio.Tests.EndToEnd
                 host.WaitForPage("Name = \"Foto skap\"");
                 DeviceEditsSyncJobTests.SyncFromTheSideMenu(host);
 
-                // Issue 34: photos named as the synced one, each the first new document after a sync (so twice the same
+                // Photos named as the synced one, each the first new document after a sync (so twice the same
                 // temporary id) and one from the employee's second device, keep their own files on the devices and the server.
                 var photos = new[] { 0, 1, 2, 3 }.Select(n => DeviceEditsSyncJobTests.Photo.Concat(Enumerable.Repeat((byte)n, n)).ToArray()).ToArray();
                 TakeFotoSkapOn5001AndSync(host, device, photos[1]);
