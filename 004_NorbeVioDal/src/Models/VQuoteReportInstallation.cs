@@ -3,12 +3,8 @@ using SQLite;
 
 namespace NorbeVio.Dal.Models
 {
-    /// <summary>
-    /// The table name carries brackets and a trailing space, and SQLite-net uses it as given when
-    /// it builds queries.
-    /// </summary>
     [SkipInit]
-    [TableAttribute("[QuoteReportInstallationView] ") ]
+    [TableAttribute("QuoteReportInstallationView")]
     public class VQuoteReportInstallation
     {
         /// <summary>
