@@ -92,6 +92,37 @@ namespace NorbeVio.Tests.EndToEnd
         }
 
         [Fact]
+        public void Job63_ABusinessTripFromTheTravelLogApiSavesOnlyWithAPurpose()
+        {
+            using (var device = new SyncedDevice())
+            using (var api = OutsideServer.WebServices(device.Folder))
+            {
+                File.WriteAllText(api.Data, File.ReadAllText(api.Data).Replace("2026-12-10", DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd")));
+                api.Point("NORBEVIO_TRAVELLOG_URL", $"http://127.0.0.1:{api.Port}/");
+                using (var host = device.Start())
+                {
+                    host.WaitForPage("OrderId = 5001");
+                    host.Type("tap NavigationBarVM.HamburgerCommand");
+                    host.WaitForPage("LargeText = \"Travel log\"");
+                    host.Type("tap Items[0].ItemTappedCommand");
+                    host.WaitForPage("TravelLogCredentialsViewModel");
+                    host.Type("set UserId ola");
+                    host.Type("set Password ola123");
+                    host.Type("set CustomerId.Value 4711");
+                    host.Type("tap ConfirmCommand");
+                    host.WaitForPage("TravelInfo = \"35 minutes, 29 Kilometres\"");
+                    host.Type("tap TravelLogViewModel.Items[0].SelectionCommand");
+                    host.WaitForPage("IsDriversLogPurposeInvalid = True");
+                    host.Type("set TripViewModel.Purpose Kundebesøk");
+                    host.Type("tap OkCommand");
+                    host.WaitForPage("view model: TravelLogMainViewModel");
+                    host.Quit();
+                }
+                Assert.Equal("Kundebesøk", (string)System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(api.Data))["travelLog"]["trips"][0]["comment"]);
+            }
+        }
+
+        [Fact]
         public void Job65_AReportSentBySmtpArrivesWithItsPdf()
         {
             using (var device = new SyncedDevice())

@@ -183,10 +183,10 @@ namespace NorbeVio.Content.TripDetails
 		public bool DistanceCalculatorIsVisible => SelectedTripType != null && SelectedTripType.Tag == (int)TripMainType.Business;
 
 		/// <summary>
-		/// A purpose is required only when the Private type is selected, despite the DriversLog
-		/// wording in the name. Business and commute trips validate with an empty purpose.
+		/// A purpose is required for business and commute trips; a private trip validates with an
+		/// empty purpose.
 		/// </summary>
-		public bool IsDriversLogPurposeInvalid => string.IsNullOrEmpty(Purpose) && SelectedTripType != null && SelectedTripType.Tag == (int)TripMainType.Private;
+		public bool IsDriversLogPurposeInvalid => string.IsNullOrEmpty(Purpose) && SelectedTripType != null && SelectedTripType.Tag != (int)TripMainType.Private;
 
 		public string AssignButtonText
 			=> (TripModel?.UserId ?? 0L) != 0L
