@@ -33,9 +33,9 @@ namespace NorbeVio.Bll.Menu
 
                 if (!parms.HasPicture)
                 {
-                    // Both delete and take picture are hidden when there is no picture.
+                    // Delete is hidden when there is no picture; take picture stays, so a first
+                    // picture can be added.
                     hidden.Add(MenuItemModelId.InstallationDetailsDeletePicture);
-                    hidden.Add(MenuItemModelId.InstallationDetailsTakePicture);
                 }
 
                 if (!parms.HasPictureOnServer)
