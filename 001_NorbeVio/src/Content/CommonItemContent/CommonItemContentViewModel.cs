@@ -391,7 +391,8 @@ namespace NorbeVio.Content.CommonItemContent
             {
               CommmonItemContentItemViewModel viewModel = Items.FirstOrDefault(model => model.Model == item);
 
-              await ProcessItemTappedAsync(viewModel);
+              if (viewModel != null)
+                await ProcessItemTappedAsync(viewModel);
               break;
             }
           case ChecklistUpdateResponse.OpenEditorPopup:
