@@ -190,7 +190,7 @@ namespace NorbeVio.Content.HoursAndCostsDetails
                 ItemNameBinding = new Binding(nameof(SalaryCodeViewModel.Name)),
 		        ItemDisplayBinding = new Binding(nameof(SalaryCodeViewModel.DisplayName))
 		    };
-		    salaryCode.SetBinding(IsVisibleProperty, nameof(HoursAndCostDetailsViewModel.IsSalaryInvalid));
+		    salaryCode.SetBinding(IsVisibleProperty, nameof(HoursAndCostDetailsViewModel.IsSalaryVisible));
 		    salaryCode.SetBinding(CustomPicker.IsInvalidProperty, nameof(HoursAndCostDetailsViewModel.IsSalaryInvalid));
 		    salaryCode.SetBinding(IsEnabledProperty, nameof(HoursAndCostDetailsViewModel.IsEnabledGeneral));
 		    salaryCode.SetBinding(ListItemPicker.FieldDescriptorsProperty, nameof(HoursAndCostDetailsViewModel.SalaryCodeFieldDescriptors));
