@@ -51,14 +51,6 @@ namespace NorbeVio.Content.TravelLog
 
         private void ViewModel_GroupingFieldChanged(object sender, EventArgs<GroupingFieldId> e)
         {
-            // When grouping already exists, this only clears it and returns, so a call toggles
-            // grouping off rather than replacing it; the next call adds it again.
-            if (ListView.DataSource.GroupDescriptors.Count > 0)
-            {
-                ListView.DataSource.GroupDescriptors.Clear();
-                return;
-            }
-
             // Strips the prefix from the enum name to get the item property to group by.
             var propertyName = e.Value.ToString().Replace(TravelLogGroupingPrefix, string.Empty);
 
