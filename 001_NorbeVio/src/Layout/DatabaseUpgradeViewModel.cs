@@ -249,12 +249,6 @@ namespace NorbeVio.Layout
 
         private async Task ExecuteUploadDatabaseCommand()
         {
-            // These are raised before IsUploading changes, so bindings still read the old values.
-            // HandleUploadStopped raises them again once the upload ends.
-            OnPropertyChanged(nameof(DatabaseUploadButtonIsVisible));
-            OnPropertyChanged(nameof(CancelDatabaseUploadButtonIsVisible));
-            OnPropertyChanged(nameof(DatabaseInfoText));
-            
             // A source that has already been cancelled cannot be reset, so a fresh one is created
             // before a retry. A source that was never cancelled is reused.
             if (Cancellation.IsCancellationRequested)
@@ -264,6 +258,10 @@ namespace NorbeVio.Layout
 
             IsUploading = true;
             DatabaseUploadInfoIsVisible = false;
+            // Raised once IsUploading is true; HandleUploadStopped raises them again once the upload ends.
+            OnPropertyChanged(nameof(DatabaseUploadButtonIsVisible));
+            OnPropertyChanged(nameof(CancelDatabaseUploadButtonIsVisible));
+            OnPropertyChanged(nameof(DatabaseInfoText));
 
             // Uploads the database alone; completion and errors come back through OnStopAsync and
             // OnErrorAsync on this instance.
