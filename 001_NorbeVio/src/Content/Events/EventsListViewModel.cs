@@ -159,14 +159,13 @@ namespace NorbeVio.Content.Events
                 GroupingFieldList.Add(new PickerItem(GroupingFieldId.EventList_Template, SharedStrings.EventsList_Template));
                 NavigationBarVM.CanGoBack = true;
             }
-            // These notifications are raised before the base initialization and before items are
-            // loaded.
-            OnPropertyChanged("StatusText");
-            OnPropertyChanged("StatusIcon");
-
             await base.OnInitializeAsync();
 
             await UpdateItemsAsync();
+
+            // Raised once the items are loaded, as the sync age depends on them.
+            OnPropertyChanged("StatusText");
+            OnPropertyChanged("StatusIcon");
         }
 
         private async Task ExecuteRefreshCommand()
