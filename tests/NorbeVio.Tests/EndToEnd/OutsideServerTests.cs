@@ -61,21 +61,8 @@ namespace NorbeVio.Tests.EndToEnd
             using (var device = new SyncedDevice())
             using (var api = OutsideServer.WebServices(device.Folder))
             {
-                // The data file's trips moved to yesterday, so they fall in the period the travel log asks for.
-                File.WriteAllText(api.Data, File.ReadAllText(api.Data).Replace("2026-12-10", DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd")));
-                api.Point("NORBEVIO_TRAVELLOG_URL", $"http://127.0.0.1:{api.Port}/");
-                using (var host = device.Start())
+                using (var host = OpenTravelLog(device, api))
                 {
-                    host.WaitForPage("OrderId = 5001");
-                    host.Type("tap NavigationBarVM.HamburgerCommand");
-                    host.WaitForPage("LargeText = \"Travel log\"");
-                    host.Type("tap Items[0].ItemTappedCommand");
-                    host.WaitForPage("TravelLogCredentialsViewModel");
-                    host.Type("set UserId ola");
-                    host.Type("set Password ola123");
-                    host.Type("set CustomerId.Value 4711");
-                    host.Type("tap ConfirmCommand");
-                    host.WaitForPage("TravelInfo = \"35 minutes, 29 Kilometres\"");
                     host.Type("set TravelLogViewModel.Items[0].IsChecked True");
                     host.Type("tap TravelLogViewModel.UseCommand");
                     host.WaitForPage("OrderId = 5001");
@@ -97,20 +84,8 @@ namespace NorbeVio.Tests.EndToEnd
             using (var device = new SyncedDevice())
             using (var api = OutsideServer.WebServices(device.Folder))
             {
-                File.WriteAllText(api.Data, File.ReadAllText(api.Data).Replace("2026-12-10", DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd")));
-                api.Point("NORBEVIO_TRAVELLOG_URL", $"http://127.0.0.1:{api.Port}/");
-                using (var host = device.Start())
+                using (var host = OpenTravelLog(device, api))
                 {
-                    host.WaitForPage("OrderId = 5001");
-                    host.Type("tap NavigationBarVM.HamburgerCommand");
-                    host.WaitForPage("LargeText = \"Travel log\"");
-                    host.Type("tap Items[0].ItemTappedCommand");
-                    host.WaitForPage("TravelLogCredentialsViewModel");
-                    host.Type("set UserId ola");
-                    host.Type("set Password ola123");
-                    host.Type("set CustomerId.Value 4711");
-                    host.Type("tap ConfirmCommand");
-                    host.WaitForPage("TravelInfo = \"35 minutes, 29 Kilometres\"");
                     host.Type("tap TravelLogViewModel.Items[0].SelectionCommand");
                     host.WaitForPage("IsDriversLogPurposeInvalid = True");
                     host.Type("set TripViewModel.Purpose Kundebesøk");
@@ -120,6 +95,26 @@ namespace NorbeVio.Tests.EndToEnd
                 }
                 Assert.Equal("Kundebesøk", (string)System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(api.Data))["travelLog"]["trips"][0]["comment"]);
             }
+        }
+
+        /// <summary>The host started on the device and logged on to the travel log, whose trips are listed.</summary>
+        private static HostProcess OpenTravelLog(SyncedDevice device, OutsideServer api)
+        {
+            // The data file's trips moved to yesterday, so they fall in the period the travel log asks for.
+            File.WriteAllText(api.Data, File.ReadAllText(api.Data).Replace("2026-12-10", DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd")));
+            api.Point("NORBEVIO_TRAVELLOG_URL", $"http://127.0.0.1:{api.Port}/");
+            var host = device.Start();
+            host.WaitForPage("OrderId = 5001");
+            host.Type("tap NavigationBarVM.HamburgerCommand");
+            host.WaitForPage("LargeText = \"Travel log\"");
+            host.Type("tap Items[0].ItemTappedCommand");
+            host.WaitForPage("TravelLogCredentialsViewModel");
+            host.Type("set UserId ola");
+            host.Type("set Password ola123");
+            host.Type("set CustomerId.Value 4711");
+            host.Type("tap ConfirmCommand");
+            host.WaitForPage("TravelInfo = \"35 minutes, 29 Kilometres\"");
+            return host;
         }
 
         [Fact]
